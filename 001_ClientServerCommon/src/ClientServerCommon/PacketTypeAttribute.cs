@@ -1,0 +1,12 @@
+using System;
+
+namespace ClientServerCommon
+{
+    [AttributeUsage(AttributeTargets.Class)]
+    public class PacketTypeAttribute : Attribute
+    {
+        public PacketTypes PacketType { get; set; }
+
+        public int Id => (int) PacketType;
+    }
+}

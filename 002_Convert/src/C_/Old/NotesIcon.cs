@@ -1,0 +1,6 @@
+namespace ConvertFrom2_0Lib.Old
+{
+    public class NotesIcon : ProtoObject
+    {
+    }
+}

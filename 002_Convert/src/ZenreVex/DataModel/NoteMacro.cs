@@ -1,0 +1,16 @@
+using System;
+
+namespace CalsaLia.Statistics.UserOptions
+{
+    [Serializable]
+    public class NoteMacro
+    {
+        public string Text;
+        public string DefaultNoteGroup;
+        public int MacroGroupId;
+
+        public NoteMacro()
+        {
+        }
+    }
+}

@@ -1,0 +1,27 @@
+using ZenreVex.Config;
+using System;
+using System.Runtime.CompilerServices;
+
+namespace ZenreVex
+{
+	public class Update3_1_17 : IUpdateStartupHandler
+	{
+		public string Version
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return "3.1.17";
+			}
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public void OnUpdatedFirstRun()
+		{
+			ConfigPreflopDiagram.I.DisplayAlternativeRangeInHUD = !ConfigPreflopDiagram.I.DoNotDisplaySecondDiagramAtAll && !ConfigPreflopDiagram.I.DoNotDisplayDoubleDiagramInHUD;
+			ConfigPreflopDiagram.I.DisplayAlternativeRangeInPopups = !ConfigPreflopDiagram.I.DoNotDisplaySecondDiagramAtAll && !ConfigPreflopDiagram.I.DoNotDisplaySecondDiagramInMainPopup;
+			ConfigPreflopDiagram.I.DisplayAlternativeRangeInStatInfo = !ConfigPreflopDiagram.I.DoNotDisplaySecondDiagramAtAll;
+			ConfigPreflopDiagram.I.SeparateAlternativeRangeInStatInfo = ConfigPreflopDiagram.I.DisplaySecondDiagramSeparateInStatsPopup;
+		}
+	}
+}

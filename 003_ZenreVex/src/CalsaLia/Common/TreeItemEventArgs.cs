@@ -1,0 +1,9 @@
+namespace ZenreVex.Common
+{
+    public class TreeItemEventArgs
+    {
+        public RootFolder RootFolder;
+        public ITreeItem Item;
+        public int ItemIndex;
+    }
+}

@@ -1,0 +1,9 @@
+namespace ZenreVex.Config
+{
+    /// <summary>
+    /// Interaction logic for ConfigRoomsView.xaml
+    /// </summary>
+    public partial class ConfigRoomsView
+    {
+    }
+}

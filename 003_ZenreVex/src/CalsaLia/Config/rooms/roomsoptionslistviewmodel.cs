@@ -1,0 +1,16 @@
+using ZenreVex.Common;
+using ZenreVex.Poker;
+
+namespace ZenreVex.Config
+{
+    public class RoomsOptionsListViewModel : ListViewModel<RoomOptions, RoomOptionsViewModel>
+    {
+        public override void RemoveItem(RoomOptionsViewModel itemToRemove)
+        {
+            if (itemToRemove.Room == Rooms.PokerStars)
+                ConfigRoomsRestrictions.IsAware = true;
+            else
+                base.RemoveItem(itemToRemove);
+        }
+    }
+}

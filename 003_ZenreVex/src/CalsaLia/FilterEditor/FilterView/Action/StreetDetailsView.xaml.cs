@@ -1,0 +1,9 @@
+using System.Windows.Controls;
+
+namespace ZenreVex.FilterEditor
+{
+    public partial class StreetDetailsView : UserControl
+    {
+
+    }
+}

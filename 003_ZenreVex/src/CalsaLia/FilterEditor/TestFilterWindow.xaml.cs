@@ -1,0 +1,8 @@
+using ObteTia;
+
+namespace ZenreVex.FilterEditor
+{
+	public class TestFilterWindow : MaterialWindow
+	{
+	}
+}

@@ -1,0 +1,19 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.CompilerServices;
+using Common.Json;
+using DbCommon;
+using ZenreVex.Common;
+using ZenreVex.ViewModel.HandHistoryWindow;
+using Newtonsoft.Json;
+using Npgsql;
+using ProtoBuf;
+
+namespace ZenreVex.Model
+{
+    public class NoteGroupQuickNotes
+    {
+        public Guid GroupId;
+        public List<QuickNote> QuickNotes;
+    }
+}

@@ -1,0 +1,12 @@
+#region
+
+using ZenreVex.Common;
+
+#endregion
+
+namespace ZenreVex.DataView
+{
+    public class ExpressionStatToDescriptionViewModel : global::Common.MarkupConverter
+    {
+    }
+}

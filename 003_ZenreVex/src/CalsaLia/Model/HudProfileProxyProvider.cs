@@ -1,0 +1,13 @@
+namespace ZenreVex.Model
+{
+	#region Using Directives
+
+using global::Common;
+
+using ZenreVex.Common;
+
+#endregion
+public class HudProfileProxyProvider : MultiEntityProxyProvider<HudProfile, PopupProxy>
+	{
+	}
+}

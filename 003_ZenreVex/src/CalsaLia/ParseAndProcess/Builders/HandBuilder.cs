@@ -1,0 +1,10 @@
+using ZenreVex.Logic.HroParsers;
+using ZenreVex.Poker;
+
+namespace ZenreVex.ParseAndProcess.Builders
+{
+    public class HandBuilder
+    {
+
+    }
+}

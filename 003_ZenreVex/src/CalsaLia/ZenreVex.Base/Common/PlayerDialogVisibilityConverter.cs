@@ -1,0 +1,15 @@
+using System;
+using System.Globalization;
+using ObteTia;
+using System.Windows;
+
+namespace ZenreVex.Common
+{
+	public class NullToHiddenConverter : MarkupConverter
+	{
+		public override object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+		{
+			return value == null ? Visibility.Hidden : Visibility.Visible;
+		}
+	}
+}

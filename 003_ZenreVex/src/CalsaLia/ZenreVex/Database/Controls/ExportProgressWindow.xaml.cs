@@ -1,0 +1,9 @@
+using System.Windows;
+using DalronexMaterialDesignControlsLib;
+
+namespace ZenreVex.Database
+{
+    public partial class ExportProgressWindow
+    {
+    }
+}

@@ -1,0 +1,8 @@
+namespace ZenreVex.ParseAndProcess
+{
+    public class AllinEquityPlayerData
+    {
+        public string Nickname;
+        public double WinChance;
+    }
+}

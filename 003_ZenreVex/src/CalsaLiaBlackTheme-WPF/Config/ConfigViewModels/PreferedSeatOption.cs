@@ -1,0 +1,15 @@
+using Common;
+using ProtoBuf;
+
+namespace ZenreVex.Config
+{
+    [ViewModel(typeof(PreferedSeatOptionViewModel))]
+    [ProtoContract]
+    public class PreferedSeatOption
+    {
+        [ProtoMember(1)]
+        public int TableSize;
+        [ProtoMember(2)]
+        public int PreferedSeat;
+    }
+}

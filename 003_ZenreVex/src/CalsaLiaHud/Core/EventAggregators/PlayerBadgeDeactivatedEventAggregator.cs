@@ -1,0 +1,15 @@
+using ZenreVex.Database;
+using ZenreVex.Database.DAO.Repositories;
+using ZenreVex.Model;
+using System.Windows;
+
+namespace ZenreVex.DataView
+{
+    public class PlayerBadgeDeactivatedEventAggregator: PlayerDataEventAggregator
+    {
+        private void OnPlayerBadgeDeactivated(PlayersBadgeEventArgs e)
+        {
+            OnDataChanged(e.Player, e.BadgeId, e.GameTypeOption.GameType);
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using System.Windows.Controls;
+
+namespace ZenreVex
+{
+    public partial class RegistrationDialogView : UserControl
+    {
+        public RegistrationDialogView()
+        {
+            this.InitializeComponent();
+        }
+    }
+}

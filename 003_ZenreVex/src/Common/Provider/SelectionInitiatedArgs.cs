@@ -1,0 +1,13 @@
+namespace ZenreVex.Common {
+
+  public class SelectionInitiatedArgs {
+
+    public bool IsShiftPressed;
+    public bool IsControlPressed;
+    public bool IsRightButtonPressed;
+    public ISelectable Source;
+    public bool Handled;
+
+  }
+
+}

@@ -1,0 +1,13 @@
+using ZenreVex.Common;
+using ZenreVex.Common.ViewModels;
+
+namespace ZenreVex.Common
+{
+    public class SearchMultiEntityService<T> : ISearchEntityService<T> where T : MultiEntity
+    {
+        public T Search()
+        {
+            return  SearchMultiEntityDialogService.ShowSearchDialog<T>();
+        }
+    }
+}

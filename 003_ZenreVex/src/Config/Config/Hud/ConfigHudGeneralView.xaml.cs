@@ -1,0 +1,6 @@
+using System.Windows.Controls;
+
+namespace ZenreVex.Config {
+  public class ConfigHudGeneralView : UserControl {
+  }
+}

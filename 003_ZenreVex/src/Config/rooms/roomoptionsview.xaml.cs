@@ -1,0 +1,9 @@
+namespace ZenreVex.Config
+{
+    /// <summary>
+    /// Interaction logic for RoomOptionsView.xaml
+    /// </summary>
+    public partial class RoomOptionsView
+    {
+    }
+}

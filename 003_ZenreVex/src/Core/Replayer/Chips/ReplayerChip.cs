@@ -1,0 +1,8 @@
+namespace ZenreVex.Replayer.Chips
+{
+    public struct ReplayerChip
+    {
+        public double Value;
+        public string FileName;
+    }
+}

@@ -1,0 +1,8 @@
+namespace ZenreVex.Replayer
+{
+    public interface IReplayerHandListNavigationStateProvider
+    {
+        bool IsNextHandAvailable { get; }
+        bool IsPreviousHandAvailable { get; }
+    }
+}

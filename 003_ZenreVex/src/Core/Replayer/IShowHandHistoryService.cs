@@ -1,0 +1,7 @@
+namespace ZenreVex.Replayer
+{
+    public interface IShowHandHistoryService
+    {
+        void ShowHandHistory(string hh, bool topMost = false);
+    }
+}

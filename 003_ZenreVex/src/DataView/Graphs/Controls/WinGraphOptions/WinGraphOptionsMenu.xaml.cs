@@ -1,0 +1,8 @@
+using System.Windows.Controls;
+
+namespace ZenreVex.DataView
+{
+    public partial class WinGraphOptionsMenu : UserControl
+    {
+    }
+}

@@ -1,0 +1,16 @@
+#region
+
+using ZenreVex.Common.Helpers;
+using System.Windows;
+
+#endregion
+
+namespace ZenreVex.DataView
+{
+    /// <summary>
+    /// Interaction logic for ReportsWindow.xaml
+    /// </summary>
+    public partial class ReportsWindow
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using ObteTia;
+
+namespace ZenreVex.Database
+{
+    public partial class DatabaseDialogWindow : MaterialWindow
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using System.Windows.Controls;
+
+namespace ZenreVex.FilterEditor {
+
+  public partial class PreflopRangeDialogView : UserControl {
+  }
+
+}

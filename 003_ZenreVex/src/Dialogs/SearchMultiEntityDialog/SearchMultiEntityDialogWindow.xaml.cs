@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace ZenreVex.Common
+{
+    public partial class SearchMultiEntityDialogWindow : Window
+    {
+    }
+}

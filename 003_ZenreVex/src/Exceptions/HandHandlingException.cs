@@ -1,0 +1,19 @@
+using System;
+using ZenreVex.ParseAndProcess;
+
+namespace ZenreVex.Common
+{
+    public partial class HandHandlingException : Exception
+    {
+        public Hand Hand;
+
+        public HandHandlingException(Hand hand, Exception inner) : this("Exception in hand handling", hand, inner)
+        {
+        }
+
+        public override string ToString()
+        {
+            return string.Format("{0}\r\nHh\r\n{1}\r\n\r\nStack\r\n{2}\r\n\r\nInner\r\n{3}", Message, Hand.HH, StackTrace, InnerException);
+        }
+    }
+}

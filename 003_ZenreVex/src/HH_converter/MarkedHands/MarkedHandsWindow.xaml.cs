@@ -1,0 +1,7 @@
+using ObteTia;
+
+namespace ZenreVex.MarkedHands
+{
+	public partial class MarkedHandsWindow : MaterialWindow
+	{}
+}

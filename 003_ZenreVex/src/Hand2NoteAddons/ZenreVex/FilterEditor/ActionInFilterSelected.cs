@@ -1,0 +1,8 @@
+using Common;
+using ZenreVex.Model;
+using Microsoft.Practices.Prism.Events;
+
+namespace ZenreVex.FilterEditor
+{
+    public class ActionInFilterSelected : CompositePresentationEvent<ActionInFilterViewModel> { }
+}

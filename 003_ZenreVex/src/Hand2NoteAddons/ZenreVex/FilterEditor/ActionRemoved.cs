@@ -1,0 +1,6 @@
+using Microsoft.Practices.Prism.Events;
+
+namespace ZenreVex.FilterEditor
+{
+    public class ActionRemoved : CompositePresentationEvent<ActionInFilterViewModel> { }
+}

@@ -1,0 +1,20 @@
+#pragma warning disable 1591
+namespace ZenreVex.DataView.Services
+{
+    using ZenreVex.Poker;
+    using System.Collections.Generic;
+    using System.Text;
+
+    public enum ExportPreflopRangeFormats
+    { 
+        SimplePostflop = 1,
+        PioSolver,
+        CardrunnersEV
+    }
+
+    public interface ISolverExporter
+    {
+        StringBuilder Export(IEnumerable<WeightedPreflopCell> cells);
+    }
+}
+#pragma warning restore 1591

@@ -1,0 +1,59 @@
+using System;
+using System.Windows;
+using System.Windows.Controls;
+
+using ZenreVex.Common;
+using ZenreVex.FilterEditor;
+using ZenreVex.Poker;
+using ZenreVex.Model;
+using ZenreVex.DataView;
+using ZenreVex.DataView.HandList;
+using ZenreVex.Hud.Windows;
+using ZenreVex.ContextMenu;
+using ZenreVex.DataModel;
+using ZenreVex.DataModel.ComputedInfo;
+using ZenreVex.ParseAndProcess;
+using ZenreVex.PopupHudEditor;
+using ZenreVex.Importer;
+using HandEvaluator.CadrsLocator;
+using ClientServerCommon;
+using System.Windows.Interop;
+#pragma warning disable 1591
+namespace ZenreVex.Hud
+{
+    public enum HandSources
+    { 
+        AutoImport,
+        Dynamic,
+        Replayer
+    }
+    public enum SideSoftware
+    {
+        StarsHelper, PartyCaption, IPokerTools, PacificCaption, PacificCaption2, FullTiltCaption,
+        SessionLord, StarsCaption, WPNTools, MPNTools, TableOptimizer
+    }
+
+    #region interfaces
+
+    public interface IFindTable
+    {
+        IntPtr FindTable(Hand hand);
+    }
+
+    public interface IHeronameProvider
+    {
+        String GetHeroname();
+    }
+
+    public interface IVerifyTableTitle
+    {
+        Boolean Verify(String tableTitle);
+    }
+
+    public interface ITableTitleDataHelper
+    {
+        TableTitleData GetData(String tableTitle);
+    }
+    #endregion
+}
+#pragma warning restore 1591

@@ -1,0 +1,6 @@
+namespace ZenreVex.Import
+{
+    public class GraphDataHelper
+    {
+    }
+}

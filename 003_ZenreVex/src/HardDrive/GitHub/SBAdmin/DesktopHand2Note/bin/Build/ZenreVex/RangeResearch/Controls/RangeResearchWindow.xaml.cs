@@ -1,0 +1,34 @@
+using ZenreVex.Common;
+using ZenreVex.Controls.Helpers;
+using ZenreVex.DataModel;
+using ZenreVex.RangeResearch.Localization;
+using ZenreVex.StatisticSearch.DataModel.LocalDatabase;
+using ObteTia;
+using ProtoBuf;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+
+namespace ZenreVex.RangeResearch
+{
+  /// <summary>
+  /// Interaction logic for RangeResearchWindow.xaml
+  /// </summary>
+  public partial class RangeResearchWindow : MaterialWindow
+  {
+    public RangeResearchWindow()
+    {
+      InitializeComponent();
+    }
+
+    private void OnGridSplitterDragged(object sender, DragDeltaEventArgs e)
+    {
+      Utils.UpdateGridLayout(sender as GridSplitter, AddButton, WindowType);
+    }
+
+    private void GridSplitter_DragCompleted(object sender, DragCompletedEventArgs e)
+    {
+      Utils.UpdateGridLayout(sender as GridSplitter, AddButton, WindowType, true);
+    }
+  }
+}

@@ -1,0 +1,24 @@
+using Common;
+using ZenreVex.Common.Events;
+
+namespace ZenreVex.Import
+{
+	public class ImportStateProvider
+	{
+		public bool IsManualImportRunning
+		{
+			get;
+			set;
+		}
+
+		private void OnManualImportStartedEventHandler(object sender)
+		{
+			IsManualImportRunning = true;
+		}
+
+		private void OnManualImportFinishedEventHandler(object sender)
+		{
+			IsManualImportRunning = false;
+		}
+	}
+}

@@ -1,0 +1,11 @@
+using System.Collections.Concurrent;
+
+using ClientServerCommon;
+
+namespace ZenreVex
+{
+	public class NetData
+	{
+        public static AssymetricOpenedKeyAnswer KeyAnswer;
+    }
+}

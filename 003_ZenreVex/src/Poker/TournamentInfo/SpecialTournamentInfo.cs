@@ -1,0 +1,11 @@
+namespace ZenreVex.Poker
+{
+	public class SpecialTournamentInfo
+	{
+		public string Name;
+		public double BuyIn;
+		public double Rake;
+		public Currencies Currency;
+		public bool IsMtt;
+	}
+}

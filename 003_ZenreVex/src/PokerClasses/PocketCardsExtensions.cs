@@ -1,0 +1,7 @@
+namespace ZenreVex.Poker
+{
+	public class PocketCardsExtensions
+	{
+		
+	}
+}

@@ -1,0 +1,11 @@
+using ZenreVex.Properties;
+using System.Windows.Controls;
+
+
+namespace ZenreVex.PopupHudEditor 
+{
+
+    public partial class FiltersTreeView : UserControl 
+    {
+    }
+}

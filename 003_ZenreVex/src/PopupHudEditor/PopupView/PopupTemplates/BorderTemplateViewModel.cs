@@ -1,0 +1,8 @@
+using ZenreVex.Common;
+
+namespace ZenreVex.PopupHudEditor
+{
+    public class BorderTemplateViewModel : TemplateViewModel<BorderOptions, BorderOptionsViewModel>
+    {
+    }
+}

@@ -1,0 +1,18 @@
+using System.Windows.Controls;
+using ZenreVex.Common.AdjustmentPanel;
+using ZenreVex.GridEditor;
+using ZenreVex.Model;
+
+namespace ZenreVex.PopupHudEditor
+{
+    /// <summary>
+    /// Interaction logic for ExpressionStatCellPropertiesView.xaml
+    /// </summary>
+    public partial class ExpressionStatCellPropertiesView : UserControl
+    {
+        public ExpressionStatCellPropertiesView()
+        {
+            InitializeComponent();
+        }
+    }
+}

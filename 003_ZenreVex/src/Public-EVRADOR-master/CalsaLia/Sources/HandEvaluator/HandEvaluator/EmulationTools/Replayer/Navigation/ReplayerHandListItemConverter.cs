@@ -1,0 +1,20 @@
+using ZenreVex.Common;
+using ZenreVex.Database;
+using ZenreVex.ParseAndProcess;
+using ZenreVex.Replayer.Helpers;
+using Common;
+using Common.DependencyInjection;
+
+namespace ZenreVex.Replayer
+{
+    public class ReplayerHandListItemConverter : IConverter<Hand, ReplayerHandListItemViewModel>
+    {
+        private readonly IPlayersProvider playersProvider;
+        private readonly IMarkedHandsProvider markedHandsProvider;
+
+        public ReplayerHandListItemViewModel Convert(Hand hand)
+        {
+            return new ReplayerHandListItemViewModel(ReplayerHandListItemHelper.Convert(hand, playersProvider.GetFirstPlayerNickname(hand)), markedHandsProvider.IsHandMarked(hand));
+        }
+    }
+}

@@ -1,0 +1,7 @@
+using ZenreVex.Common;
+
+namespace ZenreVex {
+    public class GlobalConfig {
+        public static bool AllowCreateBaseEntities;
+    }
+}

@@ -1,0 +1,19 @@
+using Common; using Common.ValidationRules;
+using ZenreVex.Model;
+
+namespace ZenreVex.PopupHudEditor 
+{
+    public class DefaultDisplayOptionsProvider : ObservableObject 
+    {
+        private DisplayOptionsViewModel displayOptions;
+        private bool isDisplayOptionsHidden;
+
+        public DisplayOptionsViewModel DisplayOptions { get => this.displayOptions; set { this.displayOptions = value; RaisePropertyChanged(nameof(this.DisplayOptions)); } }
+
+        public bool IsDisplayOptionsHidden
+        {
+            get => this.isDisplayOptionsHidden;
+            set => this.isDisplayOptionsHidden = value;
+        }
+    }
+}

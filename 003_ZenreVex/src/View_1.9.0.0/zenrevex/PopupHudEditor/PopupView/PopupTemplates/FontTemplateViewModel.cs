@@ -1,0 +1,8 @@
+using ZenreVex.Common;
+
+namespace ZenreVex.PopupHudEditor
+{
+    public class FontTemplateViewModel : TemplateViewModel<FontOptions, FontOptionsViewModel>
+    {
+    }
+}

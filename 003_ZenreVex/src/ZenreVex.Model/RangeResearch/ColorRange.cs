@@ -1,0 +1,22 @@
+#region
+
+using System;
+using ProtoBuf;
+using Common;
+using ZenreVex.Common;
+
+#endregion
+
+namespace ZenreVex.Model
+{
+	[Serializable]
+	[ProtoContract]
+	public class ColorRange
+	{
+		[ProtoMember(1)]
+		public Range Range;
+
+		[ProtoMember(2)]
+		public string Color;
+	}
+}

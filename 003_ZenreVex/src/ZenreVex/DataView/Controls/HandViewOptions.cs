@@ -1,0 +1,10 @@
+using Microsoft.Win32;
+
+namespace ZenreVex.DataView.Controls
+{
+  public class HandViewOptions
+  {
+    public bool AssignReplayer { get; set; }
+    public bool DisplayDatePlayed { get; set; }
+  }
+}

@@ -1,0 +1,14 @@
+using System.Runtime.CompilerServices;
+using System.Windows;
+using System.Windows.Controls;
+using Microsoft.Win32;
+
+namespace ZenreVex.DataView.Controls
+{
+  /// <summary>
+  /// Interaction logic for MarkedHandLabelView.xaml
+  /// </summary>
+  public class MarkedHandLabelView : UserControl
+  {
+  }
+}

@@ -1,0 +1,10 @@
+namespace ZenreVex.DataView
+{
+    public class FiltersDataChangedEventAggregator : PlayerDataEventAggregator
+    {
+        private void OnPlayerStatisticDataChanged(PsdChangedEventArgs e)
+        {
+            e.ChangedFiltersIds.ForEach(x => OnDataChanged(e.Player, (DataViewTypeEnum)x, e.GameType));
+        }
+    }
+}

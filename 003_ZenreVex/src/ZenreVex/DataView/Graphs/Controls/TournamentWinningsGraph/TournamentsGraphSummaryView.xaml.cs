@@ -1,0 +1,7 @@
+using System.Windows.Controls;
+
+namespace ZenreVex.DataView;
+
+public partial class TournamentsGraphSummaryView : UserControl
+{
+}

@@ -1,0 +1,10 @@
+using ZenreVex.Model;
+
+namespace ZenreVex.DataView.HandList
+{
+    public class HandGrouped
+    {
+        public ZenreVex.ParseAndProcess.Hand Hand;
+        public FilterGroup Group;
+    }
+}

@@ -1,0 +1,8 @@
+using System.Windows.Controls;
+
+namespace ZenreVex.DataView.Reports.Header
+{
+    public partial class ReportLastFiltersDialogView : UserControl
+    {
+    }
+}

@@ -1,0 +1,12 @@
+using System.Windows.Controls;
+
+namespace ZenreVex.FilterEditor
+{
+    public partial class AvailableFilterGroupsView : UserControl
+    {
+        public AvailableFilterGroupsView()
+        {
+            this.InitializeComponent();
+        }
+    }
+}

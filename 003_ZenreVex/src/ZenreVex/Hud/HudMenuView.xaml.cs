@@ -1,0 +1,10 @@
+using System.Windows;
+using System.Windows.Controls;
+using Common;
+
+namespace ZenreVex.Hud
+{
+    public class HudMenuView : UserControl
+    {
+    }
+}

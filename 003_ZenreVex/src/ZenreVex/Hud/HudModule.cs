@@ -1,0 +1,19 @@
+using System.Runtime.CompilerServices;
+using Common;
+using ZenreVex.Import;
+using Microsoft.Practices.Prism.Modularity;
+
+namespace ZenreVex.Hud
+{
+    public class HudModule
+    {
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void Initialize()
+        {
+            var findTable = new FindTableDynamic();
+            Workflow.RegisterInstance<IFindTable>(findTable);
+            Workflow.RegisterInstance(new ZoomTablesProvider());
+            Workflow.RegisterInstance(new HudManager(findTable));
+        }
+    }
+}

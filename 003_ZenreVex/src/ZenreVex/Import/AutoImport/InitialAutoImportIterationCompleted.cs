@@ -1,0 +1,7 @@
+using Microsoft.Practices.Prism.Events;
+
+
+namespace ZenreVex.Import
+{
+	public class InitialAutoImportIterationCompleted : CompositePresentationEvent<int> { }
+}

@@ -1,0 +1,9 @@
+using System.Windows.Controls;
+
+
+namespace ZenreVex.Import
+{
+	public partial class ImportProfilesConfigView : UserControl
+	{	
+	}
+}

@@ -1,0 +1,12 @@
+using ObteTia;
+
+namespace ZenreVex
+{
+    public partial class BetaSerialWindow : MaterialWindow
+    {
+        public BetaSerialWindow()
+        {
+            this.InitializeComponent();
+        }
+    }
+}

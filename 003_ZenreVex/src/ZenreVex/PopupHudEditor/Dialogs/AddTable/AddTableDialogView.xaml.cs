@@ -1,0 +1,21 @@
+using Common;
+using Common.Dialogs;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace ZenreVex.PopupHudEditor
+{
+  /// <summary>
+  /// Interaction logic for AddTableDialogView.xaml
+  /// </summary>
+  public partial class AddTableDialogView : UserControl
+  {
+    /// <summary>
+    /// Constructor
+    /// </summary>
+    public AddTableDialogView()
+    {
+      InitializeComponent();
+    }
+  }
+}

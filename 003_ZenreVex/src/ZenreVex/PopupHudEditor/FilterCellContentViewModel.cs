@@ -1,0 +1,34 @@
+using Common;
+using Common.Debugging;
+using Common.Logging;
+using Gurock.SmartInspect;
+using ZenreVex.Common;
+using ZenreVex.Common.DraggableList;
+using ZenreVex.Common.Hud.Primitives;
+using ZenreVex.Common.UndoRedo.Zenmenia;
+using ZenreVex.Model;
+using ZenreVex.PopupHudEditor.HudPrimitives;
+using ZenreVex.Properties;
+using HudElements.PopupHud.HudPrimitives;
+using LogLevel = Gurock.SmartInspect.Level;
+
+namespace ZenreVex.PopupHudEditor
+{
+    public class FilterCellContentViewModel : StatCellContentViewModel<Filter>, IFilterContainer
+    {
+        #region Constructors
+        
+        public FilterCellContentViewModel(StatCellContent<Filter> model, UndoRedoManager undoRedoManager, object parent)
+            : base(model, undoRedoManager, parent)
+        {
+        }
+
+        #endregion
+
+        public int FilterId
+        {
+            get { return EntityId; }
+            set { EntityId = value; }
+        }
+    }
+}

@@ -1,0 +1,8 @@
+namespace ZenreVex.PopupHudEditor
+{
+    public class OverwriteFiltersDialogResult
+    {
+        public bool Overwrite;
+        public bool JustCopy;
+    }
+}

@@ -1,0 +1,6 @@
+namespace ZenreVex.PopupHudEditor
+{
+    public partial class DisplayOptionsView : System.Windows.Controls.UserControl
+    {
+    }
+}

@@ -1,0 +1,257 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Input;
+using Common;
+using ZenreVex.Model;
+using ZenreVex.Common.UndoRedo.Zenmenia;
+using ZenreVex.Common;
+
+
+namespace ZenreVex.PopupHudEditor
+{
+	public partial class StatsTableViewModel : ViewModelBase<StatsTable>, IDropReceiver<PostflopDiagramDragInfo>, IActualSizeObserver, IMultipleFiltersContainer, IMassCloneable, IKeyboardScope
+	{
+		public RelayCommand<StatsTableCellViewModel> InsertFilterCommand
+		{
+			get { return gfu; }
+			set { gfu = value; }
+		}
+
+		public RelayCommand<StatsTableCellViewModel> InsertBadgeCommand
+		{
+			get { return gfv; }
+			set { gfv = value; }
+		}
+
+		public RelayCommand<StatsTableCellViewModel> InsertExpressionStatCommand
+		{
+			get { return gfw; }
+			set { gfw = value; }
+		}
+
+		public RelayCommand<StatsTableCellViewModel> CloneCommand
+		{
+			get { return gfx; }
+			set { gfx = value; }
+		}
+
+		public RelayCommand<StatsTableCellViewModel> CloneAndReplaceCommand
+		{
+			get { return gfy; }
+			set { gfy = value; }
+		}
+
+		public RelayCommand<StatsTableCellViewModel> EditCommand
+		{
+			get { return gfz; }
+			set { gfz = value; }
+		}
+
+		public ICommand AddPostflopDiagramCommand
+		{
+			get { return gga; }
+			set { gga = value; }
+		}
+
+		public RelayCommand<StatsTableCellViewModel> AddNotesIconCommand
+		{
+			get { return ggb; }
+			set { ggb = value; }
+		}
+
+		public RelayCommand<StatsTableCellViewModel> AddNicknameCommand
+		{
+			get { return ggc; }
+			set { ggc = value; }
+		}
+
+		public RelayCommand<StatsTableCellViewModel> AddCashWinRateCommand
+		{
+			get { return ggd; }
+			set { ggd = value; }
+		}
+
+		public RelayCommand<StatsTableCellViewModel> AddHandsCounterCommand
+		{
+			get { return gge; }
+			set { gge = value; }
+		}
+
+		public ICommand MassCloneCommand => new RelayCommand(MassCloneExecute, CanMassCloneExecute);
+
+		private void InitCommands()
+		{
+			CloneAndReplaceCommand = new RelayCommand<StatsTableCellViewModel>(observation => { }, observation => false);
+			AddNotesIconCommand = new RelayCommand<StatsTableCellViewModel>(cell => cell.SetContent(new NotesContentViewModel(new NotesContentMemento(), UndoRedoManager, cell)));
+			AddNicknameCommand = new RelayCommand<StatsTableCellViewModel>(cell => cell.SetContent(new NicknameContentViewModel(new NicknameContentMemento(), cell)));
+			AddCashWinRateCommand = new RelayCommand<StatsTableCellViewModel>(cell => cell.SetContent(new CashWinTotalsContentViewModel(new CashWinTotalsContentMemento(), cell)));
+			AddHandsCounterCommand = new RelayCommand<StatsTableCellViewModel>(AddHandsCounterExecute, cell => !string.IsNullOrWhiteSpace(cell.Text));
+
+			UnmergeCellsCommand = new RelayCommand(UnmergeCellsExecute, CanUnmergeCellsExecute);
+			CopyCommand = new RelayCommand(CopyExecute, CanCopyExecute);
+			CutCommand = new RelayCommand(CutExecute, CanCutExecute);
+			PasteCommand = new RelayCommand(PasteExecute, CanPasteExecute);
+			CopyStyleCommand = new RelayCommand(CopyStyleExecute, CanCopyStyleExecute);
+			PasteStyleCommand = new RelayCommand(PasteStyleExecute, CanPasteStyleExecute);
+			ClearCommand = new RelayCommand(ClearExecute, CanClearExecute);
+			AddPostflopDiagramCommand = new RelayCommand(AddPostflopDiagramExecute, CanAddPostflopDiagramExecute);
+			CreateFilterCommand = new RelayCommand<StatsTableCellViewModel>(CreateFilterExecute, cell => string.IsNullOrWhiteSpace(cell.Text));
+			CreateBadgeCommand = new RelayCommand<StatsTableCellViewModel>(CreateBadgeExecute, cell => string.IsNullOrWhiteSpace(cell.Text));
+			CreateExpressionStatCommand = new RelayCommand<StatsTableCellViewModel>(CreateExpressionStatExecute, cell => string.IsNullOrWhiteSpace(cell.Text));
+			InsertFilterCommand = new RelayCommand<StatsTableCellViewModel>(InsertFilterExecute, cell => string.IsNullOrWhiteSpace(cell.Text));
+			InsertBadgeCommand = new RelayCommand<StatsTableCellViewModel>(InsertBadgeExecute, cell => string.IsNullOrWhiteSpace(cell.Text));
+			InsertExpressionStatCommand = new RelayCommand<StatsTableCellViewModel>(InsertExpressionStatExecute, cell => string.IsNullOrWhiteSpace(cell.Text));
+			EditCommand = new RelayCommand<StatsTableCellViewModel>(cell => cell.GetEditorFocusHandler()(), cell => cell.GetEditorFocusHandler() != null);
+			CloneCommand = new RelayCommand<StatsTableCellViewModel>(cell => cell.GetCloneFocusHandler()(), cell => cell.GetCloneFocusHandler() != null);
+
+			AddColumnLeftCommand = new RelayCommand(AddColumnLeftExecute, CanAddColumnLeftExecute);
+			AddColumnRightCommand = new RelayCommand(AddColumnRightExecute, CanAddColumnRightExecute);
+			DeleteColumnCommand = new RelayCommand(DeleteColumnExecute, CanDeleteColumnExecute);
+			DeleteColumnsCommand = new RelayCommand(DeleteColumnsExecute, CanDeleteColumnsExecute);
+			AddRowAboveCommand = new RelayCommand(AddRowAboveExecute, CanAddRowAboveExecute);
+			AddRowBelowCommand = new RelayCommand(AddRowBelowExecute, CanAddRowBelowExecute);
+			DeleteRowCommand = new RelayCommand(DeleteRowExecute, CanDeleteRowExecute);
+			DeleteRowsCommand = new RelayCommand(DeleteRowsExecute, CanDeleteRowsExecute);
+			MergeCellsCommand = new RelayCommand(MergeCellsExecute, CanMergeCellsExecute);
+		}
+
+		public void PasteExecute()
+		{
+			var data = Buffer.GetData<CopyStatsTableCellsData>();
+			if (data == null) return;
+
+			using (new UndoTransaction(UndoRedoManager, "PasteExecute"))
+			{
+				PasteCells(data.Cells);
+
+				if (data.ToCut)
+				{
+					var dataCells = new List<StatsTableCellViewModel>();
+
+					foreach (var cell in data.Cells)
+					{
+						var viewModelCell = data.ParentTable.GetCell(cell.Column + data.InitialColumnInParentTable, cell.Row + data.InitialRowInParentTable);
+						if (viewModelCell == null) continue;
+
+						dataCells.Add(viewModelCell);
+					}
+
+					data.ParentTable.ClearCells(dataCells);
+					data.ParentTable.UnmergeCells(dataCells);
+					dataCells.Select(cell => cell.Content).OfType<IHasTemplatableFontOptionsViewModel>().ForEach(viewModel => viewModel.IsDefaultTemplateFont = false);
+					
+					dataCells.ForEach(viewModel => viewModel.OnStyleChanged());
+
+					data.ToCut = false;
+				}
+			}
+		}
+
+		public void InsertFilterExecute(StatsTableCellViewModel cell)
+		{
+			var filter = SearchMultiEntityDialogService.ShowFilterSearchDialog();
+			if (filter == null) return;
+
+			cell.SetContent(new FilterCellContentViewModel(new StatCellContent<Filter>(filter), UndoRedoManager, cell));
+		}
+
+		public void InsertBadgeExecute(StatsTableCellViewModel cell)
+		{
+			var badge = SearchMultiEntityDialogService.ShowSearchDialog<Badge>();
+			if (badge == null) return;
+
+			cell.SetContent(new BadgeCellContentViewModel(new BadgeCellContent(badge), true, cell));
+		}
+
+		public void InsertExpressionStatExecute(StatsTableCellViewModel cell)
+		{
+			var expression = SearchMultiEntityDialogService.ShowSearchDialog<ExpressionStat>();
+			if (expression == null) return;
+
+			cell.SetContent(new ExpressionStatCellContentViewModel(new StatCellContent<ExpressionStat>(expression), UndoRedoManager, cell));
+		}
+
+		public void AddHandsCounterExecute(StatsTableCellViewModel cell)
+		{
+			var filter = SearchMultiEntityDialogService.ShowFilterSearchDialog();
+			if (filter == null) return;
+
+			cell.SetContent(new HandsCounterCellContentViewModel(new HandsCounterCellContent() { FilterId = filter.Id}, UndoRedoManager, cell));
+		}
+
+		public void CreateFilterExecute(StatsTableCellViewModel cell)
+		{
+			var filter = Workflow.Get<Factory<Filter>>().CreateObject();
+			cell.SetContent(new FilterCellContentViewModel(new StatCellContent<Filter>() { EntityId = filter.Id }, UndoRedoManager, cell));
+			ShowEditor(filter);
+		}
+
+		public void CreateBadgeExecute(StatsTableCellViewModel cell)
+		{
+			var badge = Workflow.Get<Factory<Badge>>().CreateObject();
+			cell.SetContent(EditorFactory.GetViewModel(new BadgeCellContent(badge), UndoRedoManager, cell));
+			Workflow.Get<IMultiEntityEditorService<Badge>>().ShowEditor(badge);
+		}
+
+		public void CreateExpressionStatExecute(StatsTableCellViewModel cell)
+		{
+			var standardExpressionStat = Workflow.Get<Factory<ExpressionStat>>().CreateObject();
+			cell.SetContent(EditorFactory.GetViewModel(new StatCellContent<ExpressionStat>(standardExpressionStat), UndoRedoManager, cell));
+			Workflow.Get<IMultiEntityEditorService<ExpressionStat>>().ShowEditor(standardExpressionStat);
+		}
+
+		private void ShowEditor<T>(T entity) where T : MultiEntity
+		{
+			Workflow.Get<IMultiEntityEditorService<T>>().ShowEditor(entity);
+		}
+
+		public void AddPostflopDiagramExecute()
+		{
+			var dragInfo = ConfigPopupHudEditor.I.LastPostflopDiagramInfo.CloneByProto();
+			dragInfo.DropColumn = FocusedCell.Column;
+			dragInfo.DropRow = FocusedCell.Row;
+			Receive(dragInfo);
+		}
+
+		public void PasteStyleExecute()
+		{
+			using (new UndoTransaction(UndoRedoManager, "PasteStyle"))
+			{
+				var style = Buffer.GetData<CellStyle>();
+				if (style == null) return;
+
+				var selectedCell = SelectedCells.Where(cell => cell.IsLoadedAndDisplayed);
+				
+
+				foreach (var item in selectedCell)
+				{
+					item.ApplyStyle(style.CloneByProto());
+				}
+			}
+		}
+
+		public void CopyStyleExecute()
+		{
+			Buffer.SetData(new ObjectCopierProto().Clone(FocusedCell.GetStyle()));
+		}
+
+		public void DeleteColumnExecute()
+		{
+			int column, row;
+			StatsTableCellViewModel cell;
+
+			column = FocusedCell.Column;
+			row = FocusedCell.Row;
+
+			DeleteColumn(FocusedCell.Column);
+
+			cell = GetCell(column, row);
+			if (cell == null)
+				cell = GetCell(column - 1, row);
+
+			if (cell == null) return;
+
+			cell.IsFocused = true;
+		}
+	}
+}

@@ -1,0 +1,8 @@
+using System.Windows.Controls;
+
+namespace ZenreVex.Replayer
+{
+	public partial class ReplayerNavigationView : UserControl
+	{
+	}
+}

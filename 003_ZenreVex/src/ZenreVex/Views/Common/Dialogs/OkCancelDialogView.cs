@@ -1,0 +1,8 @@
+using ObteTia.Commands;
+
+namespace ZenreVex.Common
+{
+    public class OkCancelDialogView : DialogView
+    {
+    }
+}

@@ -1,0 +1,57 @@
+using System;
+using System.Collections.Generic;
+using ZenreVex.Poker;
+
+namespace ZenreVex.Common
+{
+    [AttributeUsage(AttributeTargets.Property | AttributeTargets.Field)]
+    public class ClassNameAttribute : System.Attribute
+    {
+        public string Value { get; private set; }
+    }
+
+    [AttributeUsage(AttributeTargets.Property | AttributeTargets.Field)]
+    public class AbbreviationAttribute : System.Attribute
+    {
+        public string Value { get; private set; }
+    }
+
+    [AttributeUsage(AttributeTargets.Property | AttributeTargets.Field)]
+    public class NameAttribute : System.Attribute
+    {
+        public string Value { get; private set; }
+    }
+
+    [AttributeUsage(AttributeTargets.Property | AttributeTargets.Field)]
+    public class HyperlinkAttribute : System.Attribute
+    {
+        public string Value { get; private set; }
+    }
+
+    [AttributeUsage(AttributeTargets.Property | AttributeTargets.Field)]
+    public class SupportedAttribute : System.Attribute
+    {
+    }
+
+    [AttributeUsage(AttributeTargets.Property | AttributeTargets.Field)]
+    public class OwnInjectionAttribute : System.Attribute
+    {
+    }
+
+    [AttributeUsage(AttributeTargets.Property | AttributeTargets.Field)]
+    public class RoomsPriorityAttribute : System.Attribute
+    {
+        public RoomsPriority Value { get; private set; }
+    }
+
+    [AttributeUsage(AttributeTargets.Property | AttributeTargets.Field)]
+    public class HhConvertersAttribute : System.Attribute
+    {
+        public readonly List<HhConverters> Converters = new List<HhConverters>();
+    }
+
+    public class SideSoftwareAttribute : System.Attribute
+    {
+        public readonly List<Hud.SideSoftware> SideSoftwares = new List<Hud.SideSoftware>();
+    }
+}

@@ -1,0 +1,12 @@
+using System.Windows;
+using System.Windows.Controls;
+
+namespace ZenreVex.DataView
+{
+    /// <summary>
+    /// Interaction logic for ReportFilterDialogView.xaml
+    /// </summary>
+    public partial class ReportFilterDialogView : UserControl
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace ZenreVex.DataView {
+	using System.Windows.Controls;
+
+	/// <summary>
+	/// Interaction logic for ReportHandDataFilterGeneralView.xaml
+	/// </summary>
+	public partial class ReportHandDataFilterGeneralView : UserControl {
+	}
+}

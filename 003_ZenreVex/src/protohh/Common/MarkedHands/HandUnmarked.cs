@@ -1,0 +1,9 @@
+using ZenreVex.ParseAndProcess;
+using Microsoft.Practices.Prism.Events;
+
+namespace ZenreVex.MarkedHands
+{
+	public class HandUnmarked : CompositePresentationEvent<Hand>
+	{
+	}
+}

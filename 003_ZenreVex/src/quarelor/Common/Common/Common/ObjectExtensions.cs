@@ -1,0 +1,9 @@
+using Common;
+
+namespace ZenreVex.Common
+{
+  public class ObjectExtensions
+  {
+
+  }
+}

@@ -1,0 +1,10 @@
+using ZenreVex.Poker.Entities;
+
+namespace ZenreVex.DataView.Services
+{
+	public class WeightedPreflopCell
+	{
+		public double Weight;
+		public PreflopRangeCellHoldem Cell;
+	}
+}
