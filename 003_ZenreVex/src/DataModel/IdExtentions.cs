@@ -1,6 +1,5 @@
 using ZenreVex.Model;
 using ZenreVex.Poker;
-using ZenreVex.StatCalc;
 using System.Runtime.CompilerServices;
 
 namespace ZenreVex.DataModel

@@ -2,20 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using ZenreVex.Common;
-using ZenreVex.Model.Collections;
-using ZenreVex.Model.Hud;
-using ZenreVex.Model.Hud.Appearance.Column;
-using ZenreVex.Model.Hud.Appearance.Mouse;
-using ZenreVex.Model.Hud.Appearance.Text;
-using ZenreVex.Model.Hud.Session;
-using ZenreVex.Model.Hud.Utils;
 using ZenreVex.Model.Interfaces;
-using ZenreVex.Model.Stats;
-using ZenreVex.Model.Stats.StatInfo;
 using JetBrains.Annotations;
 using ProtoBuf;
 using ZenreVex.Model.Helpers;
-using StatInfo = ZenreVex.Model.Stats.StatInfo.StatInfo;
 
 namespace ZenreVex.Model {
 	[ProtoContract]

@@ -1,9 +1,7 @@
 using System;
 using System.Linq;
 using Common;
-using ZenreVex.ClientOptions;
 using ZenreVex.FilterEditor;
-using Hand2NoteEventsSpecification;
 using ProtoBuf;
 
 namespace ZenreVex.Model

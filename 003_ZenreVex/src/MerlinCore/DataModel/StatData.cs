@@ -4,10 +4,8 @@ using System.Linq;
 using ClientServerCommon.Helpers;
 using Common;
 using ZenreVex.Common;
-using ZenreVex.DataModel.ViewModels;
 using ZenreVex.Model;
 using ZenreVex.Poker;
-using ZenreVex.Post;
 using ProtoBuf;
 
 namespace ZenreVex.DataModel

@@ -2,15 +2,10 @@ using System;
 using System.Linq;
 using Common;
 using ZenreVex.Poker;
-using ZenreVex.StatCalculation;
 using ProtoBuf;
 using ZenreVex.DataView;
-using ZenreVex.StatCalculation.StatisticCalculations;
-using ZenreVex.Store;
 using ZenreVex.Common;
-using PropertyChanged;
 using ZenreVex.ParseAndProcess;
-using Centipede.Core;
 
 namespace ZenreVex.DataModel
 {
@@ -91,7 +86,7 @@ namespace ZenreVex.DataModel
             CasesOppsNextData data = Datas.FirstOrDefault(x => x.Id == id);
 
             if (data == null)
-                return null;
+                return default;
 
             return data.CaseOpps;
         }

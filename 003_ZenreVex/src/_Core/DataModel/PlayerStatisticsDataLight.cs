@@ -1,11 +1,7 @@
 using ZenreVex.Poker;
-using ZenreVex.StatCalculation;
 using ProtoBuf;
 using ZenreVex.DataView;
-using ZenreVex.StatCalculation.StatisticCalculations;
-using ZenreVex.Store;
 using ZenreVex.Common;
-using PropertyChanged;
 
 namespace ZenreVex.DataModel
 {

@@ -1,7 +1,6 @@
 using System;
 using Common;
 using ZenreVex.Poker;
-using ZenreVex.StatCalculation;
 using ProtoBuf;
 using ZenreVex.DataView;
 

@@ -1,6 +1,5 @@
 using ZenreVex.Common;
 using ZenreVex.Model.Interfaces;
-using PokerPopups.HandDatabaseDataSet;
 using ProtoBuf;
 using System.Collections.Generic;
 using System.Windows;

@@ -5,7 +5,6 @@ using System.Runtime.CompilerServices;
 using Common;
 using Gurock.SmartInspect;
 using ZenreVex.Common;
-using ZenreVex.Handlers.WorkersHandlers;
 using ZenreVex.Model;
 using ProtoBuf;
 

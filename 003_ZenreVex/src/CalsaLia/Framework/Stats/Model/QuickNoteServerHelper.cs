@@ -4,7 +4,6 @@ using System.Runtime.CompilerServices;
 using Common.Json;
 using DbCommon;
 using ZenreVex.Common;
-using ZenreVex.ViewModel.HandHistoryWindow;
 using Newtonsoft.Json;
 using Npgsql;
 using ProtoBuf;

@@ -14,7 +14,6 @@ using ZenreVex.Model.Interfaces;
 using ZenreVex.Poker;
 using ZenreVex.Properties;
 using System.Windows.Controls;
-using ZenreVex.Config.BetSizingItems;
 
 namespace ZenreVex.Model
 {

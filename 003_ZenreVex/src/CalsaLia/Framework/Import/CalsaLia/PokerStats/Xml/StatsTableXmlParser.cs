@@ -1,11 +1,7 @@
 using System.Drawing.Drawing2D;
 using System.Runtime.CompilerServices;
-using DbCommon;
 using ZenreVex.Common;
-using ZenreVex.Multitabling.NewMultitabling;
-using ZenreVex.ViewModel.StatisticsWindow;
 using ProtoBuf;
-using HorizontalAlignment = ZenreVex.Common.HorizontalAlignment;
 
 namespace ZenreVex.Model
 {
