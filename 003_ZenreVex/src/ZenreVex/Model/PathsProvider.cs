@@ -3,6 +3,11 @@ using System.Collections.Generic;
 using Common;
 using ZenreVex.Config;
 using ZenreVex.Common;
+using BaseFilter = ZenreVex.Model.Filter;
+using Note = ZenreVex.DataModel.PlayerNotes;
+using ExpressionStats = ZenreVex.Model.ExpressionStat;
+using RangeReport = ZenreVex.RangeResearch.RangeReport;
+using Alias = ZenreVex.Model.PlayerAlias;
 
 namespace ZenreVex.Model
 {
