@@ -11,7 +11,7 @@ namespace ZenreVex.Model
 {
 	[Serializable]
 	[ProtoContract]
-	public class ColorRange
+	public partial class ColorRange
 	{
 		[ProtoMember(1)]
 		public Range Range;

@@ -4,7 +4,7 @@ using ZenreVex.Poker.Entities;
 
 namespace ZenreVex.DataModel
 {
-    public class PreflopCellHandsCountInfo
+    public partial class PreflopCellHandsCountInfo
     {
         public int HandsCount;
         public PreflopRangeCellHoldem Cell;

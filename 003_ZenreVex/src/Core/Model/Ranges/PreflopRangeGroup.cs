@@ -4,7 +4,7 @@ using System;
 namespace ZenreVex.Model
 {
     [ProtoContract]
-    public class PreflopRangeGroup
+    public partial class PreflopRangeGroup
 	{
 		[ProtoMember(1)] public bool[] PreflopRange;
 		[ProtoMember(3)] public string Name;

@@ -1,0 +1,39 @@
+using System.Collections.Generic;
+using ZenreVex.DataView;
+
+namespace ZenreVex.Poker.Entities
+{
+    public partial class PreflopRangeCellHoldem
+    {
+        const string Ranks = "AKQJT98765432";
+
+        /// <summary>
+        /// A cell of the 13x13 holdem grid: row/column are ranks from the ace; above the diagonal suited, below offsuit.
+        /// </summary>
+        public PreflopRangeCellHoldem(byte cellNmb)
+        {
+            this.cellNmb = cellNmb;
+            row = cellNmb / 13;
+            col = cellNmb % 13;
+            isPair = row == col;
+            isSuit = row < col;
+            isOffsuit = row > col;
+            weight = PreflopDiagramHelper.GetCellWeight(cellNmb);
+
+            char high = Ranks[isOffsuit ? col : row];
+            char low = Ranks[isOffsuit ? row : col];
+            var suits = PreflopDiagramHelper.Suits;
+            possibleHands = new List<string>();
+            for (int i = 0; i < suits.Count; i++)
+            {
+                for (int j = 0; j < suits.Count; j++)
+                {
+                    if ((isPair && j <= i) || (isSuit && i != j) || (isOffsuit && i == j))
+                        continue;
+
+                    possibleHands.Add($"{high}{suits[i]}{low}{suits[j]}");
+                }
+            }
+        }
+    }
+}
