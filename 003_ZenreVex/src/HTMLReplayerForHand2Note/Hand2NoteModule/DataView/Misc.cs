@@ -3,12 +3,10 @@ using ZenreVex.DataView.Reports;
 namespace ZenreVex.DataView
 {
     using System;
-    using ZenreVex.View;
     using System.Collections.Generic;
     using ZenreVex.Model;
     using ZenreVex.Database;
     using ZenreVex.DataView.Services;
-    using ZenreVex.Common.IppoolCopy;
     using ZenreVex.ParseAndProcess;
     using ZenreVex.Hud;
 

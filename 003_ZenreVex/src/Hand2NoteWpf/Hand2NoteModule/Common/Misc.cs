@@ -4,10 +4,7 @@ namespace ZenreVex.Common
 {
     using System;
     using System.Windows;
-    using ZenreVex.View;
     using ZenreVex.Common.UndoRedo.Zenmenia;
-    using ZenreVex.ParseAndProcess.HandHtmlImport;
-    using ZenreVex.Common.IppoolCopy;
     using System.Dynamic;
     public enum Languages
     {
@@ -62,6 +59,6 @@ namespace ZenreVex.Common
     public interface IMultiEntityDialogService
     {
         T ShowSearchDialog<T>() where T : MultiEntity;
-        String ShowNewNameDialog<T>(String initialName);
+        string ShowNewNameDialog<T>(string initialName);
     }
 }

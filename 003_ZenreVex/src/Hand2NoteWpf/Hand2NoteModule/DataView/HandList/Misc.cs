@@ -3,8 +3,6 @@ using ZenreVex.Poker;
 #pragma warning disable 1591
 namespace ZenreVex.DataView.HandList
 {
-    using ZenreVex.ContextMenu;
-    using ZenreVex.View;
     using ZenreVex.DataModel;
     using ZenreVex.Model;
 
@@ -12,9 +10,6 @@ namespace ZenreVex.DataView.HandList
     using ZenreVex.Common;
 
     using Common;
-    using DataView.Filter;
-    using ZenreVex.Common.IppoolCopy;
-    using ZenreVex.DataView.HandList.DuplicatingLogics;
     using ZenreVex.DataView;
     public interface IFocusedPlayerProvider
     {
