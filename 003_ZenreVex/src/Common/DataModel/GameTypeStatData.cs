@@ -5,7 +5,7 @@ using System.Collections.Generic;
 namespace ZenreVex.DataModel
 {
     [ProtoContract]
-    public class GameTypeStatData
+    public partial class GameTypeStatData
     {
         [ProtoMember(1)]
         public Dictionary<ushort, StatData> FiltersData;

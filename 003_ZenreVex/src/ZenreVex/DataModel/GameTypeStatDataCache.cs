@@ -3,7 +3,7 @@ using System.Runtime.CompilerServices;
 
 namespace ZenreVex.DataModel
 {
-    public class GameTypeStatDataCache : global::Common.KeyValueCache<int, GameTypeStatData>
+    public partial class GameTypeStatDataCache : global::Common.KeyValueCache<int, GameTypeStatData>
     {
         private PlayersStatisticsData psd;
 

@@ -382,7 +382,7 @@ namespace ZenreVex.DataModel
 	}
 
 	[ProtoContract]
-	public class PlayerReportData
+	public partial class PlayerReportData
 	{
 		[ProtoMember(1)]
 		public SortedSet<ReportHandData> CashDatas;

@@ -10,7 +10,7 @@ using ZenreVex.Common;
 namespace ZenreVex.DataModel
 {
     [ProtoContract]
-    public class PlayersStatisticsData
+    public partial class PlayersStatisticsData
     {
         [ProtoMember(1)]
         public NicknameRoom Player { get; set; }

@@ -119,7 +119,7 @@ namespace ZenreVex.DataModel
 		}
 	}
 	[ProtoContract]
-	public class PlayerWinningsSummary
+	public partial class PlayerWinningsSummary
 	{
 		[ProtoMember(1)]
 		public PlayerStatisticsWinData CashWinData
@@ -174,7 +174,7 @@ namespace ZenreVex.DataModel
 		}
 	}
 	[ProtoContract]
-	public class PlayerTournamentSummaries
+	public partial class PlayerTournamentSummaries
 	{
 		[ProtoMember(1)]
 		public Dictionary<int, PlayerTournamentSummary> Summaries;
