@@ -1,7 +1,6 @@
 using System.Security.Cryptography;
 using Common;
 using ProtoBuf;
-using Common.AiSupplementory;
 
 namespace ClientServerCommon {
 	/// <summary>Packet type enumeration.</summary>

@@ -6,7 +6,7 @@ using Common;
 
 namespace ClientServerCommon
 {
-    public class MessageSenderClient
+    public partial class MessageSenderClient
     {
         private byte[] _key;
         private byte[] _iv;

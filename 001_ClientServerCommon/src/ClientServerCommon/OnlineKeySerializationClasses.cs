@@ -8,7 +8,7 @@ using ProtoBuf;
 namespace ClientServerCommon
 {
     [ProtoContract]
-    public class PurchasedPacksInfo
+    public partial class PurchasedPacksInfo
     {
         [ProtoMember(1)]
         public List<string> PurchasedPacksIds;

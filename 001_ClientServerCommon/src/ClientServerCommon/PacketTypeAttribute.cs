@@ -3,7 +3,7 @@ using System;
 namespace ClientServerCommon
 {
     [AttributeUsage(AttributeTargets.Class)]
-    public class PacketTypeAttribute : Attribute
+    public partial class PacketTypeAttribute : Attribute
     {
         public PacketTypes PacketType { get; set; }
 

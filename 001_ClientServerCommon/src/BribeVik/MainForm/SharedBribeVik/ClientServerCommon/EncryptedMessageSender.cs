@@ -10,7 +10,7 @@ using Gurock.SmartInspect;
 
 namespace ClientServerCommon
 {
-    public class EncryptedMessageSender : IEncryptedMessageSender
+    public partial class EncryptedMessageSender : IEncryptedMessageSender
     {
         private ClientPacketHeader _header;
         private readonly MessageSenderClient _messageSenderClient;

@@ -40,7 +40,7 @@ namespace ClientServerCommon
             if (data == null) throw new ArgumentNullException("data");
             if (key == null) throw new ArgumentNullException("key");
 
-            ProtoBuf.Serializer.NonGeneric.TryDeserializeWithLengthPrefix(new MemoryStream(Decrypt(data, key, iv)), PrefixStyle.Base128, new ProtoBuf.Serializer.TypeResolver(TypeIdHelper.GetType), out output);
+            ProtoBuf.Serializer.NonGeneric.TryDeserializeWithLengthPrefix(new MemoryStream(Decrypt(data, key, iv)), PrefixStyle.Base128, new ProtoBuf.TypeResolver(TypeIdHelper.GetType), out output);
 
             return output;
         }

@@ -1,0 +1,10 @@
+namespace ClientServerCommon
+{
+    public partial class PacketTypeAttribute
+    {
+        public PacketTypeAttribute(PacketTypes packetType)
+        {
+            PacketType = packetType;
+        }
+    }
+}

@@ -1,0 +1,20 @@
+using System;
+
+namespace Common
+{
+    /// <summary>An <see cref="IItemLoader{TKey,TValue}"/> that calls a function.</summary>
+    public class ItemLoaderLambda<TKey, TValue> : IItemLoader<TKey, TValue>
+    {
+        private readonly Func<TKey, TValue> _load;
+
+        public ItemLoaderLambda(Func<TKey, TValue> load)
+        {
+            _load = load ?? throw new ArgumentNullException(nameof(load));
+        }
+
+        public TValue LoadItem(TKey key)
+        {
+            return _load(key);
+        }
+    }
+}

@@ -1,0 +1,50 @@
+using System;
+using System.IO;
+
+namespace Common
+{
+    /// <summary>Length-prefixed blocks on a stream: a 4-byte little-endian length, then the bytes.</summary>
+    public static class StreamExtensions
+    {
+        public static void WriteWithLengthPrefix(this Stream stream, byte[] data)
+        {
+            stream.Write(BitConverter.GetBytes(data.Length), 0, 4);
+            stream.Write(data, 0, data.Length);
+            stream.Flush();
+        }
+
+        public static int ReadLengthPrefix(this Stream stream)
+        {
+            var prefix = new byte[4];
+            int read = 0;
+            while (read < prefix.Length)
+            {
+                int length = stream.Read(prefix, read, prefix.Length - read);
+                if (length == 0)
+                    throw new EndOfStreamException("The stream ended inside a length prefix");
+                read += length;
+            }
+
+            return BitConverter.ToInt32(prefix, 0);
+        }
+
+        /// <summary>Reads the stream to its end, <paramref name="chunkSize"/> bytes at a time; more than
+        /// <paramref name="maxLength"/> bytes is an error.</summary>
+        public static byte[] ReadBytesByChunks(this Stream stream, int chunkSize, int maxLength)
+        {
+            using (var result = new MemoryStream())
+            {
+                var buffer = new byte[Math.Max(1, chunkSize)];
+                int length;
+                while ((length = stream.Read(buffer, 0, buffer.Length)) > 0)
+                {
+                    if (result.Length + length > maxLength)
+                        throw new InvalidDataException("More than " + maxLength + " bytes in the stream");
+                    result.Write(buffer, 0, length);
+                }
+
+                return result.ToArray();
+            }
+        }
+    }
+}
