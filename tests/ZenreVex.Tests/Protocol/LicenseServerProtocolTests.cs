@@ -1,0 +1,74 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using ClientServerCommon;
+using Gurock.SmartInspect;
+using LicenseServerStandIn;
+using Xunit;
+
+namespace ZenreVex.Tests.Protocol
+{
+	/// <summary>ClientServerCommon's client against the licence server stand-in, started on a free loopback port.</summary>
+	public class LicenseServerProtocolTests : IDisposable
+	{
+		private readonly string _folder = Directory.CreateTempSubdirectory("standin").FullName;
+		private readonly LicenseServer _server;
+
+		public LicenseServerProtocolTests()
+		{
+			File.WriteAllText(Path.Combine(_folder, "standin.json"),
+				"{ \"VersionInfo\": { \"CurrentVersion\": \"7.1.2.3\", \"IsRequired\": true } }");
+			_server = new LicenseServer(0, 0, _folder);
+			_server.Start();
+		}
+
+		public void Dispose()
+		{
+			_server.Dispose();
+			Directory.Delete(_folder, true);
+		}
+
+		private static EncryptedMessageSender Sender(int port)
+		{
+			return new EncryptedMessageSender(new MessageSenderClient("127.0.0.1", port, 10000),
+				new Session(new SmartInspect("ZenreVex.Tests"), "Network"),
+				new ClientPacketHeader("fingerprint", null, null, "host", new List<string>()), null);
+		}
+
+		[Fact]
+		public void KeyExchangeThenVersionInfoFromServerSettings()
+		{
+			var sender = Sender(_server.Port);
+
+			Assert.True(sender.RequestKey());
+			VersionInfo info = sender.Request(new VersionInfoRequest { CurrentClientVersion = "1.0.0.0" });
+
+			Assert.Equal("7.1.2.3", info.CurrentVersion);
+			Assert.True(info.IsRequired);
+		}
+
+		[Fact]
+		public void TrialInfoDecryptedWithClientKeyIsInactive()
+		{
+			var sender = Sender(_server.Port);
+			sender.RequestKey();
+
+			TrialInfoAnswer answer = sender.Request(new TrialInfoRequest());
+
+			Assert.False(answer.TrialInfo(sender.Decryptor).IsActive);
+		}
+
+		[Fact]
+		public void KeyRequestToPortWithoutServerFails()
+		{
+			var listener = new TcpListener(IPAddress.Loopback, 0);
+			listener.Start();
+			int port = ((IPEndPoint) listener.LocalEndpoint).Port;
+			listener.Stop();
+
+			Assert.False(Sender(port).RequestKey());
+		}
+	}
+}
