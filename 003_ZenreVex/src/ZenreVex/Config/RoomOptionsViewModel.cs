@@ -10,7 +10,6 @@ using ZenreVex.Model;
 using ZenreVex.ParseAndProcess;
 using ZenreVex.Poker;
 using HandEvaluator;
-using Microsoft.Practices.Prism.Commands;
 
 namespace ZenreVex.Config
 {

@@ -1,7 +1,6 @@
 using System.Runtime.CompilerServices;
 using Common;
 using ZenreVex.Import;
-using Microsoft.Practices.Prism.Modularity;
 
 namespace ZenreVex.Hud
 {

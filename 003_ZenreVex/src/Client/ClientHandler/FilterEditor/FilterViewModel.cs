@@ -6,7 +6,6 @@ using ZenreVex.Common;
 using ZenreVex.Common.Licensing;
 using ZenreVex.Common.UndoRedo.Zenmenia;
 using ZenreVex.Model;
-using Microsoft.Practices.Prism.Commands;
 
 namespace ZenreVex.FilterEditor
 {

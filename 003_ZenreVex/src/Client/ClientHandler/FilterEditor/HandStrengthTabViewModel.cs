@@ -4,7 +4,6 @@ using Common;
 using ZenreVex.Common;
 using ZenreVex.Common.UndoRedo.Zenmenia;
 using ZenreVex.Model;
-using Microsoft.Practices.Prism.Commands;
 
 namespace ZenreVex.FilterEditor
 {

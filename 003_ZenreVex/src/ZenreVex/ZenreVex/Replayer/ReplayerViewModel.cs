@@ -5,7 +5,6 @@ namespace ZenreVex.Replayer
     using Config;
     using Database;
     using Gurock.SmartInspect;
-    using Microsoft.Practices.Prism.Regions;
     using NameMaker;
     using Newtonsoft.Json;
     using Newtonsoft.Json.Linq;
