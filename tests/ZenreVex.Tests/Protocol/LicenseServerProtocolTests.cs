@@ -61,6 +61,18 @@ namespace ZenreVex.Tests.Protocol
 		}
 
 		[Fact]
+		public void LicenseInfoDecodesToInactiveSubscriptionWithoutPacks()
+		{
+			var sender = Sender(_server.Port);
+			sender.RequestKey();
+
+			LicenseInfoAnswer answer = sender.Request(new LicenseInfoRequest());
+
+			Assert.False(answer.SubscriptionInfo(sender.Decryptor).IsActive);
+			Assert.Empty(answer.PurchasedPacksInfo(sender.Decryptor).GetActivePacksIds());
+		}
+
+		[Fact]
 		public void KeyRequestToPortWithoutServerFails()
 		{
 			var listener = new TcpListener(IPAddress.Loopback, 0);
