@@ -9,7 +9,7 @@ namespace Common
 
         public ItemLoaderLambda(Func<TKey, TValue> load)
         {
-            _load = load ?? throw new ArgumentNullException(nameof(load));
+            _load = load;
         }
 
         public TValue LoadItem(TKey key)

@@ -1,4 +1,3 @@
-using System;
 using Gurock.SmartInspect;
 using Microsoft.ApplicationInsights;
 
@@ -15,7 +14,7 @@ namespace ClientServerCommon
         public EncryptedMessageSender(MessageSenderClient messageSenderClient, Session session, ClientPacketHeader header,
             TelemetryClient telemetryClient)
         {
-            _messageSenderClient = messageSenderClient ?? throw new ArgumentNullException(nameof(messageSenderClient));
+            _messageSenderClient = messageSenderClient;
             _session = session;
             _header = header;
             _telemetryClient = telemetryClient;
