@@ -1,0 +1,7 @@
+namespace Common
+{
+    public interface ICloneable<T>
+    {
+        T Clone();
+    }
+}

@@ -1,0 +1,7 @@
+namespace Common
+{
+    public interface IHasId
+    {
+        int Id { get; set; }
+    }
+}

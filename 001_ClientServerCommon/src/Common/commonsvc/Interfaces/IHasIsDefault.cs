@@ -1,0 +1,8 @@
+namespace Common
+{
+    /// <summary>An object that can tell whether it holds its default values.</summary>
+    public interface IHasIsDefault
+    {
+        bool IsDefault();
+    }
+}
