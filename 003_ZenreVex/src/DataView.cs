@@ -6,7 +6,7 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Media;
 using Common;
-using Common.Workflow;
+using static Common.Workflow;
 using ZenreVex.Common;
 using ZenreVex.Config;
 using ZenreVex.Model;

@@ -15,7 +15,7 @@ using ZenreVex.Properties;
 using System.Windows.Data;
 
 using Common;
-using Common.Workflow;
+using static Common.Workflow;
 using Common.CompositeEvents;
 
 namespace ZenreVex.DataView

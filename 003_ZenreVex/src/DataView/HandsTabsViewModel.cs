@@ -7,7 +7,7 @@ using ZenreVex.DataView.HandList;
 using ZenreVex.Properties;
 
 using Common;
-using Common.Workflow;
+using static Common.Workflow;
 using Common.CompositeEvents;
 
 namespace ZenreVex.DataView

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Common;
 using Common.CompositeEvents;
-using Common.Workflow;
+using static Common.Workflow;
 using ZenreVex.Config;
 using ZenreVex.Poker;
 using Microsoft.Practices.Prism.Events;

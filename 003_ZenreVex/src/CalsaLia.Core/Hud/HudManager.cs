@@ -4,7 +4,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Threading;
 using Common;
-using Common.Workflow;
+using static Common.Workflow;
 using Gurock.SmartInspect;
 using ZenreVex.Common;
 using ZenreVex.Database;

@@ -10,7 +10,7 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Threading;
 using Common;
-using Common.Workflow;
+using static Common.Workflow;
 
 namespace ZenreVex.Database
 {

@@ -3,7 +3,7 @@ namespace ZenreVex.DataView
 	using System.Collections.Generic;
 	using System.Linq;
 	using Common;
-	using Common.Workflow;
+	using static global::Common.Workflow;
 	using Config;
 	using ZenreVex.Import;
 	using ZenreVex.Poker;

@@ -7,7 +7,7 @@ using ZenreVex.Config;
 using ZenreVex.Import;
 using ZenreVex.MainApplication.MainWindow;
 using ZenreVex.Telemetry;
-using static Common.Workflow.EventAggregator;
+using static Common.Workflow;
 
 namespace ZenreVex.Common
 {

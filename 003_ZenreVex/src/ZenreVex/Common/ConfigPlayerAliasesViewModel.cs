@@ -5,7 +5,7 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Windows.Input;
 using Common;
-using Common.Workflow;
+using static Common.Workflow;
 using ZenreVex.Model;
 
 namespace ZenreVex.Common

@@ -1,5 +1,5 @@
 using Common;
-using Common.Workflow;
+using static Common.Workflow;
 using ZenreVex.Import;
 using ZenreVex.ParseAndProcess;
 using ZenreVex.Poker;

@@ -1,4 +1,4 @@
-using Common.Workflow;
+using static Common.Workflow;
 using ZenreVex.DataModel;
 using ZenreVex.DataView;
 using ZenreVex.Model;

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using Common;
-using Common.Workflow;
+using static Common.Workflow;
 using ZenreVex.Database;
 using ZenreVex.Import.Entities;
 using Npgsql;

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Common;
-using Common.Workflow;
+using static Common.Workflow;
 
 namespace ZenreVex.Common
 {

@@ -3,7 +3,7 @@ using System;
 using System.Text;
 using System.Windows;
 using ZenreVex.DataView;
-using Common.Workflow;
+using static Common.Workflow;
 using Common.MvvmEx;
 using System.Windows.Controls;
 using Common;

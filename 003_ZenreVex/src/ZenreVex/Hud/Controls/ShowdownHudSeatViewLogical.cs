@@ -8,7 +8,7 @@ using ZenreVex.Hud.Entities;
 using ZenreVex.Hud.Helpers;
 using ZenreVex.ViewModel.Hud;
 using Common;
-using Common.Workflow;
+using static Common.Workflow;
 using static ZenreVex.Hud.Controls.ShowdownViewHelper;
 
 namespace ZenreVex.Hud.Controls

@@ -5,7 +5,7 @@ using System.Linq;
 using System.Windows.Input;
 
 using Common;
-using Common.Workflow;
+using static Common.Workflow;
 
 using ZenreVex.Common;
 using ZenreVex.Common.UndoRedo.Zenmenia;

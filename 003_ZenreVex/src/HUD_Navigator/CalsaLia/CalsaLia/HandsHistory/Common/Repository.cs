@@ -4,7 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using Common;
-using Common.Workflow;
+using static Common.Workflow;
 using Gurock.SmartInspect;
 using ZenreVex.Model;
 
