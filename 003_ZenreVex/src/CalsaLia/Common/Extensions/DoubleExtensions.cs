@@ -4,7 +4,7 @@ using Common;
 
 namespace ZenreVex.Common
 {
-  public static class DoubleExtensions
+  public static partial class DoubleExtensions
   {
     /// <summary>
     /// Gets rounded value.
