@@ -1,7 +1,5 @@
 using ClientServerCommon;
 using Common;
-using Common.Providers;
-using Common.Subscription;
 using ZenreVex.Common;
 using ZenreVex.Common.Cloud;
 using ZenreVex.Common.Providers;

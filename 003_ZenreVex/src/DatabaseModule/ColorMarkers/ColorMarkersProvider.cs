@@ -2,8 +2,6 @@ using System;
 using System.Linq;
 using Common;
 using Common.Annotations;
-using Common.Extensions;
-using Common.Tasks;
 using ZenreVex.Config;
 using ZenreVex.Model;
 using ZenreVex.Poker;

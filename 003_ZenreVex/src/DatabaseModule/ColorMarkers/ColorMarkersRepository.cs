@@ -1,5 +1,4 @@
 using Common;
-using Common.Extensions;
 using Gurock.SmartInspect;
 using ZenreVex.Common;
 using ZenreVex.Model;

@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using Common;
-using Common.Debugging;
 using Gurock.SmartInspect;
 using ZenreVex.Common;
 using ZenreVex.Common.DraggableList;
@@ -9,7 +8,6 @@ using ZenreVex.Common.Hud.Primitives;
 using ZenreVex.Model;
 using ZenreVex.PopupHudEditor.HudPrimitives;
 using ZenreVex.View;
-using Common.Logging;
 using HudElements.PopupHud.HudPrimitives;
 using LogLevel = Gurock.SmartInspect.Level;
 using ZenreVex.Common.UndoRedo.Zenmenia;

@@ -1,6 +1,4 @@
 using Common;
-using Common.Debugging;
-using Common.Logging;
 using Gurock.SmartInspect;
 using ZenreVex.Common;
 using ZenreVex.Common.DraggableList;

@@ -1,6 +1,5 @@
 using System.Windows;
 using Common;
-using Common.Logging;
 using Gurock.SmartInspect;
 using ZenreVex.Common;
 using ZenreVex.Common.Autofac;

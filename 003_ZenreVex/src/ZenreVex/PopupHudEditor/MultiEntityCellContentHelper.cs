@@ -1,5 +1,4 @@
 using Common;
-using Common.Logging;
 using Common.MessageDialog;
 using Gurock.SmartInspect;
 using ZenreVex.Common;

@@ -2,7 +2,6 @@ using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
 using Common;
-using Common.Logging;
 using ZenreVex.Model;
 using ZenreVex.PopupHudEditor;
 

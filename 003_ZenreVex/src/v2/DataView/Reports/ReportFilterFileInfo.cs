@@ -1,6 +1,5 @@
 using System;
 using Common;
-using Common.Json;
 
 namespace ZenreVex.DataView.Reports
 {

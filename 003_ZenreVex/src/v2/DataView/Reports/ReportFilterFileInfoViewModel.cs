@@ -1,5 +1,4 @@
 using Common;
-using Common.Json;
 
 namespace ZenreVex.DataView.Reports
 {

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using Common;
-using Common.Json;
-using Common.Parameters;
 using System.Linq;
 
 namespace ZenreVex.DataView.Reports

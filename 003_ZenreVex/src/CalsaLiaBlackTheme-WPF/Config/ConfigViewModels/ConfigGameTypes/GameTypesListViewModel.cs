@@ -9,7 +9,6 @@ using System.Collections.Generic;
 using System.Windows;
 using ProtoBuf;
 using ZenreVex.Holdem.HandHistories.Objects.Actions;
-using Common.Sql;
 using HandHistories.Objects.Actions;
 
 namespace ZenreVex.Config

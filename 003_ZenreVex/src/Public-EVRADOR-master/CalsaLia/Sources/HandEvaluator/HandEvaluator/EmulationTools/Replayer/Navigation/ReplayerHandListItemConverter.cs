@@ -3,7 +3,6 @@ using ZenreVex.Database;
 using ZenreVex.ParseAndProcess;
 using ZenreVex.Replayer.Helpers;
 using Common;
-using Common.DependencyInjection;
 
 namespace ZenreVex.Replayer
 {

@@ -3,7 +3,6 @@ using Common;
 using ZenreVex.Common;
 using ZenreVex.ParseAndProcess;
 using ZenreVex.Database;
-using Common.DependencyInjection;
 
 namespace ZenreVex.Replayer
 {
