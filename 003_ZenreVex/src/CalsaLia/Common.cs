@@ -7,16 +7,13 @@ using ZenreVex.Poker;
 using Microsoft.Practices.Prism.Events;
 using Common.CompositeEvents;
 using Gurock.SmartInspect;
-using HudBase;
 using System.Diagnostics;
 using System.Threading;
 using System.Runtime.CompilerServices;
 using System.ComponentModel;
 using ClientServerCommon;
-using NotesBase;
 using System.Windows.Media.Effects;
 using ZenreVex.Config;
-using HandEvaluator;
 
 
 

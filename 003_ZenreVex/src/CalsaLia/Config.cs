@@ -6,8 +6,6 @@ using Common;
 using WpfLib;
 using Common.CompositeEvents;
 using ClientServerCommon;
-using HudBase;
-using HandEvaluator;
 using ZenreVex.Poker;
 using ZenreVex.Common;
 using ProtoBuf;

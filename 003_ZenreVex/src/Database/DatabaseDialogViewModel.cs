@@ -1,6 +1,5 @@
 using System.Runtime.CompilerServices;
 using Common;
-using HandEvaluator;
 using ZenreVex.Model;
 using ZenreVex.PopupHudEditor;
 

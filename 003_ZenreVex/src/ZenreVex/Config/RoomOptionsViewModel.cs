@@ -9,7 +9,6 @@ using ZenreVex.Hud;
 using ZenreVex.Model;
 using ZenreVex.ParseAndProcess;
 using ZenreVex.Poker;
-using HandEvaluator;
 using Microsoft.Practices.Prism.Commands;
 
 namespace ZenreVex.Config

@@ -1,4 +1,3 @@
-using NotesBase;
 
 using System;
 

@@ -1,5 +1,4 @@
 using Common;
-using HandHistories.Objects.Hand;
 using ProtoBuf;
 using System.Collections.Generic;
 using System.Linq;

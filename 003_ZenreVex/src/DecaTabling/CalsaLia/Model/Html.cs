@@ -3,7 +3,6 @@ using ZenreVex.Poker;
 using ZenreVex.ViewModel.HandHistoryWindow;
 using ZenreVex.ViewModel.StatisticsWindow;
 using Common;
-using DbCommon;
 using ZenreVex.Common;
 using ZenreVex.Common.Tab;
 using ZenreVex.Enums;

@@ -32,9 +32,6 @@ using ZenreVex.DataView.HandList;
 using ZenreVex.DataView.HandList.DuplicatingLogics;
 using ClientServerCommon;
 using ZenreVex.Common.UndoRedo.Zenmenia;
-using HandEvaluator.CadrsLocator;
-using HandEvaluator;
-using HandEvaluator.Deck;
 using Gurock.SmartInspect;
 
 #pragma warning disable 1591

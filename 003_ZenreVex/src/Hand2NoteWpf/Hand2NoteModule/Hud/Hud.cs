@@ -15,7 +15,6 @@ using ZenreVex.DataModel.ComputedInfo;
 using ZenreVex.ParseAndProcess;
 using ZenreVex.PopupHudEditor;
 using ZenreVex.Importer;
-using HandEvaluator.CadrsLocator;
 using ClientServerCommon;
 using System.Windows.Interop;
 #pragma warning disable 1591

@@ -8,7 +8,6 @@ using ZenreVex.Common.UndoRedo.Zenmenia;
 using ZenreVex.ExceptionEventArgs;
 using ZenreVex.Model;
 using ZenreVex.Utils;
-using HandEvaluator;
 
 namespace ZenreVex.PopupHudEditor
 {

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System;
 using System.Windows.Input;
-using HandEvaluator;
 using Common;
 using ZenreVex.Common.UndoRedo.Zenmenia;
 using ZenreVex.Common.SearchDialog;

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using Common;
-using HandEvaluator;
-using HandEvaluator.Types;
 using ZenreVex.Poker;
 using ZenreVex.ParseAndProcess;
 using ClientServerCommon;

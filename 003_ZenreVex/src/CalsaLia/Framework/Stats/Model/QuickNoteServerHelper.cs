@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using Common.Json;
-using DbCommon;
 using ZenreVex.Common;
 using ZenreVex.ViewModel.HandHistoryWindow;
 using Newtonsoft.Json;

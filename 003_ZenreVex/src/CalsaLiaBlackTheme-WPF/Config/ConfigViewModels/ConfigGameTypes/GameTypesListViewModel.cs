@@ -10,7 +10,6 @@ using System.Windows;
 using ProtoBuf;
 using ZenreVex.Holdem.HandHistories.Objects.Actions;
 using Common.Sql;
-using HandHistories.Objects.Actions;
 
 namespace ZenreVex.Config
 {

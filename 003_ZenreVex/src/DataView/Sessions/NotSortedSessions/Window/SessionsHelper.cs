@@ -5,7 +5,6 @@ using System.Windows;
 
 using Common;
 
-using HandEvaluator;
 using ZenreVex.Database;
 using ZenreVex.DataModel;
 using ZenreVex.ParseAndProcess;

@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using Common;
 using ZenreVex.Common;
-using HandEvaluator;
 using ObteTia;
 using RelayCommand = Common.RelayCommand;
 

@@ -3,7 +3,6 @@ using Common;
 using Gurock.SmartInspect;
 using ZenreVex.DataModel;
 using ZenreVex.Helpers;
-using HandEvaluator.Poker.HandValues;
 
 namespace ZenreVex.DataView.Services
 {

@@ -1,6 +1,5 @@
 using System.Drawing.Drawing2D;
 using System.Runtime.CompilerServices;
-using DbCommon;
 using ZenreVex.Common;
 using ZenreVex.Multitabling.NewMultitabling;
 using ZenreVex.ViewModel.StatisticsWindow;

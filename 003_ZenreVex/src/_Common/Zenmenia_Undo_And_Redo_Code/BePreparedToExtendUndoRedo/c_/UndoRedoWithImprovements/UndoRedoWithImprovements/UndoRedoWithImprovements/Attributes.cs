@@ -5,19 +5,19 @@ using ZenreVex.Poker;
 namespace ZenreVex.Common
 {
     [AttributeUsage(AttributeTargets.Property | AttributeTargets.Field)]
-    public class ClassNameAttribute : System.Attribute
+    public partial class ClassNameAttribute : System.Attribute
     {
         public string Value { get; private set; }
     }
 
     [AttributeUsage(AttributeTargets.Property | AttributeTargets.Field)]
-    public class AbbreviationAttribute : System.Attribute
+    public partial class AbbreviationAttribute : System.Attribute
     {
         public string Value { get; private set; }
     }
 
     [AttributeUsage(AttributeTargets.Property | AttributeTargets.Field)]
-    public class NameAttribute : System.Attribute
+    public partial class NameAttribute : System.Attribute
     {
         public string Value { get; private set; }
     }
@@ -45,12 +45,12 @@ namespace ZenreVex.Common
     }
 
     [AttributeUsage(AttributeTargets.Property | AttributeTargets.Field)]
-    public class HhConvertersAttribute : System.Attribute
+    public partial class HhConvertersAttribute : System.Attribute
     {
         public readonly List<HhConverters> Converters = new List<HhConverters>();
     }
 
-    public class SideSoftwareAttribute : System.Attribute
+    public partial class SideSoftwareAttribute : System.Attribute
     {
         public readonly List<Hud.SideSoftware> SideSoftwares = new List<Hud.SideSoftware>();
     }

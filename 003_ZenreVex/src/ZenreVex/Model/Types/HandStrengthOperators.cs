@@ -1,0 +1,11 @@
+namespace ZenreVex.Model
+{
+    public enum HandStrengthOperators
+    {
+        And,
+        Or,
+        Not,
+        AndNot,
+        OrNot
+    }
+}
