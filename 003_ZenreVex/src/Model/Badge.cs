@@ -131,7 +131,7 @@ namespace ZenreVex.Model
     }
 
     [ProtoContract]
-    public class BadgeCellContent : ProtoObject, IHasFiltersToImport, IAlignable
+    public partial class BadgeCellContent : ProtoObject, IHasFiltersToImport, IAlignable
     {
         [ProtoMember(1)]
         public Badge Badge;

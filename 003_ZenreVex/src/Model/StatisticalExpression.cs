@@ -8,7 +8,7 @@ using ProtoBuf;
 namespace ZenreVex.Model
 {
     [ProtoContract]
-    public class StatisticalExpression
+    public partial class StatisticalExpression
     {
         [ProtoMember(1)]
 		public string Value;

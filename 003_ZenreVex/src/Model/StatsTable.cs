@@ -9,7 +9,7 @@ using ZenreVex.Model.Helpers;
 
 namespace ZenreVex.Model {
 	[ProtoContract]
-	public class StatsTable: ProtoObject, IHasFiltersToImport, IHasDisplayFilters, IHasRequiredStatsToImport {
+	public partial class StatsTable: ProtoObject, IHasFiltersToImport, IHasDisplayFilters, IHasRequiredStatsToImport {
 		[ProtoMember(1)] public int RowCount;
 		[ProtoMember(2)] public int ColumnCount;
 		[ProtoMember(3)] public List<StatsTableCell> Cells;

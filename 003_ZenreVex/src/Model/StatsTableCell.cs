@@ -12,7 +12,7 @@ using ProtoBuf;
 namespace ZenreVex.Model
 {
 	[ProtoContract]
-	public class StatsTableCell : IHasIsDefault, IHasFiltersToImport, IHasDisplayFilters, IHasRequiredStatsToImport
+	public partial class StatsTableCell : IHasIsDefault, IHasFiltersToImport, IHasDisplayFilters, IHasRequiredStatsToImport
 	{
 		[ProtoMember(1)]
 		public int Row;

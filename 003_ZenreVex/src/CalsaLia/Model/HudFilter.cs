@@ -66,7 +66,7 @@ namespace ZenreVex.Model
 	}
 
 	[ProtoContract]
-	public class StreetFilterOptions
+	public partial class StreetFilterOptions
 	{
 		[ProtoMember( 1 )]
 		public Streets Street;

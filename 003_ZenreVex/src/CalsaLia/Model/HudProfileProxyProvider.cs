@@ -7,7 +7,7 @@ using global::Common;
 using ZenreVex.Common;
 
 #endregion
-public class HudProfileProxyProvider : MultiEntityProxyProvider<HudProfile, PopupProxy>
+public partial class HudProfileProxyProvider : MultiEntityProxyProvider<HudProfile, PopupProxy>
 	{
 	}
 }

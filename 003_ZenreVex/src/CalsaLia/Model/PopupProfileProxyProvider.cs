@@ -7,7 +7,7 @@ using global::Common;
 using ZenreVex.Common;
 
 #endregion
-public class PopupProfileProxyProvider : MultiEntityProxyProvider<PopupProfile, PopupProxy>
+public partial class PopupProfileProxyProvider : MultiEntityProxyProvider<PopupProfile, PopupProxy>
 	{
 	}
 }

@@ -8,7 +8,7 @@ using ProtoBuf;
 namespace ZenreVex.Model
 {
     [ProtoContract]
-    public class ExpressionStat : MultiEntity, IHasFiltersToImport
+    public partial class ExpressionStat : MultiEntity, IHasFiltersToImport
     {
         [ProtoMember(1)]
         public StatisticalExpression Expression;

@@ -1,6 +1,6 @@
 namespace ZenreVex.Poker
 {
-	public class SpecialTournamentInfo
+	public partial class SpecialTournamentInfo
 	{
 		public string Name;
 		public double BuyIn;

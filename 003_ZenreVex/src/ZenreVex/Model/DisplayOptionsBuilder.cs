@@ -5,7 +5,7 @@ using ZenreVex.Poker;
 namespace ZenreVex.Model.Builders
 {
 
-    public class DisplayOptionsBuilder
+    public partial class DisplayOptionsBuilder
     {
 
         public DisplayOptions _displayOptions;

@@ -10,7 +10,7 @@ namespace ZenreVex.Model
 
     [ProtoContract]
     [Serializable]
-    public class Popup : ProtoObject, IHasFiltersToImport, IHasId, IHasDisplayFilters, ICloneable<Popup>, IHasRequiredStatsToImport
+    public partial class Popup : ProtoObject, IHasFiltersToImport, IHasId, IHasDisplayFilters, ICloneable<Popup>, IHasRequiredStatsToImport
     {
         [ProtoMember(1)]
         public List<StatPage> StatPages { get; set; }

@@ -8,7 +8,7 @@ namespace ZenreVex.Model
 	/// Hold Popup content
 	/// </summary>
 	[ProtoContract]
-	public class PopupProfile : MultiEntity, IHasPopup
+	public partial class PopupProfile : MultiEntity, IHasPopup
 	{
 		#region Properties
 

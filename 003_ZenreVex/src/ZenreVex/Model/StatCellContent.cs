@@ -11,7 +11,7 @@ namespace ZenreVex.Model
     [ProtoContract]
     [ProtoInclude(100, typeof(StatCellContent<Filter>))]
     [ProtoInclude(101, typeof(StatCellContent<ExpressionStat>))]
-    public class StatCellContent : ProtoObject, IHasFontOptions, IPopupAssignable, IHasFiltersToImport, IHasTemplatableFontOptions, IAlignable, global::Common.IHasIsDefault
+    public partial class StatCellContent : ProtoObject, IHasFontOptions, IPopupAssignable, IHasFiltersToImport, IHasTemplatableFontOptions, IAlignable, global::Common.IHasIsDefault
     {
         #region Serialized Properties
 
@@ -114,7 +114,7 @@ namespace ZenreVex.Model
 
 
     [ProtoContract]
-    public class PreflopDiagramOptions : ProtoObject, IFilterContainer, IHasFiltersToImport
+    public partial class PreflopDiagramOptions : ProtoObject, IFilterContainer, IHasFiltersToImport
     {
         [ProtoMember(1)]
         public int SizeId;

@@ -10,7 +10,7 @@ using ProtoBuf;
 namespace ZenreVex.Model
 {
     [ProtoContract]
-    public class StatPageItem : ProtoObject, IHasFiltersToImport, IHasDisplayFilters, IHasRequiredStatsToImport
+    public partial class StatPageItem : ProtoObject, IHasFiltersToImport, IHasDisplayFilters, IHasRequiredStatsToImport
     {
         [ProtoMember(1)]
         public Guid IdInPage = Guid.NewGuid();

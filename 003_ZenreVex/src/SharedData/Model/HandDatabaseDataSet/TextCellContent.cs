@@ -9,7 +9,7 @@ namespace ZenreVex.Model
     [ProtoInclude(100, typeof(NicknameCellContent))]
     [ProtoInclude(101, typeof(CashWinRateCellContent))]
     [ProtoContract]
-    public class TextCellContent : ProtoObject, IHasFontOptions, IHasTemplatableFontOptions, IPopupAssignable, IAlignable, IHasFiltersToImport, global::Common.IHasIsDefault
+    public partial class TextCellContent : ProtoObject, IHasFontOptions, IHasTemplatableFontOptions, IPopupAssignable, IAlignable, IHasFiltersToImport, global::Common.IHasIsDefault
     {
         [ProtoMember(1)]
         public string Text { get; set; }

@@ -2,7 +2,7 @@ using ZenreVex.Model;
 
 namespace ZenreVex.DataView.HandList
 {
-    public class HandGrouped
+    public partial class HandGrouped
     {
         public ZenreVex.ParseAndProcess.Hand Hand;
         public FilterGroup Group;

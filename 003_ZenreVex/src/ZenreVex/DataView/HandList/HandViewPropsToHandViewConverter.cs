@@ -21,7 +21,7 @@ namespace ZenreVex.DataView.HandList
             return null;
         }
     }
-    public class HandIdGrouped
+    public partial class HandIdGrouped
     {
         public int HandId;
         public FilterGroup Group;

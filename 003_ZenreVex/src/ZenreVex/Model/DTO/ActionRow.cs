@@ -7,7 +7,7 @@ using System.Collections.Generic;
 namespace ZenreVex.Model
 {
 	[ProtoContract]
-	public class ActionRow
+	public partial class ActionRow
 	{
 		[ProtoMember(1)]
 		public List<ActionInFilter> Actions;

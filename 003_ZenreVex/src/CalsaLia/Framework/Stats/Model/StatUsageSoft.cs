@@ -5,7 +5,7 @@ using ZenreVex.Common;
 
 namespace ZenreVex.Model
 {
-    public class PopupProxy
+    public partial class PopupProxy
     {
         public List<int> DisplayFiltersIds;
         public List<FilterCheckProxy> DisplayFiltersProxies;

@@ -6,7 +6,7 @@ using ZenreVex.Import;
 
 namespace ZenreVex.Model
 {
-    public class FilterGroupProxyProvider: MultiEntityProxyProvider<FilterGroup, FilterGroupProxy>
+    public partial class FilterGroupProxyProvider: MultiEntityProxyProvider<FilterGroup, FilterGroupProxy>
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
         void OnFilterChanged(Filter filter)

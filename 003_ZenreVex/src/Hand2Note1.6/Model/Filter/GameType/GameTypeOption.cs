@@ -8,7 +8,7 @@ using ProtoBuf;
 namespace ZenreVex.Model
 {
     [ProtoContract]
-    public class GameTypeOption : IEquatable<GameTypeOption>
+    public partial class GameTypeOption : IEquatable<GameTypeOption>
     {
         static GameTypeOption()
         {

@@ -2,10 +2,10 @@ namespace ZenreVex.Common
 {
     public partial class Range
     {
-        public Range(double left, double right)
+        public Range(double min, double max)
         {
-            Left = left;
-            Right = right;
+            Left = min;
+            Right = max;
         }
     }
 }

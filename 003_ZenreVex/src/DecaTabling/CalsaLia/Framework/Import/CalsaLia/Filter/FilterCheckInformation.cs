@@ -3,7 +3,7 @@ using ZenreVex.Common;
 
 namespace ZenreVex.Model
 {
-    public class FilterCheckProxyProvider: MultiEntityProxyProvider<Filter, FilterCheckProxy>
+    public partial class FilterCheckProxyProvider: MultiEntityProxyProvider<Filter, FilterCheckProxy>
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
         void OnPokerStatsBuildingConfigChanged(Config.ConfigStatsBuilding config)

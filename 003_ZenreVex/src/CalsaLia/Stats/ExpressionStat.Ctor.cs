@@ -1,0 +1,14 @@
+namespace ZenreVex.Model
+{
+    public partial class ExpressionStat
+    {
+        public ExpressionStat()
+        {
+        }
+
+        public ExpressionStat(StatisticalExpression expression)
+        {
+            Expression = expression;
+        }
+    }
+}

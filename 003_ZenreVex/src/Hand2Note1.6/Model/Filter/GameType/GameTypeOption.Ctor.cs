@@ -1,0 +1,24 @@
+using System.Linq;
+using ZenreVex.Poker;
+
+namespace ZenreVex.Model
+{
+    public partial class GameTypeOption
+    {
+        public GameTypeOption()
+        {
+        }
+
+        /// <param name="popupProfileName">name of the popup profile chosen for the game type (0 when none is loaded by that name)</param>
+        /// <param name="hudProfileName">name of the HUD profile chosen for the game type</param>
+        public GameTypeOption(int id, string name, GameType gameType, string popupProfileName, string hudProfileName, FishRegOption fishRegOption)
+        {
+            Id = id;
+            Name = name;
+            GameType = gameType;
+            FishRegOption = fishRegOption;
+            PopupProfileId = popupRepository?.ListObjects.FirstOrDefault(x => x.Name == popupProfileName)?.Id ?? 0;
+            HudProfileId = hudRepository?.ListObjects.FirstOrDefault(x => x.Name == hudProfileName)?.Id ?? 0;
+        }
+    }
+}

@@ -1,0 +1,22 @@
+using ZenreVex.Common;
+
+namespace ZenreVex.Model
+{
+	public partial class StatsTableCell
+	{
+		/// <summary>A cell spanning one column and one row.</summary>
+		public StatsTableCell()
+		{
+			RowSpan = 1;
+			ColumnSpan = 1;
+		}
+
+		public StatsTableCell(int column, int row, ProtoObject content)
+			: this()
+		{
+			Column = column;
+			Row = row;
+			Content = content;
+		}
+	}
+}

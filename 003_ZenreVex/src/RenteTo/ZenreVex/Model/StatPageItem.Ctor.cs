@@ -1,0 +1,16 @@
+using ZenreVex.Common;
+
+namespace ZenreVex.Model
+{
+    public partial class StatPageItem
+    {
+        public StatPageItem()
+        {
+        }
+
+        public StatPageItem(ProtoObject content)
+        {
+            Content = content;
+        }
+    }
+}

@@ -1,0 +1,14 @@
+namespace ZenreVex.Model
+{
+    public partial class TextCellContent
+    {
+        public TextCellContent()
+        {
+        }
+
+        public TextCellContent(string text)
+        {
+            Text = text;
+        }
+    }
+}

@@ -1,0 +1,14 @@
+namespace ZenreVex.Model
+{
+	public partial class PopupProfile
+	{
+		public PopupProfile()
+		{
+		}
+
+		public PopupProfile(Popup popup)
+		{
+			Popup = popup;
+		}
+	}
+}
