@@ -18,7 +18,6 @@ using ZenreVex.DataModel;
 using ZenreVex.DataView;
 using ZenreVex.Model;
 using ZenreVex.Poker;
-using Xceed.Wpf.Toolkit;
 using System.Collections.ObjectModel;
 
 namespace ZenreVex.Database

@@ -1,7 +1,6 @@
 using Common;
 using System.Windows;
 using System.Windows.Controls;
-using Xceed.Wpf.Toolkit;
 using ZenreVex.Common;
 using ZenreVex.FilterEditor;
 

@@ -2,7 +2,6 @@ using Common;
 using ZenreVex.Common;
 using ZenreVex.Common.UndoRedo.Zenmenia;
 using ZenreVex.Model;
-using Xceed.Wpf.Toolkit;
 
 namespace ZenreVex.Config
 {
