@@ -9,7 +9,7 @@ namespace Common
     /// (its Default() where it has one) when the file is missing or can't be read; Save() writes it back and
     /// tells the program through SingletonChanged&lt;T&gt;.
     /// </summary>
-    public abstract class SingleFileObject<T> where T : SingleFileObject<T>, new()
+    public abstract class SingleFileObject<T> : ICloneable<T> where T : SingleFileObject<T>, new()
     {
         /// <summary>The directory the single-file objects are kept in.</summary>
         public static string Directory = System.IO.Path.Combine(Environment.CurrentDirectory, "Config", "Properties");
@@ -37,6 +37,12 @@ namespace Common
 
             T created = new T();
             return created is IHasDefault<T> hasDefault ? hasDefault.Default() : created;
+        }
+
+        /// <summary>A deep copy (through protobuf, as the configs are protobuf contracts).</summary>
+        public T Clone()
+        {
+            return new ObjectCopier.ObjectCopierProto().Clone((T)this);
         }
 
         public virtual void Save()

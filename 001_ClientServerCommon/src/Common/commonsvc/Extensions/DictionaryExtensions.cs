@@ -10,6 +10,12 @@ namespace Common
             dictionary[key] = value;
         }
 
+        /// <summary>The value under the key; default when the key is missing.</summary>
+        public static TValue GetValue<TKey, TValue>(this IDictionary<TKey, TValue> dictionary, TKey key)
+        {
+            return dictionary.TryGetValue(key, out TValue value) ? value : default(TValue);
+        }
+
         /// <summary>Adds unless the key is there already; true when added.</summary>
         public static bool AddIfNotExists<TKey, TValue>(this IDictionary<TKey, TValue> dictionary, TKey key, TValue value)
         {

@@ -8,7 +8,7 @@ namespace ZenreVex.FilterEditor
 	using System.Windows.Markup;
 
 	using global::Common;
-	using global::Common.Workflow;
+	using static global::Common.Workflow;
 	using ZenreVex.Common;
 	using ZenreVex.Common.UndoRedo.Zenmenia;
 	using ZenreVex.Model;
