@@ -1,6 +1,6 @@
 using System.Xml.Serialization;
 using Common;
-using Common.Annotations;
+using JetBrains.Annotations;
 using Gurock.SmartInspect;
 using ZenreVex.Common;
 using ZenreVex.DataView;

@@ -1,7 +1,7 @@
 using ZenreVex.Model;
 using System;
 using System.Linq;
-using Common; using Common.ValidationRules;
+using Common;
 using ZenreVex.Common;
 using System.Windows;
 

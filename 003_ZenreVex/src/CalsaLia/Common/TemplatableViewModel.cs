@@ -18,7 +18,7 @@ namespace ZenreVex.Common
         private bool subscribeToTemplates;
         private TViewModel _value;
 
-        public TemplatableViewModel(Templatable< TModel > model, Func< TModel, TViewModel > viewModelConstructor, UndoRedoManager undoRedoManager, object parent = null) : base(model, parent: parent)
+        public TemplatableViewModel(Templatable< TModel > model, Func< TModel, TViewModel > viewModelConstructor, UndoRedoManager undoRedoManager, object parent = null) : base(model, false, parent)
         {
             UndoRedoManager                  = undoRedoManager;
             this.viewModelConstructor = viewModelConstructor;

@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using Common;
-using Common.Annotations;
+using JetBrains.Annotations;
 using Common.Extensions;
 using Common.Tasks;
 using ZenreVex.Config;

@@ -199,18 +199,6 @@ namespace ZenreVex.Common.SearchDialog
     }
 }
 
-namespace ZenreVex.Common.UndoRedo.Zenmenia
-{
-    public interface IUndoRedoRecord
-    {
-        void Execute();
-        String Name { get; }
-        DateTime DateCreated { get; }
-    }
-
-    public delegate void UndoRedoOperation<T>(T undoData);
-}
-
 namespace ZenreVex.Common
 {
     public interface IRangeChangedObserver

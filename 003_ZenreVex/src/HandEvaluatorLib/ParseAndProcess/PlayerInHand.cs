@@ -325,7 +325,7 @@ namespace ZenreVex.ParseAndProcess
         /// </summary>  
         public void LogInitialState(Gurock.SmartInspect.Session ses)
         {
-            ses.LogObjectByAttrtibutes(Nickname + "[Initial]", this, typeof(Initial));
+            ses.LogObjectByAttrtibutes(Nickname + "[Initial]", this, typeof(InitialAttribute));
         }
 
         /// <summary>
@@ -334,7 +334,7 @@ namespace ZenreVex.ParseAndProcess
         /// </summary>   
         public void LogDynamicState(Gurock.SmartInspect.Session ses)
         {            
-            ses.LogObjectByAttrtibutes(Nickname, this, typeof(Dynamic));
+            ses.LogObjectByAttrtibutes(Nickname, this, typeof(DynamicAttribute));
         }
 
         /// <summary>
@@ -342,7 +342,7 @@ namespace ZenreVex.ParseAndProcess
         /// </summary>
         public void LogFinalState(Gurock.SmartInspect.Session ses)
         {
-            ses.LogObjectByAttrtibutes(Nickname, this, typeof(Final));
+            ses.LogObjectByAttrtibutes(Nickname, this, typeof(FinalAttribute));
         }
 
         public void LogFullObject(Gurock.SmartInspect.Session ses)

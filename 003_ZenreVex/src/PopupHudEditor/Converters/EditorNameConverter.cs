@@ -1,6 +1,6 @@
 using System;
 using System.Globalization;
-using Common; using Common.ValidationRules;
+using Common;
 using ZenreVex.Properties;
 
 namespace ZenreVex.PopupHudEditor 

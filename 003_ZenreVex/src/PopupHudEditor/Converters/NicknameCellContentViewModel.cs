@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Windows.Controls;
 using ZenreVex.Model;
-using Common; using Common.ValidationRules;
+using Common;
 
 namespace ZenreVex.PopupHudEditor 
 {

@@ -1,7 +1,7 @@
 using System.Windows.Controls;
 using ZenreVex.Model;
 using ZenreVex.Properties;
-using Common; using Common.ValidationRules;
+using Common;
 
 namespace ZenreVex.PopupHudEditor 
 {

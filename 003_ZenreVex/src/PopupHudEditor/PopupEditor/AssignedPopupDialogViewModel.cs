@@ -7,7 +7,7 @@ using System.Windows;
 using ZenreVex.Common;
 using ZenreVex.Model;
 using ZenreVex.Properties;
-using Common; using Common.ValidationRules;
+using Common;
 
 namespace ZenreVex.PopupHudEditor 
 {

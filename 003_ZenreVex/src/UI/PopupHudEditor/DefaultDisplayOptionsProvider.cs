@@ -1,4 +1,4 @@
-using Common; using Common.ValidationRules;
+using Common;
 using ZenreVex.Model;
 
 namespace ZenreVex.PopupHudEditor 

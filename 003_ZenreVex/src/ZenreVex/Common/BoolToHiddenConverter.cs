@@ -1,3 +1,4 @@
+using Common;
 namespace ZenreVex.Common
 {
 	using System;

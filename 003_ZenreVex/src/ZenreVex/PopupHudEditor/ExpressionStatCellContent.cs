@@ -4,7 +4,6 @@ using Common;
 using Common.Debugging;
 using Gurock.SmartInspect;
 using ZenreVex.Common;
-using ZenreVex.Common.DraggableList;
 using ZenreVex.Common.Hud.Primitives;
 using ZenreVex.Model;
 using ZenreVex.PopupHudEditor.HudPrimitives;

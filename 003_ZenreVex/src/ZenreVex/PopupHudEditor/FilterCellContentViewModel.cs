@@ -3,7 +3,6 @@ using Common.Debugging;
 using Common.Logging;
 using Gurock.SmartInspect;
 using ZenreVex.Common;
-using ZenreVex.Common.DraggableList;
 using ZenreVex.Common.Hud.Primitives;
 using ZenreVex.Common.UndoRedo.Zenmenia;
 using ZenreVex.Model;

@@ -4,7 +4,6 @@ using Common.Logging;
 using Gurock.SmartInspect;
 using ZenreVex.Common;
 using ZenreVex.Common.Autofac;
-using ZenreVex.Common.DraggableList;
 using ZenreVex.Common.Hud.Primitives;
 using ZenreVex.Common.UndoRedo;
 using ZenreVex.Common.UndoRedo.Zenmenia;

@@ -1,6 +1,5 @@
 using Common;
 using Common.Logging;
-using Common.MessageDialog;
 using Gurock.SmartInspect;
 using ZenreVex.Common;
 using static Common.Workflow;

@@ -1,4 +1,3 @@
-using Common.Wpf;
 using ZenreVex.Common;
 using ZenreVex.DataModel;
 using ZenreVex.Poker;

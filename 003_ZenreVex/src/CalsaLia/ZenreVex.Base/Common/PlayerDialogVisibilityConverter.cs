@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using Common;
 using ObteTia;
 using System.Windows;
 

@@ -7,7 +7,7 @@ using System.Windows.Interop;
 using System.Windows.Media;
 using Common;
 using DataView;
-using ZenreVex.Annotations;
+using JetBrains.Annotations;
 using ZenreVex.Common;
 using ZenreVex.Entities;
 using HudBase;

@@ -1,6 +1,5 @@
 using Common;
-using Common.MovingHelper;
-using Common.TableUtil;
+using static Common.MovingHelper;
 using Gurock.SmartInspect;
 using ZenreVex.Common;
 using ZenreVex.Common.LogSessions;

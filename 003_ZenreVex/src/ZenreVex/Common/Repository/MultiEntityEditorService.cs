@@ -1,7 +1,6 @@
 using System;
 using System.Windows;
 using Common;
-using ZenreVex.Annotations;
 
 namespace ZenreVex.Common
 {

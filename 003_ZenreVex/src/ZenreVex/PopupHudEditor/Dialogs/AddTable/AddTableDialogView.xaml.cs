@@ -1,5 +1,4 @@
 using Common;
-using Common.Dialogs;
 using System.Windows;
 using System.Windows.Controls;
 

@@ -8,7 +8,7 @@ using Common;
 
 namespace ZenreVex.DataView
 {
-    public class GraphLineMarker : Common.ObservableObject
+    public class GraphLineMarker : global::Common.ObservableObject
     {
         public string Brush { get; set; }
         public string Name { get; set; }
@@ -206,7 +206,7 @@ namespace ZenreVex.DataView
         }
     }
 
-    public class WinGraphLinesViewModel : Common.ObservableObject
+    public class WinGraphLinesViewModel : global::Common.ObservableObject
     {
         public WinGraphLinesViewModel(List<WinGraphPoint> points, bool isNetWonVisible, bool isAllinEvVisible, bool isWonAtSdVisible, bool isWonWithoutSdVisible)
         {

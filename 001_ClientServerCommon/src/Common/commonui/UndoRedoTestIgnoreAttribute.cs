@@ -1,0 +1,11 @@
+using System;
+
+namespace ZenreVex.Common
+{
+    /// <summary>
+    /// Member skipped by the undo/redo state checks.
+    /// </summary>
+    public class UndoRedoTestIgnoreAttribute : Attribute
+    {
+    }
+}
