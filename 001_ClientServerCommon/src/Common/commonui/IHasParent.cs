@@ -1,7 +1,0 @@
-namespace Common
-{
-    public interface IHasParent
-    {
-        object Parent { get; }
-    }
-}
