@@ -1,5 +1,4 @@
 using Common;
-using Common.Logging;
 using Gurock.SmartInspect;
 using ZenreVex.Common;
 using static Common.Workflow;
