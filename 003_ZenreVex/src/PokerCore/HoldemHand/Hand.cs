@@ -2,6 +2,7 @@
 // Own code, written from its callers (ZenreVex.PokerHandEvaluator, HoldemHandExtentions): it parses cards into a
 // bit mask and evaluates the best five-card hand of up to seven cards.
 using System;
+using System.Collections.Generic;
 
 namespace HoldemHand
 {
@@ -64,6 +65,46 @@ namespace HoldemHand
         }
 
         /// <summary>
+        /// Reads cards such as "AhJs" into a card mask
+        /// </summary>
+        public static ulong ParseHand(string hand)
+        {
+            int cards = 0;
+            return ParseHand(hand, ref cards);
+        }
+
+        /// <summary>
+        /// Value of the best five-card hand made of the cards in the mask
+        /// </summary>
+        public static uint Evaluate(ulong cards) => Evaluate(cards, BitCount(cards));
+
+        /// <summary>
+        /// <paramref name="trials"/> random boards of <paramref name="numberOfCards"/> cards that hold the
+        /// <paramref name="shared"/> cards and none of the <paramref name="dead"/> ones
+        /// </summary>
+        public static IEnumerable<ulong> RandomHands(ulong shared, ulong dead, int numberOfCards, int trials)
+        {
+            var random = new Random();
+            ulong used = shared | dead;
+            int missing = numberOfCards - BitCount(shared);
+            for (int trial = 0; trial < trials; trial++)
+            {
+                ulong hand = shared;
+                for (int added = 0; added < missing;)
+                {
+                    ulong card = 1UL << random.Next(RankCount * SuitChars.Length);
+                    if (((used | hand) & card) != 0)
+                        continue;
+
+                    hand |= card;
+                    added++;
+                }
+
+                yield return hand;
+            }
+        }
+
+        /// <summary>
         /// Value of the best five-card hand made of the cards in the mask (fewer than five cards are valued as they are)
         /// </summary>
         public static uint Evaluate(ulong cards, int numberOfCards)
@@ -86,7 +127,7 @@ namespace HoldemHand
             int flushRanks = 0;
             foreach (int suitMask in suitRanks)
             {
-                if (BitCount(suitMask) >= 5)
+                if (BitCount((ulong)suitMask) >= 5)
                     flushRanks = suitMask;
             }
 
@@ -195,7 +236,7 @@ namespace HoldemHand
 
         private static int[] Kickers(int ranks, int count)
         {
-            var kickers = new int[Math.Min(count, BitCount(ranks))];
+            var kickers = new int[Math.Min(count, BitCount((ulong)ranks))];
             int found = 0;
             for (int rank = RankCount - 1; rank >= 0 && found < kickers.Length; rank--)
             {
@@ -206,7 +247,7 @@ namespace HoldemHand
             return kickers;
         }
 
-        private static int BitCount(int value)
+        private static int BitCount(ulong value)
         {
             int count = 0;
             for (; value != 0; value &= value - 1)

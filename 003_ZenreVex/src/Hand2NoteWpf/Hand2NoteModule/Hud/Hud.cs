@@ -26,11 +26,6 @@ namespace ZenreVex.Hud
         Dynamic,
         Replayer
     }
-    public enum SideSoftware
-    {
-        StarsHelper, PartyCaption, IPokerTools, PacificCaption, PacificCaption2, FullTiltCaption,
-        SessionLord, StarsCaption, WPNTools, MPNTools, TableOptimizer
-    }
 
     #region interfaces
 

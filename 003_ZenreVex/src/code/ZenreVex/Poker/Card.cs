@@ -9,6 +9,7 @@ namespace ZenreVex.Poker
     public class Card : IEquatable<Card>
     {
         private const string RankChars = "23456789TJQKA";
+        private const string SuitChars = "cdhs";
 
         public int Rank { get; private set; }
 
@@ -70,10 +71,12 @@ namespace ZenreVex.Poker
         private static bool TryRead(char rankChar, char suitChar, out int rank, out Suits suit)
         {
             rank = RankChars.IndexOf(char.ToUpperInvariant(rankChar)) + 2;
-            Suits? s = char.ToLowerInvariant(suitChar).ToCardSuitOrNull();
-            suit = s ?? default(Suits);
+            suit = default(Suits);
+            if (rank < 2 || SuitChars.IndexOf(suitChar) < 0)
+                return false;
 
-            return rank >= 2 && s != null;
+            suit = suitChar.ToSuits();
+            return true;
         }
 
         public bool Equals(Card other)

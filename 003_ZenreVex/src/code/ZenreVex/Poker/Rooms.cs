@@ -14,7 +14,7 @@ namespace ZenreVex.Poker
         Unrecognized = 0,
 
         [Name("PokerStars"), Abbreviation("PS"), ClassName("PokerStarsTableFrameClass"), Supported,
-         SideSoftware(SideSoftware.StarsHelper, SideSoftware.StarsCaption, SideSoftware.TableOptimizer)]
+         SideSoftware(SideSoftware.StarsHelper, SideSoftware.StarsCaption)]
         PokerStars = 1,
 
         [Name("Pacific (888)"), Abbreviation("888"), Supported,
