@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Runtime.CompilerServices;
-using ZenreVex.Poker.HandEvaluatorInterrop;
 
 namespace ZenreVex.Poker
 {
