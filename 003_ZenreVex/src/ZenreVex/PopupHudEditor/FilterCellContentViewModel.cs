@@ -1,7 +1,6 @@
 using Common;
 using Gurock.SmartInspect;
 using ZenreVex.Common;
-using ZenreVex.Common.DraggableList;
 using ZenreVex.Common.Hud.Primitives;
 using ZenreVex.Common.UndoRedo.Zenmenia;
 using ZenreVex.Model;

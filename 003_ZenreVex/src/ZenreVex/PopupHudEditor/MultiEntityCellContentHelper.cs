@@ -1,5 +1,4 @@
 using Common;
-using Common.MessageDialog;
 using Gurock.SmartInspect;
 using ZenreVex.Common;
 using static Common.Workflow;

@@ -15,7 +15,6 @@ using ZenreVex.DataModel.ComputedInfo;
 using ZenreVex.ParseAndProcess;
 using ZenreVex.PopupHudEditor;
 using ZenreVex.Importer;
-using HandEvaluator.CadrsLocator;
 using ClientServerCommon;
 using System.Windows.Interop;
 #pragma warning disable 1591
@@ -26,11 +25,6 @@ namespace ZenreVex.Hud
         AutoImport,
         Dynamic,
         Replayer
-    }
-    public enum SideSoftware
-    {
-        StarsHelper, PartyCaption, IPokerTools, PacificCaption, PacificCaption2, FullTiltCaption,
-        SessionLord, StarsCaption, WPNTools, MPNTools, TableOptimizer
     }
 
     #region interfaces
