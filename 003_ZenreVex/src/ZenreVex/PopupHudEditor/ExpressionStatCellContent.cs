@@ -3,7 +3,6 @@ using System.Windows.Controls;
 using Common;
 using Gurock.SmartInspect;
 using ZenreVex.Common;
-using ZenreVex.Common.DraggableList;
 using ZenreVex.Common.Hud.Primitives;
 using ZenreVex.Model;
 using ZenreVex.PopupHudEditor.HudPrimitives;
