@@ -25,7 +25,9 @@ namespace ZenreVex.Poker
         /// </summary>
         /// <exception cref="ArgumentException">the text is not two cards</exception>
         public PocketCards(string abbreviationAhJs)
-            : this(abbreviationAhJs.GetCards())
+            : this(abbreviationAhJs == null || abbreviationAhJs.Length != 4
+                ? throw new ArgumentException($"Can't read pocket cards from \"{abbreviationAhJs}\"")
+                : new Card(abbreviationAhJs.Substring(0, 2)), new Card(abbreviationAhJs.Substring(2, 2)))
         {
         }
     }
