@@ -1,9 +1,6 @@
 using Common;
-using Common.Debugging;
-using Common.Logging;
 using Gurock.SmartInspect;
 using ZenreVex.Common;
-using ZenreVex.Common.DraggableList;
 using ZenreVex.Common.Hud.Primitives;
 using ZenreVex.Common.UndoRedo.Zenmenia;
 using ZenreVex.Model;
