@@ -3,6 +3,7 @@ using System.Runtime.CompilerServices;
 using ZenreVex.Common;
 using ZenreVex.ParseAndProcess;
 using ProtoBuf;
+using Range = ZenreVex.Common.Range;
 
 namespace ZenreVex.Poker
 {

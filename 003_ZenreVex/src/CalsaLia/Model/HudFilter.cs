@@ -6,6 +6,7 @@ using Common;
 using ZenreVex.Common;
 using ZenreVex.Poker;
 using ProtoBuf;
+using Range = ZenreVex.Common.Range;
 
 namespace ZenreVex.Model
 {

@@ -2,6 +2,7 @@ using ZenreVex.Common;
 using ProtoBuf;
 using System;
 using System.Runtime.CompilerServices;
+using Range = ZenreVex.Common.Range;
 
 namespace ZenreVex.Model
 {

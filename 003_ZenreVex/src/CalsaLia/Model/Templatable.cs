@@ -6,7 +6,7 @@ using ProtoBuf;
 namespace ZenreVex.Model
 {
     [ProtoContract]
-    public class Templatable<T> : IHasIsDefault
+    public partial class Templatable<T> : IHasIsDefault
     {
         private static Repository<Template<T>> templatesRepository;
 

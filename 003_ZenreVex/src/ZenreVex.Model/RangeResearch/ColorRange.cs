@@ -4,6 +4,7 @@ using System;
 using ProtoBuf;
 using Common;
 using ZenreVex.Common;
+using Range = ZenreVex.Common.Range;
 
 #endregion
 

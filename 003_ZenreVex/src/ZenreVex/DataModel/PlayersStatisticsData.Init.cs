@@ -17,5 +17,10 @@ namespace ZenreVex.DataModel
             GameTypeStatDataCache = new GameTypeStatDataCache(this, false);
             HerosGameTypeStatDataCache = new GameTypeStatDataCache(this, true);
         }
+
+        public GameTypeStatData GetGameTypeData(ZenreVex.Model.GameTypeOption gameType)
+        {
+            return GetGameTypeData(gameType.Id);
+        }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using ZenreVex.Common;
 using ZenreVex.Poker;
+using Range = ZenreVex.Common.Range;
 
 namespace ZenreVex.Model.Builders
 {
