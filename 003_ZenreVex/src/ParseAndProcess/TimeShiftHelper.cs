@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Common;
 using Common.CompositeEvents;
-using static Common.Workflow;
 using ZenreVex.Config;
 using ZenreVex.Poker;
 using Microsoft.Practices.Prism.Events;
@@ -16,7 +15,7 @@ public class TimeShiftHelper
 	static TimeShiftHelper()
 	{
 		TimeShiftHelper._shiftsCache = new Dictionary<Rooms, int>();
-		((CompositePresentationEvent<ConfigRooms>)EventAggregator.GetEvent<SingletonChanged<ConfigRooms>>()).Subscribe(delegate(ConfigRooms x)
+		((CompositePresentationEvent<ConfigRooms>)Workflow.EventAggregator.GetEvent<SingletonChanged<ConfigRooms>>()).Subscribe(delegate(ConfigRooms x)
 		{
 			TimeShiftHelper.ClearCache();
 		});

@@ -16,6 +16,11 @@ namespace Common
             return dictionary.TryGetValue(key, out TValue value) ? value : default(TValue);
         }
 
+        public static bool RemoveIfExists<TKey, TValue>(this IDictionary<TKey, TValue> dictionary, TKey key)
+        {
+            return dictionary.Remove(key);
+        }
+
         /// <summary>Adds unless the key is there already; true when added.</summary>
         public static bool AddIfNotExists<TKey, TValue>(this IDictionary<TKey, TValue> dictionary, TKey key, TValue value)
         {

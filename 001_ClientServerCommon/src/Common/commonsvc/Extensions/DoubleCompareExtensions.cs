@@ -9,6 +9,15 @@ namespace Common
             return Math.Abs(value - other) < epsilon;
         }
 
+        /// <summary>Both missing, or both there and almost equal.</summary>
+        public static bool IsAlmostEqual(this double? value, double? other, double epsilon = 1e-6)
+        {
+            if (value == null || other == null)
+                return value == null && other == null;
+
+            return value.Value.IsAlmostEqual(other.Value, epsilon);
+        }
+
         public static bool IsAlmostZero(this double value, double epsilon = 1e-6)
         {
             return Math.Abs(value) < epsilon;

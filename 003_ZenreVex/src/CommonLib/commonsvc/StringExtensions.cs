@@ -1,12 +1,31 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using System.Text;
 using System.Text.RegularExpressions;
 
 namespace Common
 {
-    public static class StringExtensions
+    /// <summary>String helpers of the Common library (partial: the WPF ones stand in their own file).</summary>
+    public static partial class StringExtensions
     {
+        /// <summary>The text's lines ("strokes"), without their line breaks.</summary>
+        public static List<string> GetStrokes(this string text)
+        {
+            return text.Split('\n').Select(x => x.TrimEnd('\r')).ToList();
+        }
+
+        public static List<string> GetStrokes(this StringBuilder text)
+        {
+            return text.ToString().GetStrokes();
+        }
+
+        public static int ToInt(string text)
+        {
+            return int.Parse(text.Trim(), CultureInfo.InvariantCulture);
+        }
+
         public static string RemoveChar(this string text, char c)
         {
             return text.Replace(c.ToString(), string.Empty);
