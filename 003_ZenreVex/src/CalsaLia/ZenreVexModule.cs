@@ -32,6 +32,8 @@ namespace ZenreVex
 			Workflow.RegisterInstance(new MemoryLogger().Start());
 			Workflow.RegisterInstance(new MemoryMonitor(new ImportMemoryLimitPolicy(8000f), 10000, LogSessions.Main).Start());
 			new global::Common.CommonModule().Initialize(eventAggregator);
+			Workflow.RegisterInstance<IMessageDialogService>(new MessageBoxDialogService());
+			Workflow.RegisterInstance<IFileDialogs>(new FileDialogs());
 			new ZenreVex.Common.CommonModule().Initialize();
 			new ModelModule().Initialize();
 			new DatabaseModule().Initialize();

@@ -6,6 +6,10 @@ namespace Common
     /// </summary>
     public class ViewModelBase<T> : ViewModelBase
     {
+        public ViewModelBase()
+        {
+        }
+
         public ViewModelBase(T model, bool setModel = true, object parent = null)
         {
             Model = model;

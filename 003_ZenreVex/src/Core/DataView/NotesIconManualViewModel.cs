@@ -4,6 +4,7 @@ namespace ZenreVex.DataView
 	using System.Linq;
 	using System.Windows.Media;
 	using Common;
+	using global::Common;
 	using ZenreVex.Config;
 	using ZenreVex.Database;
 	using ZenreVex.DataModel;

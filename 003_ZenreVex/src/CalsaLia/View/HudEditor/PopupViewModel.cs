@@ -2,6 +2,7 @@ namespace ZenreVex.PopupHudEditor
 {
     using Common;
     using global::Common;
+    using global::Common;
     using Model;
     using System.Collections.ObjectModel;
     using System.Linq;

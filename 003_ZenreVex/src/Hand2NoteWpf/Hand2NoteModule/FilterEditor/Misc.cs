@@ -1,6 +1,5 @@
 using ZenreVex.Common;
 using ZenreVex.Common.SearchDialog;
-using ZenreVex.Common.UndoRedo.UndoLib;
 using ZenreVex.DataView.Reports;
 using ZenreVex.DataView.Reports.Columns;
 using ZenreVex.Hud;

@@ -2,6 +2,7 @@ namespace ZenreVex.Replayer
 {
     using Common;
     using global::Common;
+    using global::Common;
     using Config;
     using Database;
     using Gurock.SmartInspect;
