@@ -3,7 +3,7 @@ using ZenreVex.Common.UndoRedo.Zenmenia;
 using System;
 
 namespace ZenreVex.FilterEditor {
-  public class HandStrengthFlagViewModel : ObservableObject {
+  public partial class HandStrengthFlagViewModel : ObservableObject {
     private readonly UndoRedoManager undoRedoManager;
 
     private Action<HandStrengthFlagViewModel> isSelectedChanged;

@@ -4,7 +4,7 @@ namespace ZenreVex.Common
 {
     public class ColorDialogViewModel : ViewModelBase<string>
     {
-        private global::System.EventHandler<SingleValueEventArgs<string>> _SelectedColorChanged;
+        private global::System.EventHandler<SingleValueEventArgs<string>> _SelectedColorChanged = (s, e) => { };
         private string _SelectedColor;
 
         public event global::System.EventHandler<SingleValueEventArgs<string>> SelectedColorChanged
@@ -13,7 +13,7 @@ namespace ZenreVex.Common
             remove { _SelectedColorChanged -= value; }
         }
 
-        public ColorDialogViewModel(string model) : base(model, true, null) { _SelectedColorChanged = (s, e) => { }; }
+        public ColorDialogViewModel(string model) : base(model, true, null) { }
 
         public override void SetModel(string model)
         {
