@@ -33,7 +33,7 @@ namespace ZenreVex
         {
             if (!player.IsCardsKnown)
             {
-                return HandValues.High_Card;
+                return HandValues.Air;
             }
 
             return HandValueEvaluator.GetHandValueMask(player.PocketCards.ListCards, board, streer);

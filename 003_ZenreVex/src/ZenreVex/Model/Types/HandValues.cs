@@ -3,7 +3,7 @@ using System;
 namespace ZenreVex.Model
 {
     /// <summary>
-    /// Hand value flags of a player on a street (names as in HandStrengths resources); the *Mask/*InAir names are the evaluator's names of the same bits
+    /// Hand value flags of a player on a street (names as in the HandStrengths resources, each a bit of its own: the filter editor lists them); TwoPairs is either two pair
     /// </summary>
     [Flags]
     public enum HandValues : long
@@ -43,38 +43,6 @@ namespace ZenreVex.Model
         LowTwoPair = 1L << 31,
         Trips = 1L << 32,
         Set = 1L << 33,
-        High_Card = Air,
-        PairOrHighCardOnBoardUsed = Air,
-        AceHighInAir = Ahigh,
-        KingHighInAir = Khigh,
-        QueenHighInAir = Qhigh,
-        LowHighInAir = J2High,
-        TwoOvercardsInAir = AirWithTwoOvercards,
-        OneOvercardInAir = AirWithOneOvercard,
-        NoOvercardsInAir = AirWithNoOvercards,
-        AnyTopPairMask = TopPair,
-        AnyMiddlePairMask = MiddlePair,
-        AnyLowPairMask = LowPair,
-        TopPairBestKickerMask = TopPairTopKicker,
-        TopPairWeakKickerMask = TopPairSecondKicker,
-        TopPairVeryWeakKickerMask = TopPairThirdOrLessKicker,
-        MiddlePairGoodKickerMask = MiddlePairTopKicker,
-        OverPairMask = OverPair,
-        OverPairMiddleMask = PocketMiddlePair,
-        OverPairLowMask = PocketLowPair,
-        TwoPairs = HighTwoPair | LowTwoPair,
-        TwoPairOnBoardOnlyMask = TwoPairs,
-        TripsOnBoardOneHeroCardUsedMask = Trips,
-        SetUsesBothHeroCardsMask = Set,
-        StrUsei = Straight,
-        FlUsei = Flush,
-        StraightOrBetterMask = FullHouseOrQuads,
-        DrawAndMadeHandMask = ComboDrawWithPair,
-        FlushDrawAndStraightDrawMask = ComboDrawWithoutPair,
-        FlushDrawMask = FlushDraw,
-        StraightDrawMask = StraightDraw,
-        AceHighFlushDrawMask = AhighFlushDraw,
-        BackDoorFlushDrawMask = BackdoorFlushDraw,
-        GutShootMask = Gutshot
+        TwoPairs = HighTwoPair | LowTwoPair
     }
 }

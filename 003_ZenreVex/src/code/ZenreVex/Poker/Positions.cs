@@ -21,7 +21,7 @@ namespace ZenreVex.Poker
         UTG2 = 128,
         UTG1 = 256,
         UTG = 512,
-        All = 1023,
-        ALL_POSITIONS = All
+        ALL_POSITIONS = 1023,
+        All = ALL_POSITIONS
     }
 }
