@@ -12,7 +12,7 @@ namespace ZenreVex.Database
 	public class PlayerInListViewModel : ObservableObject
 	{
 		private string _nickname;
-		private Rooms _room = Rooms.UNKNOWN;
+		private Rooms _room = Rooms.Unrecognized;
 
 		private PlayerHandsData _handsData;
 		private ZenreVex.DataModel.BaseStats _baseStats;

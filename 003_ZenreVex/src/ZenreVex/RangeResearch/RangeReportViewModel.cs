@@ -75,7 +75,7 @@ namespace ZenreVex.RangeResearch
 				GameType = ConfigGameTypes.I.GameTypes.FirstOrDefault();
 
 			PopupProfile = model.PopupProfileId.GetEntity<PopupProfile>() ?? Workflow.Get<Repository<PopupProfile>>().ListObjects.FirstOrDefault();
-			Room = model.Room ?? Rooms.None;
+			Room = model.Room ?? Rooms.Unrecognized;
 
 			RangeReportResultHeader repHeader = this.rangeResearchDbService.GetReportHeader(model.Id);
 			if (repHeader != null)
@@ -101,7 +101,7 @@ namespace ZenreVex.RangeResearch
 			model.IsReg = IsReg;
 			model.IsFish = IsFish;
 			model.GameTypeOptionId = GameType.Id;
-			model.Room = Room == Rooms.None ? null : (Rooms?)Room;
+			model.Room = Room == Rooms.Unrecognized ? null : (Rooms?)Room;
 			model.PopupProfileId = PopupProfile?.Id ?? 0;
 			model.AliasId = this.SelectedAlias?.Id ?? 0;
 
