@@ -21,20 +21,20 @@ namespace ZenreVex.ParseAndProcess
 
             foreach (PocketCards pocketCards in playerCards)
             {
-                var l = Hand.ParseHand(pocketCards.AbbreviationAhJs);
+                var l = HoldemHand.Hand.ParseHand(pocketCards.AbbreviationAhJs);
                 playedCards |= l;
                 handCards.Add(l);
             }
 
-            ulong boardHand= (board != null) ? Hand.ParseHand(board) : 0; //default
+            ulong boardHand= (board != null) ? HoldemHand.Hand.ParseHand(board) : 0; //default
 
             var winCombinations = new double[playerCards.Count];
             var tieCombinations = new double[playerCards.Count];
 
             bool isOnRiver = board?.Length == 10;
-            foreach (ulong randomHand in Hand.RandomHands(boardHand, playedCards, 5, IterationsCount))
+            foreach (ulong randomHand in HoldemHand.Hand.RandomHands(boardHand, playedCards, 5, IterationsCount))
             {
-                var handValues = handCards.Select(x => Hand.Evaluate(randomHand | x)).ToList();
+                var handValues = handCards.Select(x => HoldemHand.Hand.Evaluate(randomHand | x)).ToList();
                 ulong maxHandValue = handValues.Max();
 
                 var tiersCount = handValues.Count(x => x == maxHandValue);
@@ -75,13 +75,13 @@ namespace ZenreVex.ParseAndProcess
 
             foreach (var playerData in playerDatas)
             {
-                playerData.CardsNum = Hand.ParseHand(playerData.Cards.AbbreviationAhJs);
+                playerData.CardsNum = HoldemHand.Hand.ParseHand(playerData.Cards.AbbreviationAhJs);
                 playedCards |= playerData.CardsNum;
             }
 
             if (playerDatas.Count == 2 && potDatas.Count == 1)
             {
-                ulong boardHand = potDatas[0].Board != null ? Hand.ParseHand(potDatas[0].Board) : 0; //default
+                ulong boardHand = potDatas[0].Board != null ? HoldemHand.Hand.ParseHand(potDatas[0].Board) : 0; //default
                 var player1Data = playerDatas[0];
                 var player2Data = playerDatas[1];
 
@@ -90,10 +90,10 @@ namespace ZenreVex.ParseAndProcess
                 double player1TieCombinations = 0;
                 double player2TieCombinations = 0;
 
-                foreach (ulong randomHand in Hand.RandomHands(boardHand, playedCards, 5, IterationsCount))
+                foreach (ulong randomHand in HoldemHand.Hand.RandomHands(boardHand, playedCards, 5, IterationsCount))
                 {
-                    uint player1HandValue = Hand.Evaluate(player1Data.CardsNum | randomHand);
-                    uint player2HandValue = Hand.Evaluate(player2Data.CardsNum | randomHand);
+                    uint player1HandValue = HoldemHand.Hand.Evaluate(player1Data.CardsNum | randomHand);
+                    uint player2HandValue = HoldemHand.Hand.Evaluate(player2Data.CardsNum | randomHand);
 
                     if (player1HandValue > player2HandValue)
                     {
@@ -132,15 +132,15 @@ namespace ZenreVex.ParseAndProcess
                     continue;
                 }
 
-                ulong boardHand = potData.Board!=null ? Hand.ParseHand(potData.Board) : 0;  //default
+                ulong boardHand = potData.Board!=null ? HoldemHand.Hand.ParseHand(potData.Board) : 0;  //default
                 var pretenders = potData.Pretenders.Select(x => playerDatas.First(y => y.Nickname == x)).ToList();
 
                 double[] winCombinations = new double[pretenders.Count];
                 double[] tieCombinations = new double[pretenders.Count];
 
-                foreach (ulong randomHand in Hand.RandomHands(boardHand, playedCards, 5, IterationsCount))
+                foreach (ulong randomHand in HoldemHand.Hand.RandomHands(boardHand, playedCards, 5, IterationsCount))
                 {
-                    var handValues = pretenders.Select(x => Hand.Evaluate(x.CardsNum | randomHand)).ToList();
+                    var handValues = pretenders.Select(x => HoldemHand.Hand.Evaluate(x.CardsNum | randomHand)).ToList();
                     ulong maxHandValue = handValues.Max();
 
                     var tiersCount = handValues.Count(x => x == maxHandValue);
