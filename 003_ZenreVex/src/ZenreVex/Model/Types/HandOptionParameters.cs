@@ -6,7 +6,6 @@ namespace ZenreVex.Model
     public enum HandOptionParameters
     {
         BBLeft = 0,
-        BBleft = BBLeft,
         BBRight = 1,
         HeroOnBb = 2,
         HeroOnSB = 3,
