@@ -5,6 +5,7 @@ using ZenreVex.Common;
 using ZenreVex.Model;
 using ZenreVex.Poker;
 using ZenreVex.ParseAndProcess;
+using Range = ZenreVex.Common.Range;
 
 namespace ZenreVex
 {

@@ -9,6 +9,7 @@ using Common;
 using ZenreVex.Common;
 using ZenreVex.DataModel;
 using ZenreVex.Properties;
+using Range = ZenreVex.Common.Range;
 
 namespace ZenreVex.DataView
 {

@@ -9,6 +9,7 @@ using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Windows;
+using Range = ZenreVex.Common.Range;
 
 namespace ZenreVex.FilterEditor
 {

@@ -4,6 +4,7 @@ using System.Runtime.CompilerServices;
 using System.Windows;
 using Common;
 using ZenreVex.Common;
+using Range = ZenreVex.Common.Range;
 
 namespace ZenreVex.PopupHudEditor
 {

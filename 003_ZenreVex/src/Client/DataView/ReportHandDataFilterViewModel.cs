@@ -11,6 +11,7 @@ using ZenreVex.FilterEditor;
 using ZenreVex.Poker;
 using ZenreVex.Poker.Entities;
 using ZenreVex.PopupHudEditor;
+using Range = ZenreVex.Common.Range;
 
 namespace ZenreVex.DataView
 {

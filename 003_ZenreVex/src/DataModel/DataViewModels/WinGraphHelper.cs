@@ -6,6 +6,7 @@ using ZenreVex.Common;
 using ZenreVex.DataModel;
 using MethodImpl = System.Runtime.CompilerServices.MethodImplAttribute;
 using MethodImplOptions = System.Runtime.CompilerServices.MethodImplOptions;
+using Range = ZenreVex.Common.Range;
 
 namespace ZenreVex.DataView
 {

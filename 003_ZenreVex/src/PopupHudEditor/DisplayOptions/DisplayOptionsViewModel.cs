@@ -8,6 +8,7 @@ using ZenreVex.Common.RoomsDialog;
 using ZenreVex.Common.UndoRedo.Zenmenia;
 using ZenreVex.Model;
 using ZenreVex.Poker;
+using Range = ZenreVex.Common.Range;
 
 namespace ZenreVex.PopupHudEditor
 {

@@ -7,6 +7,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;
+using Range = ZenreVex.Common.Range;
 
 namespace ZenreVex.Config
 {

@@ -4,6 +4,7 @@ using ZenreVex.Config;
 using ZenreVex.DataModel;
 using System;
 using System.Collections.Generic;
+using Range = ZenreVex.Common.Range;
 
 namespace ZenreVex.DataView
 {

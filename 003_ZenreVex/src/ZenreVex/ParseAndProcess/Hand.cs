@@ -9,6 +9,7 @@ using ZenreVex.Hud;
 using ZenreVex.Common;
 using ZenreVex.Database;
 using ZenreVex.Model;
+using Range = ZenreVex.Common.Range;
 
 // ReSharper disable LoopCanBeConvertedToQuery
 namespace ZenreVex.ParseAndProcess

@@ -5,6 +5,7 @@ using ZenreVex.Poker;
 using ZenreVex.Poker.Entities;
 using JetBrains.Annotations;
 using ProtoBuf;
+using Range = ZenreVex.Common.Range;
 
 namespace ZenreVex.DataView
 {

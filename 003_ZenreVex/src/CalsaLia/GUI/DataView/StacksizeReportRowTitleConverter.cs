@@ -1,5 +1,6 @@
 using System;
 using ZenreVex.Common;
+using Range = ZenreVex.Common.Range;
 
 namespace ZenreVex.DataView
 {

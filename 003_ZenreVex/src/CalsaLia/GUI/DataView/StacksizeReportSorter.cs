@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using Common;
 using ZenreVex.Common;
+using Range = ZenreVex.Common.Range;
 
 namespace ZenreVex.DataView
 {

@@ -2,6 +2,7 @@ using System;
 using ZenreVex.Common;
 using ZenreVex.Poker;
 using ProtoBuf;
+using Range = ZenreVex.Common.Range;
 
 namespace ZenreVex.DataView
 {

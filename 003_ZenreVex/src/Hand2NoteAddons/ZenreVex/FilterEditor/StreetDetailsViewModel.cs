@@ -3,6 +3,7 @@ using ZenreVex.Common;
 using ZenreVex.Model;
 using ZenreVex.Poker;
 using System;
+using Range = ZenreVex.Common.Range;
 
 namespace ZenreVex.FilterEditor
 {

@@ -18,6 +18,7 @@ using ZenreVex.StatHandling;
 using Brushes = System.Windows.Media.Brushes;
 using Common;
 using ObteTia;
+using Range = ZenreVex.Common.Range;
 
 namespace ZenreVex.DataView
 {

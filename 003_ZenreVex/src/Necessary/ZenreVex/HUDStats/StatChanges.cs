@@ -4,6 +4,7 @@ using ZenreVex.Common;
 using ZenreVex.Model;
 using ZenreVex.Poker;
 using Common;
+using Range = ZenreVex.Common.Range;
 
 namespace ZenreVex.Packages
 {

@@ -3,6 +3,7 @@ using ZenreVex.Common;
 using ZenreVex.DataModel;
 using ZenreVex.Poker;
 using ProtoBuf;
+using Range = ZenreVex.Common.Range;
 
 namespace ZenreVex.DataView
 {

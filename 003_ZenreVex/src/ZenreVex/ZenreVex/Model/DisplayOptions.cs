@@ -15,6 +15,7 @@ using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Windows.Controls;
 using System.Windows.Documents;
+using Range = ZenreVex.Common.Range;
 
 namespace ZenreVex.Model
 {

@@ -4,6 +4,7 @@ using System.Linq;
 using Common;
 using ZenreVex.Common;
 using ZenreVex.DataModel;
+using Range = ZenreVex.Common.Range;
 
 namespace ZenreVex.DataView.Services
 {

@@ -10,6 +10,7 @@ using ZenreVex.Common;
 using ZenreVex.DataView;
 using ZenreVex.Model;
 using ZenreVex.Poker;
+using Range = ZenreVex.Common.Range;
 
 namespace ZenreVex.Config {
   public class ConfigPreflopDiagramPreviewView : SimpleGrid {

@@ -3,6 +3,7 @@ using ZenreVex.Poker;
 using ProtoBuf;
 using System;
 using System.Runtime.CompilerServices;
+using Range = ZenreVex.Common.Range;
 
 namespace ZenreVex.Model
 {

@@ -2,6 +2,7 @@ using System;
 using ZenreVex.Common;
 using ZenreVex.Model;
 using ZenreVex.Poker;
+using Range = ZenreVex.Common.Range;
 
 namespace ZenreVex.PopupHudEditor
 {

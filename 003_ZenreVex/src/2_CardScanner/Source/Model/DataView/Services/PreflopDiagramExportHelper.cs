@@ -9,6 +9,7 @@ using ZenreVex.DataModel;
 using ZenreVex.Models.GeometryModels.ViewColorModel;
 using ZenreVex.Models.RangeModels.ViewColorModel;
 using ZenreVex.Services.Ranges.Helpers;
+using Range = ZenreVex.Common.Range;
 
 namespace ZenreVex.DataView.Services
 {

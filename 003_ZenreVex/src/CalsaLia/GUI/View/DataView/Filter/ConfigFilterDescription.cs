@@ -12,6 +12,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using TextBlockExtensions = ZenreVex.Common.TextBlockExtensions;
+using Range = ZenreVex.Common.Range;
 
 #endregion
 

@@ -2,6 +2,7 @@ using ZenreVex.Common;
 using ZenreVex.DataModel;
 using ProtoBuf;
 using System;
+using Range = ZenreVex.Common.Range;
 
 namespace ZenreVex.RangeResearch
 {
