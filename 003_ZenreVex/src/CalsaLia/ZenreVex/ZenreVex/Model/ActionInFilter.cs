@@ -100,7 +100,7 @@ namespace ZenreVex.Model
 
             foreach (var range in StatRanges)
             {
-                if (range.FilterId.IsValidEntityId())
+                if (range.FilterId.IsValidEntityId<Filter>())
                 {
                     yield return new Run(range.GetDescription()).WithFontOptions(descriptionFont.DetailsFont);
                 }

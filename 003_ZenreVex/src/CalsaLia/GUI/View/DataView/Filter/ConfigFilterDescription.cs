@@ -61,7 +61,7 @@ namespace ZenreVex.DataView
             return typeof(QuickNotesSettingsResources).GetProperty(par.ToString().Remove("Left").Remove("Right").Remove("InBB").Remove("InM")).
                 GetValue(null, null) as string;
         }
-        public static IEnumerable<Run> GetDescription<T>(Dictionary<T, double> pars, Func<T, string> getParDescription)
+        public static IEnumerable<Run> GetDescription<T>(this Dictionary<T, double> pars, Func<T, string> getParDescription)
         {
             ConfigFilterDescription config = ConfigFilterDescription.I;
             List<T> usedPars = new List<T>();
