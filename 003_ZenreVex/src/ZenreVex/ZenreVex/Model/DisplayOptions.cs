@@ -19,6 +19,7 @@ using Range = ZenreVex.Common.Range;
 
 namespace ZenreVex.Model
 {
+  using PopupHudEditor = ZenreVex.Properties.PopupHudEditor;
   [ProtoContract]
   public class DisplayOptions :
     IHasDisplayFilters,
