@@ -3,7 +3,7 @@ using System.Runtime.CompilerServices;
 
 namespace ZenreVex.Common
 {
-	public static class ComparisonHelper
+	public static partial class ComparisonHelper
 	{
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static bool EqualsByReflection<T>(this T obj1, T obj2)

@@ -12,7 +12,7 @@ namespace ZenreVex.Model
 {
 
     [ProtoContract]
-    public class ActionInFilter
+    public partial class ActionInFilter
     {
         [ProtoMember(1)] public ActionTypes Type;
         [ProtoMember(2)] public Dictionary<ActionParameters, double> Pars = new Dictionary<ActionParameters, double>();
