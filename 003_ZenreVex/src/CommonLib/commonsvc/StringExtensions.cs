@@ -21,6 +21,13 @@ namespace Common
             return text.ToString().GetStrokes();
         }
 
+        /// <summary>The text without its first line.</summary>
+        public static string RemoveFirstStroke(this string text)
+        {
+            int index = text.IndexOf('\n');
+            return index < 0 ? string.Empty : text.Substring(index + 1);
+        }
+
         public static int ToInt(string text)
         {
             return int.Parse(text.Trim(), CultureInfo.InvariantCulture);

@@ -2,6 +2,6 @@ namespace Common
 {
     public interface IHasId
     {
-        int Id { get; set; }
+        int Id { get; }
     }
 }

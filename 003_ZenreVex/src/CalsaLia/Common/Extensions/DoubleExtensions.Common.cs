@@ -10,11 +10,6 @@ namespace ZenreVex.Common
       return value.Rounded(digits);
     }
 
-    public static string ToStringWithComma(this int value)
-    {
-      return ((double)value).ToStringWithComma();
-    }
-
     /// <summary>The Common library's zero test, for callers that name this class.</summary>
     public static bool IsAlmostZero(double value, double epsilon)
     {
