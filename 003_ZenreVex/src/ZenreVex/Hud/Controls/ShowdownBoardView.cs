@@ -4,7 +4,6 @@ using System.Text;
 using System.Windows;
 using ZenreVex.DataView;
 using static Common.Workflow;
-using Common.MvvmEx;
 using System.Windows.Controls;
 using Common;
 using ZenreVex.Common;

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Security.Cryptography;
 using System.Windows;
 using System.Windows.Controls;
-using Common.MvvmEx;
 using ZenreVex.Config;
 
 namespace ZenreVex.Hud.Helpers

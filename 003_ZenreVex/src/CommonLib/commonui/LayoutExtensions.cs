@@ -1,0 +1,49 @@
+using System;
+using System.Windows;
+using System.Windows.Threading;
+
+namespace Common
+{
+    /// <summary>
+    /// Fluent layout helpers for elements built in code.
+    /// </summary>
+    public static class LayoutExtensions
+    {
+        public static T WithMargin<T>(this T element, double left, double top, double right, double bottom) where T : FrameworkElement
+        {
+            element.Margin = new Thickness(left, top, right, bottom);
+            return element;
+        }
+
+        public static void ShiftMargin(this FrameworkElement element, double dx, double dy)
+        {
+            Thickness margin = element.Margin;
+            element.Margin = new Thickness(margin.Left + dx, margin.Top + dy, margin.Right, margin.Bottom);
+        }
+
+        public static T AlignToStretchCenter<T>(this T element) where T : FrameworkElement
+        {
+            element.HorizontalAlignment = HorizontalAlignment.Stretch;
+            element.VerticalAlignment = VerticalAlignment.Center;
+            return element;
+        }
+
+        /// <summary>
+        /// The element hides itself the given time after it is loaded.
+        /// </summary>
+        public static T HideAfterLoaded<T>(this T element, int milliseconds) where T : FrameworkElement
+        {
+            element.Loaded += (s, e) =>
+            {
+                var timer = new DispatcherTimer { Interval = TimeSpan.FromMilliseconds(milliseconds) };
+                timer.Tick += (ts, te) =>
+                {
+                    timer.Stop();
+                    element.Visibility = Visibility.Collapsed;
+                };
+                timer.Start();
+            };
+            return element;
+        }
+    }
+}

@@ -1,0 +1,16 @@
+namespace Common
+{
+    /// <summary>
+    /// Finds the view model of a given type above a view model, through the Parent chain.
+    /// </summary>
+    public static class ViewModelTreeExtensions
+    {
+        public static T FindParent<T>(this IHasParent item) where T : class
+        {
+            object parent = item.Parent;
+            while (parent != null && !(parent is T))
+                parent = (parent as IHasParent)?.Parent;
+            return (T)parent;
+        }
+    }
+}

@@ -1,0 +1,41 @@
+using System.Windows;
+using System.Windows.Media;
+using ZenreVex.Common;
+
+namespace Common
+{
+    /// <summary>
+    /// Finds the elements above or below an element in the visual tree (the logical tree where there is no visual parent).
+    /// </summary>
+    public static class VisualTreeExtensions
+    {
+        public static T FindParent<T>(this DependencyObject element) where T : DependencyObject
+        {
+            DependencyObject parent = GetParent(element);
+            while (parent != null && !(parent is T))
+                parent = GetParent(parent);
+            return (T)parent;
+        }
+
+        public static Window FindParentWindow(this DependencyObject element)
+        {
+            return element as Window ?? Window.GetWindow(element) ?? element.FindParent<Window>();
+        }
+
+        public static T FindChild<T>(this DependencyObject element, string childName = null) where T : DependencyObject
+        {
+            return FindChildHelper.FindChild<T>(element, childName);
+        }
+
+        private static DependencyObject GetParent(DependencyObject element)
+        {
+            if (element is Visual || element is System.Windows.Media.Media3D.Visual3D)
+            {
+                DependencyObject visualParent = VisualTreeHelper.GetParent(element);
+                if (visualParent != null)
+                    return visualParent;
+            }
+            return LogicalTreeHelper.GetParent(element);
+        }
+    }
+}
