@@ -23,8 +23,54 @@ namespace Common
 
         public static T AlignToStretchCenter<T>(this T element) where T : FrameworkElement
         {
-            element.HorizontalAlignment = HorizontalAlignment.Stretch;
-            element.VerticalAlignment = VerticalAlignment.Center;
+            return element.Align(HorizontalAlignment.Stretch, VerticalAlignment.Center);
+        }
+
+        public static T AlignToCenter<T>(this T element) where T : FrameworkElement
+        {
+            return element.Align(HorizontalAlignment.Center, VerticalAlignment.Center);
+        }
+
+        public static T AlignToLeft<T>(this T element) where T : FrameworkElement
+        {
+            element.HorizontalAlignment = HorizontalAlignment.Left;
+            return element;
+        }
+
+        public static T AlignLeftCenter<T>(this T element) where T : FrameworkElement
+        {
+            return element.Align(HorizontalAlignment.Left, VerticalAlignment.Center);
+        }
+
+        public static T AlignLeftTop<T>(this T element) where T : FrameworkElement
+        {
+            return element.Align(HorizontalAlignment.Left, VerticalAlignment.Top);
+        }
+
+        public static T AlignTopLeft<T>(this T element) where T : FrameworkElement
+        {
+            return element.AlignLeftTop();
+        }
+
+        public static T AlignLeftBottom<T>(this T element) where T : FrameworkElement
+        {
+            return element.Align(HorizontalAlignment.Left, VerticalAlignment.Bottom);
+        }
+
+        public static T AlignRightCenter<T>(this T element) where T : FrameworkElement
+        {
+            return element.Align(HorizontalAlignment.Right, VerticalAlignment.Center);
+        }
+
+        public static T AlignRightTop<T>(this T element) where T : FrameworkElement
+        {
+            return element.Align(HorizontalAlignment.Right, VerticalAlignment.Top);
+        }
+
+        private static T Align<T>(this T element, HorizontalAlignment horizontal, VerticalAlignment vertical) where T : FrameworkElement
+        {
+            element.HorizontalAlignment = horizontal;
+            element.VerticalAlignment = vertical;
             return element;
         }
 

@@ -1,3 +1,4 @@
+using System;
 using System.Windows;
 using System.Windows.Media;
 using ZenreVex.Common;
@@ -15,6 +16,17 @@ namespace Common
             while (parent != null && !(parent is T))
                 parent = GetParent(parent);
             return (T)parent;
+        }
+
+        /// <summary>
+        /// The nearest element above that satisfies the condition.
+        /// </summary>
+        public static DependencyObject FindParent(this DependencyObject element, Func<DependencyObject, bool> condition)
+        {
+            DependencyObject parent = GetParent(element);
+            while (parent != null && !condition(parent))
+                parent = GetParent(parent);
+            return parent;
         }
 
         public static Window FindParentWindow(this DependencyObject element)

@@ -16,7 +16,7 @@ namespace ZenreVex.Common
 				tb.FontSize = font.FontSize;
 			}
 
-			tb.Foreground = StringExtensions.ToBrush(font.Foreground);
+			tb.Foreground = font.Foreground.ToBrush();
 			tb.CaretBrush = tb.Foreground;
 			tb.FontWeight = font.IsBold ? FontWeights.Bold : FontWeights.Normal;
 
@@ -35,7 +35,7 @@ namespace ZenreVex.Common
 		{
 			tb.FontSize = font.FontSize;
 
-			tb.Foreground = StringExtensions.ToBrush(font.Foreground);
+			tb.Foreground = font.Foreground.ToBrush();
 			tb.CaretBrush = tb.Foreground;
 			tb.FontWeight = font.IsBold ? FontWeights.Bold : FontWeights.Normal;
 
