@@ -125,20 +125,10 @@ namespace ZenreVex.Common
         bool IsFocused { get; set; }
     }
 
-    public interface IOkCancelDialogContent
-    {
-        Boolean OkCanExecute();
-    }
-
     public interface ISelectable<out T> : ISelectable
     {
         event Action<T> Unselected;
         event Action<T> Selected;
-    }
-
-    public interface IUndoRedoScope
-    {
-        UndoRedo.Zenmenia.UndoRedoManager UndoRedoManager { get; }
     }
 
     public interface IDrawnElementsHitTester

@@ -1,0 +1,9 @@
+using System;
+
+namespace ZenreVex.Common
+{
+    public interface IOkCancelDialogContent
+    {
+        Boolean OkCanExecute();
+    }
+}

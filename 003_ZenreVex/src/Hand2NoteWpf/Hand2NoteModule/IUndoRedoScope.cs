@@ -1,0 +1,7 @@
+namespace ZenreVex.Common
+{
+    public interface IUndoRedoScope
+    {
+        UndoRedo.Zenmenia.UndoRedoManager UndoRedoManager { get; }
+    }
+}
