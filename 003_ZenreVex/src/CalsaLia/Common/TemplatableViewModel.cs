@@ -1,7 +1,6 @@
 using System;
 using ClientCommunication;
 using Common;
-using Common.ExExpander;
 using ZenreVex.Common.UndoRedo.Zenmenia;
 using ZenreVex.Model;
 
