@@ -305,7 +305,7 @@ namespace ZenreVex.Hud
 
       HudTableArea hudTableArea = HudScaleHelper.GetHudTableArea(tableRect.Value);
       _handView = new HudViewLogical(hudData, hudTableArea, this);
-      _tableHudViewManager = new TableHudViewManager();
+      _tableHudViewManager = new TableHudViewManager { HudBaseController = Workflow.Get<global::HudBase.HudBaseController>() };
       CurrentHudData = hudData;
 
       DispatcherHelper.Invoke(() =>
