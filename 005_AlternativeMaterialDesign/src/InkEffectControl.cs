@@ -15,7 +15,7 @@ namespace ObteTia
         Ellipse InkEllipse;
         TranslateTransform InkTransform;
         ScaleTransform ScaleTransform;
-        Border DecoratedChild;
+        Border DecoratedChild = new Border();
 
         public static readonly DependencyProperty EnableInkEffectProperty = DependencyProperty.Register(
             "EnableInkEffect", typeof (bool), typeof (InkEffectControl), new PropertyMetadata(true));

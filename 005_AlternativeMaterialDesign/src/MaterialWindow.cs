@@ -192,8 +192,13 @@ namespace ObteTia
             BottomRight = 8
         }
         HwndSource ParentWindow;
+        static MaterialWindow()
+        {
+            DefaultStyleKeyProperty.OverrideMetadata(typeof(MaterialWindow), new FrameworkPropertyMetadata(typeof(MaterialWindow)));
+        }
         protected override void OnInitialized(EventArgs e)
         {
+            PreviewMouseMove += OnPreviewMouseMove;
             SourceInitialized += (a, b) =>
             {
                 ParentWindow = (HwndSource)PresentationSource.FromVisual(this);
@@ -205,6 +210,8 @@ namespace ObteTia
         {
             NavigationDrawer = (Drawer)GetTemplateChild("PART_NavigationDrawer");
             NavigationToggleButton = (ToggleButton)GetTemplateChild("PART_NavigationToggleButton");
+            if (NavigationDrawer != null && NavigationToggleButton != null)
+                PreviewMouseLeftButtonDown += NavigationToggle_PreviewMouseLeftButtonDown;
             var mainWindowPtr = new WindowInteropHelper(this).Handle; // Получение указателя главного окна
             HwndSource mainWindowSrc = System.Windows.Interop.HwndSource.FromHwnd(mainWindowPtr); //HwndSource с главным окном
             mainWindowSrc.AddHook(new HwndSourceHook(WindowProc)); // Добавление обработчика обратного вызова

@@ -29,6 +29,7 @@ namespace ObteTia
 
         static MaterialTabControl()
         {
+            DefaultStyleKeyProperty.OverrideMetadata(typeof(MaterialTabControl), new FrameworkPropertyMetadata(typeof(MaterialTabControl)));
             SelectionSwitchAnimDurationMsProperty = DependencyProperty.Register(nameof(SelectionSwitchAnimDurationMs), typeof(int), typeof(MaterialTabControl), new PropertyMetadata(300));
             SelectionMarkerBrushProperty = DependencyProperty.Register(nameof(SelectionMarkerBrush), typeof(Brush), typeof(MaterialTabControl), new PropertyMetadata(Brushes.LightGray));
             IsContentSwitchAnimatedProperty = DependencyProperty.Register(nameof(IsContentSwitchAnimated), typeof(bool), typeof(MaterialTabControl), new PropertyMetadata(true));
@@ -476,7 +477,7 @@ namespace ObteTia
         {
             isMovingItem = true;
 
-            MoveItem(fromIndex, toIndex, finalSlotBounds);
+            UIElementExtensions.MoveItem(this, fromIndex, toIndex, finalSlotBounds);
 
             isMovingItem = false;
         }

@@ -72,6 +72,18 @@ namespace ObteTia
         Border ClippingBorder;
         int EasingDurationMs = 250;
 
+        static MaterialExpander()
+        {
+            DefaultStyleKeyProperty.OverrideMetadata(typeof(MaterialExpander), new FrameworkPropertyMetadata(typeof(MaterialExpander)));
+        }
+
+        public MaterialExpander()
+        {
+            Expanded += MaterialExpander_Expanded;
+            Collapsed += MaterialExpander_Collapsed;
+            Loaded += MaterialExpander_Loaded;
+        }
+
         private void MaterialExpander_Collapsed(object sender, RoutedEventArgs e)
         {
             if (!IsLoaded) return;
@@ -186,6 +198,7 @@ namespace ObteTia
         {
             base.OnInitialized(e);
             Child.RenderTransform = TransformHost;
+            Opened += Risen_Completed;
         }
 
         protected override void OnPropertyChanged(DependencyPropertyChangedEventArgs e)
