@@ -1,4 +1,3 @@
-using ObteTia.Commands;
 
 namespace ZenreVex.Common
 {
