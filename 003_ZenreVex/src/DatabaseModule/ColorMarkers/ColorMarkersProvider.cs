@@ -1,9 +1,7 @@
 using System;
 using System.Linq;
 using Common;
-using Common.Annotations;
-using Common.Extensions;
-using Common.Tasks;
+using JetBrains.Annotations;
 using ZenreVex.Config;
 using ZenreVex.Model;
 using ZenreVex.Poker;

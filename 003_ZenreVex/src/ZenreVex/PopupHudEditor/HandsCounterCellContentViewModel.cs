@@ -1,10 +1,8 @@
 using System.Windows;
 using Common;
-using Common.Logging;
 using Gurock.SmartInspect;
 using ZenreVex.Common;
 using ZenreVex.Common.Autofac;
-using ZenreVex.Common.DraggableList;
 using ZenreVex.Common.Hud.Primitives;
 using ZenreVex.Common.UndoRedo;
 using ZenreVex.Common.UndoRedo.Zenmenia;
