@@ -4,6 +4,7 @@ using System;
 using ProtoBuf;
 using Common;
 using ZenreVex.Common;
+using Range = ZenreVex.Common.Range;
 
 #endregion
 
@@ -11,7 +12,7 @@ namespace ZenreVex.Model
 {
 	[Serializable]
 	[ProtoContract]
-	public class ColorRange
+	public partial class ColorRange
 	{
 		[ProtoMember(1)]
 		public Range Range;

@@ -1,0 +1,11 @@
+namespace ZenreVex.Common
+{
+    public partial class Range
+    {
+        public Range(double min, double max)
+        {
+            Left = min;
+            Right = max;
+        }
+    }
+}
