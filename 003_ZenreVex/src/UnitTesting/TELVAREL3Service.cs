@@ -5,7 +5,7 @@ using Common;
 
 namespace ZenreVex.Database
 {
-    public class TELVAREL3Service : ISideTrackerService
+    public partial class TELVAREL3Service : ISideTrackerService
     {
         public string DatabaseName { [MethodImpl(MethodImplOptions.NoInlining)] get; [MethodImpl(MethodImplOptions.NoInlining)] set; }
         public ServerConnection ServerConnection { [MethodImpl(MethodImplOptions.NoInlining)] get; [MethodImpl(MethodImplOptions.NoInlining)] set; }

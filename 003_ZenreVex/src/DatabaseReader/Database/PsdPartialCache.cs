@@ -3,9 +3,7 @@ using Common;
 using ZenreVex.Common;
 using ZenreVex.DataModel;
 using ZenreVex.Import;
-using ZenreVex.Managers;
 using ZenreVex.Poker;
-using ZenreVex.Profiler;
 
 namespace ZenreVex.Database
 {

@@ -8,7 +8,7 @@ using Npgsql;
 
 namespace ZenreVex.Database
 {
-    public static class QueryExtensions
+    public static partial class QueryExtensions
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static IEnumerable<Hand> ExecuteGetHands(this string q)

@@ -7,7 +7,7 @@ using System.Collections.Generic;
 
 namespace ZenreVex.Database
 {
-    public abstract class SideTrackerServiceBase : ISideTrackerService
+    public abstract partial class SideTrackerServiceBase : ISideTrackerService
     {
         string databaseName;
         ServerConnection serverConnection;

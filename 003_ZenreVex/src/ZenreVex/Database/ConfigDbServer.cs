@@ -8,7 +8,7 @@ namespace ZenreVex.Database
 {
     [Serializable()]
     [ProtoContract]
-    public class ConfigDbServer : SingleFileObject<ConfigDbServer>, IConnectionProvider
+    public partial class ConfigDbServer : SingleFileObject<ConfigDbServer>, IConnectionProvider
     {
         static ConfigDbServer instance;
 

@@ -3,7 +3,7 @@ using ZenreVex.DataModel;
 
 namespace ZenreVex.Database
 {
-	public class SavePsdCachePartialCopyIn : PgCopyIn<PlayersStatisticsData>
+	public partial class SavePsdCachePartialCopyIn : PgCopyIn<PlayersStatisticsData>
 	{
 		protected override void WriteIntoStream(PlayersStatisticsData psd, Npgsql.NpgsqlBinaryImporter writer)
 		{

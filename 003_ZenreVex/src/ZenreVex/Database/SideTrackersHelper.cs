@@ -1,5 +1,5 @@
 using System.Net.Sockets;
-using ZenreVex.Common.LogSessions;
+using static ZenreVex.Common.LogSessions;
 using Common;
 using Npgsql;
 

@@ -8,7 +8,6 @@ using ZenreVex.Common;
 using ZenreVex.Database;
 using ZenreVex.ParseAndProcess;
 using ZenreVex.Properties;
-using DalronexMaterialDesignControlsLib;
 
 namespace ZenreVex.Database
 {

@@ -1,5 +1,4 @@
 using System.Windows;
-using DalronexMaterialDesignControlsLib;
 
 namespace ZenreVex.Database
 {

@@ -4,6 +4,7 @@ using System.Windows.Input;
 using Common;
 using ZenreVex.Common;
 using ZenreVex.Common.UndoRedo.Zenmenia;
+using Range = ZenreVex.Common.Range;
 
 namespace ZenreVex.Database
 {

@@ -1,0 +1,13 @@
+using Common;
+
+namespace ZenreVex.Database
+{
+    public abstract partial class SideTrackerServiceBase
+    {
+        protected SideTrackerServiceBase(string databaseName, ServerConnection serverConnection)
+        {
+            DatabaseName = databaseName;
+            ServerConnection = serverConnection;
+        }
+    }
+}
