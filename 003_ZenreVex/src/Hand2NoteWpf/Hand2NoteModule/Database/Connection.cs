@@ -20,9 +20,6 @@ using Common;
 using ZenreVex.DataView.HandList;
 using ClientServerCommon;
 using ZenreVex.Common.UndoRedo.Zenmenia;
-using HandEvaluator.CadrsLocator;
-using HandEvaluator;
-using HandEvaluator.Deck;
 using Gurock.SmartInspect;
 
 #pragma warning disable 1591
