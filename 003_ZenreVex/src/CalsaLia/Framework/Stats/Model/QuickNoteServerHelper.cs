@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using Common.Json;
 using ZenreVex.Common;
-using ZenreVex.ViewModel.HandHistoryWindow;
 using Newtonsoft.Json;
 using Npgsql;
 using ProtoBuf;
