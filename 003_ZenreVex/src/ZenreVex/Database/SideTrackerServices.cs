@@ -1,6 +1,4 @@
 using Common;
-using Common.Constants.Database;
-using Common.PokerDatabaseUtils.Facade;
 using Gurock.SmartInspect;
 using ZenreVex.Common;
 using System;
