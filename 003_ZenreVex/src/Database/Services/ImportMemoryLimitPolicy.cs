@@ -3,7 +3,7 @@ using System.Runtime.CompilerServices;
 
 namespace ZenreVex.Database.Services
 {
-    public class ImportMemoryLimitPolicy : global::Common.IMemoryLimitReachedPolicy
+    public partial class ImportMemoryLimitPolicy : global::Common.IMemoryLimitReachedPolicy
     {
         private readonly float maxUsedMemoryMb;
 
