@@ -12,11 +12,11 @@ namespace Common
     public abstract class SingleFileObject<T> where T : SingleFileObject<T>, new()
     {
         /// <summary>The directory the single-file objects are kept in.</summary>
-        public static string Directory = System.IO.Path.Combine(Environment.CurrentDirectory, "Config", "Properties");
+        public static string ConfigDirectory = System.IO.Path.Combine(Environment.CurrentDirectory, "Config", "Properties");
 
         private static readonly ISaveLoadObjectService SaveLoad = new SaveLoadObjectProto();
 
-        public string Path => System.IO.Path.Combine(Directory, typeof(T).Name + ".cg");
+        public string Path => System.IO.Path.Combine(ConfigDirectory, typeof(T).Name + ".cg");
 
         public virtual T Load()
         {
