@@ -11,7 +11,7 @@ namespace ZenreVex.Database
     public class PlayerNotesProvider
     {
         [NotNull]
-        private KeyValueCache<NicknameRoom, ZenreVex.DataModel.PlayerNotes> notesDict = new KeyValueCache<NicknameRoom, ZenreVex.DataModel.PlayerNotes>();
+        private KeyValueCache<NicknameRoom, ZenreVex.DataModel.PlayerNotes> notesDict = new KeyValueCache<NicknameRoom, ZenreVex.DataModel.PlayerNotes>(new PlayerNotesSaveLoad());
         [NotNull]
         private object objLocker = new object();
 
