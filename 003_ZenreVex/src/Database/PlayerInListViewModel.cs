@@ -9,7 +9,7 @@ using System.Runtime.CompilerServices;
 
 namespace ZenreVex.Database
 {
-	public class PlayerInListViewModel : ObservableObject
+	public partial class PlayerInListViewModel : ObservableObject
 	{
 		private string _nickname;
 		private Rooms _room = Rooms.UNKNOWN;

@@ -9,7 +9,7 @@ using Npgsql;
 
 namespace ZenreVex.Database
 {
-    public class ColorMarkersProvider : IColorMarkersProvider
+    public partial class ColorMarkersProvider : IColorMarkersProvider
     {
         [NotNull]
         private ColorMarker reg;

@@ -13,7 +13,7 @@ namespace ZenreVex.Database
     public class GamenumbersDatabaseProvider
     {
         // последняя выполняемая команда NpgsqlCommand
-        private readonly ObjectReference<NpgsqlCommand> lastDataReaderOperation;
+        private readonly ObjectReference<NpgsqlCommand> lastDataReaderOperation = new ObjectReference<NpgsqlCommand>();
         
         /// <summary>
         /// Возвращает гемнамберы больше указанного, а затем предыдущий гемнамбер

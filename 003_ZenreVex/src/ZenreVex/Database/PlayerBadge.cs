@@ -12,7 +12,7 @@ namespace ZenreVex.Database
     {
     }
 
-    public class PlayersBadgeEventArgs
+    public partial class PlayersBadgeEventArgs
     {
         public NicknameRoom Player;
         public int BadgeId;
