@@ -8,7 +8,7 @@ using Common;
 
 namespace ZenreVex.Database
 {
-	public class DatabaseDialogViewModel : ObservableObject, IDialogViewModel<DatabaseDialogResult>
+	public partial class DatabaseDialogViewModel : ObservableObject, IDialogViewModel<DatabaseDialogResult>
 	{
 		private readonly DatabaseTypes _type;
 		private readonly bool _allowCreateDatabase;
@@ -123,7 +123,7 @@ namespace ZenreVex.Database
 			var sc = ServerConnection.GetModel();
 			if (string.IsNullOrWhiteSpace(DatabaseName) || await Task<bool>.Factory.StartNew(() =>
 				    PgDatabaseHelper.DatabaseExists(DatabaseName, sc) && _type == DatabaseTypes.TELVAREL3 &&
-				    AllowCreateDatabase && !DatabaseService.IsHand2Note3Database(sc, DatabaseName)))
+				    AllowCreateDatabase && !DatabaseService.IsCalsaLia3Database(sc, DatabaseName)))
 			{
 				ErrorMessage = string.Format("Database \"{0}\" {1}", DatabaseName, Properties.Common.AlreadyExists);
 				return;
