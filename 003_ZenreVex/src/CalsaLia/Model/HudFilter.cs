@@ -6,6 +6,7 @@ using Common;
 using ZenreVex.Common;
 using ZenreVex.Poker;
 using ProtoBuf;
+using Range = ZenreVex.Common.Range;
 
 namespace ZenreVex.Model
 {
@@ -66,7 +67,7 @@ namespace ZenreVex.Model
 	}
 
 	[ProtoContract]
-	public class StreetFilterOptions
+	public partial class StreetFilterOptions
 	{
 		[ProtoMember( 1 )]
 		public Streets Street;

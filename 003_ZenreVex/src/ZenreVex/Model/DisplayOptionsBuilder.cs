@@ -1,11 +1,12 @@
 using System;
 using ZenreVex.Common;
 using ZenreVex.Poker;
+using Range = ZenreVex.Common.Range;
 
 namespace ZenreVex.Model.Builders
 {
 
-    public class DisplayOptionsBuilder
+    public partial class DisplayOptionsBuilder
     {
 
         public DisplayOptions _displayOptions;
