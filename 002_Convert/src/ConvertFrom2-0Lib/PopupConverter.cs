@@ -16,32 +16,32 @@ namespace ConvertFrom2_0Lib
         public void ConvertPopups()
         {
             var colorTemplates = LoadColorTemplates().ToList();
-            RefactoredObjectConverter.ConvertAll<Old.PopupProfile>(Environment.CurrentDirectory+ "\\Config\\Profiles", ".profile", 
+            RefactoredObjectConverter.ConvertAll<Old.PopupProfile>(Path.Combine(Environment.CurrentDirectory, "Config", "Profiles"), ".profile", 
                 oldProfile => 
                 {
                     var newProfile = ConvertPopupProfile(oldProfile);
-                    new SaveLoadObjectProto().SaveObject(PathsProvider.GetAbsoluteDir<PopupProfile>() + "\\" + newProfile.GetFileName(), newProfile);
+                    new SaveLoadObjectProto().SaveObject(Path.Combine(PathsProvider.GetAbsoluteDir<PopupProfile>(), newProfile.GetFileName()), newProfile);
                     this.CreateAndSaveTemplates(newProfile.Popup, colorTemplates);
                 }, false, new SaveLoadObjectProto(Old.ProtobufOldModel.Model));
-            DirectoryHelper.DeleteIfExists(Environment.CurrentDirectory + "\\Config\\Profiles");
+            DirectoryHelper.DeleteIfExists(Path.Combine(Environment.CurrentDirectory, "Config", "Profiles"));
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void ConvertHudProfiles()
         {
             var colorTemplates = LoadColorTemplates().ToList();
-            RefactoredObjectConverter.ConvertAll<Old.HudProfile>(Environment.CurrentDirectory + "\\Config\\Hud\\Profiles", ".hprofile",
+            RefactoredObjectConverter.ConvertAll<Old.HudProfile>(Path.Combine(Environment.CurrentDirectory, "Config", "Hud", "Profiles"), ".hprofile",
                 oldProfile =>
                 {
                     var newProfile = ConvertHudProfile(oldProfile);
-                    new SaveLoadObjectProto().SaveObject(PathsProvider.GetAbsoluteDir<HudProfile>() + "\\" + newProfile.GetFileName(), newProfile);
+                    new SaveLoadObjectProto().SaveObject(Path.Combine(PathsProvider.GetAbsoluteDir<HudProfile>(), newProfile.GetFileName()), newProfile);
                     this.CreateAndSaveTemplates(newProfile.Popup, colorTemplates);
                 }, false, new SaveLoadObjectProto(Old.ProtobufOldModel.Model));
-            DirectoryHelper.DeleteIfExists(Environment.CurrentDirectory + "\\Config\\Hud\\Profiles");
+            DirectoryHelper.DeleteIfExists(Path.Combine(Environment.CurrentDirectory, "Config", "Hud", "Profiles"));
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public IEnumerable<Old.ThemeColor> LoadColorTemplates()
         {
-            var dir = Environment.CurrentDirectory + "\\Config\\Colors";
+            var dir = Path.Combine(Environment.CurrentDirectory, "Config", "Colors");
             if (!Directory.Exists(dir))
                 return new List<Old.ThemeColor>();
             return Directory.GetFiles(dir, "*.color").Select(x => new SaveLoadObjectXML().LoadObject<Old.ThemeColor>(x));
@@ -55,7 +55,7 @@ namespace ConvertFrom2_0Lib
                 if (oldBackTemplate == null)
                     continue;
                 var background = new TemplatesConverter().ConvertColorThemeToBackground(oldBackTemplate);
-                new SaveLoadObjectProto().SaveObject(PathsProvider.GetAbsoluteDir<Template<CellBackground>>() + "\\" + background.GetFileName(), background);
+                new SaveLoadObjectProto().SaveObject(Path.Combine(PathsProvider.GetAbsoluteDir<Template<CellBackground>>(), background.GetFileName()), background);
             }
             foreach (var borderTemplateId in popup.GetAllCells().Distinct(x => x.Border.TemplateId).NotEqual(0))
             {
@@ -63,7 +63,7 @@ namespace ConvertFrom2_0Lib
                 if (oldBorderTemplate == null)
                     continue;
                 var border = new TemplatesConverter().ConvertColorThemeToTemplatedBorder(oldBorderTemplate);
-                new SaveLoadObjectProto().SaveObject(PathsProvider.GetAbsoluteDir<Template<BorderOptions>>() + "\\" + border.GetFileName(), border);
+                new SaveLoadObjectProto().SaveObject(Path.Combine(PathsProvider.GetAbsoluteDir<Template<BorderOptions>>(), border.GetFileName()), border);
             }
         }
         [MethodImpl(MethodImplOptions.NoInlining)]

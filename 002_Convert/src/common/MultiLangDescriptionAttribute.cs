@@ -2,7 +2,7 @@ using System;
 
 namespace CalsaLia.Common
 {
-    public class MultiLangDescriptionAttribute : Attribute
+    public partial class MultiLangDescriptionAttribute : Attribute
     {
         private string engDes;
         private string rusDes;

@@ -25,12 +25,12 @@ namespace ConvertFrom2_0Lib
 		{
 			var filterTreeMarkers = new List<string>();
 
-			var filterStatTreeMarkersDir = Environment.CurrentDirectory + @"\Config\Editor\FilterList";
+			var filterStatTreeMarkersDir = Path.Combine(Environment.CurrentDirectory, "Config", "Editor", "FilterList");
 			if (Directory.Exists(filterStatTreeMarkersDir))
 				filterTreeMarkers = Directory.GetFiles(filterStatTreeMarkersDir, "*.f", SearchOption.AllDirectories).ToList();
 
 			RefactoredObjectConverter.ConvertAll<Old.Filter>(
-				Environment.CurrentDirectory + @"\Config\Filters\",
+				Path.Combine(Environment.CurrentDirectory, "Config", "Filters"),
 				".filter",
 				oldFilter =>
 				{
@@ -46,12 +46,12 @@ namespace ConvertFrom2_0Lib
 							filterDir += treeMarker;
 					}
 					DirectoryHelper.CreateIfNotExists(filterDir);
-					new SaveLoadObjectProto().SaveObject(filterDir + @"\" + filter.GetFileName(), filter);
+					new SaveLoadObjectProto().SaveObject(Path.Combine(filterDir, filter.GetFileName()), filter);
 				},
 				false,
 				new SaveLoadObjectProto(Old.ProtobufOldModel.Model));
 
-			DirectoryHelper.DeleteIfExists(Environment.CurrentDirectory + @"\Config\Editor\FilterList");
+			DirectoryHelper.DeleteIfExists(filterStatTreeMarkersDir);
 		}
 		
 		/// <summary>
@@ -137,11 +137,11 @@ namespace ConvertFrom2_0Lib
 			switch (par)
 			{
 				case Old.ActionParameters.IsFirstOnStreet:
-					return ActionParameters.IsFirstActionOnStreet;
+					return ActionParameters.IsFirstNonFoldActionOnStreet;
 				case Old.ActionParameters.IsLastOnStreet:
-					return ActionParameters.IsLastActionOnStreet;
+					return ActionParameters.IsLastNonFoldActionOnStreet;
 				case Old.ActionParameters.IsLastInRoundOnStreet:
-					return ActionParameters.IsLastActionInRoundOnStreet;
+					return ActionParameters.IsInPositionToEveryone;
 				case Old.ActionParameters.IsFirstHerosActionOnStreet:
 					return ActionParameters.IsFirstPlayersActionOnStreet;
 				case Old.ActionParameters.IsLastHerosActionOnStreet:

@@ -4,6 +4,7 @@ using ZenreVex.Database;
 using ZenreVex.Model;
 using ZenreVex.Poker;
 using System;
+using System.IO;
 using System.Linq;
 
 namespace ConvertFrom2_0Lib
@@ -13,7 +14,7 @@ namespace ConvertFrom2_0Lib
         public void ConvertColorMarkers()
         {
             DirectoryHelper.CreateIfNotExists(PathsProvider.GetAbsoluteDir<PlayerColorMarker>());
-            RefactoredObjectConverter.ConvertAll<ConvertFrom2_0Lib.Old.PlayerColorMarker>(Environment.CurrentDirectory + "\\ColorMarkers", ".cm",ConvertAndSavePlayerColorMarker, false, new SaveLoadObjectXML());
+            RefactoredObjectConverter.ConvertAll<ConvertFrom2_0Lib.Old.PlayerColorMarker>(Path.Combine(Environment.CurrentDirectory, "ColorMarkers"), ".cm",ConvertAndSavePlayerColorMarker, false, new SaveLoadObjectXML());
         }
 
 
@@ -63,9 +64,9 @@ namespace ConvertFrom2_0Lib
                 ConfigColorMarkers.I.ColorMarkers.Add(newMarker.ColorMarker);
                 ConfigColorMarkers.I.Save();
             }
-            new SaveLoadObjectJson().SaveObject(PathsProvider.GetAbsoluteDir<PlayerColorMarker>() + "\\" + FileHelper.ReplaceRestrictedCharsInFileName(newMarker.Player.Nickname) +
+            new SaveLoadObjectJson().SaveObject(Path.Combine(PathsProvider.GetAbsoluteDir<PlayerColorMarker>(), FileHelper.ReplaceRestrictedCharsInFileName(newMarker.Player.Nickname) +
                                                 "," + newMarker.Player.Room.ToAbbreviation() +
-                                                PathsProvider.GetExtension<PlayerColorMarker>(),
+                                                PathsProvider.GetExtension<PlayerColorMarker>()),
                 newMarker);
         }
     }

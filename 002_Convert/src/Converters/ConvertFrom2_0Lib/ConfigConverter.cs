@@ -12,15 +12,15 @@ namespace ConvertFrom2_0Lib
         {
             try
             {
-                if (!File.Exists(Environment.CurrentDirectory+relativePath))
+                if (!File.Exists(Path.Combine(Environment.CurrentDirectory, relativePath)))
                 {
                     return default(TNew);
                 }
                 ISaveLoadObjectService loadObjectService = iLoadObjectService ?? new SaveLoadObjectXML();
-                var oldConfig = loadObjectService.LoadObject<TOld>(Environment.CurrentDirectory + relativePath);
+                var oldConfig = loadObjectService.LoadObject<TOld>(Path.Combine(Environment.CurrentDirectory, relativePath));
                 var newConfig = oldConfig.Convert();
                 newConfig.Save();
-                FileHelper.RemoveIfExists(Environment.CurrentDirectory+relativePath);
+                FileHelper.RemoveIfExists(Path.Combine(Environment.CurrentDirectory, relativePath));
                 return newConfig;
             }
             catch (Exception e)
@@ -32,7 +32,7 @@ namespace ConvertFrom2_0Lib
 
         public static ZenreVex.Config.ConfigColorMarkers ConvertConfigColorMarkers()
         {
-            return ConvertConfig<ConvertFrom2_0Lib.Old.ConfigColorMarkers, ZenreVex.Config.ConfigColorMarkers>("\\Config\\colorMarkers.cg");
+            return ConvertConfig<ConvertFrom2_0Lib.Old.ConfigColorMarkers, ZenreVex.Config.ConfigColorMarkers>(Path.Combine("Config", "colorMarkers.cg"));
         }
     }
 }

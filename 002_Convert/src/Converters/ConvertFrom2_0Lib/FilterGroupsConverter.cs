@@ -1,8 +1,7 @@
 using System;
+using System.IO;
 using Common;
 using ConvertFrom2_0Lib.Old;
-using ConvertFrom2_0Lib.Old.Entities.Filters;
-using CalsaLia.Statistics.UserOptions.Entities.Filters;
 using ZenreVex.Common;
 using ZenreVex.Config;
 using ZenreVex.Model;
@@ -13,7 +12,7 @@ namespace ConvertFrom2_0Lib
     {
         public void ConvertFilterGroups()
         {
-            RefactoredObjectConverter.ConvertAll<ConvertFrom2_0Lib.Old.FilterGroup>(Environment.CurrentDirectory + "\\Config\\FilterGroups", ".fgroup", ConvertAndSaveFilterGroup
+            RefactoredObjectConverter.ConvertAll<ConvertFrom2_0Lib.Old.FilterGroup>(Path.Combine(Environment.CurrentDirectory, "Config", "FilterGroups"), ".fgroup", ConvertAndSaveFilterGroup
                 ,
                 false,new SaveLoadObjectProto(ProtobufOldModel.Model));
         }
@@ -37,7 +36,7 @@ namespace ConvertFrom2_0Lib
         private void ConvertAndSaveFilterGroup(ConvertFrom2_0Lib.Old.FilterGroup oldGroup)
         {
             var newGroup = ConvertFilterGroup(oldGroup);
-            new SaveLoadObjectProto().SaveObject(Environment.CurrentDirectory+PathsProvider.GetRelativeDir<ZenreVex.Model.FilterGroup>()+"\\"+newGroup.GetFileName(),newGroup);
+            new SaveLoadObjectProto().SaveObject(Path.Combine(Environment.CurrentDirectory+PathsProvider.GetRelativeDir<ZenreVex.Model.FilterGroup>(), newGroup.GetFileName()),newGroup);
         }
     }
 }

@@ -1,3 +1,4 @@
+using System.IO;
 using ConvertFrom2_0Lib.Old;
 
 namespace ConvertFrom2_0Lib
@@ -18,9 +19,9 @@ namespace ConvertFrom2_0Lib
 
         public void ConvertConfig()
         {
-            ConfigConverter.ConvertConfig<ConfigBetSizing,ZenreVex.Config.ConfigBetSizing>("\\Config\\betSizing.cg",new Common.SaveLoadObjectProto());
-            ConfigConverter.ConvertConfig<ConfigBoardGroups,ZenreVex.Config.ConfigBoardGroups>("\\Config\\boardGroups.cg");
-            ConfigConverter.ConvertConfig<ConfigPostflopDiagramGroups,ZenreVex.Config.ConfigPostflopDiagram>("\\Config\\postflopGroups.cg");
+            ConfigConverter.ConvertConfig<ConfigBetSizing,ZenreVex.Config.ConfigBetSizing>(Path.Combine("Config", "betSizing.cg"),new Common.SaveLoadObjectProto());
+            ConfigConverter.ConvertConfig<ConfigBoardGroups,ZenreVex.Config.ConfigBoardGroups>(Path.Combine("Config", "boardGroups.cg"));
+            ConfigConverter.ConvertConfig<ConfigPostflopDiagramGroups,ZenreVex.Config.ConfigPostflopDiagram>(Path.Combine("Config", "postflopGroups.cg"));
             ConfigConverter.ConvertConfigColorMarkers();
         }
     }

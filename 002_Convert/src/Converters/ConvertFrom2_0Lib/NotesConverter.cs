@@ -10,7 +10,7 @@ namespace ConvertFrom2_0Lib
     {
         public static void ConvertAllNotes()
         {
-            var path = Environment.CurrentDirectory + "\\Notes";
+            var path = Path.Combine(Environment.CurrentDirectory, "Notes");
             if (!Directory.Exists(path))
             {
                 return;

@@ -47,7 +47,7 @@ namespace ConvertFrom2_0Lib.Old
     }
 
     [AttributeUsage(AttributeTargets.Field)]
-    public class ActionParAttribute : Attribute
+    public partial class ActionParAttribute : Attribute
     {
         public string EnglishDescription { get; set; }
         public int Importance { get; set; }

@@ -1,3 +1,5 @@
+// The obfuscator's runtime leftovers (ModuleSupport, AssemblyLoading) call its missing e.ba/d.aw and nothing uses them: not built.
+#if OBFUSCATOR_RUNTIME
 namespace ModuleSupport {
   using System ;
   using System.Runtime.CompilerServices ;
@@ -132,6 +134,7 @@ private static Assembly OnAssemblyResolve (object sender, ResolveEventArgs args)
 }
   }
 }
+#endif
 namespace Markers {
   using System ;
   using System.Runtime.CompilerServices ;

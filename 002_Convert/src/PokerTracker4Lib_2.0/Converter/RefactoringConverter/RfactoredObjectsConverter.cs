@@ -9,7 +9,7 @@ namespace ConvertFrom2_0Lib
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static void Convert()
         {
-            DirectoryHelper.LoadObjects<Filter>(System.Environment.CurrentDirectory + "\\Config\\Filters", ".filter").ForEach
+            DirectoryHelper.LoadObjects<Filter>(System.IO.Path.Combine(System.Environment.CurrentDirectory, "Config", "Filters"), ".filter").ForEach
                 (x => Workflow.Get<ZenreVex.Common.Repository<ZenreVex.Model.Filter>>().AddAndSave(FilterConverter.ConvertFilter(x)));
         }
     }

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Runtime.CompilerServices;
 using Common;
 using ConvertFrom2_0Lib.Old;
@@ -12,11 +13,11 @@ namespace ConvertFrom2_0Lib
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void ConvertFonts()
         {
-            RefactoredObjectConverter.ConvertAll<ThemeFont>(Environment.CurrentDirectory + "\\Config\\Fonts", ".font",
+            RefactoredObjectConverter.ConvertAll<ThemeFont>(Path.Combine(Environment.CurrentDirectory, "Config", "Fonts"), ".font",
                         font =>
                         {
                             var template = ConvertFont(font);
-                            new SaveLoadObjectProto().SaveObject(PathsProvider.GetAbsoluteDir<Template<FontOptions>>() + "\\" + template.GetFileName(), template);
+                            new SaveLoadObjectProto().SaveObject(Path.Combine(PathsProvider.GetAbsoluteDir<Template<FontOptions>>(), template.GetFileName()), template);
                         }, iSaveLoadObjectService: new SaveLoadObjectXML());
         }
 
