@@ -8,7 +8,9 @@ namespace ConvertFrom2_0Lib.Old
 {
     /// <summary>
     /// The protobuf-net model that reads the 2.0 files: the old classes with the sub-type includes their hierarchies need
-    /// (ProtoObject, MultiEntity, StatPageItem, FilterCell, FilterContainer) and a surrogate for <see cref="Point"/>.
+    /// (ProtoObject, MultiEntity, ProfileWithPopup, StatPageItem, FilterCell, FilterContainer) and a surrogate for
+    /// <see cref="Point"/>. Each type is configured when the model first meets it, so the model costs nothing until a file
+    /// is read.
     /// </summary>
     public static class ProtobufOldModel
     {
@@ -22,45 +24,60 @@ namespace ConvertFrom2_0Lib.Old
         private static RuntimeTypeModel CreateModel()
         {
             var typeModel = RuntimeTypeModel.Create();
-            typeModel.Add(typeof(Point), false).SetSurrogate(typeof(PointSurrogate));
-
-            var protoObject = typeModel[typeof(ProtoObject)];
-            protoObject.AddSubType(100, typeof(MultiEntity));
-            protoObject.AddSubType(101, typeof(StatPageItem));
-            protoObject.AddSubType(102, typeof(Table));
-            protoObject.AddSubType(103, typeof(TextCellContent));
-            protoObject.AddSubType(104, typeof(FilterCell));
-            protoObject.AddSubType(105, typeof(NotesIcon));
-
-            var multiEntity = typeModel[typeof(MultiEntity)];
-            multiEntity.AddSubType(100, typeof(Filter));
-            multiEntity.AddSubType(101, typeof(FilterGroup));
-            multiEntity.AddSubType(102, typeof(ThemeColor));
-            multiEntity.AddSubType(103, typeof(ThemeFont));
-            multiEntity.AddSubType(104, typeof(StatPage));
-            multiEntity.AddSubType(105, typeof(ProfileWithPopup));
-
-            var profileWithPopup = typeModel[typeof(ProfileWithPopup)];
-            profileWithPopup.AddSubType(100, typeof(HudProfile));
-            profileWithPopup.AddSubType(101, typeof(PopupProfile));
-
-            var statPageItem = typeModel[typeof(StatPageItem)];
-            statPageItem.AddSubType(100, typeof(Popup));
-            statPageItem.AddSubType(101, typeof(StatPageItemContainer<Popup>));
-            statPageItem.AddSubType(102, typeof(StatPageItemContainer<Table>));
-            statPageItem.AddSubType(103, typeof(StatPageItemContainer<PreflopDiagramOptions>));
-            statPageItem.AddSubType(104, typeof(StatPageItemContainer<NotesContainer>));
-            statPageItem.AddSubType(105, typeof(StatPageItemContainer<HandListOptions>));
-
-            typeModel[typeof(FilterCell)].AddSubType(100, typeof(PostflopDiagramCell));
-
-            typeModel[typeof(ActionInFilter)].SetFactory(typeof(ProtobufOldModel).GetMethod(nameof(CreateActionInFilter), BindingFlags.NonPublic | BindingFlags.Static));
-
-            var filterContainer = typeModel[typeof(FilterContainer)];
-            filterContainer.AddSubType(100, typeof(PreflopDiagramOptions));
-            filterContainer.AddSubType(101, typeof(HandListOptions));
-
+            typeModel.BeforeApplyDefaultBehaviour += OnTypeAdded;
             return typeModel;
+        }
+
+        private static void OnTypeAdded(object sender, TypeAddedEventArgs args)
+        {
+            var metaType = args.MetaType;
+            if (args.Type == typeof(ProtoObject))
+            {
+                metaType.AddSubType(100, typeof(MultiEntity));
+                metaType.AddSubType(101, typeof(StatPageItem));
+                metaType.AddSubType(102, typeof(Table));
+                metaType.AddSubType(103, typeof(TextCellContent));
+                metaType.AddSubType(104, typeof(FilterCell));
+                metaType.AddSubType(105, typeof(NotesIcon));
+                // StatPage and StatPageItem hold Points, which have no contract of their own
+                ((RuntimeTypeModel)sender).Add(typeof(Point), false).SetSurrogate(typeof(PointSurrogate));
+            }
+            else if (args.Type == typeof(MultiEntity))
+            {
+                metaType.AddSubType(100, typeof(Filter));
+                metaType.AddSubType(101, typeof(FilterGroup));
+                metaType.AddSubType(102, typeof(ThemeColor));
+                metaType.AddSubType(103, typeof(ThemeFont));
+                metaType.AddSubType(104, typeof(StatPage));
+                metaType.AddSubType(105, typeof(ProfileWithPopup));
+            }
+            else if (args.Type == typeof(ProfileWithPopup))
+            {
+                metaType.AddSubType(100, typeof(HudProfile));
+                metaType.AddSubType(101, typeof(PopupProfile));
+            }
+            else if (args.Type == typeof(StatPageItem))
+            {
+                metaType.AddSubType(100, typeof(Popup));
+                metaType.AddSubType(101, typeof(StatPageItemContainer<Popup>));
+                metaType.AddSubType(102, typeof(StatPageItemContainer<Table>));
+                metaType.AddSubType(103, typeof(StatPageItemContainer<PreflopDiagramOptions>));
+                metaType.AddSubType(104, typeof(StatPageItemContainer<NotesContainer>));
+                metaType.AddSubType(105, typeof(StatPageItemContainer<HandListOptions>));
+            }
+            else if (args.Type == typeof(FilterCell))
+            {
+                metaType.AddSubType(100, typeof(PostflopDiagramCell));
+            }
+            else if (args.Type == typeof(FilterContainer))
+            {
+                metaType.AddSubType(100, typeof(PreflopDiagramOptions));
+                metaType.AddSubType(101, typeof(HandListOptions));
+            }
+            else if (args.Type == typeof(ActionInFilter))
+            {
+                metaType.SetFactory(typeof(ProtobufOldModel).GetMethod(nameof(CreateActionInFilter), BindingFlags.NonPublic | BindingFlags.Static));
+            }
         }
 
         /// <summary>
@@ -72,7 +89,7 @@ namespace ConvertFrom2_0Lib.Old
         }
 
         /// <summary>
-        /// <see cref="Point"/> as protobuf fields X = 1 and Y = 2.
+        /// <see cref="Point"/> as protobuf fields X = 1 and Y = 2, as the program's own model writes it.
         /// </summary>
         [ProtoContract]
         public class PointSurrogate
