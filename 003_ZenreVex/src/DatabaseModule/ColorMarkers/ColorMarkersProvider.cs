@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using Common;
-using Common.Annotations;
+using JetBrains.Annotations;
 using ZenreVex.Config;
 using ZenreVex.Model;
 using ZenreVex.Poker;
