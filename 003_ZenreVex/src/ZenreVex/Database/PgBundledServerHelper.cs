@@ -48,7 +48,7 @@ namespace ZenreVex.Database
 
         public static bool IsServerActive(string dataDirectory, SessionAdvanced log)
         {
-            if (IsDatabaseCluster(dataDirectory) && RunExitCode("pg_ctl", $"status -D \"{dataDirectory}\"") == 0)
+            if (IsClusterRunning(dataDirectory))
                 return true;
 
             bool answers = DatabaseService.TryConnect(ConfigDbServer.I.BundledServerConnection, "postgres");
@@ -78,10 +78,22 @@ namespace ZenreVex.Database
             return Task.Factory.StartNew(() => StartServer(dataDirectory, port, logFileName));
         }
 
+        /// <summary>Stops the server of the data directory; a server that only answers at the bundled connection
+        /// is not the program's to stop.</summary>
         public static void StopServer(string dataDirectory, SessionAdvanced log)
         {
-            log?.LogMessage("Stopping bundled server on " + dataDirectory);
+            if (!IsClusterRunning(dataDirectory))
+            {
+                log?.LogMessage("No server runs on " + dataDirectory + ": nothing to stop");
+                return;
+            }
+
             Run("pg_ctl", $"stop -w -m fast -D \"{dataDirectory}\"", null);
+        }
+
+        static bool IsClusterRunning(string dataDirectory)
+        {
+            return IsDatabaseCluster(dataDirectory) && RunExitCode("pg_ctl", $"status -D \"{dataDirectory}\"") == 0;
         }
 
         static string ExecutableName(string name)
