@@ -1,5 +1,5 @@
 using Common;
-using Common.Workflow;
+using static Common.Workflow;
 using ZenreVex.Import;
 using ZenreVex.ParseAndProcess;
 using ZenreVex.Poker;
@@ -9,7 +9,7 @@ using System.Collections.Generic;
 namespace ZenreVex.Config {
   [Serializable]
   [ProtoBuf.ProtoContract]
-  public class ConfigHeronames : Common.SingleFileObject<ConfigHeronames> {
+  public class ConfigHeronames : global::Common.SingleFileObject<ConfigHeronames> {
 
     private static ConfigHeronames config;
 
