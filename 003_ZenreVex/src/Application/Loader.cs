@@ -1,11 +1,8 @@
 using ClientServerCommon;
 using Common;
 using ZenreVex.Common;
-using ZenreVex.Common.Cloud;
 using ZenreVex.Common.Providers;
 using ZenreVex.Database;
-using ZenreVex.GUI;
-using ZenreVex.GUI.Dialogs.Update;
 using ZenreVex.Model;
 using ZenreVex.Properties;
 using ZenreVex.Telemetry;
@@ -145,7 +142,7 @@ namespace ZenreVex
             LogSessions.Enable();
             LogSessions.OnStart();
 
-            new CommonModule().Initialize();
+            new global::Common.CommonModule().Initialize();
 
             if (!PgBundledServerHelper.IsServerActive(ConfigDbServer.I.DataDirectory, LogSessions.Database))
             {

@@ -10,7 +10,7 @@ using System.Linq;
 
 namespace ZenreVex.Config
 {
-    public class BadgeViewModel : MultiEntityViewModel<Badge>
+    public partial class BadgeViewModel : MultiEntityViewModel<Badge>
     {
         public override void SetModel(Badge model)
         {

@@ -12,7 +12,7 @@ using ZenreVex.DataView;
 
 namespace ZenreVex.PopupHudEditor
 {
-    public class HudEditorViewModel : EditorViewModel<HudProfile>
+    public partial class HudEditorViewModel : EditorViewModel<HudProfile>
     {
         #region Private fields
         bool isReplayerOpen;

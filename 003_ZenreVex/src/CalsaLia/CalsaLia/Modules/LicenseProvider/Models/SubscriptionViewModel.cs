@@ -16,7 +16,7 @@ namespace ZenreVex
     /// <summary>
     /// Contains trial days, subscription days and plan limits.
     /// </summary>
-    public class SubscriptionViewModel : ObservableObject
+    public partial class SubscriptionViewModel : ObservableObject
     {
         #region Private Fields
 

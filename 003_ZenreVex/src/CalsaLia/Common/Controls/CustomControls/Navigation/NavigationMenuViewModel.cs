@@ -13,7 +13,7 @@ namespace ZenreVex.Common
     using ZenreVex.PopupHudEditor;
     using ZenreVex.RangeResearch;
 
-    public class NavigationMenuViewModel : ObservableObject
+    public partial class NavigationMenuViewModel : ObservableObject
     {
         private readonly ImportStateProvider importStateProvider;
         private bool isOpened;

@@ -1,0 +1,11 @@
+using ZenreVex.Model;
+
+namespace ZenreVex.PopupHudEditor
+{
+    public partial class HudEditorViewModel
+    {
+        public HudEditorViewModel(HudProfile hudProfile) : base(hudProfile)
+        {
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace ZenreVex
+{
+	public partial class App
+	{
+		partial void ShowLoadingWindow()
+		{
+			new LoadingWindow().Show();
+		}
+	}
+}

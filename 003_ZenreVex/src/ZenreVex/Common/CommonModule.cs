@@ -1,0 +1,21 @@
+using Common;
+using ZenreVex.Config;
+using ZenreVex.Model;
+
+namespace ZenreVex.Common
+{
+	/// <summary>
+	/// Registers the program's shared editor services: the editors that open filters, stats and badges.
+	/// </summary>
+	public class CommonModule
+	{
+		public void Initialize()
+		{
+			Workflow.RegisterInstance<IMultiEntityEditorService<Filter>>(new FilterEditorSevice());
+			Workflow.RegisterInstance<IMultiEntityEditorService<ExpressionStat>>(
+				new MultiEntityEditorService<ExpressionStat, ExpressionStatViewModel>(x => new ExpressionStatViewModel(x)));
+			Workflow.RegisterInstance<IMultiEntityEditorService<Badge>>(
+				new MultiEntityEditorService<Badge, BadgeViewModel>(x => new BadgeViewModel(x)));
+		}
+	}
+}

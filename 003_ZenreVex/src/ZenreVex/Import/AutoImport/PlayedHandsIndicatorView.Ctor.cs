@@ -1,0 +1,12 @@
+using System.Windows.Controls;
+
+namespace ZenreVex.Import
+{
+	public partial class PlayedHandsIndicatorView : UserControl
+	{
+		public PlayedHandsIndicatorView()
+		{
+			InitializeComponent();
+		}
+	}
+}

@@ -1,0 +1,10 @@
+namespace ZenreVex
+{
+	public partial class MainApplicationWindow
+	{
+		partial void ShowSubscription()
+		{
+			SubscriptionHost.Content = new SubscriptionViewModel();
+		}
+	}
+}
