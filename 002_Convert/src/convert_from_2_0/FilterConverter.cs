@@ -8,6 +8,7 @@ using ZenreVex.Config;
 using ZenreVex.Model;
 using ZenreVex.Poker;
 using Common;
+using Range = ZenreVex.Common.Range;
 using System.Runtime.CompilerServices;
 
 namespace ConvertFrom2_0Lib

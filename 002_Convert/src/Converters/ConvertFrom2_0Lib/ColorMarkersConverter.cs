@@ -13,7 +13,7 @@ namespace ConvertFrom2_0Lib
     {
         public void ConvertColorMarkers()
         {
-            DirectoryHelper.CreateIfNotExists(PathsProvider.GetAbsoluteDir<PlayerColorMarker>());
+            DirectoryHelper.CreateIfNotExists(PathsProvider.GetAbsoluteDir<ColorMarker>());
             RefactoredObjectConverter.ConvertAll<ConvertFrom2_0Lib.Old.PlayerColorMarker>(Path.Combine(Environment.CurrentDirectory, "ColorMarkers"), ".cm",ConvertAndSavePlayerColorMarker, false, new SaveLoadObjectXML());
         }
 
@@ -64,9 +64,9 @@ namespace ConvertFrom2_0Lib
                 ConfigColorMarkers.I.ColorMarkers.Add(newMarker.ColorMarker);
                 ConfigColorMarkers.I.Save();
             }
-            new SaveLoadObjectJson().SaveObject(Path.Combine(PathsProvider.GetAbsoluteDir<PlayerColorMarker>(), FileHelper.ReplaceRestrictedCharsInFileName(newMarker.Player.Nickname) +
+            new SaveLoadObjectJson().SaveObject(Path.Combine(PathsProvider.GetAbsoluteDir<ColorMarker>(), FileHelper.ReplaceRestrictedCharsInFileName(newMarker.Player.Nickname) +
                                                 "," + newMarker.Player.Room.ToAbbreviation() +
-                                                PathsProvider.GetExtension<PlayerColorMarker>()),
+                                                PathsProvider.GetExtension<ColorMarker>()),
                 newMarker);
         }
     }

@@ -5,6 +5,7 @@ using Common;
 using ConvertFrom2_0Lib.Old;
 using ZenreVex.Common;
 using ZenreVex.Model;
+using FontOptions = ZenreVex.Common.FontOptions;
 
 namespace ConvertFrom2_0Lib
 {
