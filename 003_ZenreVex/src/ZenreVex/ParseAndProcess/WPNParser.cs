@@ -2,7 +2,6 @@ using Common;
 using ZenreVex.ParseAndProcess.Interfaces;
 using ZenreVex.ParseAndProcess.Parsers;
 using ZenreVex.Poker;
-using ZenreVex.RegularExpression;
 using System;
 using System.Collections.Generic;
 using System.Linq;
