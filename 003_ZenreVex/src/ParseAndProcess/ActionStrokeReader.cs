@@ -4,7 +4,7 @@ using ZenreVex.Poker;
 
 namespace ZenreVex.ParseAndProcess
 {
-public class ActionStrokeReader
+public partial class ActionStrokeReader
 {
 	public readonly PlayerParsedData Player;
 

@@ -4,7 +4,7 @@ using System.Linq;
 
 namespace ZenreVex.ParseAndProcess
 {
-    public class StreetParsedData
+    public partial class StreetParsedData
     {
         private Streets m_Street;
         public Streets Street

@@ -27,7 +27,7 @@ namespace ZenreVex.ParseAndProcess
     }
 
 
-    public class HandLightParseResult
+    public partial class HandLightParseResult
     {
         private StringBuilder _hh;
         private Rooms _room;
@@ -52,7 +52,7 @@ namespace ZenreVex.ParseAndProcess
     /// <summary>
     ///     Contains all data parsed from <code>HandHistory</code>
     /// </summary>
-    public class HandParseResult
+    public partial class HandParseResult
 	{
 
         #region Fields

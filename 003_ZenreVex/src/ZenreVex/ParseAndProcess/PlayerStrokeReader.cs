@@ -4,7 +4,7 @@ using ZenreVex.Poker;
 
 namespace ZenreVex.ParseAndProcess
 {
-  public class PlayerStrokeReader
+  public partial class PlayerStrokeReader
   {
     public readonly PlayerParsedData Player;
     private readonly StringReader stringReader;

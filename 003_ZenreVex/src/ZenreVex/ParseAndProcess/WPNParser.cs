@@ -257,9 +257,9 @@ namespace ZenreVex.ParseAndProcess
             var players = strokes.MoveNext().NextStartedWith("Seat ").Select(a => GetPlayerOnSeat(a, false)).ToList();
             strokes.BindPlayers(players);
 
-            result.PlayersParseData = strokes.Skip(2 + players.Count * 2)
+            result.PlayersParseData = ParseHhHelper.GetPlayerLightParseData(strokes.Skip(2 + players.Count * 2)
                 .ActionStrokesUntil(r => r.Next("***") || r.Next("---"))
-                .Select(a => GetPlayerAction(a, false)).NotNull().ToList().GetPlayerLightParseData();
+                .Select(a => GetPlayerAction(a, false)).NotNull().ToList());
 
             return result;
         }
