@@ -17,7 +17,7 @@ namespace ZenreVex
 		public static int SecondVersionNumber;
 		public static int ThirdVersionNumber;
 		public static int FourthVersionNumber;
-		public static CalsaLiaVersionInfo Version;
+		public static Hand2NoteVersionInfo Version;
 
 		/// <summary>
 		/// Get current calsalia version
@@ -46,7 +46,7 @@ namespace ZenreVex
 			set
 			{
 				NewestVersion = value.CurrentVersion;
-				Version = CalsaLiaVersionInfo.Parse(value.CurrentVersion);
+				Version = Hand2NoteVersionInfo.Parse(value.CurrentVersion);
 
 				FirstVersionNumber = Version.FirstVersionNumber;
 				SecondVersionNumber = Version.SecondVersionNumber;
