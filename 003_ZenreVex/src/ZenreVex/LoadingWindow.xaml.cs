@@ -42,12 +42,12 @@ namespace ZenreVex
 
 		public void OnStartupDialogOpened()
 		{
-			Dispatcher.Invoke(Hide);
+			Dispatcher.Invoke(() => Hide());
 		}
 
 		public void OnStartupDialogClosed(bool success)
 		{
-			Dispatcher.Invoke(Show);
+			Dispatcher.Invoke(() => Show());
 		}
 
 		public void OnConnectionLost()
