@@ -1,9 +1,11 @@
 using System;
+using System.IO;
 using System.Runtime.CompilerServices;
 using Common;
 using ConvertFrom2_0Lib.Old;
 using ZenreVex.Common;
 using ZenreVex.Model;
+using FontOptions = ZenreVex.Common.FontOptions;
 
 namespace ConvertFrom2_0Lib
 {
@@ -12,11 +14,11 @@ namespace ConvertFrom2_0Lib
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void ConvertFonts()
         {
-            RefactoredObjectConverter.ConvertAll<ThemeFont>(Environment.CurrentDirectory + "\\Config\\Fonts", ".font",
+            RefactoredObjectConverter.ConvertAll<ThemeFont>(Path.Combine(Environment.CurrentDirectory, "Config", "Fonts"), ".font",
                         font =>
                         {
                             var template = ConvertFont(font);
-                            new SaveLoadObjectProto().SaveObject(PathsProvider.GetAbsoluteDir<Template<FontOptions>>() + "\\" + template.GetFileName(), template);
+                            new SaveLoadObjectProto().SaveObject(Path.Combine(PathsProvider.GetAbsoluteDir<Template<FontOptions>>(), template.GetFileName()), template);
                         }, iSaveLoadObjectService: new SaveLoadObjectXML());
         }
 
