@@ -134,7 +134,7 @@ namespace ZenreVex.ParseAndProcess
             }
         }
 
-        private double? m_PotWonAtSd;
+        private double? m_PotWonAtSd = 0;
         public double? PotWonAtSd
         {
             get

@@ -21,7 +21,7 @@ namespace Common
             return text.ToString().GetStrokes();
         }
 
-        public static int ToInt(string text)
+        public static int ToInt(this string text)
         {
             return int.Parse(text.Trim(), CultureInfo.InvariantCulture);
         }

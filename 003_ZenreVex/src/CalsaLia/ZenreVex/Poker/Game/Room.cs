@@ -55,7 +55,7 @@ namespace ZenreVex.Poker
 		private static Dictionary<string, Rooms> _allRoomsAbbrVariants;
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public static Rooms RoomFromAbbreviation(string abbreviation)
+		public static Rooms RoomFromAbbreviation(this string abbreviation)
 		{
 			Rooms result;
 
@@ -66,7 +66,7 @@ namespace ZenreVex.Poker
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public static bool IsRoomAbbreviation(string abbreviation)
+		public static bool IsRoomAbbreviation(this string abbreviation)
 		{
 			if (abbreviation == null)
 				return false;
