@@ -7,7 +7,7 @@ namespace Common
         /// <summary>A count written as DoubleExtensions.ToStringWithComma writes it ("1,250", "2M").</summary>
         public static string ToStringWithComma(this int value)
         {
-            return ((double)value).ToStringWithComma();
+            return ZenreVex.Common.DoubleExtensions.ToStringWithComma(value);
         }
     }
 }
