@@ -21,7 +21,7 @@ namespace ZenreVex.Common
             }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static bool IsRangesIntersect(double left1, double right1, double left2, double right2, double tolerance = 0.0)
+        public static bool IsRangesIntersect(this double left1, double right1, double left2, double right2, double tolerance = 0.0)
             {
             left1 -= tolerance;
             left2 -= tolerance;
