@@ -11,7 +11,7 @@ using System.Runtime.CompilerServices;
 namespace ConvertFrom2_0Lib.Old
 {
     [ProtoContract]
-    public class ActionInFilter
+    public partial class ActionInFilter
     {
         [ProtoMember(1)]
         public ActionTypes Type;

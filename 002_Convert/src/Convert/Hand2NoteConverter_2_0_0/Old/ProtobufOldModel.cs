@@ -1,8 +1,7 @@
-using System.Reflection;
+using System.Runtime.CompilerServices;
 using System.Windows;
 using ProtoBuf;
 using ProtoBuf.Meta;
-using ZenreVex.Poker;
 
 namespace ConvertFrom2_0Lib.Old
 {
@@ -33,37 +32,16 @@ namespace ConvertFrom2_0Lib.Old
             var metaType = args.MetaType;
             if (args.Type == typeof(ProtoObject))
             {
-                metaType.AddSubType(100, typeof(MultiEntity));
-                metaType.AddSubType(101, typeof(StatPageItem));
-                metaType.AddSubType(102, typeof(Table));
-                metaType.AddSubType(103, typeof(TextCellContent));
-                metaType.AddSubType(104, typeof(FilterCell));
-                metaType.AddSubType(105, typeof(NotesIcon));
-                // StatPage and StatPageItem hold Points, which have no contract of their own
-                ((RuntimeTypeModel)sender).Add(typeof(Point), false).SetSurrogate(typeof(PointSurrogate));
+                AddProtoObjectSubTypes((RuntimeTypeModel)sender, metaType);
             }
             else if (args.Type == typeof(MultiEntity))
             {
-                metaType.AddSubType(100, typeof(Filter));
-                metaType.AddSubType(101, typeof(FilterGroup));
-                metaType.AddSubType(102, typeof(ThemeColor));
-                metaType.AddSubType(103, typeof(ThemeFont));
-                metaType.AddSubType(104, typeof(StatPage));
-                metaType.AddSubType(105, typeof(ProfileWithPopup));
+                AddMultiEntitySubTypes(metaType);
             }
             else if (args.Type == typeof(ProfileWithPopup))
             {
                 metaType.AddSubType(100, typeof(HudProfile));
                 metaType.AddSubType(101, typeof(PopupProfile));
-            }
-            else if (args.Type == typeof(StatPageItem))
-            {
-                metaType.AddSubType(100, typeof(Popup));
-                metaType.AddSubType(101, typeof(StatPageItemContainer<Popup>));
-                metaType.AddSubType(102, typeof(StatPageItemContainer<Table>));
-                metaType.AddSubType(103, typeof(StatPageItemContainer<PreflopDiagramOptions>));
-                metaType.AddSubType(104, typeof(StatPageItemContainer<NotesContainer>));
-                metaType.AddSubType(105, typeof(StatPageItemContainer<HandListOptions>));
             }
             else if (args.Type == typeof(FilterCell))
             {
@@ -74,18 +52,41 @@ namespace ConvertFrom2_0Lib.Old
                 metaType.AddSubType(100, typeof(PreflopDiagramOptions));
                 metaType.AddSubType(101, typeof(HandListOptions));
             }
-            else if (args.Type == typeof(ActionInFilter))
-            {
-                metaType.SetFactory(typeof(ProtobufOldModel).GetMethod(nameof(CreateActionInFilter), BindingFlags.NonPublic | BindingFlags.Static));
-            }
         }
 
-        /// <summary>
-        /// ActionInFilter has no parameterless constructor; read ones start from its constructor's defaults.
-        /// </summary>
-        private static ActionInFilter CreateActionInFilter()
+        // StatPage and StatPageItem hold Points (WPF's WindowsBase): only these two methods name them, so the types
+        // outside their hierarchies are read without WPF's assemblies
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static void AddProtoObjectSubTypes(RuntimeTypeModel typeModel, MetaType protoObject)
         {
-            return new ActionInFilter(default(ActionTypes), false);
+            protoObject.AddSubType(100, typeof(MultiEntity));
+            protoObject.AddSubType(101, typeof(StatPageItem));
+            protoObject.AddSubType(102, typeof(Table));
+            protoObject.AddSubType(103, typeof(TextCellContent));
+            protoObject.AddSubType(104, typeof(FilterCell));
+            protoObject.AddSubType(105, typeof(NotesIcon));
+
+            var statPageItem = typeModel[typeof(StatPageItem)];
+            statPageItem.AddSubType(100, typeof(Popup));
+            statPageItem.AddSubType(101, typeof(StatPageItemContainer<Popup>));
+            statPageItem.AddSubType(102, typeof(StatPageItemContainer<Table>));
+            statPageItem.AddSubType(103, typeof(StatPageItemContainer<PreflopDiagramOptions>));
+            statPageItem.AddSubType(104, typeof(StatPageItemContainer<NotesContainer>));
+            statPageItem.AddSubType(105, typeof(StatPageItemContainer<HandListOptions>));
+
+            typeModel.Add(typeof(Point), false).SetSurrogate(typeof(PointSurrogate));
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static void AddMultiEntitySubTypes(MetaType multiEntity)
+        {
+            multiEntity.AddSubType(100, typeof(Filter));
+            multiEntity.AddSubType(101, typeof(FilterGroup));
+            multiEntity.AddSubType(102, typeof(ThemeColor));
+            multiEntity.AddSubType(103, typeof(ThemeFont));
+            multiEntity.AddSubType(104, typeof(StatPage));
+            multiEntity.AddSubType(105, typeof(ProfileWithPopup));
         }
 
         /// <summary>
