@@ -7,7 +7,7 @@ using System.Text.RegularExpressions;
 
 namespace Common
 {
-    /// <summary>String helpers of the Common library (partial: the WPF ones stand in their own file).</summary>
+    /// <summary>String helpers of the Common library.</summary>
     public static partial class StringExtensions
     {
         /// <summary>The text's lines ("strokes"), without their line breaks.</summary>
@@ -21,7 +21,14 @@ namespace Common
             return text.ToString().GetStrokes();
         }
 
-        public static int ToInt(string text)
+        /// <summary>The text without its first line.</summary>
+        public static string RemoveFirstStroke(this string text)
+        {
+            int index = text.IndexOf('\n');
+            return index < 0 ? string.Empty : text.Substring(index + 1);
+        }
+
+        public static int ToInt(this string text)
         {
             return int.Parse(text.Trim(), CultureInfo.InvariantCulture);
         }

@@ -15,9 +15,11 @@ using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Windows.Controls;
 using System.Windows.Documents;
+using Range = ZenreVex.Common.Range;
 
 namespace ZenreVex.Model
 {
+  using PopupHudEditor = ZenreVex.Properties.PopupHudEditor;
   [ProtoContract]
   public class DisplayOptions :
     IHasDisplayFilters,

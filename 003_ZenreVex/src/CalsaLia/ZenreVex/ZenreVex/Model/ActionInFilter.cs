@@ -12,7 +12,7 @@ namespace ZenreVex.Model
 {
 
     [ProtoContract]
-    public class ActionInFilter
+    public partial class ActionInFilter
     {
         [ProtoMember(1)] public ActionTypes Type;
         [ProtoMember(2)] public Dictionary<ActionParameters, double> Pars = new Dictionary<ActionParameters, double>();
@@ -100,7 +100,7 @@ namespace ZenreVex.Model
 
             foreach (var range in StatRanges)
             {
-                if (range.FilterId.IsValidEntityId())
+                if (range.FilterId.IsValidEntityId<Filter>())
                 {
                     yield return new Run(range.GetDescription()).WithFontOptions(descriptionFont.DetailsFont);
                 }
