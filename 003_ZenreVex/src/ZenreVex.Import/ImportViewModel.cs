@@ -7,9 +7,7 @@ using System.Threading.Tasks;
 using ZenreVex.Common;
 using ZenreVex.Common.Extensions;
 using ZenreVex.Config;
-using ZenreVex.Config.Base;
 using ZenreVex.Database;
-using ZenreVex.Database.Providers;
 using ZenreVex.ParseAndProcess;
 using ZenreVex.Properties;
 using ZenreVex.Telemetry;
@@ -17,8 +15,6 @@ using ObteTia;
 using Microsoft.Practices.Prism.Events;
 using Common;
 using Gurock.SmartInspect;
-using ZenreVex.Common.MaterialThemes;
-using ZenreVex.Wpf;
 using System.Windows;
 using System.Windows.Input;
 

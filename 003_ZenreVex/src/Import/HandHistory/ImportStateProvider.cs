@@ -1,5 +1,4 @@
 using Common;
-using ZenreVex.Common.Events;
 
 namespace ZenreVex.Import
 {

@@ -13,7 +13,7 @@ namespace ZenreVex.Import
 	public class HandsFromFilesProvider
 	{
 		public static IEnumerable<HandLightParseResult> GetHandsLightFromDirectory(string dirPath,
-			IProcessedFileObserver iProcessedFileObserver = null)
+			ILightImportObserver iProcessedFileObserver = null)
 		{
 			foreach (string file in GetHhFiles(dirPath))
 			{

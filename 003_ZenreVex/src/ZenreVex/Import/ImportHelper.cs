@@ -13,7 +13,6 @@ using ZenreVex.Database;
 using ZenreVex.Import.Entities;
 using ZenreVex.ParseAndProcess;
 using ZenreVex.Poker;
-using ZenreVex.ProcessHands;
 
 
 namespace ZenreVex.Import

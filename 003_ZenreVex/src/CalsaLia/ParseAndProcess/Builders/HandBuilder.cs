@@ -1,4 +1,3 @@
-using ZenreVex.Logic.HroParsers;
 using ZenreVex.Poker;
 
 namespace ZenreVex.ParseAndProcess.Builders

@@ -1,19 +1,13 @@
 using System;
 using System.Collections.Generic;
 using ZenreVex.ParseAndProcess;
-using ZenreVex.ParseAndProcess.BuildHandLogic;
-using ZenreVex.ParseAndProcess.BuildHandLogic.Exceptions;
 using ZenreVex.Poker;
 using ZenreVex.Database;
 using ZenreVex.Import.Entities;
 using ZenreVex.DataModel;
-using ZenreVex.ContextMenu;
-using ZenreVex.View;
 using ZenreVex.Common;
 using ZenreVex.Hud;
-using ZenreVex.Hud.Windows;
 using ZenreVex.Hud.Entities;
-using ZenreVex.HandParserFramework;
 using Common;
 using ZenreVex.DataView;
 

@@ -1,6 +1,5 @@
 namespace ZenreVex.Import
 {
-    using Collections;
     using DataModel;
 
     public class PlayerStatisticsDataHelper
