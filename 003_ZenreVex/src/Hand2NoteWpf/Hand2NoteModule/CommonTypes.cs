@@ -8,27 +8,6 @@ using ZenreVex.ParseAndProcess;
 
 namespace ZenreVex
 {
-    public interface IUpdateStartupHandler
-    {
-        string Version { get; }
-        void OnUpdatedFirstRun();
-    }
-
-    public interface ILoadStatusObserver : ClientServerCommon.IConnectionObserver
-    {
-        void OnStatusChanged(string newStatus);
-        void OnStartupDialogOpened();
-        void OnStartupDialogClosed(bool success);
-    }
-
-    public interface IDownloadProgressObserver
-    {
-        void OnDownloadStarted();
-        void OnDownloadSizeKnown(int bytesToDownloadCount);
-        void OnBytesReceived(int bytesCount);
-        void OnDownloadCompleted();
-    }
-
     public struct DrawEvaluationResult { 
         public bool AhighInFDro, FlushDraw, StraightDraw, Backdoor, Gutshot;
         public int GutshotOut;
@@ -65,11 +44,6 @@ namespace ZenreVex
     public interface IActionHitsStatRanges
     {
         bool Hits(String nickname, List<FilterStatRange> fliterStatRanges, Rooms room, GameTypeOption gametypeOption, DataModel.PlayersStatisticsData psd);
-    }
-
-    public interface IFingerPrintProvider
-    {
-        string GetFingerPrint();
     }
 }
 
@@ -406,22 +380,6 @@ namespace ZenreVex.Common
         double ProgressPercents { get; }
         String ProgressDetails { get; }
         TimeSpan ElapsedTime { get; }
-    }
-}
-
-namespace ZenreVex.Common
-{
-    public interface IProgressProvider
-    {
-        String ProgressDetails { get; }
-        String CurrentOperationDescription { get; }
-        TimeSpan ElapsedTime { get; }
-        double ProgressPercents { get; }
-        bool PerformingProgresslessOperation { get; }
-        event Action CurrentOperationChanged;
-        event Action Started;
-        event Action Completed;
-        event Action Changed;
     }
 }
 

@@ -1,0 +1,8 @@
+namespace ZenreVex
+{
+    public interface IUpdateStartupHandler
+    {
+        string Version { get; }
+        void OnUpdatedFirstRun();
+    }
+}
