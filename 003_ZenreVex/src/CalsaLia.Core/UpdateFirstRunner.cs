@@ -9,7 +9,7 @@ namespace ZenreVex
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static void Run(IUpdateStartupHandler updateStartupHandler)
 		{
-			if (ConfigUpdates.I.IsRunned(updateStartupHandler.Version))
+			if (!ConfigUpdates.I.IsRunned(updateStartupHandler.Version))
 			{
 				LogSessions.Main.EnterMethod(string.Format("On {0} first startup", updateStartupHandler.Version));
 				updateStartupHandler.OnUpdatedFirstRun();

@@ -7,12 +7,13 @@ using System.Linq;
 namespace ZenreVex
 {
     [Serializable]
+    [ProtoContract]
     public class ConfigUpdates : SingleFileObject<ConfigUpdates>
     {
         private static ConfigUpdates _i;
         public static ConfigUpdates I => _i ?? (_i = new ConfigUpdates().Load());
 
-        private List<string> m_VersionsRunned;
+        private List<string> m_VersionsRunned = new List<string>();
 
         [ProtoMember(1)]
         public List<string> VersionsRunned
