@@ -7,8 +7,8 @@ using System.Text.RegularExpressions;
 
 namespace Common
 {
-    /// <summary>String helpers of the Common library (partial: the WPF ones stand in their own file).</summary>
-    public static partial class StringExtensions
+    /// <summary>String helpers of the Common library.</summary>
+    public static class StringExtensions
     {
         /// <summary>The text's lines ("strokes"), without their line breaks.</summary>
         public static List<string> GetStrokes(this string text)
@@ -19,6 +19,13 @@ namespace Common
         public static List<string> GetStrokes(this StringBuilder text)
         {
             return text.ToString().GetStrokes();
+        }
+
+        /// <summary>The text without its first line.</summary>
+        public static string RemoveFirstStroke(this string text)
+        {
+            int index = text.IndexOf('\n');
+            return index < 0 ? string.Empty : text.Substring(index + 1);
         }
 
         public static int ToInt(string text)
