@@ -28,7 +28,7 @@ namespace Common
             return index < 0 ? string.Empty : text.Substring(index + 1);
         }
 
-        public static int ToInt(string text)
+        public static int ToInt(this string text)
         {
             return int.Parse(text.Trim(), CultureInfo.InvariantCulture);
         }
