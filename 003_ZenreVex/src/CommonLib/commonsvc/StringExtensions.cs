@@ -22,8 +22,11 @@ namespace Common
         }
 
 <<<<<<< HEAD
+<<<<<<< HEAD
         public static int ToInt(this string text)
 =======
+=======
+>>>>>>> start
         /// <summary>The text without its first line.</summary>
         public static string RemoveFirstStroke(this string text)
         {
@@ -31,8 +34,12 @@ namespace Common
             return index < 0 ? string.Empty : text.Substring(index + 1);
         }
 
+<<<<<<< HEAD
         public static int ToInt(string text)
 >>>>>>> commonsvc
+=======
+        public static int ToInt(this string text)
+>>>>>>> start
         {
             return int.Parse(text.Trim(), CultureInfo.InvariantCulture);
         }
