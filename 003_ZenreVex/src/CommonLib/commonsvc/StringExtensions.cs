@@ -21,12 +21,6 @@ namespace Common
             return text.ToString().GetStrokes();
         }
 
-<<<<<<< HEAD
-<<<<<<< HEAD
-        public static int ToInt(this string text)
-=======
-=======
->>>>>>> start
         /// <summary>The text without its first line.</summary>
         public static string RemoveFirstStroke(this string text)
         {
@@ -34,12 +28,7 @@ namespace Common
             return index < 0 ? string.Empty : text.Substring(index + 1);
         }
 
-<<<<<<< HEAD
-        public static int ToInt(string text)
->>>>>>> commonsvc
-=======
         public static int ToInt(this string text)
->>>>>>> start
         {
             return int.Parse(text.Trim(), CultureInfo.InvariantCulture);
         }
