@@ -9,7 +9,7 @@ using ClientServerCommon;
 
 namespace ZenreVex.Import
 {
-    public class HhFromFileEnumerator : IEnumerator<StringBuilder>
+    public partial class HhFromFileEnumerator : IEnumerator<StringBuilder>
     {
         private readonly string mFileName;
         private IEnumerator<string> mStrokesEnumerator;

@@ -3,7 +3,7 @@ using System;
 namespace Common
 {
     /// <summary>String helpers of the hand history readers.</summary>
-    public static partial class StringExtensions
+    public static class StringParseExtensions
     {
         /// <summary>The text between the first occurrence of start at or after startIndex and the next occurrence of end
         /// after it; null when start is missing, up to the end when end is missing.</summary>
