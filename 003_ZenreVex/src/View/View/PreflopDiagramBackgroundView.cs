@@ -2,7 +2,6 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using Common;
 using ZenreVex.Config;
-using ZenreVex.HandHistoryParse;
 
 namespace ZenreVex.DataView
 {
