@@ -9,7 +9,7 @@ namespace ZenreVex.Poker
 	{
 		public static readonly List<PreflopActionFacing> AllPreflopActionFacingExceptOther = EnumHelper.GetValues<PreflopActionFacing>().NotEqual(PreflopActionFacing.Other).ToList();
 
-		public static PreflopActionFacing ActionStampToPreflopActionFacing(string actionStamp)
+		public static PreflopActionFacing ActionStampToPreflopActionFacing(this string actionStamp)
 		{
 			if (string.IsNullOrWhiteSpace(actionStamp) || actionStamp.CountOf('F') == actionStamp.Length)
 				return PreflopActionFacing.Unopened;
