@@ -1,16 +1,12 @@
 using System;
-using ZenreVex.HandParserFramework.HandParserAdapter;
 using ZenreVex.Poker;
 using ZenreVex.ParseAndProcess;
 using ZenreVex.DataView;
-using ZenreVex.View;
 using System.Windows;
 using ZenreVex.Database;
 using ZenreVex.Common;
 using System.Windows.Threading;
 using Common;
-using ZenreVex.Hud.Windows;
-using ZenreVex.HandParserFramework;
 #pragma warning disable 1591
 namespace ZenreVex.Hud
 {
