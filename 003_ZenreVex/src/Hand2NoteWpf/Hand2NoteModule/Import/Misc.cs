@@ -7,7 +7,6 @@ using ZenreVex.Import.Entities;
 using ZenreVex.DataModel;
 using ZenreVex.Common;
 using ZenreVex.Hud;
-using ZenreVex.Hud.Entities;
 using Common;
 using ZenreVex.DataView;
 
