@@ -31,13 +31,27 @@ namespace Common
             _timer.Elapsed += (s, e) => Flush();
 
             foreach (var folder in folders)
+                AddDirectoryToMonitor(folder);
+        }
+
+        public bool IsDirectoryMonitored(string directory)
+        {
+            lock (_watchers)
+                return _watchers.Any(x => string.Equals(Path.GetFullPath(x.Path), Path.GetFullPath(directory), StringComparison.OrdinalIgnoreCase));
+        }
+
+        /// <summary>Watches one more folder (one created after the watcher started).</summary>
+        public void AddDirectoryToMonitor(string directory)
+        {
+            var watcher = new FileSystemWatcher(directory) { IncludeSubdirectories = true };
+            watcher.Created += (s, e) => Enqueue(e.FullPath);
+            watcher.Changed += (s, e) => Enqueue(e.FullPath);
+            watcher.Renamed += (s, e) => Enqueue(e.FullPath);
+            watcher.Error += (s, e) => _log?.LogException("File watcher error", e.GetException());
+            lock (_watchers)
             {
-                var watcher = new FileSystemWatcher(folder) { IncludeSubdirectories = true };
-                watcher.Created += (s, e) => Enqueue(e.FullPath);
-                watcher.Changed += (s, e) => Enqueue(e.FullPath);
-                watcher.Renamed += (s, e) => Enqueue(e.FullPath);
-                watcher.Error += (s, e) => _log?.LogException("File watcher error", e.GetException());
                 _watchers.Add(watcher);
+                watcher.EnableRaisingEvents = _enabled;
             }
         }
 
@@ -47,8 +61,9 @@ namespace Common
             set
             {
                 _enabled = value;
-                foreach (var watcher in _watchers)
-                    watcher.EnableRaisingEvents = value;
+                lock (_watchers)
+                    foreach (var watcher in _watchers)
+                        watcher.EnableRaisingEvents = value;
                 _timer.Enabled = value;
             }
         }
@@ -91,8 +106,9 @@ namespace Common
         {
             _enabled = false;
             _timer.Dispose();
-            foreach (var watcher in _watchers)
-                watcher.Dispose();
+            lock (_watchers)
+                foreach (var watcher in _watchers)
+                    watcher.Dispose();
         }
     }
 }

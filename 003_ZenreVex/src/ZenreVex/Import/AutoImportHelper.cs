@@ -14,7 +14,7 @@ using ZenreVex.Poker;
 
 namespace ZenreVex.Import
 {
-    public class AutoImportHelper
+    public partial class AutoImportHelper
     {
         public static HashSet<long> AutoImportedHands;
 
@@ -97,8 +97,7 @@ namespace ZenreVex.Import
                         LogSessions.AutoImport.IncCounter("Autoimoprted hhs");
 
                         var hand = Hand.FromHandHistory(hh: handLight.HH,
-                                                        skipFilterCheck: false,
-                                                        roomType: handLight.Room);
+                                                        room: handLight.Room);
                         if (hand != null)
                         {
                             hand.IdInDatabase = handsCount;

@@ -17,7 +17,7 @@ using Timer = System.Timers.Timer;
 // ReSharper disable PossibleNullReferenceException
 namespace ZenreVex.Import
 {
-	public class AutoImportWorker : Worker
+	public partial class AutoImportWorker : Worker
 	{
 		public static bool IsStarted { get; private set; }
 		readonly Timer _threadTimer;
