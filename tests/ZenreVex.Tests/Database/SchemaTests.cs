@@ -6,37 +6,13 @@ using ZenreVex.Database.Queries;
 
 namespace ZenreVex.Tests.Database
 {
-	/// <summary>The program's schema on the test server (.ci/run starts it on 127.0.0.1, port PGPORT or 5432),
-	/// with ConfigDbServer naming the server and the database.</summary>
 	[Collection("Database")]
 	public class SchemaTests
 	{
-		static ConfigDbServer NewDatabase()
-		{
-			string port = Environment.GetEnvironmentVariable("PGPORT");
-			var server = new ServerConnection
-			{
-				Host = "127.0.0.1",
-				Port = string.IsNullOrEmpty(port) ? 5432 : int.Parse(port),
-				User = "postgres"
-			};
-			var config = new ConfigDbServer().SetCustomServer(server, "zenrevex_test_" + Guid.NewGuid().ToString("N"));
-
-			using (var conn = config.ServerConnection.Open())
-				CreateDatabaseQueries.CreateDatabase(config.DatabaseName).ExecuteNonQuery(conn);
-			using (var conn = config.ServerConnection.Open(config.DatabaseName))
-				CreateDatabaseQueries.BuildDatabase().ExecuteNonQuery(conn);
-			using (var conn = config.ServerConnection.Open(config.DatabaseName))
-				CreateDatabaseQueries.PostBuild().ExecuteNonQuery(conn);
-
-			ConnectionProvider.IConnectionProvider = config;
-			return config;
-		}
-
 		[Fact]
 		public void ProgramsDatabaseIsBuiltUpdatedAndDropped()
 		{
-			ConfigDbServer config = NewDatabase();
+			ConfigDbServer config = TestDatabase.Create();
 			try
 			{
 				CreateDatabaseQueries.UpdateDatabase();
@@ -48,7 +24,7 @@ namespace ZenreVex.Tests.Database
 			}
 			finally
 			{
-				PgDatabaseHelper.DropDatabase(config.ServerConnection, config.DatabaseName);
+				TestDatabase.Drop(config);
 			}
 
 			Assert.False(config.DatabaseName.DatabaseExists(config.ServerConnection));
@@ -57,7 +33,7 @@ namespace ZenreVex.Tests.Database
 		[Fact]
 		public void UpdateAddsTheMissingColumnAndReportsTable()
 		{
-			ConfigDbServer config = NewDatabase();
+			ConfigDbServer config = TestDatabase.Create();
 			try
 			{
 				"ALTER TABLE player_pdi DROP COLUMN winnings_summary; DROP TABLE reports;".ExecuteNonQuery();
@@ -70,7 +46,7 @@ namespace ZenreVex.Tests.Database
 			}
 			finally
 			{
-				PgDatabaseHelper.DropDatabase(config.ServerConnection, config.DatabaseName);
+				TestDatabase.Drop(config);
 			}
 		}
 	}
