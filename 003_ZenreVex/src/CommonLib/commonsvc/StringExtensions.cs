@@ -8,7 +8,7 @@ using System.Text.RegularExpressions;
 namespace Common
 {
     /// <summary>String helpers of the Common library.</summary>
-    public static class StringExtensions
+    public static partial class StringExtensions
     {
         /// <summary>The text's lines ("strokes"), without their line breaks.</summary>
         public static List<string> GetStrokes(this string text)
