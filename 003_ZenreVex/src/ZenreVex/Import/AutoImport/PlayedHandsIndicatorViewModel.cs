@@ -11,7 +11,7 @@ using ZenreVex.ParseAndProcess;
 
 namespace ZenreVex.Import
 {
-	public class PlayedHandsIndicatorViewModel : ObservableObject
+	public partial class PlayedHandsIndicatorViewModel : ObservableObject
 	{
 		#region Constructors
 
