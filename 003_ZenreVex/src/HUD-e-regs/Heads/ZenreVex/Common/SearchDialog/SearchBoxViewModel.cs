@@ -3,7 +3,7 @@ using Common;
 
 namespace ZenreVex.Common.SearchDialog
 {
-    public class SearchBoxViewModel : ObservableObject
+    public partial class SearchBoxViewModel : ObservableObject
     {
         #region private fields
         

@@ -22,7 +22,7 @@ using System.Collections.ObjectModel;
 
 namespace ZenreVex.Database
 {
-	public class PlayersListViewModel : ObservableObject, ISearchBoxObserver
+	public partial class PlayersListViewModel : ObservableObject, ISearchBoxObserver
 	{
 		public ObservableCollection<PlayerInListViewModel> FilteredPlayers { get; set; }
 

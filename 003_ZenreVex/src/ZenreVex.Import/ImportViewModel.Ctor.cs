@@ -1,0 +1,10 @@
+namespace ZenreVex.Import
+{
+    public partial class ImportViewModel
+    {
+        public ImportViewModel()
+        {
+            InitCommands();
+        }
+    }
+}
