@@ -3,7 +3,7 @@ using System;
 namespace Common
 {
     /// <summary>String helpers of the hand history readers.</summary>
-    public static class StringParseExtensions
+    public static partial class StringExtensions
     {
         /// <summary>The text between the first occurrence of start at or after startIndex and the next occurrence of end
         /// after it; null when start is missing, up to the end when end is missing.</summary>
@@ -22,6 +22,12 @@ namespace Common
         public static string PackIntoRootNode(this string xml)
         {
             return "<root>" + xml + "</root>";
+        }
+
+        /// <summary>The text without any occurrence of value.</summary>
+        public static string Remove(this string text, string value)
+        {
+            return string.IsNullOrEmpty(value) ? text : text.Replace(value, string.Empty);
         }
     }
 }
