@@ -1,50 +1,20 @@
 namespace ZenreVex
 {
-    using System;
     using System.Linq;
     using System.Security.Cryptography;
     using ClientServerCommon;
-    using ZenreVex.ParseAndProcess;
 
     /// <summary>
     /// Holds the server's answers about the user's trial, subscription and packs (set by the Loader), and decides
-    /// from them what the program may use.
+    /// from them what the program may use (the limits on hands: LicenseProvider.Hits.cs).
     /// </summary>
-    public class LicenseProvider
+    public partial class LicenseProvider
     {
-        /// <summary>The limits of the free version: NL cash up to $0.25 bb, limit cash up to $2 bb, tournaments up to $13 buy-in (in cents).</summary>
-        public static readonly SubscriptionInfo FreeLimits = new SubscriptionInfo
-        {
-            NlCashMaxBb = 25,
-            LimCashMaxBb = 200,
-            MaxBuyIn = 1300
-        };
-
         public static TrialInfoAnswer TrialInfoAnswer { get; set; }
 
         public static LicenseInfoAnswer LicenseInfoAnswer { get; set; }
 
         public static RSACryptoServiceProvider Decryptor { get; set; }
-
-        /// <summary>
-        /// Whether the hand is within what the user may use: any hand during an active trial, the subscription's
-        /// limits while it runs, else the free limits.
-        /// </summary>
-        public static bool Hits(Hand hand, TrialInfo trialInfo, SubscriptionInfo subscriptionInfo)
-        {
-            if (trialInfo != null && trialInfo.IsActive)
-            {
-                return true;
-            }
-
-            var limits = subscriptionInfo != null && subscriptionInfo.IsActive && subscriptionInfo.DateEnds > DateTime.Now
-                ? subscriptionInfo
-                : FreeLimits;
-
-            var amount = hand.IsTourney ? hand.TournamentInfo.BuyIn : hand.BBAmount;
-
-            return limits.CoversLimits((int)Math.Ceiling(Math.Round(amount * 100, 6)), hand.IsTourney, hand.IsLimit);
-        }
 
         public static bool IsPackPurchased(string packId)
         {
