@@ -23,11 +23,5 @@ namespace Common
         {
             return "<root>" + xml + "</root>";
         }
-
-        /// <summary>The text without any occurrence of value.</summary>
-        public static string Remove(this string text, string value)
-        {
-            return string.IsNullOrEmpty(value) ? text : text.Replace(value, string.Empty);
-        }
     }
 }
