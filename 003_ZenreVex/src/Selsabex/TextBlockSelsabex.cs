@@ -6,8 +6,6 @@ using ZenreVex.Config;
 using ZenreVex.Hud;
 using ZenreVex.Model;
 using ZenreVex.ParseAndProcess;
-using ZenreVex.Statistics.Model.Badges;
-using ZenreVex.UI.Controls;
 
 namespace ZenreVex.DataView
 {

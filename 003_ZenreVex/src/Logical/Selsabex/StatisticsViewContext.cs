@@ -5,7 +5,6 @@ using Common;
 using ZenreVex.Common;
 using ZenreVex.Hud;
 using ZenreVex.Model;
-using ZenreVex.Parsers.HandHistoryConverter;
 using ZenreVex.ParseAndProcess;
 using ZenreVex.Poker;
 

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using Common;
-using ZenreVex.Controls;
 using ZenreVex.DataView.HandList;
 using ZenreVex.Import;
 using ZenreVex.Model;

@@ -1,6 +1,5 @@
 using System.ComponentModel;
 using Common;
-using ZenreVex.Controls;
 using ZenreVex.DataView.HandList;
 using ZenreVex.Poker;
 

@@ -3,7 +3,6 @@ using ZenreVex.Common;
 using ZenreVex.Config;
 using ZenreVex.Database;
 using ZenreVex.DataModel;
-using ZenreVex.UserControls;
 using Microsoft.Practices.Prism;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -1,5 +1,4 @@
 using ZenreVex.Database;
-using ZenreVex.Database.DAO.Repositories;
 using ZenreVex.Model;
 using System.Windows;
 

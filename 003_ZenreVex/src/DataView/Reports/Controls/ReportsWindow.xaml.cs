@@ -1,6 +1,5 @@
 #region
 
-using ZenreVex.Common.Helpers;
 using System.Windows;
 
 #endregion

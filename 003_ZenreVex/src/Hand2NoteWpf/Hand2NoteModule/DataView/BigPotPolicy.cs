@@ -5,11 +5,9 @@ namespace ZenreVex.DataView
     using ZenreVex.Model;
     using ZenreVex.DataModel;
     using ZenreVex.Poker;
-    using ZenreVex.View;
     using ZenreVex.DataView.Reports;
     using ZenreVex.DataView.Services;
     using ZenreVex.Database;
-    using ZenreVex.ImportSessions;
     using ZenreVex.Import;
     using ZenreVex.ParseAndProcess;
     using ZenreVex.DataView.HandList;

@@ -8,13 +8,9 @@ using ZenreVex.Poker;
 using ZenreVex.Model;
 using ZenreVex.DataView;
 using ZenreVex.DataView.HandList;
-using ZenreVex.Hud.Windows;
-using ZenreVex.ContextMenu;
 using ZenreVex.DataModel;
-using ZenreVex.DataModel.ComputedInfo;
 using ZenreVex.ParseAndProcess;
 using ZenreVex.PopupHudEditor;
-using ZenreVex.Importer;
 using ClientServerCommon;
 using System.Windows.Interop;
 #pragma warning disable 1591

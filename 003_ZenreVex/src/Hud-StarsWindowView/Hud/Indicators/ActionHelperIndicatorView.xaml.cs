@@ -1,5 +1,4 @@
 using System.Windows.Controls;
-using ZenreVex.Hud.UI;
 
 namespace ZenreVex.Hud
 {

@@ -1,12 +1,10 @@
 using System.Windows.Controls;
-using ZenreVex.Hud.UI;
 using Common;
 using ZenreVex.Common;
 using ZenreVex.Poker;
 using ZenreVex.ParseAndProcess;
 using ZenreVex.Import;
 using System.Collections.Generic;
-using ZenreVex.Hud.Model;
 using ZenreVex.Hud.Helpers;
 using System.Runtime.CompilerServices;
 

@@ -14,7 +14,6 @@ using ZenreVex.DataModel;
 using ZenreVex.DataView.Services;
 using ZenreVex.Model;
 using ZenreVex.Poker.Entities;
-using ZenreVex.StatHandling;
 using Brushes = System.Windows.Media.Brushes;
 using Common;
 using ObteTia;

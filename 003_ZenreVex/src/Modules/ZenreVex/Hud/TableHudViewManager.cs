@@ -6,7 +6,6 @@ using System.Windows.Controls;
 using System.Windows.Interop;
 using System.Windows.Media;
 using Common;
-using DataView;
 using JetBrains.Annotations;
 using ZenreVex.Common;
 using ZenreVex.Entities;

@@ -2,7 +2,6 @@ using Common;
 using static Common.MovingHelper;
 using Gurock.SmartInspect;
 using ZenreVex.Common;
-using ZenreVex.Common.LogSessions;
 using ZenreVex.Config;
 using ZenreVex.Database;
 using ZenreVex.Entities;

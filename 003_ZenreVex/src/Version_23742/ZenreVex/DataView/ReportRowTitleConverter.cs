@@ -1,4 +1,3 @@
-using ZenreVex.ViewModel;
 using System;
 using System.Globalization;
 using System.Windows;

@@ -1,4 +1,3 @@
-using ZenreVex.CheckResultShower;
 using System.Collections.Generic;
 using System.Windows.Controls;
 

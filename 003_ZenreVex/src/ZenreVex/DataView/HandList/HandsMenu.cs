@@ -3,6 +3,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
+using Popup = System.Windows.Controls.Primitives.Popup;
 using ZenreVex.ParseAndProcess;
 using ZenreVex.Common;
 using System.Windows.Threading;

@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using Common;
-using ZenreVex.Common.Cells;
 using ZenreVex.Config;
 using ZenreVex.DataModel;
 using ZenreVex.Hud;

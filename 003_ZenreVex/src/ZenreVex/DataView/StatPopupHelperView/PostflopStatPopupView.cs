@@ -8,15 +8,8 @@ using System.Windows.Media;
 using Common;
 using ZenreVex.Common;
 using ZenreVex.DataModel;
-using ZenreVex.DataModel.HandActionList;
-using ZenreVex.DataView.DataViewHelpers;
 using ZenreVex.DataView.HandList;
-using ZenreVex.Logic.Calculators.PfSim;
-using ZenreVex.MaterialDesign;
 using ZenreVex.Model;
-using ZenreVex.ThirdPartyWrappers;
-using ZenreVex.ViewLogic;
-using ZenreVex.WPF;
 
 namespace ZenreVex.DataView
 {

@@ -1,4 +1,3 @@
-using Redistributables;
 using System;
 using System.Text;
 using System.Windows;

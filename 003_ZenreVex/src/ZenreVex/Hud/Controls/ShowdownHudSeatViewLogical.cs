@@ -3,13 +3,10 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using ZenreVex.Common;
 using ZenreVex.DataView;
-using ZenreVex.Hud.Data;
 using ZenreVex.Hud.Entities;
 using ZenreVex.Hud.Helpers;
-using ZenreVex.ViewModel.Hud;
 using Common;
 using static Common.Workflow;
-using static ZenreVex.Hud.Controls.ShowdownViewHelper;
 
 namespace ZenreVex.Hud.Controls
 {

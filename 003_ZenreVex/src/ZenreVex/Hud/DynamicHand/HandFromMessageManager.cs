@@ -7,7 +7,6 @@ using ZenreVex.Hud;
 using ZenreVex.Model;
 using ZenreVex.ParseAndProcess;
 using ZenreVex.Poker;
-using ZenreVex.Poker.Config;
 using System;
 using System.Collections.Generic;
 using System.Linq;

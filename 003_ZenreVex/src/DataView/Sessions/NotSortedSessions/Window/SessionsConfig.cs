@@ -5,7 +5,6 @@ using ProtoBuf;
 
 using Common;
 
-using ZenreVex.Forms;
 using ZenreVex.Poker;
 
 namespace ZenreVex.DataView

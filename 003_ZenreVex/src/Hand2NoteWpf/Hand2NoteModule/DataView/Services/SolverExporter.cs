@@ -11,10 +11,5 @@ namespace ZenreVex.DataView.Services
         PioSolver,
         CardrunnersEV
     }
-
-    public interface ISolverExporter
-    {
-        StringBuilder Export(IEnumerable<WeightedPreflopCell> cells);
-    }
 }
 #pragma warning restore 1591

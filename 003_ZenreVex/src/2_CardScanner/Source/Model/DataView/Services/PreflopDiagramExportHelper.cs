@@ -6,9 +6,6 @@ using Common;
 using ZenreVex.Common;
 using ZenreVex.Config;
 using ZenreVex.DataModel;
-using ZenreVex.Models.GeometryModels.ViewColorModel;
-using ZenreVex.Models.RangeModels.ViewColorModel;
-using ZenreVex.Services.Ranges.Helpers;
 using Range = ZenreVex.Common.Range;
 
 namespace ZenreVex.DataView.Services

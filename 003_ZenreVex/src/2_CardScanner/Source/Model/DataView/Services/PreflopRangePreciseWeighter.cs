@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Common;
 using Gurock.SmartInspect;
 using ZenreVex.DataModel;
-using ZenreVex.Helpers;
 
 namespace ZenreVex.DataView.Services
 {

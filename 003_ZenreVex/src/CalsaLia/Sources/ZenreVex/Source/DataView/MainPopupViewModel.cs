@@ -1,7 +1,6 @@
 using System.Windows.Input;
 using Common;
 using ZenreVex.Common;
-using ZenreVex.Interfaces;
 using ZenreVex.Model;
 using System.Linq;
 

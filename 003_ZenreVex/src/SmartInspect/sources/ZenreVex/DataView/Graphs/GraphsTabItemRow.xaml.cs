@@ -5,12 +5,8 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using Common;
 using ZenreVex.Common;
-using ZenreVex.Common.Helpers.HH;
 using ZenreVex.DataModel;
-using ZenreVex.DataView.Filters;
 using ZenreVex.Properties;
-using ZenreVex.Service;
-using ZenreVex.Source;
 using ObteTia;
 
 #endregion

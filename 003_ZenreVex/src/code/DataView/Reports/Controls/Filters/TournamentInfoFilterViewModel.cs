@@ -3,6 +3,7 @@ namespace ZenreVex.DataView {
 	using System.Collections.Generic;
 	using Common;
 	using Poker;
+	using Range = ZenreVex.Common.Range;
 
 	public class TournamentInfoFilterViewModel : global::Common.ViewModelBase<TournamentInfoFilter>, IRangeChangedObserver {
 		private readonly ITournamentFilterChangedObserver observer;

@@ -9,17 +9,14 @@ using Common;
 using Gurock.SmartInspect;
 using ZenreVex.Common;
 using ZenreVex.Config;
-using ZenreVex.Converter;
 using ZenreVex.Database;
 using ZenreVex.Entities;
-using ZenreVex.Hud.Detail;
 using ZenreVex.Hud.Entities;
 using ZenreVex.Model;
 using ZenreVex.ParseAndProcess;
 using ZenreVex.Poker;
 using ObteTia;
 using NullReferenceException = System.NullReferenceException;
-using TournamentType = ZenreVex.Hud.Edit.TournamentType;
 
 namespace ZenreVex.Hud
 {
