@@ -1,7 +1,4 @@
-using System.ComponentModel;
-using System.Windows;
 using ObteTia;
-using ZenreVex.Common;
 
 namespace ZenreVex
 {
@@ -24,6 +21,7 @@ namespace ZenreVex
 			ShowSubscription();
 			ShowRegistration();
 			ShowVersion();
+			JoinClosing();
 		}
 
 		partial void ShowNavigationMenu();
@@ -42,15 +40,6 @@ namespace ZenreVex
 
 		partial void ShowVersion();
 
-		private void OnClosing(object sender, CancelEventArgs e)
-		{
-			if (ApplicationHelper.IsShuttingDown)
-				return;
-
-			e.Cancel = true;
-
-			if (MessageBox.Show(this, Properties.MainWindow.AreYouSureYouWantCloseApp, Title, MessageBoxButton.YesNo) == MessageBoxResult.Yes)
-				ApplicationHelper.ShutDown();
-		}
+		partial void JoinClosing();
 	}
 }
