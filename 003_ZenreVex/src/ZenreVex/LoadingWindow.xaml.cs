@@ -1,15 +1,11 @@
-using System.Threading.Tasks;
 using System.Windows;
-using Common;
 using ObteTia;
-using ZenreVex.Common;
-using ZenreVex.Import;
 
 namespace ZenreVex
 {
 	/// <summary>
-	/// Shows the loading status while Loader.LoadAsync connects the database and the server and initializes the
-	/// modules; then opens the main window and starts what runs once the program is loaded.
+	/// Shows the loading status while the program loads (LoadingWindow.Load.cs: Loader.LoadAsync, then the main window
+	/// and what runs once the program is loaded).
 	/// </summary>
 	public partial class LoadingWindow : MaterialWindow, ILoadStatusObserver
 	{
@@ -18,22 +14,12 @@ namespace ZenreVex
 			InitializeComponent();
 		}
 
-		private async void OnLoaded(object sender, RoutedEventArgs e)
+		private void OnLoaded(object sender, RoutedEventArgs e)
 		{
-			if (!await Loader.LoadAsync(this))
-			{
-				ApplicationHelper.ShutDown();
-				return;
-			}
-
-			var mainWindow = new MainApplicationWindow();
-			Application.Current.MainWindow = mainWindow;
-			mainWindow.Show();
-			Close();
-
-			Workflow.EventAggregator.GetEvent<ApplicationLoaded>().Publish(null);
-			await Task.Factory.StartNew(() => Workflow.Get<AutoImportWorker>().Start());
+			Load();
 		}
+
+		partial void Load();
 
 		public void OnStatusChanged(string newStatus)
 		{
