@@ -10,7 +10,6 @@ using ZenreVex.Common;
 using ZenreVex.Config;
 using ZenreVex.Database;
 using ZenreVex.DataModel;
-using ZenreVex.HandRecieving;
 using ZenreVex.Model;
 using ZenreVex.Poker;
 using Npgsql;

@@ -5,7 +5,6 @@ using System.Runtime.CompilerServices;
 using Common;
 using ZenreVex.Config;
 using ZenreVex.Database;
-using ZenreVex.Hud.Replayer;
 using ZenreVex.Poker;
 using ZenreVex.ParseAndProcess;
 

@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using System.Runtime.CompilerServices;
 using Common;
-using ZenreVex.Hud.Replayer;
 
 namespace ZenreVex.Replayer
 {

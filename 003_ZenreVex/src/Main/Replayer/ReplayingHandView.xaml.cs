@@ -2,7 +2,6 @@ using Common;
 using ZenreVex.Common;
 using ZenreVex.Config;
 using ZenreVex.Poker;
-using ZenreVex.ViewModels;
 using System;
 using System.Linq;
 using System.Runtime.CompilerServices;

@@ -6,7 +6,6 @@ namespace ZenreVex.Replayer
     using Config;
     using Database;
     using Gurock.SmartInspect;
-    using NameMaker;
     using Newtonsoft.Json;
     using Newtonsoft.Json.Linq;
     using PopupHudEditor;
@@ -15,12 +14,9 @@ namespace ZenreVex.Replayer
     using System.Runtime.CompilerServices;
     using System.Windows.Input;
     using DataView;
-    using Detection;
-    using ZenreVex.Config.JSon;
     using Hud;
     using ParseAndProcess;
     using Poker;
-    using FilterObjects;
 
     public class ReplayerViewModel : ObservableObject
     {

@@ -1,8 +1,5 @@
 using ZenreVex.Common;
-using ZenreVex.Controls.Helpers;
 using ZenreVex.DataModel;
-using ZenreVex.RangeResearch.Localization;
-using ZenreVex.StatisticSearch.DataModel.LocalDatabase;
 using ObteTia;
 using ProtoBuf;
 using System.Windows;

@@ -1,0 +1,8 @@
+namespace ZenreVex.Replayer
+{
+    public interface IReplayerHandListNavigationObserver
+    {
+        void OnNextHand();
+        void OnPreviousHand();
+    }
+}

@@ -1,0 +1,9 @@
+namespace ZenreVex.DataView.Services
+{
+	public enum ExportPreflopRangeFormats
+	{
+		SimplePostflop = 1,
+		PioSolver,
+		CardrunnersEV
+	}
+}
