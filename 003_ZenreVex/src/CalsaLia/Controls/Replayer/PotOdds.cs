@@ -2,7 +2,7 @@ using System.Runtime.CompilerServices;
 
 namespace ZenreVex.Replayer
 {
-    public class PotOdds
+    public partial class PotOdds
     {
         private double _numerator;
         private double _denominator;

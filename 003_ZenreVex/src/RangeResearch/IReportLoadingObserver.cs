@@ -1,0 +1,7 @@
+namespace ZenreVex.RangeResearch
+{
+    public interface IReportLoadingObserver
+    {
+        void OnPlayerDataLoaded();
+    }
+}
