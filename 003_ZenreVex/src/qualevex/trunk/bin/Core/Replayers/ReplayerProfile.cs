@@ -164,7 +164,7 @@ namespace ZenreVex.Replayer
     }
 
     [Serializable]
-    public class ReplayerSeatPositionData
+    public partial class ReplayerSeatPositionData
     {
         public int TableSize;
         public int SeatIndex;

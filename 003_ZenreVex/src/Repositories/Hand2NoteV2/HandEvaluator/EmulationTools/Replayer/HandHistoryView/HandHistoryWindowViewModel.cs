@@ -4,7 +4,7 @@ using Common;
 
 namespace ZenreVex.Replayer
 {
-    public class HandHistoryWindowViewModel : ObservableObject
+    public partial class HandHistoryWindowViewModel : ObservableObject
     {
         private string hh;
         private ICommand copyCommand;
