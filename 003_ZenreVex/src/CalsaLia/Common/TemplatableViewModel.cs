@@ -1,5 +1,4 @@
 using System;
-using ClientCommunication;
 using Common;
 using ZenreVex.Common.UndoRedo.Zenmenia;
 using ZenreVex.Model;

@@ -1,5 +1,4 @@
 using Microsoft.Practices.Prism.Events;
-using HistoryModel;
 
 namespace ZenreVex.Common
 {

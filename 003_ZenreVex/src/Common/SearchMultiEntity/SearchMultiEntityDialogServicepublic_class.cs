@@ -1,6 +1,5 @@
 using System.Windows;
 using ZenreVex.Common;
-using ZenreVex.Common.ViewModels;
 using ZenreVex.Model;
 using ZenreVex.PopupHudEditor;
 

@@ -1,5 +1,4 @@
 using ZenreVex.Common;
-using ZenreVex.Common.ViewModels;
 
 namespace ZenreVex.Common
 {

@@ -5,7 +5,6 @@ using Common;
 using ZenreVex.Common;
 using ZenreVex.Config;
 using ZenreVex.Import;
-using ZenreVex.MainApplication.MainWindow;
 using ZenreVex.Telemetry;
 using static Common.Workflow;
 
