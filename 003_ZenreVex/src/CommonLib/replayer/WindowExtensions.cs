@@ -23,14 +23,7 @@ namespace Common
             return window;
         }
 
-        /// <summary>The window opens with its centre at the mouse.</summary>
-        public static T SetOpenInCenterMouse<T>(this T window) where T : Window
-        {
-            window.WindowStartupLocation = WindowStartupLocation.Manual;
-            window.Loaded += (s, e) => window.MoveCenterToMouse();
-            return window;
-        }
-
+        /// <summary>Moves the window so that its centre is at the mouse.</summary>
         public static void MoveCenterToMouse(this Window window)
         {
             if (!GetCursorPos(out CursorPoint cursor))
