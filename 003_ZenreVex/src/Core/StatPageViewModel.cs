@@ -12,7 +12,6 @@ using ZenreVex.Common.UndoRedo.Zenmenia;
 using ZenreVex.Config;
 using ZenreVex.DataView;
 using ZenreVex.Model;
-using ZenreVex.PopupHudEditor.MassClone;
 using Buffer = ZenreVex.Common.Buffer;
 
 namespace ZenreVex.PopupHudEditor

@@ -1,5 +1,4 @@
 using System.Windows.Controls;
-using ZenreVex.Common.AdjustmentPanel;
 
 namespace ZenreVex.PopupHudEditor
 {

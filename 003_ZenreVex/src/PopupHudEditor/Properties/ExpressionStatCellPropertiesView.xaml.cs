@@ -1,6 +1,4 @@
 using System.Windows.Controls;
-using ZenreVex.Common.AdjustmentPanel;
-using ZenreVex.GridEditor;
 using ZenreVex.Model;
 
 namespace ZenreVex.PopupHudEditor

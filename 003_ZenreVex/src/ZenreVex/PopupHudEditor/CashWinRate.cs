@@ -2,12 +2,9 @@ using System.Windows;
 using System.Windows.Controls;
 using Gurock.SmartInspect;
 using ZenreVex.Common;
-using ZenreVex.Common.Hud.Primitives;
 using ZenreVex.Common.UndoRedo;
 using ZenreVex.Common.UndoRedo.Zenmenia;
 using ZenreVex.Model;
-using ZenreVex.PopupHudEditor.HudPrimitives;
-using HudElements.PopupHud.HudPrimitives;
 
 // ReSharper disable UnusedVariable
 

@@ -1,12 +1,9 @@
 using Common;
 using Gurock.SmartInspect;
 using ZenreVex.Common;
-using ZenreVex.Common.Hud.Primitives;
 using ZenreVex.Common.UndoRedo.Zenmenia;
 using ZenreVex.Model;
-using ZenreVex.PopupHudEditor.HudPrimitives;
 using ZenreVex.Properties;
-using HudElements.PopupHud.HudPrimitives;
 using LogLevel = Gurock.SmartInspect.Level;
 
 namespace ZenreVex.PopupHudEditor

@@ -2,13 +2,9 @@ using System.Windows;
 using Common;
 using Gurock.SmartInspect;
 using ZenreVex.Common;
-using ZenreVex.Common.Autofac;
-using ZenreVex.Common.Hud.Primitives;
 using ZenreVex.Common.UndoRedo;
 using ZenreVex.Common.UndoRedo.Zenmenia;
 using ZenreVex.Model;
-using ZenreVex.PopupHudEditor.HudPrimitives;
-using HudElements.PopupHud.HudPrimitives;
 using LogLevel = Gurock.SmartInspect.Level;
 
 namespace ZenreVex.PopupHudEditor

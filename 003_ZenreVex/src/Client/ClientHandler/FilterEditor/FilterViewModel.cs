@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Windows.Input;
 using Common;
 using ZenreVex.Common;
-using ZenreVex.Common.Licensing;
 using ZenreVex.Common.UndoRedo.Zenmenia;
 using ZenreVex.Model;
 

@@ -1,18 +1,15 @@
 using ZenreVex.Common;
 using ZenreVex.Common.SearchDialog;
 using ZenreVex.DataView.Reports;
-using ZenreVex.DataView.Reports.Columns;
 using ZenreVex.Hud;
 using ZenreVex.Model;
 using ZenreVex.ParseAndProcess;
 using ZenreVex.Poker;
-using ZenreVex.View;
 #pragma warning disable 1591
 namespace ZenreVex.FilterEditor
 {
     using System;
 
-    using ZenreVex.FilterEditor.SavingAndLoading;
 
     public enum FilterActionTypes
     {

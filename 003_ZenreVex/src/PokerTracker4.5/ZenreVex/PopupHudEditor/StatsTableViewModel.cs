@@ -5,9 +5,7 @@ using System.Windows;
 using Common;
 using ZenreVex.Common;
 using ZenreVex.Common.UndoRedo.Zenmenia;
-using ZenreVex.ExceptionEventArgs;
 using ZenreVex.Model;
-using ZenreVex.Utils;
 
 namespace ZenreVex.PopupHudEditor
 {

@@ -1,7 +1,6 @@
 using System.Windows.Controls;
 using ZenreVex.Common;
 using ZenreVex.Common.UndoRedo.Zenmenia;
-using Moq;
 using ZenreVex.Model;
 
 namespace ZenreVex.FilterEditor

@@ -3,8 +3,6 @@ using System.Runtime.CompilerServices;
 using Common;
 using ZenreVex.Common;
 using ZenreVex.Common.UndoRedo.Zenmenia;
-using ZenreVex.FilterEditor.View;
-using ZenreVex.Helpers;
 using ZenreVex.Model;
 
 namespace ZenreVex.FilterEditor

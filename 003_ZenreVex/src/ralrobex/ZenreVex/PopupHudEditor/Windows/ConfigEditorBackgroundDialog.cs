@@ -1,6 +1,5 @@
 using Common;
 using ZenreVex.Common;
-using ZenreVex.Views;
 using ProtoBuf;
 
 namespace ZenreVex.PopupHudEditor

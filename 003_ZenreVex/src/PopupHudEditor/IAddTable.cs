@@ -1,0 +1,7 @@
+namespace ZenreVex.PopupHudEditor
+{
+    public interface IAddTable
+    {
+        void AddTable(int columns, int rows);
+    }
+}

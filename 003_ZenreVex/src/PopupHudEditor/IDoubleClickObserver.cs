@@ -1,0 +1,7 @@
+namespace ZenreVex.PopupHudEditor
+{
+    public interface IDoubleClickObserver
+    {
+        void OnDoubleClick();
+    }
+}

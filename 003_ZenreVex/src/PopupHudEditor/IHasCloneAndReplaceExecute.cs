@@ -1,0 +1,7 @@
+namespace ZenreVex.PopupHudEditor
+{
+    public interface IHasCloneAndReplaceExecute
+    {
+        object CloneAndReplaceExecute();
+    }
+}

@@ -1,0 +1,7 @@
+namespace ZenreVex.PopupHudEditor
+{
+    public interface IHasEditExecute
+    {
+        void EditExecute();
+    }
+}

@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace ZenreVex.PopupHudEditor
+{
+    public interface IMassCloneDialogService
+    {
+        MassCloneDialogResult ShowDialog(List<int> filters);
+    }
+}

@@ -1,0 +1,7 @@
+namespace ZenreVex.PopupHudEditor
+{
+    public interface IMouseClickOnItemObserver
+    {
+        void OnMouseClickOnItem(object item);
+    }
+}
