@@ -254,14 +254,6 @@ namespace ZenreVex.PopupHudEditor{
 		void HandleClearCell(StatsTableCellViewModel a){
 			a.SetContent(new TextCellContentViewModel(new TextCellContent(), UndoRedoManager, this, true));
 		}
-		
-		void DeleteColumn(int a){
-			ShiftCells(a + 1, 0, -1, 0);
-		}
-		
-		void DeleteRow(int a){
-			ShiftCells(0, a + 1, 0, -1);
-		}
 
 		void OnCellAddedHandler(StatsTableCell a){
 			AddCell(new StatsTableCellViewModel(this, a, UndoRedoManager, false), false);
