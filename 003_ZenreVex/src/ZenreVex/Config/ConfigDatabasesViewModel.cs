@@ -12,7 +12,6 @@ using ZenreVex.Database;
 using ZenreVex.Hud;
 using ZenreVex.Properties;
 using System.IO;
-using ZenreVex.Views;
 using System.Windows.Input;
 using Npgsql;
 

@@ -6,7 +6,7 @@ namespace ZenreVex.Config {
   [ProtoBuf.ProtoContract]
   [AutoView]
   [Config]
-  [ViewModel(typeof(ConfigViewModel))]
+  [ViewModel(typeof(ConfigLogginViewModel))]
   public class ConfigLogging : SingleFileObject<ConfigLogging> {
 
     private static ConfigLogging config;

@@ -1,5 +1,4 @@
 using ZenreVex.Common;
-using ZenreVex.Common.CompositeEvents;
 using ZenreVex.Common.UndoRedo.Zenmenia;
 using ZenreVex.Model;
 using ZenreVex.Poker;
@@ -8,7 +7,6 @@ using Common;
 using System.Collections.Generic;
 using System.Windows;
 using ProtoBuf;
-using ZenreVex.Holdem.HandHistories.Objects.Actions;
 
 namespace ZenreVex.Config
 {

@@ -7,9 +7,8 @@ namespace ZenreVex.Config
 
   using Common;
 
-  using DataStructs;
 
-  public class ConfigHudGeneralViewModel : ConfigViewModelBase<ConfigHudGeneral>
+  public partial class ConfigHudGeneralViewModel : ConfigViewModelBase<ConfigHudGeneral>
   {
     private List<double> availableMinScaleRatios;
     private double       hudAreaGapX;
