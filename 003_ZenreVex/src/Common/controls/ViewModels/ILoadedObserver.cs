@@ -1,7 +1,0 @@
-namespace ZenreVex.Common
-{
-    public interface ILoadedObserver
-    {
-        void OnLoaded();
-    }
-}
