@@ -10,6 +10,11 @@ namespace Common
         {
         }
 
+        public ViewModelBase(object parent)
+        {
+            Parent = parent;
+        }
+
         public ViewModelBase(T model, bool setModel = true, object parent = null)
         {
             Model = model;
