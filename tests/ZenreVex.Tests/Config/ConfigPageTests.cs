@@ -41,6 +41,20 @@ namespace ZenreVex.Tests
 		}
 
 		[Fact]
+		public void ResetToDefaultClearsThePageUntilSaved()
+		{
+			ConfigLogging saved = new ConfigLogging().Load();
+			saved.EnableHudLogging = true;
+			saved.Save();
+
+			var page = new ConfigLogginViewModel(new ConfigLogging().Load());
+			page.ResetToDefault();
+
+			Assert.False(page.EnableHudLogging);
+			Assert.True(new ConfigLogging().Load().EnableHudLogging);
+		}
+
+		[Fact]
 		public void HudGapBelowTheMinimumIsRaisedToIt()
 		{
 			var page = new ConfigHudGeneralViewModel(new ConfigHudGeneral().Load());
