@@ -45,5 +45,16 @@ namespace Common
                     list[i] = newItem;
             }
         }
+
+        /// <summary>The dictionary's pairs spread over the given number of dictionaries (one at least).</summary>
+        public static IEnumerable<Dictionary<TKey, TValue>> SplitOn<TKey, TValue>(this Dictionary<TKey, TValue> dictionary, int chunksCount)
+        {
+            chunksCount = Math.Max(1, chunksCount);
+            var chunks = Enumerable.Range(0, chunksCount).Select(x => new Dictionary<TKey, TValue>()).ToList();
+            int index = 0;
+            foreach (var pair in dictionary)
+                chunks[index++ % chunksCount].Add(pair.Key, pair.Value);
+            return chunks;
+        }
     }
 }

@@ -18,7 +18,7 @@ namespace Common
             }
         }
 
-        public static byte[] SerializeToBytes(object obj)
+        public static byte[] SerializeToBytes(this object obj)
         {
             using (var stream = new MemoryStream())
             {

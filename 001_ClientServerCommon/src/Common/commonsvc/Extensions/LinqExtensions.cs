@@ -17,9 +17,9 @@ namespace Common
             return string.Join(separator ?? string.Empty, source.Select(selector));
         }
 
-        public static IEnumerable<T> SortBy<T, TKey>(this IEnumerable<T> source, Func<T, TKey> keySelector)
+        public static List<T> SortBy<T, TKey>(this IEnumerable<T> source, Func<T, TKey> keySelector)
         {
-            return source.OrderBy(keySelector);
+            return source.OrderBy(keySelector).ToList();
         }
 
         public static IEnumerable<T> SortByDesc<T, TKey>(this IEnumerable<T> source, Func<T, TKey> keySelector, IComparer<TKey> comparer)
