@@ -41,7 +41,7 @@ namespace Common
             }
         }
 
-        public static T Deserialize<T>(byte[] data)
+        public static T Deserialize<T>(this byte[] data)
         {
             if (data == null)
                 return default(T);

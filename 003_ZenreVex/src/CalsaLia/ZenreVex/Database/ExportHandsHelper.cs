@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
@@ -17,7 +18,7 @@ namespace ZenreVex.Database
 
         public async Task ExportWithDialog(IEnumerable<int> handsIds, bool groupByFolders = true)
         {
-            Hand[] hands = handsIds.ToHandsFromDatabase();
+            Hand[] hands = handsIds.ToHandsFromDatabase().ToArray();
 
             await ExportWithDialog(hands, groupByFolders);
         }
