@@ -47,7 +47,7 @@ namespace ZenreVex.Database
 	        Workflow.RegisterInstance<IPlayerStatisticsDataProvider>(playerStatProvider);
 
 			Workflow.RegisterInstance(new GamenumbersDatabaseProvider());
-			Workflow.RegisterInstance(new CheckDuplicates());
+			Workflow.RegisterInstance(new CheckDuplicates(Workflow.Get<GamenumbersDatabaseProvider>()));
 			Workflow.RegisterInstance(new SaveHandLightService());
 
             var playerRepository = new PlayersRepository();
