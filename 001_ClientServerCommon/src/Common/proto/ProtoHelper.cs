@@ -18,7 +18,7 @@ namespace Common
             }
         }
 
-        public static byte[] SerializeToBytes(object obj)
+        public static byte[] SerializeToBytes(this object obj)
         {
             using (var stream = new MemoryStream())
             {
@@ -41,7 +41,7 @@ namespace Common
             }
         }
 
-        public static T Deserialize<T>(byte[] data)
+        public static T Deserialize<T>(this byte[] data)
         {
             if (data == null)
                 return default(T);
