@@ -4,7 +4,6 @@ using System.Windows;
 using ZenreVex.Common;
 using ZenreVex.Model.Interfaces;
 using ProtoBuf;
-using FontStyle = Common.Serialization.FontStyle;
 
 namespace ZenreVex.Model
 {
