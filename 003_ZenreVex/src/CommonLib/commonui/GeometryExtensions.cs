@@ -23,6 +23,11 @@ namespace Common
             return new Rect(rect.X + dx, rect.Y + dy, rect.Width, rect.Height);
         }
 
+        public static Rect GetIntersectionWith(this Rect rect, Rect other)
+        {
+            return Rect.Intersect(rect, other);
+        }
+
         public static Point GetMultiplied(this Point point, double factor)
         {
             return new Point(point.X * factor, point.Y * factor);

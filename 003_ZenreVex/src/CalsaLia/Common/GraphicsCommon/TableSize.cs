@@ -6,7 +6,7 @@ namespace ZenreVex.Common
   [ProtoContract]
   [Serializable]
   // ReSharper disable once InconsistentNaming
-  public class TableSize : IEquatable<TableSize>
+  public partial class TableSize : IEquatable<TableSize>
   {
     [ProtoMember(1)]
     public int Rows { get; set; }
