@@ -49,7 +49,7 @@ namespace ZenreVex.Common
             foreach (var previousItem in PreviousItems)
                 yield return previousItem;
 
-            if (!EqualityComparer<T>.Default.Equals(SelectedItem, default(T)))
+            if (!System.Collections.Generic.EqualityComparer<T>.Default.Equals(SelectedItem, default(T)))
                 yield return SelectedItem;
 
             foreach (var nextItem in NextItems)
