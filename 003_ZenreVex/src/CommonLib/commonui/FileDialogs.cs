@@ -15,7 +15,7 @@ namespace Common
             return OnUiThread(() =>
             {
                 var dialog = new OpenFolderDialog();
-                return dialog.ShowDialog(GetOwner()) == true ? dialog.FolderName : null;
+                return dialog.ShowDialog(MessageBoxDialogService.GetActiveWindow()) == true ? dialog.FolderName : null;
             });
         }
 
@@ -26,7 +26,7 @@ namespace Common
                 var dialog = new OpenFileDialog { Multiselect = multiselect };
                 if (!string.IsNullOrEmpty(filter))
                     dialog.Filter = filter;
-                return dialog.ShowDialog(GetOwner()) == true ? dialog.FileNames : null;
+                return dialog.ShowDialog(MessageBoxDialogService.GetActiveWindow()) == true ? dialog.FileNames : null;
             });
         }
 
@@ -44,7 +44,7 @@ namespace Common
                     if (!string.IsNullOrEmpty(directory) && Directory.Exists(directory))
                         dialog.InitialDirectory = directory;
                 }
-                return dialog.ShowDialog(GetOwner()) == true ? dialog.FileName : null;
+                return dialog.ShowDialog(MessageBoxDialogService.GetActiveWindow()) == true ? dialog.FileName : null;
             });
         }
 
@@ -54,19 +54,6 @@ namespace Common
             if (dispatcher == null || dispatcher.CheckAccess())
                 return show();
             return dispatcher.Invoke(show);
-        }
-
-        private static Window GetOwner()
-        {
-            Application application = Application.Current;
-            if (application == null)
-                return null;
-            foreach (Window window in application.Windows)
-            {
-                if (window.IsActive)
-                    return window;
-            }
-            return application.MainWindow;
         }
     }
 }

@@ -26,7 +26,8 @@ namespace Common
                 : MessageBox.Show(message, caption, buttons);
         }
 
-        private static Window GetActiveWindow()
+        /// <summary>The application's active window, else its main window: the owner of the dialogs it shows.</summary>
+        internal static Window GetActiveWindow()
         {
             Application application = Application.Current;
             if (application == null)
