@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using Common;
 using ZenreVex.Common;
-using ZenreVex.Logic;
-using ZenreVex.Logic.HroParsers;
 using ZenreVex.Poker;
 
 namespace ZenreVex.Packages

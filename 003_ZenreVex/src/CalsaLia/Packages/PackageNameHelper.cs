@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Common;
 using ZenreVex.Common;
-using ZenreVex.Logic;
 using ZenreVex.Poker;
 
 namespace ZenreVex.Packages

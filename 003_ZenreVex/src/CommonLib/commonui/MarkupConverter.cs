@@ -15,7 +15,10 @@ namespace Common
             return this;
         }
 
-        public abstract object Convert(object value, Type targetType, object parameter, CultureInfo culture);
+        public virtual object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            return value;
+        }
 
         public virtual object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
