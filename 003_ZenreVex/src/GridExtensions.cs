@@ -7,7 +7,7 @@ using Common;
 
 namespace ZenreVex.Common
     {
-    public static class GridExtensions
+    public static partial class GridExtensions
         {
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static Grid AddColumns(this Grid grid, int count, GridLength width, double minWidth = 0)

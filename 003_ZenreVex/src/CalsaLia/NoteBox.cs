@@ -129,7 +129,7 @@ namespace ZenreVex.DataView
         public void SetCaretAfterFirstBlock()
         {
             DispatcherHelper.Invoke(() => Focus(), System.Windows.Threading.DispatcherPriority.Input);
-            CaretPosition = global::Common.ObjectExtentions.Cast<Paragraph>(Document.Blocks.FirstBlock).Inlines.FirstInline.ContentEnd;
+            CaretPosition = global::Common.LinqExtensions.Cast<Paragraph>(Document.Blocks.FirstBlock).Inlines.FirstInline.ContentEnd;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -204,7 +204,7 @@ namespace ZenreVex.DataView
         {
             foreach (var uic in RootPar.Inlines.OfType<InlineUIContainer>().Where(x => x.Child is HandView))
             {
-                var handView = global::Common.ObjectExtentions.Cast<ZenreVex.DataView.HandView>(uic.Child);
+                var handView = global::Common.LinqExtensions.Cast<ZenreVex.DataView.HandView>(uic.Child);
                 handView.Measure(new System.Windows.Size(Double.PositiveInfinity, Double.PositiveInfinity));
                 this.MinWidth = Math.Max(this.MinWidth, handView.DesiredSize.Width + 15);
             }

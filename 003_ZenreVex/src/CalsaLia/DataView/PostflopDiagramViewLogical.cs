@@ -164,7 +164,7 @@ namespace ZenreVex.DataView
 			Run run = (Run)s;
 			run.FontWeight = FontWeights.Bold;
 
-			run.CloseAllChildPopupsOfParentWindow();
+			PopupTreeHelper.CloseAllChildPopupsOfParentWindow(run);
 			int filterGroupId = (int)run.Tag;
 			PopupWindow childPopup = null;
 			if (filterGroupId == 0)
@@ -174,12 +174,12 @@ namespace ZenreVex.DataView
 					PopupWindow.CreateHandsListPopup(HandListView.Create(GetHandsAvailableProps2(GetPostflopDigramDataProxy(viewProps.FilterId), filterGroupId).ToList()).RestrictHeight()));
 			childPopup.Title = filterGroupId == 0 ? "all hands" : filterGroupId.GetEntity<FilterGroup>()?.Abbreviation;
 
-			run.SetGuid(childPopup);
+			PopupTreeHelper.SetGuid(run, childPopup);
 			childPopup.SetParentElement(run);
-			run.SetChildPopupWindow(childPopup);
+			PopupTreeHelper.SetChildPopupWindow(run, childPopup);
 			Window parentWindow = run.FindParentWindow();
 			if (parentWindow != null)
-				parentWindow.SetChildPopupWindow(childPopup);
+				PopupTreeHelper.SetChildPopupWindow(parentWindow, childPopup);
 
 			childPopup.Show();
 
@@ -197,7 +197,7 @@ namespace ZenreVex.DataView
 			PostflopDiagramCellRenderData cell = e.DrawnElement.Cast<PostflopDiagramCellRenderData>();
 			PostflopDiagramDataProxy gridDataProxy = GetPostflopDigramDataProxy(viewProps.FilterId);
 
-			thisElement.CloseAllChildPopupsOfParentWindow();
+			PopupTreeHelper.CloseAllChildPopupsOfParentWindow(thisElement);
 			PopupWindow popup = CreatePopupWindow(new PopupWindow(5, 5)
 			{
 				EnableRootScrollViewer = false,
@@ -209,13 +209,13 @@ namespace ZenreVex.DataView
 					GetHandsAvailableProps(gridDataProxy, cell.FilterGroupId),
 					viewProps.FilterId)
 			});
-			thisElement.SetGuid(popup);
+			PopupTreeHelper.SetGuid(thisElement, popup);
 			popup.SetParentElement(thisElement);
-			thisElement.SetChildPopupWindow(popup);
+			PopupTreeHelper.SetChildPopupWindow(thisElement, popup);
 			popup.SetParentDrawnElement(e.DrawnElement);
 			Window parentWindow = thisElement.FindParentWindow();
 			if (parentWindow != null)
-				parentWindow.SetChildPopupWindow(popup);
+				PopupTreeHelper.SetChildPopupWindow(parentWindow, popup);
 			popup.Show();
 
 			MouseLeaveDelayed.AddMouseLeaveDelayedHandler(popup, (fe, fe1) => PreflopDiagramViewLogical.OnPopupWidnowMouseLeave(fe, null));
@@ -223,7 +223,7 @@ namespace ZenreVex.DataView
 
 		private PopupWindow CreatePopupWindow(PopupWindow popup)
 		{
-			popup.ReduceHeightToFitWorkingArea().ToMoveWindowByLeftMouse(true).ToPinOnRightClick(true).ToPinOnMoved(true).ToCloseOnLeftClick(true);
+			popup.ReduceHeightToFitWorkingArea().ToMoveWindowByLeftMouse(true).ToPinOnRightClick().ToPinOnMoved(true).ToCloseOnLeftClick(true);
 			return popup;
 		}
 
