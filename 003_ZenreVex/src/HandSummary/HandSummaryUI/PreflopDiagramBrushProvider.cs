@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Windows.Media;
 using Common;
 using ZenreVex.Config;
+using BitmapCache = System.Windows.Media.BitmapCache;
 
 namespace ZenreVex.DataView
 {

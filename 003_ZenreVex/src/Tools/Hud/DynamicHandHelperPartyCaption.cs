@@ -115,7 +115,7 @@ namespace ZenreVex.Hud
 
 		public string GetHandDynamicId(string msg)
         {
-            string[] strokes = msg.GetStrokes();
+            var strokes = msg.GetStrokes();
             return strokes[0];
         }
 

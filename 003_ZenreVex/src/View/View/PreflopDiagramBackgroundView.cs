@@ -8,7 +8,7 @@ namespace ZenreVex.DataView
     /// <summary>
     /// Фон цветных карт. Служит как кдля визуального предоставления, так и для формирования кэша
     /// </summary>
-    public class PreflopDiagramBackgroundView : Grid
+    public partial class PreflopDiagramBackgroundView : Grid
     {
         private Brush _suitBrush;
         private Brush _offsuitBrush;

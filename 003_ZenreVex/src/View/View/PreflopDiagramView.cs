@@ -6,7 +6,7 @@ using ZenreVex.Model;
 
 namespace ZenreVex.DataView
 {
-    public class PreflopDiagramForegroundView : Grid
+    public partial class PreflopDiagramForegroundView : Grid
     {
     }
 }

@@ -5,6 +5,7 @@ using ZenreVex.Poker;
 using Common;
 using System.Runtime.CompilerServices;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace ZenreVex.Hud
 {
