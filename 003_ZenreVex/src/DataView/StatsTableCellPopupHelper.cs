@@ -27,7 +27,7 @@ namespace ZenreVex.DataView
                 return new PopupWithDescriptionWindow(new PreflopStatPopupView(statCellContent.EntityId, data, context)
                         .WithMargin(8, 8, 8, 8)
                         .PackedIntoDarkScrollViewer()
-                        .WithMargin(-8, -8, -8, -8), filter.GetDescriptionView())
+                        .WithMargin(-8, -8, -8, -8), filter.GetDescriptionView(false))
                     .ReduceHeightToFitWorkingArea()
                     .ToMoveWindowByLeftMouse()
                     .ToPinOnMoved()
@@ -39,7 +39,7 @@ namespace ZenreVex.DataView
             return new PopupWithDescriptionWindow(new PostflopStatPopupView(statCellContent.EntityId, data, context)
                     .WithMargin(8, 8, 8, 8)
                     .PackedIntoDarkScrollViewer()
-                    .WithMargin(-8, -8, -8, -8), filter?.GetDescriptionView())
+                    .WithMargin(-8, -8, -8, -8), filter?.GetDescriptionView(false))
                 .ReduceHeightToFitWorkingArea()
                 .ToMoveWindowByLeftMouse()
                 .ToPinOnMoved()
@@ -93,7 +93,7 @@ namespace ZenreVex.DataView
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static void AssignPopupOnClick(FrameworkElement el, int assignedPopupId, StatisticsViewData data, StatisticsViewContext context)
+        public static void AssignPopupOnClick(this FrameworkElement el, int assignedPopupId, StatisticsViewData data, StatisticsViewContext context)
         {
             el.MouseLeftButtonDown += (s, e) =>
             {

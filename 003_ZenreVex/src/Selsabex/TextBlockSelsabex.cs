@@ -9,7 +9,7 @@ using ZenreVex.ParseAndProcess;
 
 namespace ZenreVex.DataView
 {
-    public class TextCellContentViewLogical : TextBlockLogical
+    public partial class TextCellContentViewLogical : TextBlockLogical
     {
         private readonly TextCellContent _textCellContent;
         protected readonly StatisticsViewData Data;

@@ -12,7 +12,7 @@ using System.Windows.Controls;
 
 namespace ZenreVex.DataView
 {
-	public class ExpressionStatCellContentViewLogical : TextBlockLogical
+	public partial class ExpressionStatCellContentViewLogical : TextBlockLogical
 	{
 		private readonly StatCellContent<ExpressionStat> cellContent;
 		private readonly StatisticsViewData data;

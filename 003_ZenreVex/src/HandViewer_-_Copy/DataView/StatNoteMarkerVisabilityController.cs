@@ -9,7 +9,7 @@ using ZenreVex.Poker;
 
 namespace ZenreVex.DataView
 {
-    public class StatNoteMarkerVisibilityController
+    public partial class StatNoteMarkerVisibilityController
     {
         public static readonly DependencyProperty StatNoteMarkerVisibilityControllerProperty = DependencyProperty.RegisterAttached("StatNoteMarkerVisibilityController", typeof(StatNoteMarkerVisibilityController), typeof(StatNoteMarkerVisibilityController), new PropertyMetadata());
 

@@ -13,7 +13,7 @@ using ZenreVex.Model;
 
 namespace ZenreVex.DataView
 {
-    public class FilterCellContentViewLogical : FrameworkElementLogical
+    public partial class FilterCellContentViewLogical : FrameworkElementLogical
     {
         private readonly int _widthPadding;
         private readonly int _horizontalPadding;

@@ -4,7 +4,7 @@ using System.Windows;
 
 namespace ZenreVex.DataView
 {
-  public class HandsCounterViewLogical: FrameworkElementLogical
+  public partial class HandsCounterViewLogical: FrameworkElementLogical
   {
     private readonly HandsCounterCellContent model_;
     private readonly NicknameRoom room_;

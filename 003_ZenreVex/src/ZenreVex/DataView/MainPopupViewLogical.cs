@@ -8,7 +8,7 @@ using ProtoBuf;
 
 namespace ZenreVex.DataView
 {
-	public class BorderLogical : FrameworkElementLogical
+	public partial class BorderLogical : FrameworkElementLogical
 	{
 		public Thickness BorderThickness;
 		public string BorderBrush;

@@ -33,7 +33,7 @@ namespace ZenreVex.DataView {
 
       if (_context.IsHud) {
         if (!_context.IsInnerPopup) {
-          rootView.BindToMovingEvents(OnStatPageItemMoved);
+          HudMovingHelper.BindToMovingEvents(rootView, OnStatPageItemMoved);
         }
 
         rootView.MouseLeftButtonDown += OnMouseClick;

@@ -8,7 +8,7 @@ using ZenreVex.Model;
 
 namespace ZenreVex.DataView
 {
-    public class NicknameCellContentViewLogical : ZenreVex.DataView.TextBlockLogical
+    public partial class NicknameCellContentViewLogical : ZenreVex.DataView.TextBlockLogical
     {
         private readonly NicknameCellContent _content;
         private readonly StatisticsViewData _data;

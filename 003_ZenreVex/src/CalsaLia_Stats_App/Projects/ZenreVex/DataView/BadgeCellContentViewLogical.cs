@@ -13,7 +13,7 @@ using ZenreVex.Model;
 
 namespace ZenreVex.DataView;
 
-public class BadgeCellContentViewLogical : FrameworkElementLogical
+public partial class BadgeCellContentViewLogical : FrameworkElementLogical
 {
     private readonly BadgeCellContent _content;
     private static BadgesCache _cache = Workflow.Get<BadgesCache>();

@@ -4,7 +4,7 @@ using ZenreVex.Poker;
 
 namespace ZenreVex.DataView
 {
-	public class CashWinRateViewLogical : TextCellContentViewLogical
+	public partial class CashWinRateViewLogical : TextCellContentViewLogical
 	{
 		public string PositiveColor;
 		public string NegativeColor;
