@@ -12,7 +12,7 @@ using ZenreVex.ParseAndProcess;
 
 namespace ZenreVex.DataView
 {
-    public class MainPopupLogical : PopupViewLogical
+    public partial class MainPopupLogical : PopupViewLogical
     {
         public StatisticsViewData Data { [MethodImpl(MethodImplOptions.NoInlining)]get { return _data; } [MethodImpl(MethodImplOptions.NoInlining)]set { _data = value; } }
         public StatisticsViewContext Context { [MethodImpl(MethodImplOptions.NoInlining)] get { return _context; } [MethodImpl(MethodImplOptions.NoInlining)] set { _context = value; } }

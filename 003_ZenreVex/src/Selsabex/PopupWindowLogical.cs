@@ -8,7 +8,7 @@ using ZenreVex.Config;
 
 namespace ZenreVex.DataView
 {
-    public class PopupWindowLogical : FrameworkElementLogical
+    public partial class PopupWindowLogical : FrameworkElementLogical
     {
         public bool PinOnMoved;
 

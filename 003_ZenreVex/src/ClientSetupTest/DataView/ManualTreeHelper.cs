@@ -7,7 +7,7 @@ using ZenreVex.Common;
 
 namespace ZenreVex.DataView
 {
-    public class PopupViewLogical : FrameworkElementLogical
+    public partial class PopupViewLogical : FrameworkElementLogical
     {
         ZenreVex.Model.Popup popup;
         public ZenreVex.Model.Popup Popup

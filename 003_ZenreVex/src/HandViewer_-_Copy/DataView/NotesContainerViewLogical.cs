@@ -5,7 +5,7 @@ using ZenreVex.Model;
 
 namespace ZenreVex.DataView
 {
-    public class NotesContainerViewLogical : FrameworkElementLogical
+    public partial class NotesContainerViewLogical : FrameworkElementLogical
     {
         private readonly NotesContainer container;
         private readonly StatisticsViewData data;

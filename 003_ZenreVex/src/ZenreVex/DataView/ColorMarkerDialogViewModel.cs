@@ -8,7 +8,7 @@ using ZenreVex.Poker;
 
 namespace ZenreVex.DataView
 {
-    public class ColorMarkerDialogViewModel : ObservableObject, IParentWindowClosingObserver
+    public partial class ColorMarkerDialogViewModel : ObservableObject, IParentWindowClosingObserver
     {
         private IColorMarkersProvider colorMarkersProvider;
         private ColorMarker initialColorMarker;

@@ -12,7 +12,7 @@ using VerticalAlignment = System.Windows.VerticalAlignment;
 
 namespace ZenreVex.DataView
 {
-    public class StatsTableViewLogical : GridLogical
+    public partial class StatsTableViewLogical : GridLogical
     {
         public const double MinColumnWidth = 15  ;
         public const double MinRowHeight = 10;

@@ -21,7 +21,7 @@ using Range = ZenreVex.Common.Range;
 
 namespace ZenreVex.DataView
 {
-    public class PreflopDiagramViewLogical : GridLogical
+    public partial class PreflopDiagramViewLogical : GridLogical
     {
         #region static
 

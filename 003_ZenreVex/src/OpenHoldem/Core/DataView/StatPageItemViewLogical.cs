@@ -15,7 +15,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 
 namespace ZenreVex.DataView {
-  public class StatPageItemViewLogical : BorderLogical {
+  public partial class StatPageItemViewLogical : BorderLogical {
     private readonly StatisticsViewContext _context;
 
     public StatPageItem StatPageItem { get; set; }

@@ -6,7 +6,7 @@ using System.Linq;
 
 namespace ZenreVex.DataView
 {
-	public class MainPopupViewModel : ObservableObject, ISwitchProfileDialogObserver
+	public partial class MainPopupViewModel : ObservableObject, ISwitchProfileDialogObserver
 	{
 		private StatisticsViewData _data;
 		public StatisticsViewData Data
