@@ -217,7 +217,7 @@ namespace ZenreVex.DataView
         public FontOptions DisplayOptionsFont;
     }
 
-    public class CardView : FrameworkElement
+    public partial class CardView : FrameworkElement
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static void OnCardWidthChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)

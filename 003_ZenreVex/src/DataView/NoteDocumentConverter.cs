@@ -13,7 +13,7 @@ namespace ZenreVex.DataView
     using System.Windows.Documents;
     using System.Windows.Markup;
 
-    public class NoteDocumentConverter : global::Common.IConverter<NoteBoxData, FlowDocument>, global::Common.IConverter<FlowDocument, NoteBoxData>
+    public partial class NoteDocumentConverter : global::Common.IConverter<NoteBoxData, FlowDocument>, global::Common.IConverter<FlowDocument, NoteBoxData>
     {
         private readonly string heroName;
 

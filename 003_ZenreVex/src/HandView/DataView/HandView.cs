@@ -20,7 +20,7 @@ using NicknameRoom = ZenreVex.Poker.NicknameRoom;
 
 namespace ZenreVex.DataView
 {
-    public class HandView : Grid
+    public partial class HandView : Grid
     {
         private readonly HandViewProps _props;
 
@@ -482,7 +482,7 @@ namespace ZenreVex.DataView
 
             if (Hand.IsTourney)
             {
-                blindsStr = (Hand.BBAmount <= 1 ? Hand.BBAmount.ToString(CultureInfo.InvariantCulture) : ((int) Hand.BBAmount).GetFormatted()) +
+                blindsStr = (Hand.BBAmount <= 1 ? Hand.BBAmount.ToString(CultureInfo.InvariantCulture) : BigNumberHelper.GetFormatted((int) Hand.BBAmount)) +
                                   (Config.ShowAnte && Hand.Ante > 0
                                       ? " " + (Hand.Ante < 10 ? Math.Round(Hand.Ante, 2) : Math.Round(Hand.Ante))
                                       : null);
@@ -490,7 +490,7 @@ namespace ZenreVex.DataView
             else
             {
                 blindsStr = (Hand.IsLimit ? "lim" : Hand.IsOmaha ? "om" : Hand.IsPotLimit ? "pl" : "nl") +
-                            ((int) (Hand.BBAmount * 100)).GetFormatted() +
+                            BigNumberHelper.GetFormatted((int) (Hand.BBAmount * 100)) +
                             (Hand.IsCap ? "C" : null) +
                             (Config.ShowAnte && Hand.Ante > 0
                                 ? " " + (Hand.Ante < 10 ? Math.Round(Hand.Ante, 2) : Math.Round(Hand.Ante))

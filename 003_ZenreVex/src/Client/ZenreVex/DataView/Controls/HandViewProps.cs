@@ -124,7 +124,7 @@ namespace ZenreVex.DataView
         }
     }
 
-    public class HandViewPropsBuilder
+    public partial class HandViewPropsBuilder
     {
         private readonly HandViewProps _props;
 

@@ -16,7 +16,7 @@ using ZenreVex.Poker;
 
 namespace ZenreVex.DataView
 {
-    public class NotesContainerManualView : System.Windows.Controls.UserControl, System.Windows.Markup.IComponentConnector
+    public partial class NotesContainerManualView : System.Windows.Controls.UserControl, System.Windows.Markup.IComponentConnector
     {
         private readonly double _columnWidth;
         private readonly double _newLineHandMinWidth;
