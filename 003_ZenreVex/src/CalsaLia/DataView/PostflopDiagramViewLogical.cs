@@ -18,7 +18,7 @@ using ObteTia.Controls;
 
 namespace ZenreVex.DataView
 {
-	public class PostflopDiagramViewLogical : FrameworkElementLogical
+	public partial class PostflopDiagramViewLogical : FrameworkElementLogical
 	{
 		public static BrushCache PostflopDigramBrushCache = new BrushCache();
 

@@ -7,7 +7,7 @@ using ZenreVex.Poker;
 
 namespace ZenreVex.DataView
 {
-    public class PostflopDiagramLargeView : System.Windows.Controls.Grid
+    public partial class PostflopDiagramLargeView : System.Windows.Controls.Grid
     {
         private static readonly FontOptions Fonts;
         private static readonly System.Windows.Media.Brush NormalHighlight;

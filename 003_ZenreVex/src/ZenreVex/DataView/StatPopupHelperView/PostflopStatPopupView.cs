@@ -13,7 +13,7 @@ using ZenreVex.Model;
 
 namespace ZenreVex.DataView
 {
-    public class PostflopStatPopupView : StatPopupView
+    public partial class PostflopStatPopupView : StatPopupView
     {
         public static Brush SeparatorBrush = "#26ffffff".ToBrush();
 

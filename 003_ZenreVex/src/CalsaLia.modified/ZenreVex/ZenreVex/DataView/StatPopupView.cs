@@ -13,7 +13,7 @@ using ZenreVex.Model;
 
 namespace ZenreVex.DataView
 {
-    public class StatPopupView : StackPanel
+    public partial class StatPopupView : StackPanel
     {
         protected readonly StatisticsViewData Data;
         protected readonly StatisticsViewContext Context;

@@ -9,7 +9,7 @@ using ZenreVex.Model;
 
 namespace ZenreVex.DataView
 {
-    public class PreflopStatPopupView : StatPopupView
+    public partial class PreflopStatPopupView : StatPopupView
     {
         private FrameworkElement AddPreflopDiagram()
         {

@@ -3,7 +3,7 @@ using ZenreVex.DataModel;
 
 namespace ZenreVex.DataView
 {
-	public class PostflopDiagramCellRenderData
+	public partial class PostflopDiagramCellRenderData
 	{
 		public double RelativeWidth;
 		public double RelativeHeight;

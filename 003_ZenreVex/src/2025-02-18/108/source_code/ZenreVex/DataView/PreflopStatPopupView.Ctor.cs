@@ -1,0 +1,16 @@
+namespace ZenreVex.DataView
+{
+    public partial class PreflopStatPopupView
+    {
+        public PreflopStatPopupView(int filterId, StatisticsViewData data, StatisticsViewContext context)
+            : base(filterId, data, context)
+        {
+            AddCommonStats();
+            if (Data.StatData == null)
+                return;
+
+            AddPreflopDiagram();
+            AddBetSizing();
+        }
+    }
+}
