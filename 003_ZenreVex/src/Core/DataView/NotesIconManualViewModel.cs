@@ -13,7 +13,7 @@ namespace ZenreVex.DataView
 	using ZenreVex.ParseAndProcess;
 	using ZenreVex.Poker;
 
-	public class NotesIconManualViewModel : ObservableObject
+	public partial class NotesIconManualViewModel : ObservableObject
 	{
 		private StatisticsViewContext context;
 

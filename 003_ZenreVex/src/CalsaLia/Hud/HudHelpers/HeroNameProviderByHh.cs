@@ -7,7 +7,7 @@ using ZenreVex.Poker;
 
 namespace ZenreVex.Hud
 {
-	public class HeroNameProviderByHh : IHeronameProvider
+	public partial class HeroNameProviderByHh : IHeronameProvider
 	{
 		private readonly Rooms room;
 		private string? heroname;

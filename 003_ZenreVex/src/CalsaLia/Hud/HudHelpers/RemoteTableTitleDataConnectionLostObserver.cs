@@ -3,7 +3,7 @@ using ZenreVex.Common;
 
 namespace ZenreVex.Hud
 {
-	public class RemoteTableTitleDataConnectionLostObserver : IConnectionObserver
+	public partial class RemoteTableTitleDataConnectionLostObserver : IConnectionObserver
 	{
 		private readonly string tableTitle;
 

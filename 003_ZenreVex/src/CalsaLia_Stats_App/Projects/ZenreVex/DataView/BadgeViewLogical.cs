@@ -15,7 +15,7 @@ using ZenreVex.Model;
 
 namespace ZenreVex.DataView;
 
-public class BadgeViewLogical : FrameworkElementLogical
+public partial class BadgeViewLogical : FrameworkElementLogical
 {
     private readonly Badge _badge;
     public static ImageCache ImageCache = Workflow.Get<ImageCache>();

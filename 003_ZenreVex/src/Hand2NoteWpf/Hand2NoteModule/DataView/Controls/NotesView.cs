@@ -11,7 +11,7 @@ using ZenreVex.DataView.Services;
     using ZenreVex.Poker;
 
 
-    public class PlayerNotesView : StackPanel
+    public partial class PlayerNotesView : StackPanel
     {
         public const int MinNoteWidth = 400;
         public const int MaxNoteWidth = 600;
