@@ -29,6 +29,9 @@ namespace Gurock.SmartInspect
 
         public bool Active { get; set; }
 
+        /// <summary>Whether an entry logged now would be written (the session active, its parent enabled).</summary>
+        public bool IsOn() => Active && Parent != null && Parent.Enabled;
+
         private void Send(Level level, string title, string data = null)
         {
             if (Active && Parent != null)

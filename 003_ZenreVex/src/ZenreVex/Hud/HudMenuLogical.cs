@@ -11,7 +11,7 @@ using MovingHelper = Common.MovingHelper;
 
 namespace ZenreVex.Hud
 {
-    public class HudMenuLogical : FrameworkElementLogical
+    public partial class HudMenuLogical : FrameworkElementLogical
     {
         private readonly StatisticsViewContext _context;
 

@@ -10,7 +10,7 @@ using ZenreVex.Hud.Helpers;
 
 namespace ZenreVex.Hud.Controls
 {
-    public class ShowdownHudBoardViewLogical : FrameworkElementLogical
+    public partial class ShowdownHudBoardViewLogical : FrameworkElementLogical
     {
         private readonly HudDeltaParams _hudDeltaParams;
         private string _board;

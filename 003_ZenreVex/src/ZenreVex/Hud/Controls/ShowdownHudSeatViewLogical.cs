@@ -10,13 +10,13 @@ using static Common.Workflow;
 
 namespace ZenreVex.Hud.Controls
 {
-    public class ShowdownHudSeatViewLogical : FrameworkElementLogical
+    public partial class ShowdownHudSeatViewLogical : FrameworkElementLogical
     {
         private readonly int seatNmb;
         private ShowdownSeatHudInfo showdownSeatHudInfo = null;
         private readonly StatisticsViewContext context;
 
-        public readonly HudDeltaParams HudDeltaParams = new HudDeltaParams(PlayerView.ShowdownSeats);
+        public readonly HudDeltaParams HudDeltaParams;
         public int SeatNmb => seatNmb;
 
         public void OnShowdownSeatHudInfoChanged(ShowdownSeatHudInfo info)
