@@ -15,7 +15,7 @@ using ZenreVex.Poker;
 
 namespace ZenreVex.Hud
 {
-    public class HudManager
+    public partial class HudManager
     {
         public Dictionary<IntPtr, TableHudManager> TableHudManagers;
         private readonly IFindTable tableFinder;

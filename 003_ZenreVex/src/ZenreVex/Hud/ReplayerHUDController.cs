@@ -16,7 +16,7 @@ namespace ZenreVex.Hud
     /// <summary>
     /// Контроллер отвечающий за HUD
     /// </summary>
-    public class ReplayerHudController : IDisposable
+    public partial class ReplayerHudController : IDisposable
     {
         private ReplayerViewModel _replayerViewModel;
 

@@ -41,7 +41,7 @@ namespace ZenreVex.Hud
         public Point Delta;
     }
 
-    public class DynamicHandData
+    public partial class DynamicHandData
     {
         public long                GameNumber;
         public Rooms               Room;

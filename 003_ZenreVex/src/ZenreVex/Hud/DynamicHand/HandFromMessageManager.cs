@@ -13,7 +13,7 @@ using System.Linq;
 
 namespace ZenreVex.Hud
 {
-    public class HandFromMessageManager
+    public partial class HandFromMessageManager
     {
         private readonly SideSoftware _sideSoftware;
         private readonly IHeronameProvider _heronameProvider;

@@ -20,7 +20,7 @@ using NullReferenceException = System.NullReferenceException;
 
 namespace ZenreVex.Hud
 {
-  public class TableHudManager : ISwitchProfileDialogObserver, IDisposable
+  public partial class TableHudManager : ISwitchProfileDialogObserver, IDisposable
   {
     public bool IsReplayer;
     public nint TableHwnd { get; set; }
