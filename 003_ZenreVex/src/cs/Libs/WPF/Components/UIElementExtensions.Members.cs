@@ -15,6 +15,13 @@ namespace ZenreVex.Common
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
+		public static T WithOpacity<T>(this T el, double opacity) where T : UIElement
+		{
+			el.Opacity = opacity;
+			return el;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static T WithMaxHeight<T>(this T el, double maxHeight) where T : FrameworkElement
 		{
 			el.MaxHeight = maxHeight;
