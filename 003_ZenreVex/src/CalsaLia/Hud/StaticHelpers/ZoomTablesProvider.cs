@@ -4,7 +4,7 @@ using ZenreVex.ParseAndProcess;
 
 namespace ZenreVex.Hud
 {
-	public class ZoomTablesProvider
+	public partial class ZoomTablesProvider
 	{
 		private IFindTable findTable;
 

@@ -6,7 +6,7 @@ using Common;
 
 namespace ZenreVex.Common
 {
-    public class StatsPagePanel : Panel
+    public partial class StatsPagePanel : Panel
     {
         public List<ElementSlot> Slots;
 

@@ -10,7 +10,7 @@ namespace ZenreVex.DataView
             : base(filterId, data, context)
         {
             AddCommonStats();
-            if (Data.StatData == null)
+            if (Data.StatData == null || Filter == null)
                 return;
 
             this.AddChild(CreateDiagramView()).WithMargin(0.0, 8.0, 0.0, 0.0);

@@ -6,7 +6,7 @@ namespace ZenreVex.DataView
             : base(filterId, data, context)
         {
             AddCommonStats();
-            if (Data.StatData == null)
+            if (Data.StatData == null || Filter == null)
                 return;
 
             AddPreflopDiagram();

@@ -1,0 +1,12 @@
+using System.Collections.Generic;
+
+namespace ZenreVex.Common
+{
+    public partial class StatsPagePanel
+    {
+        public StatsPagePanel()
+        {
+            Slots = new List<ElementSlot>();
+        }
+    }
+}
