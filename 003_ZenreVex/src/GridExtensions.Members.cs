@@ -24,12 +24,6 @@ namespace ZenreVex.Common
             }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static TextBlock AddTextBlock(this Panel panel, string text = null)
-            {
-            return panel.AddChild(new TextBlock {Text = text});
-            }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static StackPanel AddHorizontalStackPanel(this Panel panel)
             {
             return panel.AddChild(new StackPanel {Orientation = Orientation.Horizontal});
