@@ -52,7 +52,7 @@ namespace ZenreVex.DataModel
         }
     }
 
-    public class CheckFilterData
+    public partial class CheckFilterData
     {
         public HitCaseOpp HitCaseOpp;
         public List<ushort> HitedGroups;
@@ -103,7 +103,7 @@ namespace ZenreVex.DataModel
         }
     }
 
-    public class BetSizingCheckData
+    public partial class BetSizingCheckData
     {
         public int Id;
         public bool Case;

@@ -4,7 +4,7 @@ using ZenreVex.ParseAndProcess;
 
 namespace ZenreVex.Common
 {
-    public class HandProcessingException : Exception
+    public partial class HandProcessingException : Exception
     {
         public Hand Hand;
 

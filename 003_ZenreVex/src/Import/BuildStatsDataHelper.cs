@@ -7,6 +7,7 @@ using ZenreVex.Database;
 using ZenreVex.DataModel;
 using ZenreVex.Model;
 using ZenreVex.ParseAndProcess;
+using ZenreVex.Poker;
 
 namespace ZenreVex.Import
 {

@@ -25,8 +25,8 @@ namespace ZenreVex.Database
                     info = new TournamentInfo
                     {
                         Id = hand.TournamentInfo.TournamentId,
-                        BuyIn = hand.TournamentInfo.BuyIn + hand.TournamentInfo.Rake,
-                        Rake = hand.TournamentInfo.Rake,
+                        BuyIn = (float)(hand.TournamentInfo.BuyIn + hand.TournamentInfo.Rake),
+                        Rake = (float)hand.TournamentInfo.Rake,
                         SpeedType = hand.TournamentInfo.SpeedType,
                         TableSize = hand.TableSize,
                         Room = hand.Room,

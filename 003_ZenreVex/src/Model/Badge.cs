@@ -29,7 +29,7 @@ namespace ZenreVex.Model
         }
     }
 
-    public class CellBackgroundViewModel : ViewModelBase<CellBackground>, IHasChangedEvent<CellBackgroundViewModel>
+    public partial class CellBackgroundViewModel : ViewModelBase<CellBackground>, IHasChangedEvent<CellBackgroundViewModel>
     {
         private Action<CellBackgroundViewModel> _changed;
         private string _background;

@@ -11,5 +11,9 @@ namespace ZenreVex.Settings
     {
         [ProtoMember(1)]
         public WindowSettings ReplayerWindowSettings = new WindowSettings();
+
+        /// <summary>Start without loading the players' base stats (PlayersBaseStatsRepository.Load does nothing).</summary>
+        [ProtoMember(2)]
+        public bool DontLoadPlayerBaseStats;
     }
 }

@@ -28,6 +28,22 @@ namespace Common
             return BitConverter.ToInt32(prefix, 0);
         }
 
+        /// <summary>A 4-byte little-endian int at the stream's position (as BitConverter.GetBytes wrote it).</summary>
+        public static int ReadInt(this Stream stream)
+        {
+            var bytes = new byte[4];
+            stream.ReadExactly(bytes, 0, bytes.Length);
+            return BitConverter.ToInt32(bytes, 0);
+        }
+
+        /// <summary>A 2-byte little-endian ushort at the stream's position.</summary>
+        public static ushort ReadUshort(this Stream stream)
+        {
+            var bytes = new byte[2];
+            stream.ReadExactly(bytes, 0, bytes.Length);
+            return BitConverter.ToUInt16(bytes, 0);
+        }
+
         /// <summary>Reads the stream to its end, <paramref name="chunkSize"/> bytes at a time; more than
         /// <paramref name="maxLength"/> bytes is an error.</summary>
         public static byte[] ReadBytesByChunks(this Stream stream, int chunkSize, int maxLength)

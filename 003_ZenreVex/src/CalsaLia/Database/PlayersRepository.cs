@@ -14,7 +14,7 @@ using static Common.Workflow;
 
 namespace ZenreVex.Database
 {
-	public class PlayersRepository
+	public partial class PlayersRepository
 	{
 		#region Fields and properies
 		private List<PlayerHandsData> Players = new List<PlayerHandsData>();

@@ -1,6 +1,6 @@
 namespace ZenreVex.DataModel
 {
-    public class HitCaseOpp
+    public partial class HitCaseOpp
     {
         public bool Hit;
         public bool Case;

@@ -23,5 +23,11 @@ namespace Common
         {
             return "<root>" + xml + "</root>";
         }
+
+        /// <summary>The text inside one node of the name given: &lt;name&gt;text&lt;/name&gt;.</summary>
+        public static string PackIntoXmlNode(this string xml, string nodeName)
+        {
+            return "<" + nodeName + ">" + xml + "</" + nodeName + ">";
+        }
     }
 }

@@ -9,7 +9,7 @@ namespace ZenreVex.ParseAndProcess
     /// <summary>
     /// Класс, содержащий в себе информацию об игроке в руке
     /// </summary>
-    public class PlayerInHand : IEquatable<string>
+    public partial class PlayerInHand : IEquatable<string>
     {
         // [Initial] - параметры, не изменяющиеся в течение раздачи
         // [Dynamic] - параметры, изменяющиеся в течение раздачи

@@ -2,7 +2,7 @@ using ZenreVex.Poker;
 
 namespace ZenreVex.Import.Entities
 {
-    public class HandHistoryFromDb
+    public partial class HandHistoryFromDb
     {
         public string Hh;
         public int HhDatabaseId;

@@ -1,4 +1,5 @@
 using Common;
+using ZenreVex.Database;
 using System;
 using System.Collections.Generic;
 

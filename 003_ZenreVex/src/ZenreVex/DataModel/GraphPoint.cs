@@ -262,6 +262,7 @@ namespace ZenreVex.DataModel
 		}
 	}
 
+	[ProtoContract]
 	public class WinGraphPoint
 	{
 		[ProtoMember(1)]

@@ -4,7 +4,7 @@ using ZenreVex.Poker.Entities;
 
 namespace ZenreVex.DataModel
 {
-    public class PreflopRangeGroupData
+    public partial class PreflopRangeGroupData
     {
         public PreflopRangeGroup Group;
         public PreflopRangeHoldem IntersectionRange;

@@ -1,5 +1,6 @@
 using Common;
 using ZenreVex.Common;
+using ZenreVex.Database;
 using Npgsql;
 using System.Collections.Generic;
 using System.Data;

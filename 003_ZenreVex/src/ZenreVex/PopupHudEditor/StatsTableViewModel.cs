@@ -301,8 +301,8 @@ namespace ZenreVex.PopupHudEditor
             }
 
             SelectedCells.ForEach(cell => cell.IsDisplayOptionsMarkerShown = false);
-            StatsTableCellOptions firstOptions = SelectedCells[0].DisplayOptions.GetModel();
-            if (firstOptions.IsDefault() || SelectedCells.Any(cell => !firstOptions.EquivalentTo(cell.DisplayOptions.GetModel())))
+            DisplayOptions firstOptions = SelectedCells[0].DisplayOptions.GetModel();
+            if (firstOptions.IsDefault() || SelectedCells.Any(cell => !firstOptions.EqualsByReflection(cell.DisplayOptions.GetModel())))
             {
                 return;
             }

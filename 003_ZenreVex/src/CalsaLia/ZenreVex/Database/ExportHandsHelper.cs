@@ -47,7 +47,7 @@ namespace ZenreVex.Database
 
                     wnd.Close();
 
-                    Workflow.Get<IMessageDialogService>().ShowOkDialog(string.Format("{0} {1}!", count, Poker.HandsExported));
+                    Workflow.Get<IMessageDialogService>().ShowOkDialog(string.Format("{0} {1}!", count, Properties.Poker.HandsExported));
                 }
                 catch (AggregateException)
                 {

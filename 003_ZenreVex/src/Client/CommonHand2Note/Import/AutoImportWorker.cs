@@ -60,7 +60,7 @@ namespace ZenreVex.Import
 							() =>
 							{
 								MessageBox.Show(
-									ConfigLanguage.I.Language == Language.English
+									ConfigLanguage.I.Language == Languages.English
 										? string.Format("Too many files ({0} files) in auto import folders. \nPlease clear the following folders: \n{1}", filesInAutoImportFolder, ConfigAutoImport.I.AutoImportFolders.Where(x => !DirectoryHelper.NotExistOrEmpty(x)).AggregateToStr("\n"))
 										: string.Format("Слишком много файлов ({0} файлов) в папках авто импорта. \nПожалуйста, очистите следующие папки: \n{1}", filesInAutoImportFolder, ConfigAutoImport.I.AutoImportFolders.Where(x => !DirectoryHelper.NotExistOrEmpty(x)).AggregateToStr("\n")));
 							}, DispatcherPriority.Normal);

@@ -268,13 +268,13 @@ namespace ZenreVex.PopupHudEditor
                 {
                     if (!double.IsPositiveInfinity(playerEffStacksize.Right))
                         action.Pars.AddOrSet(isEffStackAmongVpiped ?
-                            (isEffStackInBB ? ActionParameters.IsNotFirstActionVpipedPlayerStacksizeInBBIsTo : ActionParameters.IsNotFirstActionVpipedPlayerStacksizeIsTo) :
-                            (isEffStackInBB ? ActionParameters.PlayerStacksizeInBBIsTo : ActionParameters.PlayerStacksizeIsTo), playerEffStacksize.Right);
+                            (isEffStackInBB ? ActionParameters.EffStacksizeAmongVpipedInBBRight : ActionParameters.EffStacksizeAmongVpipedInMRight) :
+                            (isEffStackInBB ? ActionParameters.EffStacksizeInBBRight : ActionParameters.EffStacksizeInMRight), playerEffStacksize.Right);
 
                     if (!playerEffStacksize.Left.IsAlmostZero(0.00001))
                         action.Pars.AddOrSet(isEffStackAmongVpiped ?
-                            (isEffStackInBB ? ActionParameters.IsNotFirstActionVpipedPlayerStacksizeInBBIsMoreThan : ActionParameters.IsNotFirstActionVpipedPlayerStacksizeIsMoreThan) :
-                            (isEffStackInBB ? ActionParameters.PlayerStacksizeInBBIsMoreThan : ActionParameters.PlayerStacksizeIsMoreThan), playerEffStacksize.Left);
+                            (isEffStackInBB ? ActionParameters.EffStacksizeAmongVpipedInBBLeft : ActionParameters.EffStacksizeAmongVpipedInMLeft) :
+                            (isEffStackInBB ? ActionParameters.EffStacksizeInBBLeft : ActionParameters.EffStacksizeInMLeft), playerEffStacksize.Left);
                 }
             }
 

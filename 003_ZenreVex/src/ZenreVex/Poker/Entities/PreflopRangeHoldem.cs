@@ -9,7 +9,7 @@ using System.Runtime.CompilerServices;
 namespace ZenreVex.Poker.Entities
 {
     [ProtoContract]
-    public class PreflopRangeHoldem : IEquatable<PreflopRangeHoldem>
+    public partial class PreflopRangeHoldem : IEquatable<PreflopRangeHoldem>
     {
         private List<byte> preflopHandNumbers;
 

@@ -7,7 +7,7 @@ namespace ZenreVex.Poker
     /// A player: nickname and room. Written "Nickname,ABBR" (room abbreviation), the form of the notes file names.
     /// </summary>
     [ProtoContract]
-    public struct NicknameRoom : IEquatable<NicknameRoom>
+    public partial struct NicknameRoom : IEquatable<NicknameRoom>
     {
         [ProtoMember(1)]
         public string Nickname { get; set; }

@@ -18,7 +18,7 @@ using ZenreVex.Properties;
 
 namespace ZenreVex.Import
 {
-    public class BuildStatsHelper
+    public partial class BuildStatsHelper
     {
         private static TrialInfo _trialInfo;
         private static SubscriptionInfo _subscriptionInfo;

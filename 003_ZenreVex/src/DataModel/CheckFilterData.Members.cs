@@ -1,0 +1,33 @@
+using System;
+using ZenreVex.Model;
+
+namespace ZenreVex.DataModel
+{
+    public partial class CheckFilterData
+    {
+        /// <summary>Applies the action to this data and returns it (for changing it inside an expression).</summary>
+        public CheckFilterData Do(Action<CheckFilterData> action)
+        {
+            action(this);
+            return this;
+        }
+    }
+
+    public partial class BetSizingCheckData
+    {
+        public BetSizingCheckData()
+        {
+        }
+
+        /// <param name="id">short id of the bet sizing option</param>
+        /// <param name="case">the action hit the option</param>
+        /// <param name="opp">the action had the opportunity of the option</param>
+        public BetSizingCheckData(int id, bool @case, bool opp, BetSizingOption betSizingOption)
+        {
+            Id = id;
+            Case = @case;
+            Opp = opp;
+            BetSizingOption = betSizingOption;
+        }
+    }
+}
