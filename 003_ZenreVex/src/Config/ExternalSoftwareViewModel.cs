@@ -2,7 +2,7 @@ using System.Runtime.CompilerServices;
 
 namespace ZenreVex.Config
 {
-    public class ExternalSoftwareViewModel
+    public partial class ExternalSoftwareViewModel
     {
         private string name;
 

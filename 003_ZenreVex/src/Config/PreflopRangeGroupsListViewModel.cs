@@ -5,7 +5,7 @@ using ZenreVex.Model;
 namespace ZenreVex.Config
 {
 
-    public class PreflopRangeGroupsListViewModel : ListViewModel<PreflopRangeGroup, PreflopRangeGroupViewModel>
+    public partial class PreflopRangeGroupsListViewModel : ListViewModel<PreflopRangeGroup, PreflopRangeGroupViewModel>
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void OnAddNewItemExecute()

@@ -13,7 +13,7 @@ using Range = ZenreVex.Common.Range;
 
 namespace ZenreVex.FilterEditor
 {
-    public class ActionInFilterViewModel : ViewModelBase<ActionInFilter>, ISelectable
+    public partial class ActionInFilterViewModel : ViewModelBase<ActionInFilter>, ISelectable
     {
         #region Actions
         private bool m_init;

@@ -7,7 +7,7 @@ using ZenreVex.Common.UndoRedo.Zenmenia;
 
 namespace ZenreVex.Config
 {
-	public class ConfigBoardGroupsViewModel : ConfigViewModelBase<ConfigBoardGroups>
+	public partial class ConfigBoardGroupsViewModel : ConfigViewModelBase<ConfigBoardGroups>
 	{
 		AvailableFilterGroupsViewModel availableGroups;
 		SelectedFilterGroupsViewModel flopGroups;

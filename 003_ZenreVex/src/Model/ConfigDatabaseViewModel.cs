@@ -29,11 +29,11 @@ namespace ZenreVex.Config
 		void ChangeDatabase()
 		{
 			DatabaseDialogResult result;
-			result = Workflow.Get<IDatabaseDialogService>().ShowDialog(ConfigDatabaseConnection.I.ServerConnection, DatabaseTypes.TELVAREL3, DatabaseName, false, true, null);
+			result = Workflow.Get<IDatabaseDialogService>().ShowDialog(ConfigDbServer.I.ServerConnection, DatabaseTypes.TELVAREL3, DatabaseName, false, true, null);
 
 			if (result == null)
 				return;
-			if (result.DatabaseName == DatabaseName && result.ServerConnection.Host == ConfigDatabaseConnection.I.ServerConnection.Host && result.ServerConnection.Port == ConfigDatabaseConnection.I.ServerConnection.Port)
+			if (result.DatabaseName == DatabaseName && result.ServerConnection.Host == ConfigDbServer.I.ServerConnection.Host && result.ServerConnection.Port == ConfigDbServer.I.ServerConnection.Port)
 				return;
 
 			System.Diagnostics.Process.Start("SwitchDatabase.exe", $"{QuoteArgument(result.ServerConnection.Host)} {result.ServerConnection.Port} {QuoteArgument(result.ServerConnection.User)} {QuoteArgument(result.ServerConnection.Password)} {QuoteArgument(result.DatabaseName)}");

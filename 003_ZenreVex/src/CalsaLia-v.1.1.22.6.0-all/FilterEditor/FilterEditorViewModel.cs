@@ -5,7 +5,7 @@ using System.Windows.Input;
 
 namespace ZenreVex.FilterEditor
 {
-    public class FilterEditorViewModel : MultiEntityEditorViewModel<Filter, FilterViewModel>
+    public partial class FilterEditorViewModel : MultiEntityEditorViewModel<Filter, FilterViewModel>
     {
         private bool isFiltersPanelCollapsed;
         private ICommand switchIsCollapsedFiltersCommand;

@@ -12,7 +12,7 @@ using ZenreVex.Model;
 
 namespace ZenreVex.FilterEditor
 {
-    public class HandStrengthExpressionPanelViewModel : ViewModelBase<HandStrengthCard>, ISelectionScope
+    public partial class HandStrengthExpressionPanelViewModel : ViewModelBase<HandStrengthCard>, ISelectionScope
     {
         [UndoRedoTestIgnore] private readonly UndoRedoManager _undoRedoManager;
         private ObservableCollection<HandStrengthCardViewModel> _cards;

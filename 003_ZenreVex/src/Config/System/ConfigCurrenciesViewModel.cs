@@ -4,7 +4,7 @@ using ZenreVex.Poker;
 
 namespace ZenreVex.Config
 {
-    public class ConfigCurrenciesViewModel : ConfigViewModelBase<ConfigCurrencies>
+    public partial class ConfigCurrenciesViewModel : ConfigViewModelBase<ConfigCurrencies>
     {
         #region Private Data Members
 

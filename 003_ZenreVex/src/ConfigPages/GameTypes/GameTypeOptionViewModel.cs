@@ -8,7 +8,7 @@ using ZenreVex.Model;
 
 namespace ZenreVex.Config
 {
-    public class GameTypeOptionViewModel : ViewModelBase<GameTypeOption>
+    public partial class GameTypeOptionViewModel : ViewModelBase<GameTypeOption>
     {
         private GameTypeViewModel gameType;
         private string name;

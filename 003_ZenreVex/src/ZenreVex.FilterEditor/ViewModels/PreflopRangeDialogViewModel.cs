@@ -10,7 +10,7 @@ using ZenreVex.DataView;
 
 namespace ZenreVex.FilterEditor
 {
-    public class PreflopRangeDialogViewModel : ViewModelBase<bool[]>, ISelectionScope
+    public partial class PreflopRangeDialogViewModel : ViewModelBase<bool[]>, ISelectionScope
     {
         private Action m_isFullChanged;
         private ObservableCollection<PreflopRangeCellViewModel> m_cells;

@@ -11,7 +11,7 @@ using ZenreVex.Common.UndoRedo.Zenmenia;
 
 namespace ZenreVex.Common
 {
-    public class ListViewModel<TModel, TViewModel> : ViewModelBase<List<TModel>> 
+    public partial class ListViewModel<TModel, TViewModel> : ViewModelBase<List<TModel>> 
         where TModel : new()
         where TViewModel : ViewModelBase<TModel>
     {

@@ -533,7 +533,7 @@ namespace ZenreVex.Config
             }
         }
 
-        public ConfigHandViewViewModel()
+        public ConfigHandViewViewModel() : base(ConfigHandView.I)
         {
             PropertyChanged += OnPropertyChanged;
 

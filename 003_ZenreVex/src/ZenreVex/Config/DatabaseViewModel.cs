@@ -1,7 +1,7 @@
 using ZenreVex.Database;
 
 namespace ZenreVex.Config  {
-  public class DatabaseViewModel : global::Common.ObservableObject {
+  public partial class DatabaseViewModel : global::Common.ObservableObject {
     public string Name {
       get { return name; }
       set { name = value; RaisePropertyChanged("Name"); }

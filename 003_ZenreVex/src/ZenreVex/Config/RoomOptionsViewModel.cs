@@ -168,7 +168,7 @@ namespace ZenreVex.Config
         }
     }
 
-    public class BetSizingListViewModel : ListViewModel<BetSizingOption, FilterEditor.BetSizingOptionViewModel>
+    public partial class BetSizingListViewModel : ListViewModel<BetSizingOption, FilterEditor.BetSizingOptionViewModel>
     {
         public override BetSizingOption CreateNewItemModel()
         {

@@ -22,9 +22,18 @@ namespace Common
             return source.OrderBy(keySelector).ToList();
         }
 
-        public static IEnumerable<T> SortByDesc<T, TKey>(this IEnumerable<T> source, Func<T, TKey> keySelector, IComparer<TKey> comparer)
+        /// <summary>Sorts by the key, largest first: a list is sorted in place and returned, other sources into a new list.</summary>
+        public static List<T> SortByDesc<T, TKey>(this IEnumerable<T> source, Func<T, TKey> keySelector, IComparer<TKey> comparer)
         {
-            return source.OrderByDescending(keySelector, comparer);
+            var sorted = source.OrderByDescending(keySelector, comparer).ToList();
+            if (source is List<T> list)
+            {
+                list.Clear();
+                list.AddRange(sorted);
+                return list;
+            }
+
+            return sorted;
         }
 
         /// <summary>The item with the largest key; default when there are none.</summary>
@@ -173,6 +182,21 @@ namespace Common
         public static void Remove<T>(this List<T> list, Predicate<T> match)
         {
             list.RemoveAll(match);
+        }
+
+        /// <summary>Removes every item that matches (any collection: observable ones, dictionaries).</summary>
+        public static void Remove<T>(this ICollection<T> collection, Func<T, bool> match)
+        {
+            collection.RemoveAll(match);
+        }
+
+        /// <summary>Removes every item that matches, one by one; returns how many were removed.</summary>
+        public static int RemoveAll<T>(this ICollection<T> collection, Func<T, bool> match)
+        {
+            var toRemove = collection.Where(match).ToList();
+            foreach (var item in toRemove)
+                collection.Remove(item);
+            return toRemove.Count;
         }
 
         /// <summary>Removes the first item that matches; true when one was removed.</summary>

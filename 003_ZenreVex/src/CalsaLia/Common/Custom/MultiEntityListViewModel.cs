@@ -6,7 +6,7 @@ namespace ZenreVex.Common
     using global::Common;
     using ZenreVex.Common.UndoRedo.Zenmenia;
 
-    public class MultiEntityListViewModel<T, TViewModel> : ListViewModel<T, TViewModel> where T : MultiEntity, new() where TViewModel : ViewModelBase<T>
+    public partial class MultiEntityListViewModel<T, TViewModel> : ListViewModel<T, TViewModel> where T : MultiEntity, new() where TViewModel : ViewModelBase<T>
     {
         private readonly UndoRedoManager undoRedoManager;
         private bool suppressAdd;

@@ -5,7 +5,7 @@ using ZenreVex.DataView;
 
 namespace ZenreVex.Config
 {
-	public class ConfigNotesViewModel : ConfigViewModelBase<ConfigNotes>
+	public partial class ConfigNotesViewModel : ConfigViewModelBase<ConfigNotes>
 	{
 		public override void SetModel(ConfigNotes model)
 		{

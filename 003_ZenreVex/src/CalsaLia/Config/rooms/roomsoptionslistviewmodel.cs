@@ -3,7 +3,7 @@ using ZenreVex.Poker;
 
 namespace ZenreVex.Config
 {
-    public class RoomsOptionsListViewModel : ListViewModel<RoomOptions, RoomOptionsViewModel>
+    public partial class RoomsOptionsListViewModel : ListViewModel<RoomOptions, RoomOptionsViewModel>
     {
         public override void RemoveItem(RoomOptionsViewModel itemToRemove)
         {

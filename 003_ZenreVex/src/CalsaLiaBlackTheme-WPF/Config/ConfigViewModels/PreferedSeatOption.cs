@@ -5,7 +5,7 @@ namespace ZenreVex.Config
 {
     [ViewModel(typeof(PreferedSeatOptionViewModel))]
     [ProtoContract]
-    public class PreferedSeatOption
+    public partial class PreferedSeatOption
     {
         [ProtoMember(1)]
         public int TableSize;

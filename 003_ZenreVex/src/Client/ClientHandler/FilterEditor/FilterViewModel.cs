@@ -35,7 +35,7 @@ namespace ZenreVex.FilterEditor
 		}
 	}
 
-	public class FilterViewModel : ViewModelBase<Filter>
+	public partial class FilterViewModel : ViewModelBase<Filter>
 	{
 		public UndoRedoManager UndoRedoManager;
 

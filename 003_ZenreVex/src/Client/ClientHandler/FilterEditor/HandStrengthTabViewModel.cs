@@ -7,7 +7,7 @@ using ZenreVex.Model;
 
 namespace ZenreVex.FilterEditor
 {
-	public class HandStrengthTabViewModel : ViewModelBase<Filter>, ISelectable, IUndoRedoScope
+	public partial class HandStrengthTabViewModel : ViewModelBase<Filter>, ISelectable, IUndoRedoScope
 	{
 		public UndoRedoManager UndoRedoManager { get; set; }
 

@@ -4,7 +4,7 @@ using ZenreVex.Common;
 
 namespace ZenreVex.FilterEditor {
 
-  public class PreflopRangeCellViewModel : ObservableObject, ISelectable {
+  public partial class PreflopRangeCellViewModel : ObservableObject, ISelectable {
     private int column;
 
     public int Column {

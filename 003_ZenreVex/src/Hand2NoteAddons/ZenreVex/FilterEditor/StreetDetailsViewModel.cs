@@ -7,7 +7,7 @@ using Range = ZenreVex.Common.Range;
 
 namespace ZenreVex.FilterEditor
 {
-    public class StreetDetailsViewModel : ViewModelBase<StreetDetails>
+    public partial class StreetDetailsViewModel : ViewModelBase<StreetDetails>
     {
         public event Action IsDefaultChanged;
 

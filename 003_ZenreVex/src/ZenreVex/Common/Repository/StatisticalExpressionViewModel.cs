@@ -80,7 +80,7 @@ namespace ZenreVex.Common
 
         public void OpenHelpExecute()
         {
-            UrlHelper.OpenUrl(ConfigLanguage.I.Language == ConfigLanguage.Lang.RU ? 
+            UrlHelper.OpenUrl(ConfigLanguage.I.Language == Languages.Русский ? 
                 "http://docs.example/Help/Index/ExpressionSyntax" : 
                 "http://docs.example/Help/Index/ExpressionSyntax", LogSessions.Main);
         }

@@ -17,7 +17,7 @@ namespace ZenreVex.FilterEditor
 {
     // Класс отвечает за представление строк действий, которые выбираются в роли фильтров, на панели
     // с фильтрованием рук. При добавлении/удалении действия в/из филтра - вид обновляется.
-    public class ActionRowViewModel : ViewModelBase<ActionRow>, ISelectable
+    public partial class ActionRowViewModel : ViewModelBase<ActionRow>, ISelectable
     {
         
         #region Private fields

@@ -11,7 +11,7 @@ namespace ZenreVex.FilterEditor
 	using Model;
 	using Poker;
 
-	public class StreetFilterOptionsViewModel: ViewModelBase<StreetFilterOptions>
+	public partial class StreetFilterOptionsViewModel: ViewModelBase<StreetFilterOptions>
 	{
 		private readonly UndoRedoManager undoRedo;
 		

@@ -17,7 +17,7 @@ namespace ZenreVex.FilterEditor
 	/// <summary>
 	///     I <see cref="ViewModelBase{HandStrengthCardCell}" />
 	/// </summary>
-	public class HandStrengthCardCellViewModel : ViewModelBase<HandStrengthCardCell>, ISelectable
+	public partial class HandStrengthCardCellViewModel : ViewModelBase<HandStrengthCardCell>, ISelectable
 	{
 		public static string ScopesForegroundBrush = "#1AA3C3";
 

@@ -5,7 +5,7 @@ using ZenreVex.Poker;
 
 namespace ZenreVex.FilterEditor
 {
-	public class FilterActionTabViewModel : global::Common.ViewModelBase<ZenreVex.Model.Filter>, ISelectable, ISelectionScope, IUndoRedoScope
+	public partial class FilterActionTabViewModel : global::Common.ViewModelBase<ZenreVex.Model.Filter>, ISelectable, ISelectionScope, IUndoRedoScope
 	{
 		#region Fields
 

@@ -3,7 +3,7 @@ using ZenreVex.Common;
 using ZenreVex.Model;
 
 namespace ZenreVex.Config {
-  public class ConfigPreflopDiagramViewModel : ConfigViewModelBase<ConfigPreflopDiagram> {
+  public partial class ConfigPreflopDiagramViewModel : ConfigViewModelBase<ConfigPreflopDiagram> {
     private bool _displayAlternativeRangeInHUD;
     private bool _displayAlternativeRangeInPopups;
     private bool _displayAlternativeRangeInStatInfo;

@@ -4,7 +4,7 @@ using ZenreVex.Model;
 
 namespace ZenreVex.FilterEditor
 {
-    public class FilterGroupViewModel : ViewModelBase<FilterGroup>, ISelectable
+    public partial class FilterGroupViewModel : ViewModelBase<FilterGroup>, ISelectable
     {
         public FilterGroupViewModel()
             : base(null)

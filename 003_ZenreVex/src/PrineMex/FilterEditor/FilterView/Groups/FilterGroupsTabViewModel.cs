@@ -7,7 +7,7 @@ using System.Linq;
 
 namespace ZenreVex.FilterEditor
 {
-    public class FilterGroupsTabViewModel : ViewModelBase<Filter>, ISelectable, IUndoRedoScope
+    public partial class FilterGroupsTabViewModel : ViewModelBase<Filter>, ISelectable, IUndoRedoScope
     {
         public event Action<FilterGroupsTabViewModel> Selected = o => { };
         public UndoRedoManager UndoRedoManager { get; set; }

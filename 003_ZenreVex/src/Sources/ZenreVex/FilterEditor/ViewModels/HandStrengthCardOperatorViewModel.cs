@@ -7,7 +7,7 @@ using ZenreVex.Model;
 
 namespace ZenreVex.FilterEditor
 {
-	public class HandStrengthCardOperatorViewModel : ViewModelBase<HandStrengthCardOperator>, ISelectable
+	public partial class HandStrengthCardOperatorViewModel : ViewModelBase<HandStrengthCardOperator>, ISelectable
 	{
 		private readonly UndoRedoManager undoRedoMng = null;
 		private HandStrengthOperators selectedOperator;

@@ -9,7 +9,7 @@ using ZenreVex.Model;
 
 namespace ZenreVex.FilterEditor
 {
-    public class BetSizingTabViewModel : global::Common.ViewModelBase<Filter>, Common.IUndoRedoScope, Common.ISelectable
+    public partial class BetSizingTabViewModel : global::Common.ViewModelBase<Filter>, Common.IUndoRedoScope, Common.ISelectable
     {
         public event Action<BetSizingTabViewModel> Selected = delegate { };
         public UndoRedoManager UndoRedoManager { get; set; }

@@ -11,7 +11,7 @@ using ZenreVex.Properties;
 
 namespace ZenreVex.Config.Postflop_Diagram
 {
-    public class ConfigPostflopDiagramViewModel : ConfigViewModelBase<ConfigPostflopDiagram>
+    public partial class ConfigPostflopDiagramViewModel : ConfigViewModelBase<ConfigPostflopDiagram>
     {
         private bool isVertical;
         private bool showPercents;

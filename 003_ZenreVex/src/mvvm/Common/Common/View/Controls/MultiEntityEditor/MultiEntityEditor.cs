@@ -7,7 +7,7 @@ using Common;
 
 namespace ZenreVex.Common
 {
-    public class MultiEntityEditorViewModel<T, TViewModel> : ObservableObject, IDialogViewModel<T>
+    public partial class MultiEntityEditorViewModel<T, TViewModel> : ObservableObject, IDialogViewModel<T>
     where T : MultiEntity where TViewModel : ViewModelBase<T>
     {
         public string EditorsTitle => (string)typeof(T).GetProperty($"{typeof(T).Name}sEditor").GetValue(null);

@@ -9,7 +9,7 @@ namespace ZenreVex.Config
   using ZenreVex.Common;
   using ZenreVex.Common.UndoRedo.Zenmenia;
 
-  public class FoldersListViewModel : ListViewModel<FolderModel, FolderViewModel>
+  public partial class FoldersListViewModel : ListViewModel<FolderModel, FolderViewModel>
   {
     [MethodImpl(MethodImplOptions.NoInlining)]
     public override void OnAddNewItemExecute()

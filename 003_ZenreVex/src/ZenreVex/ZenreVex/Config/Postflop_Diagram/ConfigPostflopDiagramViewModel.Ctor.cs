@@ -1,0 +1,9 @@
+namespace ZenreVex.Config.Postflop_Diagram
+{
+    public partial class ConfigPostflopDiagramViewModel
+    {
+        public ConfigPostflopDiagramViewModel(ConfigPostflopDiagram model, bool setModel = true, object parent = null) : base(model, setModel, parent)
+        {
+        }
+    }
+}
