@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -59,16 +58,6 @@ namespace Common
         public static void AddOrAddToStr<TKey>(this IDictionary<TKey, string> dictionary, TKey key, string text)
         {
             dictionary[key] = dictionary.TryGetValue(key, out string current) ? current + text : text;
-        }
-
-        /// <summary>Removes every entry the predicate holds for; the number removed.</summary>
-        public static int RemoveAll<TKey, TValue>(this IDictionary<TKey, TValue> dictionary, Func<KeyValuePair<TKey, TValue>, bool> predicate)
-        {
-            List<TKey> keys = dictionary.Where(predicate).Select(pair => pair.Key).ToList();
-            foreach (TKey key in keys)
-                dictionary.Remove(key);
-
-            return keys.Count;
         }
 
         /// <summary>Removes the first entry holding the value; true when one was removed.</summary>
