@@ -52,7 +52,7 @@ namespace ZenreVex.DataModel
         }
     }
 
-    public partial class CheckFilterData
+    public class CheckFilterData
     {
         public HitCaseOpp HitCaseOpp;
         public List<ushort> HitedGroups;

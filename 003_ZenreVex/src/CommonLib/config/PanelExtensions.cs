@@ -4,7 +4,7 @@ using System.Windows.Controls;
 namespace Common
 {
     /// <summary>
-    /// Fluent helpers for building panels in code (as LayoutExtensions): children added in one call or one by one, the dock side set,
+    /// Fluent helpers for building panels in code (as LayoutExtensions): children added in one call, a text block added, the dock side set,
     /// an element packed into a scroll viewer.
     /// </summary>
     public static class PanelExtensions
@@ -16,23 +16,12 @@ namespace Common
             return panel;
         }
 
-        /// <summary>Adds the element as the panel's last child and returns it.</summary>
-        public static T AddChild<T>(this Panel panel, T el) where T : UIElement
-        {
-            panel.Children.Add(el);
-            return el;
-        }
-
         /// <summary>Adds a text block (with the text, if any) as the panel's last child and returns it.</summary>
         public static TextBlock AddTextBlock(this Panel panel, string text = null)
         {
-            return panel.AddChild(new TextBlock { Text = text });
-        }
-
-        /// <summary>Adds a horizontal stack panel as the panel's last child and returns it.</summary>
-        public static StackPanel AddHorizontalStackPanel(this Panel panel)
-        {
-            return panel.AddChild(new StackPanel { Orientation = Orientation.Horizontal });
+            var textBlock = new TextBlock { Text = text };
+            panel.Children.Add(textBlock);
+            return textBlock;
         }
 
         /// <summary>The element inside a scroll viewer that scrolls vertically when the element is higher than it.</summary>

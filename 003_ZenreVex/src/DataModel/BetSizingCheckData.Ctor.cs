@@ -1,18 +1,7 @@
-using System;
 using ZenreVex.Model;
 
 namespace ZenreVex.DataModel
 {
-    public partial class CheckFilterData
-    {
-        /// <summary>Applies the action to this data and returns it (for changing it inside an expression).</summary>
-        public CheckFilterData Do(Action<CheckFilterData> action)
-        {
-            action(this);
-            return this;
-        }
-    }
-
     public partial class BetSizingCheckData
     {
         public BetSizingCheckData()
