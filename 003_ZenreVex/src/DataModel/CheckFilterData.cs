@@ -103,7 +103,7 @@ namespace ZenreVex.DataModel
         }
     }
 
-    public class BetSizingCheckData
+    public partial class BetSizingCheckData
     {
         public int Id;
         public bool Case;
