@@ -271,7 +271,7 @@ namespace ZenreVex.Common
 
         public virtual TViewModel CreateViewModelInstance(TModel model)
         {
-            return createViewModelFunc != null ? createViewModelFunc(model) : (TViewModel)Activator.CreateInstance(typeof(TViewModel), model);
+            return createViewModelFunc != null ? createViewModelFunc(model) : (TViewModel)Activator.CreateInstance(typeof(TViewModel), System.Reflection.BindingFlags.OptionalParamBinding | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.CreateInstance, null, new object[] { model }, null);
         }
 
         #endregion

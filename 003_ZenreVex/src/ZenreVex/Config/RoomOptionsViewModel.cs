@@ -12,7 +12,7 @@ using ZenreVex.Poker;
 
 namespace ZenreVex.Config
 {
-    public class RoomOptionsViewModel : ViewModelBase<RoomOptions>
+    public partial class RoomOptionsViewModel : ViewModelBase<RoomOptions>
     {
         private Rooms room;
         private string roomName;

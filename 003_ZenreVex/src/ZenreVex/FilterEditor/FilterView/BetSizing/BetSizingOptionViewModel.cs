@@ -5,7 +5,7 @@ using ZenreVex.Poker;
 
 namespace ZenreVex.FilterEditor
 {
-    public class BetSizingOptionViewModel : global::Common.ViewModelBase<BetSizingOption>
+    public partial class BetSizingOptionViewModel : global::Common.ViewModelBase<BetSizingOption>
     {
         private bool valuesInitialized;
 
