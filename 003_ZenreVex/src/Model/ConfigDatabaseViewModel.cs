@@ -9,7 +9,7 @@ using Common;
 
 namespace ZenreVex.Config
 {
-	public class ConfigDatabaseViewModel : ObservableObject
+	public partial class ConfigDatabaseViewModel : ObservableObject
 	{
 		string databaseName;
 		ImportStateProvider importState;

@@ -17,7 +17,7 @@ using Npgsql;
 
 namespace ZenreVex.Config
 {
-    public class ConfigDatabasesViewModel : ObservableObject
+    public partial class ConfigDatabasesViewModel : ObservableObject
     {
         private bool isLoading;
         private DatabaseViewModel selectedDatabase;

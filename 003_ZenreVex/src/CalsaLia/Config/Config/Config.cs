@@ -8,7 +8,7 @@ using System.Windows.Input;
 
 namespace ZenreVex.Config
 {
-	public class ConfigViewModel : ObservableObject
+	public partial class ConfigViewModel : ObservableObject
 	{
 		private ConfigHandViewViewModel configHandView;
 
