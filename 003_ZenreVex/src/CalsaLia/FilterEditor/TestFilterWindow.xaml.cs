@@ -2,7 +2,7 @@ using ObteTia;
 
 namespace ZenreVex.FilterEditor
 {
-	public class TestFilterWindow : MaterialWindow
+	public partial class TestFilterWindow : MaterialWindow
 	{
 	}
 }

@@ -1,6 +1,6 @@
 using System.Windows.Controls;
 
 namespace ZenreVex.Config {
-  public class ConfigHudGeneralView : UserControl {
+  public partial class ConfigHudGeneralView : UserControl {
   }
 }

@@ -1,6 +1,6 @@
 using System.Windows.Controls;
 
 namespace ZenreVex.Config {
-  public class ConfigPreflopDiagramView : UserControl {
+  public partial class ConfigPreflopDiagramView : UserControl {
   }
 }

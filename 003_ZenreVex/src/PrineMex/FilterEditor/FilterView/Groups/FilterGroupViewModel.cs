@@ -18,7 +18,9 @@ namespace ZenreVex.FilterEditor
             _IsEmpty = true;
             Abbreviation = model.Abbreviation;
             Filter = new SelectableMultiEntityViewModel<Filter>(model.FilterId.GetEntity<Filter>(), true, null);
+            Filter.PropertyChanged += OnFilter_PropertyChanged;
             ColorPicker = new ColorPickerViewModel(model.Color);
+            ColorPicker.PropertyChanged += OnColorPicker_PropertyChanged;
             IsWeak = model.IsWeak;
             _IsEmpty = false;
         }

@@ -1,0 +1,10 @@
+namespace ZenreVex.FilterEditor
+{
+    public partial class StreetDetailsView
+    {
+        public StreetDetailsView()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace ZenreVex.Config
+{
+    public partial class ConfigHandViewView
+    {
+        public ConfigHandViewView()
+        {
+            InitializeComponent();
+        }
+    }
+}
