@@ -120,5 +120,38 @@ namespace ZenreVex.Properties {
         public static string MinPotSizeToShowInBB {
             get { return ResourceManager.GetString("MinPotSizeToShowInBB", resourceCulture); }
         }
+    
+
+        public static string MaxValueToDisplayOneDecimal {
+            get { return ResourceManager.GetString("MaxValueToDisplayOneDecimal", resourceCulture); }
+        }
+
+        public static string Display99InsteadOf100 {
+            get { return ResourceManager.GetString("Display99InsteadOf100", resourceCulture); }
+        }
+
+        public static string OppsFontSize {
+            get { return ResourceManager.GetString("OppsFontSize", resourceCulture); }
+        }
+
+        public static string OppsForegroundBrush {
+            get { return ResourceManager.GetString("OppsForegroundBrush", resourceCulture); }
+        }
+
+        public static string MaxOppsToShowOpps {
+            get { return ResourceManager.GetString("MaxOppsToShowOpps", resourceCulture); }
+        }
+
+        public static string IsOpportunitiesInScopes {
+            get { return ResourceManager.GetString("IsOpportunitiesInScopes", resourceCulture); }
+        }
+
+        public static string StatOpacityInCaseOfSmallSample {
+            get { return ResourceManager.GetString("StatOpacityInCaseOfSmallSample", resourceCulture); }
+        }
+
+        public static string MaxOppsToEnableStatOpacity {
+            get { return ResourceManager.GetString("MaxOppsToEnableStatOpacity", resourceCulture); }
+        }
     }
 }
