@@ -6,7 +6,7 @@ using System.Linq;
 
 namespace ZenreVex.Common
 {
-    public class MultiEntityRootFolder<T> : RootFolder where T : MultiEntity
+    public partial class MultiEntityRootFolder<T> : RootFolder where T : MultiEntity
     {
         [CompareIgnore]
         public ITreeObserver Observer { get; set; }

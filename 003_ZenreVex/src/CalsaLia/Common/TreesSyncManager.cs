@@ -6,7 +6,7 @@ using Common;
 
 namespace ZenreVex.Common
 {
-    public class TreesSyncManager<T> : ITreeObserver where T: MultiEntity
+    public partial class TreesSyncManager<T> : ITreeObserver where T: MultiEntity
     {
         public List<MultiEntityRootFolder<T>> Trees;
         public void Add(MultiEntityRootFolder<T> tree)
@@ -87,7 +87,7 @@ namespace ZenreVex.Common
                         FolderTreeItem destinationFolder = tree.FindFolder(destintation);
 
                         if (destinationFolder != null)
-                            destinationFolder.MoveItem(entity, overwrite: false, deleteOldFolders: false, insertIndex: treeItem.ParentFolder.Children.IndexOf(treeItem));
+                            destinationFolder.MoveItem(entity, false, false, treeItem.ParentFolder.Children.IndexOf(treeItem));
                     }
                 }
 
@@ -102,7 +102,7 @@ namespace ZenreVex.Common
                 if (folder == null)
                     continue;
 
-                folder.MoveItem(tree.FindFolder($@"{originPath}\{folderTreeItem.FolderName}"), overwrite: false, deleteOldFolders: false, insertIndex: treeItem.ParentFolder.Children.IndexOf(treeItem));
+                folder.MoveItem(tree.FindFolder($@"{originPath}\{folderTreeItem.FolderName}"), false, false, treeItem.ParentFolder.Children.IndexOf(treeItem));
             }
         }
 

@@ -7,7 +7,7 @@ using Common;
 
 namespace ZenreVex.Common
 {
-	public class PlayerAliasViewModel : MultiEntityViewModel<Model.PlayerAlias>
+	public partial class PlayerAliasViewModel : MultiEntityViewModel<Model.PlayerAlias>
 	{
 		public override void SetModel(Model.PlayerAlias model) {
 			base.SetModel(model);

@@ -5,7 +5,7 @@ using ZenreVex.Common.UndoRedo.Zenmenia;
 
 namespace ZenreVex.Common
 {
-    public class RangeViewModel : ViewModelBase<Range>
+    public partial class RangeViewModel : ViewModelBase<Range>
     {
         private readonly IRangeChangedObserver changedObserver;
         private readonly UndoRedoManager managerModelRangeVm;

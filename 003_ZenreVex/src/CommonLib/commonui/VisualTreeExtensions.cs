@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Media;
 using ZenreVex.Common;
@@ -37,6 +38,33 @@ namespace Common
         public static T FindChild<T>(this DependencyObject element, string childName = null) where T : DependencyObject
         {
             return FindChildHelper.FindChild<T>(element, childName);
+        }
+
+        /// <summary>
+        /// The data context of type T of the element or of the nearest element above it that has one.
+        /// </summary>
+        public static T FindParentsDataContext<T>(this DependencyObject element) where T : class
+        {
+            for (DependencyObject current = element; current != null; current = GetParent(current))
+            {
+                if ((current as FrameworkElement)?.DataContext is T dataContext)
+                    return dataContext;
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// The distinct data contexts of type T of the elements above the element, nearest first.
+        /// </summary>
+        public static List<T> FindAllParentsDataContexts<T>(this DependencyObject element) where T : class
+        {
+            var dataContexts = new List<T>();
+            for (DependencyObject current = GetParent(element); current != null; current = GetParent(current))
+            {
+                if ((current as FrameworkElement)?.DataContext is T dataContext && !dataContexts.Contains(dataContext))
+                    dataContexts.Add(dataContext);
+            }
+            return dataContexts;
         }
 
         private static DependencyObject GetParent(DependencyObject element)

@@ -10,7 +10,7 @@ namespace ZenreVex.Common
 {
     [Serializable]
     [ProtoContract]
-    public class ConfigPlayerDialog : SingleFileObject<ConfigPlayerDialog>
+    public partial class ConfigPlayerDialog : SingleFileObject<ConfigPlayerDialog>
     {
         static ConfigPlayerDialog instance;
 

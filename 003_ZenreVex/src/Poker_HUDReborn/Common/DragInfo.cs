@@ -14,7 +14,7 @@ namespace ZenreVex.Common
     /// Add data by <code>AddData&lt;T&gt;(data)</code> method.
     /// Retrieve by <code>GetData&lt;T&gt;</code> method.
     /// </summary>
-    public class DragInfo
+    public partial class DragInfo
     {
         public Dictionary<Type, object> Datas;
         public Point DropPoint;

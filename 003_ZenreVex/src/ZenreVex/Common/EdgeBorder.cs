@@ -23,7 +23,7 @@ namespace ZenreVex.Common
         public ICommand PurchaseCommand
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return new RelayCommand(() => WebBrowserHelper.OpenUrl(ConfigLanguage.I.Language == Language.English ? @"http://www.shop.example/processing?id=4" : @"http://www.shop.example/ru/processing?id=4", LogSessions.Main)); }
+            get { return new RelayCommand(() => global::Common.Helpers.UrlHelper.OpenUrl(ConfigLanguage.I.Language == Languages.English ? @"http://www.shop.example/processing?id=4" : @"http://www.shop.example/ru/processing?id=4", LogSessions.Main)); }
         }
 
         static EdgeBorder()

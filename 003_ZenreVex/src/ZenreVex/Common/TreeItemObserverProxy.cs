@@ -2,7 +2,7 @@ using Common;
 
 namespace ZenreVex.Common
 {
-    public class TreeItemObserverProxy : ITreeObserver
+    public partial class TreeItemObserverProxy : ITreeObserver
     {
         private ITreeObserver[] _observers;
         public ITreeObserver[] Observers

@@ -5,10 +5,11 @@ using ZenreVex.ParseAndProcess;
 using ZenreVex.Poker;
 using System.Windows;
 using System.Windows.Controls.Primitives;
+using Popup = System.Windows.Controls.Primitives.Popup;
 
 namespace ZenreVex.Common
 {
-  public static class PopupHelper
+  public static partial class PopupHelper
   {
     public static readonly DependencyProperty CloseOnClickProperty = DependencyProperty.RegisterAttached(
       "CloseOnClick", typeof(bool), typeof(PopupHelper), new PropertyMetadata(false, CloseOnClick_PropertyChanged));

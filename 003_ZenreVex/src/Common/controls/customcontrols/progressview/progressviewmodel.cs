@@ -4,7 +4,7 @@ using Common;
 
 namespace ZenreVex.Common
 {
-    public class ProgressViewModel : ObservableObject
+    public partial class ProgressViewModel : ObservableObject
     {
         #region Private Fields
 

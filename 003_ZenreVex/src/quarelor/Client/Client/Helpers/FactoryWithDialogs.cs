@@ -4,13 +4,13 @@ using System.Windows;
 
 namespace ZenreVex.Common
 {
-  public class FactoryWithDialogs<T> : Factory<T> where T : MultiEntity, new()
+  public partial class FactoryWithDialogs<T> : Factory<T> where T : MultiEntity, new()
   {
     IMultiEntityDialogService MultiEntityDialogService;
 
     public T CreateWithDialog()
     {
-      string name = MultiEntityDialogService.ShowNewNameDialog<T>();
+      string name = MultiEntityDialogService.ShowNewNameDialog<T>(MultiEntityHelper.CreateNewUniqueName<T>());
       if (name != null)
         return CreateObject(name);
 

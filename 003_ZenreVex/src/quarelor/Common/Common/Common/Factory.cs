@@ -5,7 +5,7 @@ using System.Linq;
 
 namespace ZenreVex.Common
 {
-  public class Factory<T> where T : MultiEntity
+  public partial class Factory<T> where T : MultiEntity
   {
     protected Repository<T> Repository;
 

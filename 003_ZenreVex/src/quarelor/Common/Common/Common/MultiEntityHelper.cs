@@ -24,7 +24,7 @@ namespace ZenreVex.Common
 
     public static string GetEntityName<T>()
     {
-      if (typeof(T) == typeof(Filter))
+      if (typeof(T) == typeof(Model.Filter))
         return "Filter";
 
       throw new NotImplementedException(typeof(T).ToString());

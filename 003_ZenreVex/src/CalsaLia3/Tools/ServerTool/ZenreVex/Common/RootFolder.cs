@@ -9,7 +9,7 @@ using System.Windows.Input;
 
 namespace ZenreVex.Common
 {
-    public class RootFolder : FolderTreeItem, IParentWindowClosingObserver, ISelectionScope, IUndoRedoScope
+    public partial class RootFolder : FolderTreeItem, IParentWindowClosingObserver, ISelectionScope, IUndoRedoScope
     {
         private object selectedItem;
         private SearchBoxViewModel searchBox;

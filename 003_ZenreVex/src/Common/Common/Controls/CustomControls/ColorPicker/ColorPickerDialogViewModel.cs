@@ -9,7 +9,7 @@ using System.Windows;
 
 namespace ZenreVex.Common
 {
-    public class ColorPickerDialogViewModel : ObservableObject
+    public partial class ColorPickerDialogViewModel : ObservableObject
     {
         public delegate void OnSelectedColorChanged(string newColor);
         public event OnSelectedColorChanged SelectedColorChanged = delegate { };

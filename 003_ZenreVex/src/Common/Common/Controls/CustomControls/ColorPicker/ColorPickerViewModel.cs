@@ -9,7 +9,7 @@ using System.Windows.Input;
 
 namespace ZenreVex.Common
 {
-    public class ColorPickerViewModel : ObservableObject
+    public partial class ColorPickerViewModel : ObservableObject
     {
         public event ColorPickerDialogViewModel.OnSelectedColorChanged SelectedColorChanged = delegate { };
         public event Action<ColorPickerViewModel> Closing = delegate { };

@@ -5,7 +5,7 @@ using System.Windows.Threading;
 
 namespace ZenreVex.Common.SearchDialog
 {
-    public class SearchController : ISearchBoxObserver
+    public partial class SearchController : ISearchBoxObserver
     {
         public int MaxResultsCount { get; set; }
         

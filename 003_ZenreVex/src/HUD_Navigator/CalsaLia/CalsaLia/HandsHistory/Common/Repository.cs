@@ -14,7 +14,7 @@ using ZenreVex.Model;
 /// </summary>
 namespace ZenreVex.Common
 {
-    public class Repository<T> where T : MultiEntity
+    public partial class Repository<T> where T : MultiEntity
     {
         private string _directory;
         private readonly string _directoryInBin;
