@@ -38,7 +38,7 @@ namespace ZenreVex.Common
         }
     }
 
-    public class FontOptionsViewModel : global::Common.ViewModelBase<FontOptions>, global::Common.IHasChangedEvent<FontOptionsViewModel>
+    public partial class FontOptionsViewModel : global::Common.ViewModelBase<FontOptions>, global::Common.IHasChangedEvent<FontOptionsViewModel>
     {
         private static readonly List<double> availableFontSizes;
 

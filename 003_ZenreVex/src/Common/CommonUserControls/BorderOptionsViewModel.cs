@@ -6,7 +6,7 @@ using Common;
 
 namespace ZenreVex.Common
 {
-    public class BorderOptionsViewModel : ViewModelBase<BorderOptions>, IHasChangedEvent<BorderOptionsViewModel>
+    public partial class BorderOptionsViewModel : ViewModelBase<BorderOptions>, IHasChangedEvent<BorderOptionsViewModel>
     {
         private ICommand selectNoBorderCommand;
         private List<double> availableThicknesses;

@@ -8,7 +8,7 @@ using System.Windows.Input;
 
 namespace ZenreVex.Common
 {
-    public class SearchMultiEntityDialogViewModel<T> : ObservableObject, ISearchableItemsProvider, IKeyUpDownObserver, IDialogViewModel<T> where T : MultiEntity
+    public partial class SearchMultiEntityDialogViewModel<T> : ObservableObject, ISearchableItemsProvider, IKeyUpDownObserver, IDialogViewModel<T> where T : MultiEntity
     {
         private bool showItems;
 

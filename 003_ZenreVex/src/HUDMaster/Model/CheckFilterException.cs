@@ -4,7 +4,7 @@ using ZenreVex.ParseAndProcess;
 
 namespace ZenreVex.Common
 {
-    public class CheckFilterException : Exception
+    public partial class CheckFilterException : Exception
     {
         private Filter filter;
         private Hand hand;

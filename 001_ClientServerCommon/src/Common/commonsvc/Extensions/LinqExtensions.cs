@@ -175,13 +175,6 @@ namespace Common
             list.RemoveAll(match);
         }
 
-        /// <summary>Removes every item that matches.</summary>
-        public static void Remove<T>(this ICollection<T> collection, Predicate<T> match)
-        {
-            foreach (T item in collection.Where(x => match(x)).ToList())
-                collection.Remove(item);
-        }
-
         /// <summary>Removes the first item that matches; true when one was removed.</summary>
         public static bool RemoveFirstIfExistst<T>(this IList<T> list, Func<T, bool> match)
         {

@@ -18,7 +18,7 @@ namespace ZenreVex.Hud
 			return tableClientWidth / BaseTableSize.Width;
 		}
 
-		public static HudTableArea GetHudTableArea(Rect tableArea)
+		public static HudTableArea GetHudTableArea(this Rect tableArea)
 		{
 			return GetHudTableArea(
 				tableArea, 

@@ -1,7 +1,7 @@
 
 namespace ZenreVex.Common
 {
-    public class OkCancelDialogView : DialogView
+    public partial class OkCancelDialogView : DialogView
     {
     }
 }

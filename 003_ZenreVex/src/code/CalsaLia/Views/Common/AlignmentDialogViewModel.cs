@@ -4,7 +4,7 @@ using Common;
 
 namespace ZenreVex.Common
 {
-    public class AlignmentDialogViewModel : ObservableObject
+    public partial class AlignmentDialogViewModel : ObservableObject
     {
         private Action<AlignmentDialogViewModel, AlignmentDialogChangedEventArgs> _AlignmentChanged;
         private Action<AlignmentDialogViewModel, AlignmentDialogChangedEventArgs> _PreviewAlignmentChanged;

@@ -1,6 +1,6 @@
 namespace ZenreVex.Common
 {
-    public class AlignmentDialogChangedEventArgs : System.EventArgs
+    public partial class AlignmentDialogChangedEventArgs : System.EventArgs
     {
         public System.Windows.VerticalAlignment VerticalAlignment;
         public System.Windows.HorizontalAlignment HorizontalAlignment;

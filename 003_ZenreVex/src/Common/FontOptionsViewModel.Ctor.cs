@@ -1,0 +1,11 @@
+namespace ZenreVex.Common
+{
+    public partial class FontOptionsViewModel
+    {
+        public FontOptionsViewModel(FontOptions model)
+            : base(model)
+        {
+            PropertyChanged += OnPropertyChanged;
+        }
+    }
+}
