@@ -11,7 +11,7 @@ using ZenreVex.Common.UndoRedo.Zenmenia;
 
 namespace ZenreVex.Common
 {
-    public class ListViewModel<TModel, TViewModel> : ViewModelBase<List<TModel>> 
+    public partial class ListViewModel<TModel, TViewModel> : ViewModelBase<List<TModel>> 
         where TModel : new()
         where TViewModel : ViewModelBase<TModel>
     {
@@ -271,7 +271,7 @@ namespace ZenreVex.Common
 
         public virtual TViewModel CreateViewModelInstance(TModel model)
         {
-            return createViewModelFunc != null ? createViewModelFunc(model) : (TViewModel)Activator.CreateInstance(typeof(TViewModel), model);
+            return createViewModelFunc != null ? createViewModelFunc(model) : (TViewModel)Activator.CreateInstance(typeof(TViewModel), System.Reflection.BindingFlags.OptionalParamBinding | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.CreateInstance, null, new object[] { model }, null);
         }
 
         #endregion
