@@ -2,6 +2,7 @@ namespace ZenreVex.Common
 {
     using ZenreVex.Properties;
     using System.ComponentModel;
+    using LicenseProvider = ZenreVex.LicenseProvider;
     using System.Runtime.CompilerServices;
     using System.Threading.Tasks;
     using System.Windows.Input;
