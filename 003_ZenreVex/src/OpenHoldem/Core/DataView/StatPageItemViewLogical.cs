@@ -88,7 +88,7 @@ namespace ZenreVex.DataView {
         Thickness margin;
         var tableArea = tableClientArea.Value.GetHudTableArea();
         var v = tableArea.PrescaledClientAreaSize;
-        Point reponse = tableArea.PrescaledClientArea.GetDeltaRelativeSize(e.Delta);
+        Point reponse = HudMovingHelper.GetDeltaRelativeSize(tableArea.PrescaledClientArea, e.Delta);
 
         if ((margin = ((Border)sender).Margin).Left < 0 || (margin = ((Border)sender).Margin).Top < 0 || (margin = ((Border)sender).Margin).Left + frameworkElement.ActualWidth > overlayGrid.ActualWidth - 1 || (margin = ((Border)sender).Margin).Top + frameworkElement.ActualHeight > overlayGrid.ActualHeight - 1) {
           Thickness margin0 = ((Border)sender).Margin;
