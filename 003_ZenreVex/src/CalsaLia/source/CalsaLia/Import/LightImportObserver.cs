@@ -9,7 +9,7 @@ using Gurock.SmartInspect;
 
 namespace ZenreVex.Import
 {
-	public class LightImportObserver : ILightImportObserver
+	public class LightImportObserver : ILightImportObserver, IProgressProvider
 	{
 		private string _curOperationDescription;
 		private bool _performingProgressless;
