@@ -15,7 +15,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 
 namespace ZenreVex.DataView {
-  public class StatPageItemViewLogical : BorderLogical {
+  public partial class StatPageItemViewLogical : BorderLogical {
     private readonly StatisticsViewContext _context;
 
     public StatPageItem StatPageItem { get; set; }
@@ -33,7 +33,7 @@ namespace ZenreVex.DataView {
 
       if (_context.IsHud) {
         if (!_context.IsInnerPopup) {
-          rootView.BindToMovingEvents(OnStatPageItemMoved);
+          HudMovingHelper.BindToMovingEvents(rootView, OnStatPageItemMoved);
         }
 
         rootView.MouseLeftButtonDown += OnMouseClick;
