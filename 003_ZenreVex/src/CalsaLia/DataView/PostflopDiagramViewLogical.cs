@@ -175,7 +175,7 @@ namespace ZenreVex.DataView
 			childPopup.Title = filterGroupId == 0 ? "all hands" : filterGroupId.GetEntity<FilterGroup>()?.Abbreviation;
 
 			PopupTreeHelper.SetGuid(run, childPopup);
-			childPopup.SetParentElement(run);
+			PopupTreeHelper.SetParentElement(childPopup, run);
 			PopupTreeHelper.SetChildPopupWindow(run, childPopup);
 			Window parentWindow = run.FindParentWindow();
 			if (parentWindow != null)
@@ -210,9 +210,9 @@ namespace ZenreVex.DataView
 					viewProps.FilterId)
 			});
 			PopupTreeHelper.SetGuid(thisElement, popup);
-			popup.SetParentElement(thisElement);
+			PopupTreeHelper.SetParentElement(popup, thisElement);
 			PopupTreeHelper.SetChildPopupWindow(thisElement, popup);
-			popup.SetParentDrawnElement(e.DrawnElement);
+			PopupTreeHelper.SetParentDrawnElement(popup, e.DrawnElement);
 			Window parentWindow = thisElement.FindParentWindow();
 			if (parentWindow != null)
 				PopupTreeHelper.SetChildPopupWindow(parentWindow, popup);
