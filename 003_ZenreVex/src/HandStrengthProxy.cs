@@ -5,7 +5,7 @@ using System.Runtime.CompilerServices;
 
 namespace ZenreVex
 {
-    public class HandStrengthProxy
+    public partial class HandStrengthProxy
     {
         public string Exression;
         public bool IsSingleCellExpression;

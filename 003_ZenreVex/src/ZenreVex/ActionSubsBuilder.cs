@@ -26,10 +26,10 @@ namespace ZenreVex
                     var hashTable = new Dictionary<string, List<List<ActionInHand>>>();
                     res.Add(street, hashTable);
 
-                    var allActionsIndexes = listActions.Where(x => x.Type != Action.ActionType.FOLD).Select(x => x.IndexOnStreet).ToList();
+                    var allActionsIndexes = listActions.Where(x => x.Type != ActionTypes.Fold).Select(x => x.IndexOnStreet).ToList();
                     foreach (var la in listActions)
                     {
-                        if (la.Type != Action.ActionType.FOLD)
+                        if (la.Type != ActionTypes.Fold)
                         {
                             continue;
                         }
@@ -42,11 +42,11 @@ namespace ZenreVex
                         var foldIndexs = new List<int>();
                         foreach (var a in listActions)
                         {
-                            if (a.Type == Action.ActionType.FOLD && sub.First() - 1 <= a.IndexOnStreet)
+                            if (a.Type == ActionTypes.Fold && sub.First() - 1 <= a.IndexOnStreet)
                             {
                                 foldIndexs.Add(a.IndexOnStreet);
                             }
-                            else if (a.Type != Action.ActionType.FOLD && a.IndexOnStreet > sub.Last())
+                            else if (a.Type != ActionTypes.Fold && a.IndexOnStreet > sub.Last())
                             {
                                 break;
                             }

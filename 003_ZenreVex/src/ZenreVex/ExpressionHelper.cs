@@ -11,7 +11,7 @@ using NCalc;
 
 namespace ZenreVex
 {
-        public static class ExpressionHelper
+        public static partial class ExpressionHelper
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
 

@@ -6,6 +6,7 @@ using ZenreVex.Model;
 using ZenreVex.Poker;
 using ZenreVex.DataModel;
 using ZenreVex.Config;
+using Common.ObjectCopier;
 
 namespace ZenreVex
 {
@@ -210,40 +211,40 @@ namespace ZenreVex
       {
         if (oppAction.Pars.ContainsKey(ActionParameters.AmountInBBLeft))
           SetParIfNeeded(oppAction.Pars, ActionParameters.AmountInBBLeft,
-            (lastAction.Type == ActionTypes.Call ? ActionParameters.PossibleCallAmountInBBLeft : ActionParameters.PossibleRaiseAmountInBBLeft));
+            (lastAction.Type == ActionTypes.Call ? ActionParameters.PossibleCallRangeInBBLeft : ActionParameters.PossibleRaiseRangeInBBLeft));
         if (oppAction.Pars.ContainsKey(ActionParameters.AmountInBBRight))
           SetParIfNeeded(oppAction.Pars, ActionParameters.AmountInBBRight,
-            (lastAction.Type == ActionTypes.Call ? ActionParameters.PossibleCallAmountInBBRight : ActionParameters.PossibleRaiseAmountInBBRight));
+            (lastAction.Type == ActionTypes.Call ? ActionParameters.PossibleCallRangeInBBRight : ActionParameters.PossibleRaiseRangeInBBRight));
         if (oppAction.Pars.ContainsKey(ActionParameters.AmountInMLeft))
           SetParIfNeeded(oppAction.Pars, ActionParameters.AmountInMLeft,
-            (lastAction.Type == ActionTypes.Call ? ActionParameters.PossibleCallAmountInMLeft : ActionParameters.PossibleRaiseAmountInMLeft));
+            (lastAction.Type == ActionTypes.Call ? ActionParameters.PossibleCallRangeInMLeft : ActionParameters.PossibleRaiseRangeInMLeft));
         if (oppAction.Pars.ContainsKey(ActionParameters.AmountInMRight))
           SetParIfNeeded(oppAction.Pars, ActionParameters.AmountInMRight,
-            (lastAction.Type == ActionTypes.Call ? ActionParameters.PossibleCallAmountInMRight : ActionParameters.PossibleRaiseAmountInMRight));
+            (lastAction.Type == ActionTypes.Call ? ActionParameters.PossibleCallRangeInMRight : ActionParameters.PossibleRaiseRangeInMRight));
         if (oppAction.Pars.ContainsKey(ActionParameters.AmountToPotLeft))
           SetParIfNeeded(oppAction.Pars, ActionParameters.AmountToPotLeft,
-            (lastAction.Type == ActionTypes.Call ? ActionParameters.PossibleCallAmountToPotLeft : ActionParameters.PossibleRaiseAmountToPotLeft));
+            (lastAction.Type == ActionTypes.Call ? ActionParameters.PossibleCallRangeToPotLeft : ActionParameters.PossibleRaiseRangeToPotLeft));
         if (oppAction.Pars.ContainsKey(ActionParameters.AmountToPotRight))
           SetParIfNeeded(oppAction.Pars, ActionParameters.AmountToPotRight,
-            (lastAction.Type == ActionTypes.Call ? ActionParameters.PossibleCallAmountToPotRight : ActionParameters.PossibleRaiseAmountToPotRight));
+            (lastAction.Type == ActionTypes.Call ? ActionParameters.PossibleCallRangeToPotRight : ActionParameters.PossibleRaiseRangeToPotRight));
         if (oppAction.Pars.ContainsKey(ActionParameters.AmountToInitialPotLeft))
           SetParIfNeeded(oppAction.Pars, ActionParameters.AmountToInitialPotLeft,
-            (lastAction.Type == ActionTypes.Call ? ActionParameters.PossibleCallAmountToInitialPotLeft : ActionParameters.PossibleRaiseAmountToInitialPotLeft));
+            (lastAction.Type == ActionTypes.Call ? ActionParameters.PossibleCallRangeToInitialPotLeft : ActionParameters.PossibleRaiseRangeToInitialPotLeft));
         if (oppAction.Pars.ContainsKey(ActionParameters.AmountToInitialPotRight))
           SetParIfNeeded(oppAction.Pars, ActionParameters.AmountToInitialPotRight,
-            (lastAction.Type == ActionTypes.Call ? ActionParameters.PossibleCallAmountToInitialPotRight : ActionParameters.PossibleRaiseAmountToInitialPotRight));
+            (lastAction.Type == ActionTypes.Call ? ActionParameters.PossibleCallRangeToInitialPotRight : ActionParameters.PossibleRaiseRangeToInitialPotRight));
         if (oppAction.Pars.ContainsKey(ActionParameters.AmountToPrevActionLeft))
           SetParIfNeeded(oppAction.Pars, ActionParameters.AmountToPrevActionLeft,
-            (lastAction.Type == ActionTypes.Call ? ActionParameters.PossibleCallAmountToPrevActionLeft : ActionParameters.PossibleRaiseAmountToPrevActionLeft));
+            (lastAction.Type == ActionTypes.Call ? ActionParameters.PossibleCallRangeToPrevActionLeft : ActionParameters.PossibleRaiseRangeToPrevActionLeft));
         if (oppAction.Pars.ContainsKey(ActionParameters.AmountToPrevActionRight))
           SetParIfNeeded(oppAction.Pars, ActionParameters.AmountToPrevActionRight,
-            (lastAction.Type == ActionTypes.Call ? ActionParameters.PossibleCallAmountToPrevActionRight : ActionParameters.PossibleRaiseAmountToPrevActionRight));
+            (lastAction.Type == ActionTypes.Call ? ActionParameters.PossibleCallRangeToPrevActionRight : ActionParameters.PossibleRaiseRangeToPrevActionRight));
         if (oppAction.Pars.ContainsKey(ActionParameters.BetSizeToEffStackLeft))
           SetParIfNeeded(oppAction.Pars, ActionParameters.BetSizeToEffStackLeft,
-            (lastAction.Type == ActionTypes.Call ? ActionParameters.PossibleCallBetSizeToEffStackLeft : ActionParameters.PossibleRaiseBetSizeToEffStackLeft));
+            (lastAction.Type == ActionTypes.Call ? ActionParameters.PossibleCallRangeToEffStacksizeLeft : ActionParameters.PossibleRaiseRangeToEffStacksizeLeft));
         if (oppAction.Pars.ContainsKey(ActionParameters.BetSizeToEffStackRight))
           SetParIfNeeded(oppAction.Pars, ActionParameters.BetSizeToEffStackRight,
-            (lastAction.Type == ActionTypes.Call ? ActionParameters.PossibleCallBetSizeToEffStackRight : ActionParameters.PossibleRaiseBetSizeToEffStackRight));
+            (lastAction.Type == ActionTypes.Call ? ActionParameters.PossibleCallRangeToEffStacksizeRight : ActionParameters.PossibleRaiseRangeToEffStacksizeRight));
       }
 
       if (lastAction.Type == ActionTypes.Bet)

@@ -13,7 +13,7 @@ using ZenreVex.Poker;
 
 namespace ZenreVex
 {
-    public class HandAnalyzer
+    public partial class HandAnalyzer
     {
         private Hand hand;
         private HandStrengthAnalyzer handStrengthAnalyzer;
@@ -709,8 +709,8 @@ namespace ZenreVex
                         if (checkHits && actionInFilter.StatRanges.Count > 0 && actionStatRanges != null &&
                             (!actionInFilter.IsStatRangesAppliedToLeftVillains
                                 ? !actionStatRanges.Hits(actionInHand.Nickname, actionInFilter.StatRanges, hand.Room,
-                                    hand.GameTypeOption)
-                                : !actionInHand.VillainsLeftInHand.Any(x => actionStatRanges.Hits(x, actionInFilter.StatRanges, hand.Room, hand.GameTypeOption)))
+                                    hand.GameTypeOption, null)
+                                : !actionInHand.VillainsLeftInHand.Any(x => actionStatRanges.Hits(x, actionInFilter.StatRanges, hand.Room, hand.GameTypeOption, null)))
                             )
 
                             checkHits = false;

@@ -18,9 +18,9 @@ using ZenreVex.Properties;
 
 namespace ZenreVex.RangeResearch
 {
-	public class RangeReportViewModel : MultiEntityViewModel<RangeReport>, IReportLoadingObserver
+	public partial class RangeReportViewModel : MultiEntityViewModel<RangeReport>, IReportLoadingObserver
 	{
-		private readonly IRangeResearchDbService rangeResearchDbService;
+		private readonly IRangeResearchDbService rangeResearchDbService = Workflow.Get<IRangeResearchDbService>();
 		private List<Rooms> availableRooms;
 		private bool isDisposing;
 		private List<PopupProfile> availableProfiles;

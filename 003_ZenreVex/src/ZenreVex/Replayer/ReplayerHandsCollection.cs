@@ -6,7 +6,7 @@ using ZenreVex.ParseAndProcess;
 
 namespace ZenreVex.Replayer
 {
-	public class ReplayerHandsCollection : ScrollableLazyObservableCollection<HandIdViewProps, ReplayerHandListItemViewModel>
+	public partial class ReplayerHandsCollection : ScrollableLazyObservableCollection<HandIdViewProps, ReplayerHandListItemViewModel>
 	{
 		public ReplayerHandListFilter Filter { get; set; }
 

@@ -10,7 +10,7 @@ using System.Windows;
 
 namespace ZenreVex.Replayer
 {
-    public class ReplayerSeatViewModel : ObservableObject
+    public partial class ReplayerSeatViewModel : ObservableObject
     {
         public delegate void OnExtraChipsAnimated(double deltaChipsAmount, double deltaBetAmount);
         public delegate void OnChipsToWinnerAnimated(double wonChips, double wonAmount);

@@ -8,7 +8,7 @@ using ZenreVex.Config;
 
 namespace ZenreVex.Replayer
 {
-    public class ReplayerNavigationViewModel : ObservableObject
+    public partial class ReplayerNavigationViewModel : ObservableObject
     {
         private IReplayerHandNavigationStateProvider _handNavigationStateProvider = null;
         private IReplayerHandNavigationObserver _handNavigationObserver = null;

@@ -5,7 +5,7 @@ using ZenreVex.Model;
 
 namespace ZenreVex.Replayer
 {
-    public class ReplayerViewPropsBuilder
+    public partial class ReplayerViewPropsBuilder
     {
         private ReplayerViewProps _props;
 
@@ -28,7 +28,7 @@ namespace ZenreVex.Replayer
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public ReplayerViewPropsBuilder EditorsPreview(bool value)
+        public ReplayerViewPropsBuilder EditorsPreview(bool value = true)
         {
             return Change(x => x.Context.IsEditorsPreview = value);
         }

@@ -12,7 +12,7 @@ using ZenreVex.Model;
 
 namespace ZenreVex.RangeResearch
 {
-	public class RangeReportResultViewModel : ObservableObject, ISwitchProfileDialogObserver
+	public partial class RangeReportResultViewModel : ObservableObject, ISwitchProfileDialogObserver
 	{
 		public readonly RangeReportResult Result;
 
@@ -147,10 +147,10 @@ namespace ZenreVex.RangeResearch
 			switchDialogObserver.PopupWindow = popup;
 
 			logicalPopup.RootView = popup;
-			popup.SetLogicalView(logicalPopup);
+			ManualTreeHelper.SetLogicalView(popup, logicalPopup);
 			WindowPositionHelper.SetToOpenNearMouseToFitMonitor(popup, -50, -75);
-			popup.SetIsMainPopup(true);
-			popup.InitializePopup(logicalPopup, logical, 0);
+			PopupHelper.SetIsMainPopup(popup, true);
+			ManualPopupHelper.InitializePopup(popup, logicalPopup, logical, 0);
 			popup.Topmost = true;
 			popup.Show();
 		}

@@ -13,7 +13,7 @@ using ZenreVex.Poker;
 
 namespace ZenreVex.Replayer
 {
-	public class ReplayerHandViewModel: ObservableObject, IReplayerHandNavigationStateProvider, IReplayerHandNavigationObserver
+	public partial class ReplayerHandViewModel: ObservableObject, IReplayerHandNavigationStateProvider, IReplayerHandNavigationObserver
 	{
 		private Size _replayerSize;
 		private Point _playingAreaVerticalOffset;

@@ -18,7 +18,7 @@ namespace ZenreVex.Replayer
     using ParseAndProcess;
     using Poker;
 
-    public class ReplayerViewModel : ObservableObject
+    public partial class ReplayerViewModel : ObservableObject
     {
         public event Action<ReplayerHandViewModel> CurrentHandChanged = delegate { };
         private readonly ReplayerViewProps Props;

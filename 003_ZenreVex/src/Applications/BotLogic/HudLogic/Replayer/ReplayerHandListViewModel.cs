@@ -9,7 +9,7 @@ using ZenreVex.ParseAndProcess;
 
 namespace ZenreVex.Replayer
 {
-	public class ReplayerHandListViewModel
+	public partial class ReplayerHandListViewModel
 		: ObservableObject, IReplayerHandListNavigationStateProvider, IReplayerHandListNavigationObserver
 	{
 		private int selectedIndex;

@@ -1,6 +1,6 @@
 namespace ZenreVex.Replayer
 {
-    public class ReplayerHandStateChangedEventArgs
+    public partial class ReplayerHandStateChangedEventArgs
     {
         public ReplayerHandState NewState;
         public ReplayerHandState OldState;

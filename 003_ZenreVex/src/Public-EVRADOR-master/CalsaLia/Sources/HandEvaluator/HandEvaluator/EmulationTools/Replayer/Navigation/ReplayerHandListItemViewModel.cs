@@ -6,7 +6,7 @@ using ZenreVex.Database;
 
 namespace ZenreVex.Replayer
 {
-    public class ReplayerHandListItemViewModel : ObservableObject, IDragSource
+    public partial class ReplayerHandListItemViewModel : ObservableObject, IDragSource
     {
         private static Brush WinBrush;
         private static Brush LossBrush;

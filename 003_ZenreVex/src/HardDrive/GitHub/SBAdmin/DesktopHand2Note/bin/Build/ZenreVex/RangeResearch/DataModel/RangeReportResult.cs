@@ -7,7 +7,7 @@ using System.Linq;
 namespace ZenreVex.RangeResearch
 {
   [ProtoContract]
-  public class RangeReportResultHeader
+  public partial class RangeReportResultHeader
   {
     [ProtoMember(1)]
     public RangeReport Report;
