@@ -7,7 +7,7 @@ using System.Runtime.CompilerServices;
 
 namespace ZenreVex
 {
-    public class Board
+    public partial class Board
     {
         #region Fields
         public string BoardStr;

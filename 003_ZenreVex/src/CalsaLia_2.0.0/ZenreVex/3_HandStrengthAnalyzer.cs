@@ -6,7 +6,7 @@ using ZenreVex.Model;
 
 namespace ZenreVex
 {
-    public class HandStrengthAnalyzer
+    public partial class HandStrengthAnalyzer
     {
         private readonly Dictionary<string, HandHsMask> handMasks;
 
