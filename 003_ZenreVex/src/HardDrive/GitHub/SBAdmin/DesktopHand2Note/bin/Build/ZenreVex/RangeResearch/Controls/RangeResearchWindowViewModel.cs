@@ -4,7 +4,7 @@ using ZenreVex.Poker;
 
 namespace ZenreVex.RangeResearch
 {
-  public class RangeResearchWindowViewModel : global::Common.ObservableObject
+  public partial class RangeResearchWindowViewModel : global::Common.ObservableObject
   {
     private MultiEntityRootFolder<RangeReport> reportsTree;
     public MultiEntityRootFolder<RangeReport> ReportsTree
