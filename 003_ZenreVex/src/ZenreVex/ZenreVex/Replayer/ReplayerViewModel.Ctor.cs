@@ -39,6 +39,12 @@ namespace ZenreVex.Replayer
                 HandList = new ReplayerHandListViewModel(Hands, loadedHands);
                 HandList.SelectedHandChanged += SwitchHand;
                 Navigation = new ReplayerNavigationViewModel(HandList, HandList);
+
+                ReplayerHandListItemViewModel currentItem = HandList.Hands.FirstOrDefault(x => x.Model.Hand == props.CurrentHand.Hand);
+                if (currentItem != null)
+                {
+                    HandList.OnSelectedHandChanged(currentItem);
+                }
             }
             else
             {
