@@ -12,7 +12,7 @@ namespace ZenreVex.PopupHudEditor{
 	public partial class StatsTableViewModel : ViewModelBase<StatsTable>, IDropReceiver<PostflopDiagramDragInfo>, IActualSizeObserver, IMultipleFiltersContainer, IMassCloneable, IKeyboardScope{
 		
 		public IEnumerable<int> GetSelectedFilterIds(){
-			return SelectedCells.Select(x => x as IFilterContainer).OfType<IFilterContainer>().Select(x => x.FilterId);
+			return SelectedCells.Select(x => x as IFilterContainer).OfType<IFilterContainer>().Select(x => x.GetFilterId());
 		}
 		
 		public ViewModelBase MassClone(MassCloneDialogResult dialogResult, object parent, MassCloneHelper massCloneHelper){

@@ -12,7 +12,6 @@ namespace ZenreVex.Common
     using ZenreVex.Model;
     using ZenreVex.PopupHudEditor;
     using ZenreVex.RangeResearch;
-    using LicenseProvider = ZenreVex.LicenseProvider;
 
     public partial class NavigationMenuViewModel : ObservableObject
     {
