@@ -6,6 +6,7 @@ using ZenreVex.Model;
 using ZenreVex.Poker;
 using ZenreVex.DataModel;
 using ZenreVex.Config;
+using Common.ObjectCopier;
 
 namespace ZenreVex
 {
