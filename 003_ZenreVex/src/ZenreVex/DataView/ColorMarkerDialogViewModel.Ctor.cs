@@ -19,7 +19,7 @@ namespace ZenreVex.DataView
             GameType = gameType;
             AvailableColorMarkers = ConfigColorMarkers.I.ColorMarkers.ToList();
 
-            initialColorMarker = colorMarkersProvider.GetMarkerSetByUser(player);
+            initialColorMarker = colorMarkersProvider?.GetMarkerSetByUser(player);
             colorMarker = initialColorMarker;
 
             PropertyChanged += ColorMarkerDialogViewModel_PropertyChanged;
