@@ -7,7 +7,7 @@ using System.Windows;
 namespace ZenreVex.DataView {
   public partial class StatPageItemViewLogical {
     /// <summary>
-    /// An item of a stat page (a stats table, notes, a preflop diagram or inner tabs) in a border; in a popup it is
+    /// An item of a stat page (a stats table, notes, a preflop diagram, hands or inner tabs) in a border; in a popup it is
     /// placed at its bounds on the page, in a HUD at the seat (the HUD sets its margin) and follows moves of its twins.
     /// </summary>
     public StatPageItemViewLogical(StatPageItem statPageItem, StatisticsViewData data, StatisticsViewContext context, HudDeltaParams hudDeltaParams) {
@@ -44,6 +44,10 @@ namespace ZenreVex.DataView {
           return new PreflopDiagramViewLogical(diagramOptions, data, context, false, 0, null, null);
         case Popup popup:
           return new PopupViewLogical(popup, data, context);
+        case HandsContainer handsContainer:
+          return new HandsContainerViewLogical(handsContainer, data, context, new Size(
+            double.IsNaN(statPageItem.Bounds.Width) || statPageItem.Bounds.IsEmpty ? double.PositiveInfinity : statPageItem.Bounds.Width,
+            double.IsNaN(statPageItem.Bounds.Height) || statPageItem.Bounds.IsEmpty ? double.PositiveInfinity : statPageItem.Bounds.Height));
         default:
           return null;
       }

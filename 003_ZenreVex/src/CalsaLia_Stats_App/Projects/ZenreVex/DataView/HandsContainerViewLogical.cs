@@ -17,7 +17,7 @@ using ZenreVex.ParseAndProcess;
 
 namespace ZenreVex.DataView;
 
-public class HandsContainerViewLogical : FrameworkElementLogical
+public partial class HandsContainerViewLogical : FrameworkElementLogical
 {
     private readonly StatisticsViewData _statData;
     private readonly StatisticsViewContext _ctx;
