@@ -14,7 +14,7 @@ using ZenreVex.Poker;
 using ZenreVex.PopupHudEditor;
 namespace ZenreVex.DataView
 {
-    public class AutoDescriptionView : ContentControl
+    public partial class AutoDescriptionView : ContentControl
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void OnInitialized(EventArgs e)

@@ -12,7 +12,7 @@ using ObteTia;
 
 namespace ZenreVex.DataView
 {
-    public class CashGraphsByPeriods: MaterialTabControl
+    public partial class CashGraphsByPeriods: MaterialTabControl
     {
         readonly Lazy<Style> ManualPopupStyle = new Lazy<Style>(() => (Style)Application.Current.FindResource("ManualPopupStyle"));
     

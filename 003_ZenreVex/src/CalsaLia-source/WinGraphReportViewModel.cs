@@ -13,6 +13,8 @@ using Range = ZenreVex.Common.Range;
 
 namespace ZenreVex.DataView
 {
+    using Poker = ZenreVex.Properties.Poker;
+
     public class WinGraphReportViewModel: ObservableObject, IRequireLoad
     {
         public WinGraphReportViewModel(List<ReportHandData> graphPointDatas, bool isTourneysGraph)

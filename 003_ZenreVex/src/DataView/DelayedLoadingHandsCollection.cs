@@ -92,7 +92,7 @@ namespace ZenreVex.DataView
         }
     }
 
-    public class HandsLazyObservableCollection : LazyObservableCollection<int, Hand>
+    public partial class HandsLazyObservableCollection : LazyObservableCollection<int, Hand>
     {
         public override Hand LoadItem(int handId)
         {

@@ -12,7 +12,9 @@ using Common.CompositeEvents;
 
 namespace ZenreVex.DataView
 {
-    public class HandsTabsViewModel : ObservableObject
+    using Poker = ZenreVex.Properties.Poker;
+
+    public partial class HandsTabsViewModel : ObservableObject
     {
         private readonly IFocusedPlayerProvider focusedPlayerProvider;
         private readonly IBigPotPolicy potPolicy;

@@ -7,7 +7,7 @@ using ZenreVex.Poker;
 
 namespace ZenreVex.DataView
 {
-    public class ReportHandDataActionFilterViewModel : ViewModelBase<ReportHandDataActionFilter>
+    public partial class ReportHandDataActionFilterViewModel : ViewModelBase<ReportHandDataActionFilter>
     {
         #region Filters List
 
@@ -22,7 +22,7 @@ namespace ZenreVex.DataView
             [MethodImpl(MethodImplOptions.NoInlining)]
             get => new List<PlayersCountOnFlop?>
             {
-                PlayersCountOnFlop.Two, PlayersCountOnFlop.Three, PlayersCountOnFlop.FourOrMore
+                Poker.PlayersCountOnFlop.Two, Poker.PlayersCountOnFlop.Three, Poker.PlayersCountOnFlop.FourOrMore
             };
         }
 

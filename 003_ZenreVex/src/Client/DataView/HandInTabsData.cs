@@ -3,7 +3,7 @@ using System.Runtime.CompilerServices;
 
 namespace ZenreVex.DataView
 {
-    public class HandInTabsData
+    public partial class HandInTabsData
     {
         private HandViewProps handViewProps;
         private double netWon;

@@ -15,7 +15,7 @@ using Range = ZenreVex.Common.Range;
 
 namespace ZenreVex.DataView
 {
-    public class ReportHandDataFilterViewModel : ViewModelBase<ReportHandDataFilter>, IRangeChangedObserver
+    public partial class ReportHandDataFilterViewModel : ViewModelBase<ReportHandDataFilter>, IRangeChangedObserver
     {
         private readonly IReportHandDataFilterChangedObserver _observer;
 

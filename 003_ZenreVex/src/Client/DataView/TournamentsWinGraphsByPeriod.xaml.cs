@@ -15,7 +15,7 @@ using ObteTia;
 
 namespace ZenreVex.DataView
 {
-    public class TournamentsWinGraphsByPeriod : MaterialTabControl
+    public partial class TournamentsWinGraphsByPeriod : MaterialTabControl
     {
         private readonly Lazy<Style> ManualPopupStyle = new(() => (Style)Application.Current.FindResource(nameof(ManualPopupStyle)));
 

@@ -3,6 +3,7 @@ namespace ZenreVex.DataView
 	using System.Collections.Generic;
 	using System.Linq;
 	using Common;
+	using global::Common;
 	using static global::Common.Workflow;
 	using Config;
 	using ZenreVex.Import;

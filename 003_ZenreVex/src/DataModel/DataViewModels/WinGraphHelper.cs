@@ -29,7 +29,7 @@ namespace ZenreVex.DataView
 
 				if (nHands == 0) return new WinGraphViewData();
 
-				Dictionary<int, LastData> tnmData = new Dictionary<int, LastData>();
+				Dictionary<string, LastData> tnmData = new Dictionary<string, LastData>();
 
 				for (int n = 0; n < handGraphDatas.Count; n++)
 				{

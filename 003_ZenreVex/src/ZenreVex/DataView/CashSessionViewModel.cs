@@ -7,7 +7,7 @@ using ZenreVex.DataView.HandList;
 
 namespace ZenreVex.DataView
 {
-    public class CashSessionViewModel : ObservableObject
+    public partial class CashSessionViewModel : ObservableObject
     {
         private IPlayersProvider _players;
         public IPlayersProvider Players

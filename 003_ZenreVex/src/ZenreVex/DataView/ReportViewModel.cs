@@ -6,7 +6,7 @@ using ZenreVex.DataView.Reports;
 
 namespace ZenreVex.DataView
 {
-    public abstract class ReportViewModel : global::Common.ObservableObject, IReportFiltersStateChangedObserver
+    public abstract partial class ReportViewModel : global::Common.ObservableObject, IReportFiltersStateChangedObserver
     {
         private ReportTypes _type;
         private ReportDateRangeViewModel _dateRangeDialog;

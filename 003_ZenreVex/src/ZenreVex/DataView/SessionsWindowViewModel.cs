@@ -137,7 +137,7 @@ namespace ZenreVex.DataView
             ConfigSessions.I.LastSelectedPlayer = player;
             ConfigSessions.I.Save();
 
-            LoadPlayersAsync(player);
+            LoadPlayersAsync(new SinglePlayersProvider(player));
         }
 
         //HERE WE LOAD PLAYER DATA TO SESSION CONTROL

@@ -15,7 +15,7 @@ using System.Windows.Input;
 
 namespace ZenreVex.DataView
 {
-	public class WinningsReportViewModel : ReportViewModel
+	public partial class WinningsReportViewModel : ReportViewModel
 	{
 		#region PublicProperties
 		

@@ -6,7 +6,7 @@ using ZenreVex.Poker;
 
 namespace ZenreVex.DataView
 {
-    public class ReportFilterHelper
+    public partial class ReportFilterHelper
     {
         readonly bool _doesUseSessionsInfo;
         readonly PlayersStatisticsData _playersStatisticsData;

@@ -100,7 +100,7 @@ namespace ZenreVex.Common.Infrastructure
         }
     }
 
-    public class SyncObservableCollection<TIn, TOut> : System.Collections.ObjectModel.ObservableCollection<TOut>
+    public partial class SyncObservableCollection<TIn, TOut> : System.Collections.ObjectModel.ObservableCollection<TOut>
     {
         public IConverter<TIn, TOut> Converter;
         

@@ -15,7 +15,7 @@ using Window = System.Windows.Window;
 
 namespace ZenreVex.DataView
 {
-    public class TournamentSessionViewModel : ObservableObject
+    public partial class TournamentSessionViewModel : ObservableObject
     {
         private TournamentSession session;
         public TournamentSession Session
@@ -241,7 +241,7 @@ namespace ZenreVex.DataView
         }
     }
 
-    public class TournamentSession
+    public partial class TournamentSession
     {
         private DateTime dateStarts;
         public DateTime DateStarts
@@ -320,7 +320,7 @@ namespace ZenreVex.DataView
         }
     }
 
-    public class TournamentSessionsSummary
+    public partial class TournamentSessionsSummary
     {
         private TimeSpan duration;
         public TimeSpan Duration

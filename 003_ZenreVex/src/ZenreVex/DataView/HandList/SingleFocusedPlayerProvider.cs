@@ -3,7 +3,7 @@ using ZenreVex.Poker;
 
 namespace ZenreVex.DataView.HandList
 {
-    public class SingleFocusedPlayerProvider : IFocusedPlayerProvider
+    public partial class SingleFocusedPlayerProvider : IFocusedPlayerProvider
     {
         private readonly NicknameRoom _nickname;
         public NicknameRoom GetFocusedPlayer(Hand hand)

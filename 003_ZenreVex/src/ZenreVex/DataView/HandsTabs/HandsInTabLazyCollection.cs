@@ -10,7 +10,7 @@ using ZenreVex.ParseAndProcess;
 
 namespace ZenreVex.DataView.HandsTabs
 {
-    public class HandsInTabLazyCollection : ScrollableLazyObservableCollection<ReportHandData, HandInTabsData>, IReplayerHandListProvider
+    public partial class HandsInTabLazyCollection : ScrollableLazyObservableCollection<ReportHandData, HandInTabsData>, IReplayerHandListProvider
     {
         private readonly List<ReportHandData> _handsIds;
         public IFocusedPlayerProvider _iFocusedPlayerProvider { get; }

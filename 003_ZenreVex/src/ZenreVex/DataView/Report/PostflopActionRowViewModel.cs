@@ -5,7 +5,7 @@ using System.Linq;
 
 namespace ZenreVex.DataView
 {
-	public class PostflopActionRowViewModel : IFilterActionRowViewModel
+	public partial class PostflopActionRowViewModel : IFilterActionRowViewModel
 	{
 		public PostflopActionRows Row { get; set; }
 		public int GridRow { get; set; }
@@ -14,7 +14,7 @@ namespace ZenreVex.DataView
 
 		override public string ToString()
 		{
-			return Row.ToString().ActionStampToFullActionsString();
+			return ActionRowsHelper.ActionStampToFullActionsString(Row.ToString());
 		}
 
 		public List<string> Actions => new List<string>(ToString().Split(' '));
@@ -24,7 +24,7 @@ namespace ZenreVex.DataView
 			get
 			{
 				List<ReportFilterActionViewModel> actionViewModels =
-					Row.ToString().ActionStampToActionTypes().Select(x => new ReportFilterActionViewModel { ActionType = x }).ToList();
+					ActionRowsHelper.ActionStampToActionTypes(Row.ToString()).Select(x => new ReportFilterActionViewModel { ActionType = x }).ToList();
 				actionViewModels[actionViewModels.Count - 1].IsLastAction = true;
 				return actionViewModels;
 			}

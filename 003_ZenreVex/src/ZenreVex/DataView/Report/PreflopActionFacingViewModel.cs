@@ -2,7 +2,7 @@ using ZenreVex.Poker;
 
 namespace ZenreVex.DataView
 {
-	public class PreflopActionFacingViewModel
+	public partial class PreflopActionFacingViewModel
 	{
 		public PreflopActionFacing Action{ get; set; }
 		public bool IsSelected { get; set; }

@@ -4,7 +4,7 @@ using ZenreVex.Poker;
 
 namespace ZenreVex.DataView
 {
-	public class PreflopActionRowViewModel: IFilterActionRowViewModel
+	public partial class PreflopActionRowViewModel: IFilterActionRowViewModel
 	{
 		public PreflopActionRows Row { get; set; }
 		public int GridRow { get; set; }
@@ -15,7 +15,7 @@ namespace ZenreVex.DataView
 
 		override public string ToString()
 		{
-			return Row.ToString().ActionStampToFullActionsString();
+			return ActionRowsHelper.ActionStampToFullActionsString(Row.ToString());
 		}
 
 		public List<ReportFilterActionViewModel> ActionViewModels
@@ -23,7 +23,7 @@ namespace ZenreVex.DataView
 			get
 			{
 				List<ReportFilterActionViewModel> actionViewModels =
-					Row.ToString().ActionStampToActionTypes().Select(x => new ReportFilterActionViewModel { ActionType = x }).ToList();
+					ActionRowsHelper.ActionStampToActionTypes(Row.ToString()).Select(x => new ReportFilterActionViewModel { ActionType = x }).ToList();
 				actionViewModels[actionViewModels.Count - 1].IsLastAction = true;
 				return actionViewModels;
 			}

@@ -5,7 +5,7 @@ using ZenreVex.Poker;
 
 namespace ZenreVex.DataView
 {
-    public class LastTournamentsReportRow
+    public partial class LastTournamentsReportRow
     {
         public TournamentInfo TournamentInfo { get; set; }
 

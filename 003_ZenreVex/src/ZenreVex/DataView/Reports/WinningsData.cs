@@ -7,7 +7,7 @@ using ZenreVex.Poker;
 
 namespace ZenreVex.DataView
 {
-    public class WinningsData
+    public partial class WinningsData
     {
         private double _amountWon;
         private double _allinEv;

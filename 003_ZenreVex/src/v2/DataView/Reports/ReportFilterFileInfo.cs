@@ -10,7 +10,7 @@ namespace ZenreVex.DataView.Reports
 		public string NewPath;
 	}
 	
-	public class ReportFilterFileInfo : IEquatable<ReportFilterFileInfo>
+	public partial class ReportFilterFileInfo : IEquatable<ReportFilterFileInfo>
 	{
 		private ReportFilter _filter;
 		private string _fileName;

@@ -4,7 +4,7 @@ using Common;
 
 namespace ZenreVex.DataView.Reports
 {
-	public class ReportFilterFileInfoRepository
+	public partial class ReportFilterFileInfoRepository
 	{
 		private readonly IReportFilterSaveLoad _saveLoad;
 

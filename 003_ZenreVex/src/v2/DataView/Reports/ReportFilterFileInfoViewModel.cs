@@ -2,7 +2,7 @@ using Common;
 
 namespace ZenreVex.DataView.Reports
 {
-	public class ReportFilterFileInfoViewModel : ObservableObject
+	public partial class ReportFilterFileInfoViewModel : ObservableObject
 	{
 		private ReportFilterFileInfo _model;
 

@@ -49,7 +49,7 @@ namespace ZenreVex.DataView
         }
     }
 
-    public class HandIdViewPropsBuilder
+    public partial class HandIdViewPropsBuilder
     {
         private HandIdViewProps _props;
 

@@ -6,7 +6,9 @@ using ZenreVex.Properties;
 
 namespace ZenreVex.DataView
 {
-    public class WinGraphViewModel : ObservableObject
+    using Poker = ZenreVex.Properties.Poker;
+
+    public partial class WinGraphViewModel : ObservableObject
     {
         private readonly Range _xRange;
         private readonly Range _yRange;

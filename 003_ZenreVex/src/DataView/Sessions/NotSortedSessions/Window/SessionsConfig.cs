@@ -22,7 +22,7 @@ namespace ZenreVex.DataView
         public int LastSelectedAliasId = 0;
 
         [ProtoMember(4)]
-        public ReportDateRange DateRange = new ReportDateRange(new DateTime(2011, 01, 01), DateTime.Now.Date.Add(TimeSpan.FromDays(1)), EnumReportDateRange.Day, EnumReportDateRange.Month);
+        public ReportDateRange DateRange = new ReportDateRange { IsSpecificDatesSelected = true, DateStarts = new DateTime(2011, 01, 01), DateEnds = DateTime.Now.Date.Add(TimeSpan.FromDays(1)) };
 
         [ProtoMember(5)]
         public bool IsTourniesSessionsSelected = false;

@@ -12,7 +12,7 @@ using ZenreVex.Poker;
 
 namespace ZenreVex.DataView
 {
-    public class CashSession
+    public partial class CashSession
     {
         private static PlayersBaseStatsRepository _repository = Workflow.Get<PlayersBaseStatsRepository>();
 
@@ -143,8 +143,9 @@ namespace ZenreVex.DataView
 
             TournamentSession session = new TournamentSession(datas.First().Item1, datas.First().Item2, Currencies.Dollar);
             tournamentSessions.Add(session);
+            totalSummary.Add(datas.First().Item1, datas.First().Item2, Currencies.Dollar);
 
-            foreach(var data in datas)
+            foreach(var data in datas.Skip(1))
             {
                 PlayerTournamentSummary summary = data.Item1;
                 TournamentInfo tournament = data.Item2;
@@ -169,7 +170,7 @@ namespace ZenreVex.DataView
         }
     }
 
-    public class SessionsSummary
+    public partial class SessionsSummary
     {
         DateTime _dateStarts;
         WinningsData _winningsData;

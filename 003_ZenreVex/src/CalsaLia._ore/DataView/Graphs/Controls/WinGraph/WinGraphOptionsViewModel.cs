@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace ZenreVex.DataView
 {
-    public class WinGraphOptionsViewModel : ViewModelBase<WinGraphOptions>
+    public partial class WinGraphOptionsViewModel : ViewModelBase<WinGraphOptions>
     {
         private List<AmountUnits> possibleAmountUnits;
         private bool isNetWonShown;

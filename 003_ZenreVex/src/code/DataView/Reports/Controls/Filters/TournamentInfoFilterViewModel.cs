@@ -5,7 +5,7 @@ namespace ZenreVex.DataView {
 	using Poker;
 	using Range = ZenreVex.Common.Range;
 
-	public class TournamentInfoFilterViewModel : global::Common.ViewModelBase<TournamentInfoFilter>, IRangeChangedObserver {
+	public partial class TournamentInfoFilterViewModel : global::Common.ViewModelBase<TournamentInfoFilter>, IRangeChangedObserver {
 		private readonly ITournamentFilterChangedObserver observer;
 		private bool isSettingModel;
 		private bool isTournamentInfoTableSizeFitlerVisibile;

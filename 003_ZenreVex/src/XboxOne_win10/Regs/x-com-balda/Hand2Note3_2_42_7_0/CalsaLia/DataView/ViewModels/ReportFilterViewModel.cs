@@ -6,7 +6,7 @@ using Range = ZenreVex.Common.Range;
 
 namespace ZenreVex.DataView
 {
-    public class ReportFilterViewModel : global::Common.ViewModelBase<ReportFilter>, IReportHandDataFilterChangedObserver, ITournamentFilterChangedObserver, IRangeChangedObserver
+    public partial class ReportFilterViewModel : global::Common.ViewModelBase<ReportFilter>, IReportHandDataFilterChangedObserver, ITournamentFilterChangedObserver, IRangeChangedObserver
     {
         private bool _isUpdatingModel;
 

@@ -1,0 +1,12 @@
+using ZenreVex.Poker;
+
+namespace ZenreVex.DataView.HandList
+{
+    public partial class SingleFocusedPlayerProvider
+    {
+        public SingleFocusedPlayerProvider(NicknameRoom nickname)
+        {
+            _nickname = nickname;
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace ZenreVex.DataView.Reports
+{
+	public partial class ReportFilterFileInfoViewModel
+	{
+		public ReportFilterFileInfoViewModel(ReportFilterFileInfo model)
+		{
+			OnModelChanged(model);
+		}
+	}
+}
