@@ -29,7 +29,7 @@ namespace ZenreVex.DataView
             {
                 Background = this.Popup.Background.ToBrush(),
 
-                TabStripPlacement = Popup.TabsPlacement == ZenreVex.Model.PopupTabsPlacement.Top ? Dock.Top : (Popup.TabsPlacement == ZenreVex.Model.PopupTabsPlacement.LeftTop ? Dock.Left : Dock.Bottom),
+                TabStripPlacement = Popup.TabsPlacement == ZenreVex.Model.PopupTabsPlacement.Top ? System.Windows.Controls.Dock.Top : (Popup.TabsPlacement == ZenreVex.Model.PopupTabsPlacement.LeftTop ? System.Windows.Controls.Dock.Left : System.Windows.Controls.Dock.Bottom),
                 Style = this.ManualPopupStyle.Value,
                 HeaderBackgroundBrush = this.Popup.Background.ToBrush()
             };

@@ -35,7 +35,7 @@ namespace ZenreVex.DataView
 	        context.IsHerosStatisticsMode = isHerosStatisticsMode;
 
 	        // Remove old main popup
-	        var existedPopup = global::Common.AppWindowsHelper.FindWindow(x => x.GetIsMainPopup() && x.GetPlayer().Equals(mainPopupViewModel.Data.Player));
+	        var existedPopup = global::Common.AppWindowsHelper.FindWindow(x => PopupHelper.GetIsMainPopup(x) && PopupHelper.GetPlayer(x).Equals(mainPopupViewModel.Data.Player));
             var location = new Point(existedPopup.Left, existedPopup.Top);
 	        existedPopup.Close();
 
@@ -95,9 +95,9 @@ namespace ZenreVex.DataView
 
             foreach (Window window in Application.Current.Windows)
             {
-                if (window.GetIsMainPopup())
+                if (PopupHelper.GetIsMainPopup(window))
                 {
-                    var player = window.GetPlayer();
+                    var player = PopupHelper.GetPlayer(window);
 
                     if (!player.Equals(player1) || closeOtherPopupOnPlayer)
                     {

@@ -8,12 +8,12 @@ namespace ZenreVex.DataView
     {
         public void Subscribe(NicknameRoom player, Action<PlayerDynamicDisplayData> action)
         {
-            Subscribe(DataViewTypeEnum.CurrentDisplayStats, player, null, action);
+            Subscribe((int)DataViewTypeEnum.CurrentDisplayStats, player, null, action);
         }
 
         public void Publish(PlayerDynamicDisplayData playerDynamicDisplayData)
         {
-            OnDataChanged(playerDynamicDisplayData.Player, DataViewTypeEnum.CurrentDisplayStats, null, playerDynamicDisplayData);
+            OnDataChanged(playerDynamicDisplayData.Player, (int)DataViewTypeEnum.CurrentDisplayStats, null, playerDynamicDisplayData);
         }
     }
 }

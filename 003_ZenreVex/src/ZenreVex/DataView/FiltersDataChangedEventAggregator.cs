@@ -4,7 +4,7 @@ namespace ZenreVex.DataView
     {
         private void OnPlayerStatisticDataChanged(PsdChangedEventArgs e)
         {
-            e.ChangedFiltersIds.ForEach(x => OnDataChanged(e.Player, (DataViewTypeEnum)x, e.GameType));
+            e.ChangedFiltersIds.ForEach(x => OnDataChanged(e.Player, (int)(DataViewTypeEnum)x, e.GameType));
         }
     }
 }

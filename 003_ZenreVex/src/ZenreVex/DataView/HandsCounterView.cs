@@ -9,7 +9,7 @@ using Newtonsoft.Json;
 
 namespace ZenreVex.DataView
 {
-	public class HandsCounterManualView : Border
+	public partial class HandsCounterManualView : Border
 	{
 		private readonly HandsCounterCellContent _handsCounter;
 		private readonly NicknameRoom _player;

@@ -27,7 +27,7 @@ namespace ZenreVex.DataView
 			bool reportFilterIsAllHands = filter == null || (IsTourney ? filter.HitsAllHands() : filter.ReportHandDataFilter.HitsAllHands());
 			ReportFilterHelper reportFilterHelper = reportFilterIsAllHands ? null : new ReportFilterHelper(filter, IsTourney, Psd);
 
-			var activeTables = new Dictionary<int, DateTime>();
+			var activeTables = new Dictionary<string, DateTime>();
 
 			foreach (ReportHandData data in (IsTourney ? playerReportData.TourneysDatas : playerReportData.CashDatas).Where(x => dateRange.Hits(x.Date)))
 			{
@@ -40,7 +40,7 @@ namespace ZenreVex.DataView
 				uniqueHands.Add(data.HandId);
 				activeTables.AddOrSet(data.TableNameMask, data.Date);
 
-				List<int> toRemove = new List<int>(); 
+				List<string> toRemove = new List<string>(); 
 				foreach (var kvp in activeTables)
 				{
 					if (data.Date - kvp.Value > HandsFlowHelper.MaxHandInterval)

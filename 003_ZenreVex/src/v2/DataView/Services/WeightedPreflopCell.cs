@@ -2,7 +2,7 @@ using ZenreVex.Poker.Entities;
 
 namespace ZenreVex.DataView.Services
 {
-	public class WeightedPreflopCell
+	public partial class WeightedPreflopCell
 	{
 		public double Weight;
 		public PreflopRangeCellHoldem Cell;

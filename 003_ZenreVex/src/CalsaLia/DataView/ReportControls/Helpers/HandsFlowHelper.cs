@@ -14,7 +14,7 @@ namespace ZenreVex.DataView
 
 		public static double GetAveragePlayedTables(IEnumerable<ReportHandData> handGraphDatas, out TimeSpan timePlayed)
 		{
-			var tablesDates = new Dictionary<int, DateTime>();
+			var tablesDates = new Dictionary<string, DateTime>();
 
 			timePlayed = TimeSpan.Zero;
 			var timeSum = TimeSpan.Zero;
