@@ -18,6 +18,10 @@ using Range = ZenreVex.Common.Range;
 
 namespace ZenreVex.DataView
 {
+    using FilterEditor = ZenreVex.Properties.FilterEditor;
+    using PopupHudEditor = ZenreVex.Properties.PopupHudEditor;
+    using QuickNotesSettingsResources = ZenreVex.Properties.FilterEditor;
+
     public static class AutoDescriptionHelper
     {
         #region Public methods
