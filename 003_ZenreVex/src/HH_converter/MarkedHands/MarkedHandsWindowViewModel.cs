@@ -10,7 +10,7 @@ using ZenreVex.ParseAndProcess;
 
 namespace ZenreVex.MarkedHands
 {
-	public class MarkedHandsWindowViewModel : ObservableObject
+	public partial class MarkedHandsWindowViewModel : ObservableObject
 	{
 		private IMarkedHandsProvider _markedHandsProvider;
 		private List<Hand> _undoStack;
