@@ -34,14 +34,6 @@ namespace Common
         }
 
         /// <summary>
-        /// The point with X multiplied by scaleX and Y by scaleY (relative coordinates to pixels).
-        /// </summary>
-        public static Point Scale(this Point point, double scaleX, double scaleY)
-        {
-            return new Point(point.X * scaleX, point.Y * scaleY);
-        }
-
-        /// <summary>
         /// The point of the rectangle nearest to the given point.
         /// </summary>
         public static Point GetNearestPointTo(this Rect rect, Point point)
