@@ -6,7 +6,7 @@ namespace ZenreVex.DataView
 {
 	[Serializable]
 	[ProtoContract]
-	public class ConfigWinGraphOptions : SingleFileObject<ConfigWinGraphOptions>
+	public partial class ConfigWinGraphOptions : SingleFileObject<ConfigWinGraphOptions>
 	{
 		private static ConfigWinGraphOptions instance;
 
