@@ -15,7 +15,7 @@ namespace ZenreVex.DataView
 {
     using Poker = ZenreVex.Properties.Poker;
 
-    public class ReportFilterStateViewModel : ObservableObject, IActiveReportFilterProvider
+    public partial class ReportFilterStateViewModel : ObservableObject, IActiveReportFilterProvider
     {
         private readonly IReportFiltersStateChangedObserver reportFiltersStateChangedObserver;
         private ReportFiltersStateInfo reportFiltersStateInfo;

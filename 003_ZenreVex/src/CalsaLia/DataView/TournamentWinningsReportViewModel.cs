@@ -16,7 +16,7 @@ using System.Windows.Data;
 using System.Windows.Input;
 
 namespace ZenreVex.DataView {
-    public class TournamentWinningsReportViewModel : ReportViewModel {
+    public partial class TournamentWinningsReportViewModel : ReportViewModel {
         private readonly ITournamentSummaryGroupPolicy groupPolicy;
         private IPlayersProvider playersProvider;
         private IReportRowTitleConverter converter;

@@ -19,7 +19,7 @@ using Common;
 
 namespace ZenreVex.DataView
 {
-    public class ReportsWindowViewModel : ObservableObject, IPlayerDialogObserver
+    public partial class ReportsWindowViewModel : ObservableObject, IPlayerDialogObserver
 	{
 		#region Fields
 

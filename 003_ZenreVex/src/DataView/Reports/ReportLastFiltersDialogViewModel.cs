@@ -7,7 +7,7 @@ using ZenreVex.Config;
 
 namespace ZenreVex.DataView.Reports
 {
-    public class ReportLastFiltersDialogViewModel : ObservableObject
+    public partial class ReportLastFiltersDialogViewModel : ObservableObject
     {
         public int MaxLastFiltersCount
         {

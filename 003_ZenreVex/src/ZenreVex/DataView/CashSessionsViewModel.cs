@@ -12,7 +12,7 @@ using ZenreVex.Poker;
 
 namespace ZenreVex.DataView
 {
-	public class CashSessionsViewModel : SessionsViewModel<CashSessionViewModel, SessionsSummary>
+	public partial class CashSessionsViewModel : SessionsViewModel<CashSessionViewModel, SessionsSummary>
 	{
 		public IPlayersProvider Players;
 		private PlayersBaseStatsRepository baseStatsRepository;

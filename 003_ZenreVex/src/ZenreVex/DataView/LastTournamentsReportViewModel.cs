@@ -17,7 +17,7 @@ using System.Windows.Input;
 
 namespace ZenreVex.DataView
 {
-	public class LastTournamentsReportViewModel : ReportViewModel
+	public partial class LastTournamentsReportViewModel : ReportViewModel
 	{
 		private TournamentInfoRepository tournamentInfoRepository;
 		private ObservableCollection<LastTournamentsReportRow> rows;

@@ -1,6 +1,7 @@
 using System.Runtime.CompilerServices;
 using ZenreVex.Config;
 using ZenreVex.DataModel;
+using ZenreVex.DataView.Reports;
 
 namespace ZenreVex.DataView
 {
@@ -24,6 +25,7 @@ namespace ZenreVex.DataView
             DateRangeDialog.SetModel(dateRange);
             DateRangeDialog.LastAppliedDateRange = dateRange;
             DateRangeDialog.DateRangeChanged += OnDateRangeChanged;
+            FilterState = new ReportFilterStateViewModel(this, ReportFiltersState.Load(ConfigReports.I.GetLastFiltersInfo(type, isTourney)));
         }
     }
 }

@@ -12,7 +12,7 @@ using System.Windows.Data;
 
 namespace ZenreVex.DataView
 {
-    public abstract class SessionsViewModel<TViewModel, TSummary> : ObservableObject, ISessionsViewModel
+    public abstract partial class SessionsViewModel<TViewModel, TSummary> : ObservableObject, ISessionsViewModel
     {
         protected object LockObject;
         private ObservableCollection<TViewModel> sessions;

@@ -8,7 +8,7 @@ using System.Linq;
 
 namespace ZenreVex.DataView
 {
-   public class SessionsWindowViewModel : ObservableObject, IPlayerDialogObserver
+   public partial class SessionsWindowViewModel : ObservableObject, IPlayerDialogObserver
     {
         private PlayersRepository _playersRepo = default;
         private ReportDateRangeViewModel _dateRange = default;

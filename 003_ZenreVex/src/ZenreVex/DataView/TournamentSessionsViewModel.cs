@@ -11,7 +11,7 @@ using System.Windows.Input;
 
 namespace ZenreVex.DataView
 {
-    public class TournamentSessionsViewModel : SessionsViewModel<TournamentSessionViewModel, TournamentSessionsSummary>
+    public partial class TournamentSessionsViewModel : SessionsViewModel<TournamentSessionViewModel, TournamentSessionsSummary>
     {
         public IPlayersProvider Players;
 

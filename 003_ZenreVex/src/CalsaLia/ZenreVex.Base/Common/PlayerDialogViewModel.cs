@@ -13,7 +13,7 @@ using Common;
 
 namespace ZenreVex.Common
 {
-	public class PlayerDialogViewModel : ObservableObject, IPlayersProvider
+	public partial class PlayerDialogViewModel : ObservableObject, IPlayersProvider
 	{
 		private readonly IPlayerDialogObserver observer;
 		private PlayersRepository repo;

@@ -8,7 +8,7 @@ using ZenreVex.Poker;
 
 namespace ZenreVex.DataView
 {
-    public class TournamentsGraphReportViewModel : ReportViewModel
+    public partial class TournamentsGraphReportViewModel : ReportViewModel
     {
         public TournamentsWinGraphReportViewModel Graph
         {

@@ -6,7 +6,7 @@ namespace ZenreVex.DataView.Reports
     /// <summary>
     /// View model for report filter save and load dialog
     /// </summary>
-    public class ReportFilterFileDialogViewModel : ObservableObject
+    public partial class ReportFilterFileDialogViewModel : ObservableObject
     {
         private readonly IActiveReportFilterProvider _activeReportFilterProvider;
 
