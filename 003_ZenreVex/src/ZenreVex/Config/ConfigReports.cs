@@ -9,7 +9,7 @@ using System.Collections.Generic;
 namespace ZenreVex.Config {
   [Serializable]
   [ProtoContract]
-  public class ConfigReports : global::Common.SingleFileObject<ConfigReports> {
+  public partial class ConfigReports : global::Common.SingleFileObject<ConfigReports> {
 
     private static ConfigReports config;
 

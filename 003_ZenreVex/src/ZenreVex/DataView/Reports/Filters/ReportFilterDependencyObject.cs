@@ -6,7 +6,7 @@ namespace ZenreVex.DataView.Reports
     /// Info related to current filters state
     /// </summary>
     [ProtoBuf.ProtoContract]
-    public class ReportFiltersStateInfo
+    public partial class ReportFiltersStateInfo
     {
         [ProtoBuf.ProtoMember(1)]
         public ReportFilter CustomFilter;
