@@ -9,7 +9,7 @@ namespace ZenreVex.DataView
 	using ZenreVex.Import;
 	using ZenreVex.Poker;
 
-	public class UncheckedHandsService : IUncheckedHandsService
+	public partial class UncheckedHandsService : IUncheckedHandsService
 	{
 		private readonly Dictionary<NicknameRoom, List<ParseAndProcess.Hand>> dictionary;
 
