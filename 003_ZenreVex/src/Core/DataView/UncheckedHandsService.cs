@@ -3,12 +3,13 @@ namespace ZenreVex.DataView
 	using System.Collections.Generic;
 	using System.Linq;
 	using Common;
+	using global::Common;
 	using static global::Common.Workflow;
 	using Config;
 	using ZenreVex.Import;
 	using ZenreVex.Poker;
 
-	public class UncheckedHandsService : IUncheckedHandsService
+	public partial class UncheckedHandsService : IUncheckedHandsService
 	{
 		private readonly Dictionary<NicknameRoom, List<ParseAndProcess.Hand>> dictionary;
 
