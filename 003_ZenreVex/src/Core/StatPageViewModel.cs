@@ -192,9 +192,9 @@ namespace ZenreVex.PopupHudEditor
 				{
 					isSelected = value;
 					if(value)
-						Selected(this);
+						Selected?.Invoke(this);
 					else
-						Unselected(this);
+						Unselected?.Invoke(this);
 				}
 
 				RaisePropertyChanged(nameof(IsSelected));
@@ -329,7 +329,7 @@ namespace ZenreVex.PopupHudEditor
 						new PreflopDiagramViewModel(new PreflopDiagramOptions
 						{
 							SizeId = ConfigPreflopDiagram.I.LastCreatedDiagramSizeId
-						}, UndoRedoManager), UndoRedoManager, this))
+						}, null, UndoRedoManager), UndoRedoManager, this))
 					.IsSelected = true);
 
 			AddPreflopDiagramInCenterCommand = new RelayCommand(() => AddPreflopDiagramCommand.Execute(
@@ -339,7 +339,7 @@ namespace ZenreVex.PopupHudEditor
 			
 			AddHandsContainerCommand = new RelayCommand<Point>(p =>
 				UnselectAllAndAddItem(new StatPageItemViewModel(new StatPageItem {Bounds = new Rect(p.X, p.Y, 600, 600)},
-						new HandsContainerViewModel(new HandsContainer(), UndoRedoManager), UndoRedoManager, this))
+						new HandsContainerViewModel(new HandsContainer(), UndoRedoManager, null), UndoRedoManager, this))
 					.IsSelected = true);
 
 			AddHandsContainerInCenterCommand = new RelayCommand(() => AddHandsContainerCommand.Execute(

@@ -63,10 +63,7 @@ namespace ZenreVex.PopupHudEditor
 
         public override void SetModel(StatsTable model)
         {
-            model.Cells.ForEach(x => Cells.Add(new StatsTableCellViewModel(this, x, EditMode.Table)
-            {
-                EnableUndoRedo = false
-            }));
+            model.Cells.ForEach(x => AddCell(new StatsTableCellViewModel(this, x, UndoRedoManager, false), false));
 
             RowsCount = model.RowCount;
             ColumnsCount = model.ColumnCount;

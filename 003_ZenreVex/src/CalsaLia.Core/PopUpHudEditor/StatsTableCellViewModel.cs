@@ -14,7 +14,7 @@ namespace ZenreVex.PopupHudEditor
     using HorizontalAlignment = System.Windows.HorizontalAlignment;
     using VerticalAlignment = System.Windows.VerticalAlignment;
 
-    public class StatsTableCellViewModel : ViewModelBase<StatsTableCell>
+    public partial class StatsTableCellViewModel : ViewModelBase<StatsTableCell>
         , IFocusable<StatsTableCellViewModel>
         , IDropReceiver<Filter>
         , IDropReceiver<Badge>

@@ -9,7 +9,7 @@ using ZenreVex.Model;
 
 namespace ZenreVex.PopupHudEditor
 {
-    public class PostflopDiagramCellContentViewModel : ViewModelBase<PostflopDiagramCellContent>, IDragObserverViewModel,
+    public partial class PostflopDiagramCellContentViewModel : ViewModelBase<PostflopDiagramCellContent>, IDragObserverViewModel,
         IResizableCellContent, IFilterContainer, IDropReceiver<Filter>, IDropReceiver<StatsTableCellViewModel>
     {
         private readonly UndoRedoManager m_undoRedoManager;

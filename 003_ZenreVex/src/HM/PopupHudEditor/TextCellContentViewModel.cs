@@ -8,7 +8,7 @@ using ZenreVex.Model;
 
 namespace ZenreVex.PopupHudEditor
 {
-    public class TextCellContentViewModel : ViewModelBase<TextCellContent>, IHasTemplatableFontOptionsViewModel, IHasAlignment
+    public partial class TextCellContentViewModel : ViewModelBase<TextCellContent>, IHasTemplatableFontOptionsViewModel, IHasAlignment
     {
         private readonly UndoRedoManager undoRedoManager;
 

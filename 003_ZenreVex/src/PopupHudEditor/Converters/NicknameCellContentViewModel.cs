@@ -5,7 +5,7 @@ using Common;
 
 namespace ZenreVex.PopupHudEditor 
 {
-    public class NicknameCellContentViewModel : TextCellContentViewModel
+    public partial class NicknameCellContentViewModel : TextCellContentViewModel
     {
         private List<int> availableLengths;
         private int maxLength;

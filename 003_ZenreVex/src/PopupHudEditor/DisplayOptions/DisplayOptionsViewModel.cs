@@ -12,7 +12,7 @@ using Range = ZenreVex.Common.Range;
 
 namespace ZenreVex.PopupHudEditor
 {
-    public class DisplayOptionsViewModel : global::Common.ViewModelBase<DisplayOptions>
+    public partial class DisplayOptionsViewModel : global::Common.ViewModelBase<DisplayOptions>
     {
         public event Action ModelUpdated;
         public bool IsSettingModel = false;

@@ -4,7 +4,7 @@ using ZenreVex.Model;
 
 namespace ZenreVex.PopupHudEditor 
 {
-    public class FiltersListViewModel : ListViewModel<Filter, MultiEntityViewModel<Filter>> 
+    public partial class FiltersListViewModel : ListViewModel<Filter, MultiEntityViewModel<Filter>> 
     {
         public override void OnAddNewItemExecute() 
         {

@@ -11,7 +11,7 @@ using Common;
 
 namespace ZenreVex.PopupHudEditor 
 {
-    public class AssignedPopupDialogViewModel : ObservableObject 
+    public partial class AssignedPopupDialogViewModel : ObservableObject 
     {
         private Repository<PopupProfile> popupsRepository;
         private ObservableCollection<AssignablePopupViewModel> popups;
@@ -67,7 +67,7 @@ namespace ZenreVex.PopupHudEditor
         }
     }
 
-    public class AssignablePopupViewModel : ObservableObject, IHasId
+    public partial class AssignablePopupViewModel : ObservableObject, IHasId
     {
         private PopupProfile popupProfile;
         private string name;

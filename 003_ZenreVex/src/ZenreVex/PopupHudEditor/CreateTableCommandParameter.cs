@@ -4,7 +4,7 @@ using ZenreVex.Common;
 
 namespace ZenreVex.PopupHudEditor
 {
-    public class CreateTableCommandParameter
+    public partial class CreateTableCommandParameter
     {
         public Point Point;
         public TableSize TableSize;

@@ -9,7 +9,7 @@ using LogLevel = Gurock.SmartInspect.Level;
 
 namespace ZenreVex.PopupHudEditor
 {
-    public class HandsCounterCellContentViewModel : ViewModelBase<HandsCounterCellContent>,
+    public partial class HandsCounterCellContentViewModel : ViewModelBase<HandsCounterCellContent>,
         IFilterContainer, IMultiEntityCellContent, IHasCloneExecute, IHasCloneAndReplaceExecute, IHasEditExecute,
         IMultiEntityContainer<Filter>, IMultiEntityContainer, IHasTemplatableFontOptionsViewModel, IHasAlignment
     {

@@ -7,7 +7,7 @@ using ZenreVex.Poker;
 
 namespace ZenreVex.Packages
 {
-	public class StatChangesBuilder
+	public partial class StatChangesBuilder
 	{
 		public StatChanges Changes;
 		public StatsTableCursor Cursor;

@@ -44,7 +44,7 @@ namespace ZenreVex.PopupHudEditor
     {
         private IResizableCellContent _cellContent;
         private Rect _cellSize;
-        private List< StatsTableCellViewModel > _cellsToHighlight;
+        private List< StatsTableCellViewModel > _cellsToHighlight = new List<StatsTableCellViewModel>();
         public IResizableCellContent CellContent
         {
             get { return _cellContent; }

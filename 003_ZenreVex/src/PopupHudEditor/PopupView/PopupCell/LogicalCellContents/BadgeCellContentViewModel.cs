@@ -5,7 +5,7 @@ using ZenreVex.Model;
 
 namespace ZenreVex.PopupHudEditor
 {
-    public class BadgeCellContentViewModel : ViewModelBase<BadgeCellContent>, IMultiEntityContainer<Badge>, IMultiEntityCellContent, IHasCloneExecute, IHasCloneAndReplaceExecute, IHasEditExecute
+    public partial class BadgeCellContentViewModel : ViewModelBase<BadgeCellContent>, IMultiEntityContainer<Badge>, IMultiEntityCellContent, IHasCloneExecute, IHasCloneAndReplaceExecute, IHasEditExecute
     {
         public override void SetModel(BadgeCellContent model)
         {

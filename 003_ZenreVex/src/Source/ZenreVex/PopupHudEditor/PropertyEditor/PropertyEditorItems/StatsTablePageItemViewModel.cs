@@ -6,7 +6,7 @@ using System.Windows;
 
 namespace ZenreVex.PopupHudEditor
 {
-	public class StatsTablePageItemViewModel : StatPageItemViewModel
+	public partial class StatsTablePageItemViewModel : StatPageItemViewModel
 	{
 		private readonly StatsTableViewModel table;
 

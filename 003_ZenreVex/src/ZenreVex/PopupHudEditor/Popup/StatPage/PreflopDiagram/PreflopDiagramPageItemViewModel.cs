@@ -4,7 +4,7 @@ using ZenreVex.DataView;
 
 namespace ZenreVex.PopupHudEditor
 {
-    public class PreflopDiagramPageItemViewModel : StatPageItemViewModel
+    public partial class PreflopDiagramPageItemViewModel : StatPageItemViewModel
     {
         private readonly PreflopDiagramViewModel _viewModel;
         private readonly UndoRedoManager _undoRedoManager;

@@ -8,7 +8,7 @@ using ZenreVex.Model;
 
 namespace ZenreVex.PopupHudEditor
 {
-    public class PreflopDiagramViewModel : FilterContainerViewModel<PreflopDiagramOptions>
+    public partial class PreflopDiagramViewModel : FilterContainerViewModel<PreflopDiagramOptions>
     {
         private readonly UndoRedoManager _undoRedoManager;
         private int _sizeId;

@@ -1,0 +1,10 @@
+namespace ZenreVex.PopupHudEditor
+{
+    public partial class StatPageItemDragObserver
+    {
+        public StatPageItemDragObserver(StatPageItemViewModel draggedItem)
+        {
+            _draggedItem = draggedItem;
+        }
+    }
+}
