@@ -57,12 +57,12 @@ namespace ZenreVex.PopupHudEditor
             {
                 UndoRedoManager.Push(new UndoRedoOperation<StatsTableViewModel>(viewModel => viewModel.RemoveCell(cell)), this, "");
             }
-            cell.GotFocus += (c) => KeyboardScope = c;
-            cell.LostFocus += (c) => { KeyboardScope = null; };
-            cell.Selected += CellSelectionChanged;
-            cell.Unselected += CellSelectionChanged;
-            cell.DisplayOptionsChanged += (c) => UpdateDisplayOptionsMarkerOnSelection();
-            cell.IsHighLightedChanged += (c) => { if (c.IsHighLighted) new MessageEventArgs(MessageType.TableStyleApplied).BubbleUp(c); };
+            cell.GotFocus += CellGotFocusHandler;
+            cell.LostFocus += CellLostFocusHandler;
+            cell.Selected += UpdateControlPanelHandler;
+            cell.Unselected += UpdateControlPanelHandler;
+            cell.DisplayOptionsChanged += CellDisplayOptionsChangedHandler;
+            cell.IsHighLightedChanged += HighlightChangedHandler;
             Cells.Insert(index, cell);
             cell.Parent = this;
             gel(cell);
@@ -301,8 +301,8 @@ namespace ZenreVex.PopupHudEditor
             }
 
             SelectedCells.ForEach(cell => cell.IsDisplayOptionsMarkerShown = false);
-            StatsTableCellOptions firstOptions = SelectedCells[0].DisplayOptions.GetModel();
-            if (firstOptions.IsDefault() || SelectedCells.Any(cell => !firstOptions.EquivalentTo(cell.DisplayOptions.GetModel())))
+            DisplayOptions firstOptions = SelectedCells[0].DisplayOptions.GetModel();
+            if (firstOptions.IsDefault() || SelectedCells.Any(cell => !firstOptions.EqualsByReflection(cell.DisplayOptions.GetModel())))
             {
                 return;
             }
@@ -548,7 +548,7 @@ namespace ZenreVex.PopupHudEditor
         private void    CreateAlignmentDialog()
         {
             AlignmentDialog = new AlignmentDialogViewModel();
-            AlignmentDialog.AlignmentChanged += OnAlignmentChanged;
+            AlignmentDialog.AlignmentChanged += AlignmentDialogViewModelValueChangedHandler;
         }
 
         private void    OnCellAdded(StatsTableCellViewModel cell)
@@ -560,8 +560,8 @@ namespace ZenreVex.PopupHudEditor
             var rect = GetCellsToInsertPostlopDiagram(dragInfo);
 
             var cellsToHighlight = GetCells(rect).ToList();
-            cellsToHighlight.ForEach(a => a.IsHighlighted = true);
-            gem.Where(a => cellsToHighlight.Contains(a) == false).ForEach(a => a.IsHighlighted = false);
+            cellsToHighlight.ForEach(a => a.IsHighLighted = true);
+            gem.Where(a => cellsToHighlight.Contains(a) == false).ForEach(a => a.IsHighLighted = false);
             gem = cellsToHighlight;
 
             return true;
@@ -580,7 +580,7 @@ namespace ZenreVex.PopupHudEditor
 
                 newCell.SetContent(new PostflopDiagramCellContentViewModel(dragInfo.Diagram, newCell, UndoRedoManager, true));
 
-                gem.ForEach(a => a.IsHighlighted = false);
+                gem.ForEach(a => a.IsHighLighted = false);
                 newCell.SetAlignment(HorizontalAlignment.Stretch, VerticalAlignment.Stretch);
                 newCell.SetPadding(default(Thickness));
             }

@@ -110,7 +110,7 @@ namespace ZenreVex.PopupHudEditor
 
                 this.ShiftCells(index, 0, 1, 0);
 
-                List<StatsTableCellViewModel> oldCells = Cells.Where(c => c.IsWide).ToList();
+                List<StatsTableCellViewModel> oldCells = Cells.Where(c => c.IsWide()).ToList();
                 List<StatsTableCellViewModel> newCells = new List<StatsTableCellViewModel>();
 
                 for (int row = 0; row < RowsCount; row++)
@@ -191,7 +191,7 @@ namespace ZenreVex.PopupHudEditor
 
                 ShiftCells(0, index, 0, 1);
 
-                List<StatsTableCellViewModel> oldCells = Cells.Where(c => c.IsWide).ToList();
+                List<StatsTableCellViewModel> oldCells = Cells.Where(c => c.IsWide()).ToList();
                 List<StatsTableCellViewModel> newCells = new List<StatsTableCellViewModel>();
 
                 for (int col = 0; col < ColumnsCount; col++)

@@ -87,14 +87,14 @@ namespace ZenreVex.PopupHudEditor
 			AddCashWinRateCommand = new RelayCommand<StatsTableCellViewModel>(cell => cell.SetContent(new CashWinTotalsContentViewModel(new CashWinTotalsContentMemento(), cell)));
 			AddHandsCounterCommand = new RelayCommand<StatsTableCellViewModel>(AddHandsCounterExecute, cell => !string.IsNullOrWhiteSpace(cell.Text));
 
-			UnmergeCellsCommand = new RelayCommand(UnmergeCellsExecute, CanUnmergeCellsExecute);
-			CopyCommand = new RelayCommand(CopyExecute, CanCopyExecute);
-			CutCommand = new RelayCommand(CutExecute, CanCutExecute);
-			PasteCommand = new RelayCommand(PasteExecute, CanPasteExecute);
-			CopyStyleCommand = new RelayCommand(CopyStyleExecute, CanCopyStyleExecute);
-			PasteStyleCommand = new RelayCommand(PasteStyleExecute, CanPasteStyleExecute);
-			ClearCommand = new RelayCommand(ClearExecute, CanClearExecute);
-			AddPostflopDiagramCommand = new RelayCommand(AddPostflopDiagramExecute, CanAddPostflopDiagramExecute);
+			UnmergeCellsCommand = new RelayCommand(UnmergeCellsCanExecuted, ResetSpanCanExecute);
+			CopyCommand = new RelayCommand(CopyCellsExecuted, CopyCellExecuteCanCecute);
+			CutCommand = new RelayCommand(CopyFormattingExecuted, CopyFormattingCellCanExecute);
+			PasteCommand = new RelayCommand(PasteExecute, PasteCellsCanExecute);
+			CopyStyleCommand = new RelayCommand(CopyStyleExecute, PasteFormattingCellCanExecute);
+			PasteStyleCommand = new RelayCommand(PasteStyleExecute, ApplyStyleToCellCanExecute);
+			ClearCommand = new RelayCommand(ClearCellsExecuted, ClearCellsCanExecute);
+			AddPostflopDiagramCommand = new RelayCommand(AddPostflopDiagramExecute, InsertPostflopDiagramToCellCanExecute);
 			CreateFilterCommand = new RelayCommand<StatsTableCellViewModel>(CreateFilterExecute, cell => string.IsNullOrWhiteSpace(cell.Text));
 			CreateBadgeCommand = new RelayCommand<StatsTableCellViewModel>(CreateBadgeExecute, cell => string.IsNullOrWhiteSpace(cell.Text));
 			CreateExpressionStatCommand = new RelayCommand<StatsTableCellViewModel>(CreateExpressionStatExecute, cell => string.IsNullOrWhiteSpace(cell.Text));
@@ -104,15 +104,15 @@ namespace ZenreVex.PopupHudEditor
 			EditCommand = new RelayCommand<StatsTableCellViewModel>(cell => cell.GetEditorFocusHandler()(), cell => cell.GetEditorFocusHandler() != null);
 			CloneCommand = new RelayCommand<StatsTableCellViewModel>(cell => cell.GetCloneFocusHandler()(), cell => cell.GetCloneFocusHandler() != null);
 
-			AddColumnLeftCommand = new RelayCommand(AddColumnLeftExecute, CanAddColumnLeftExecute);
-			AddColumnRightCommand = new RelayCommand(AddColumnRightExecute, CanAddColumnRightExecute);
-			DeleteColumnCommand = new RelayCommand(DeleteColumnExecute, CanDeleteColumnExecute);
-			DeleteColumnsCommand = new RelayCommand(DeleteColumnsExecute, CanDeleteColumnsExecute);
-			AddRowAboveCommand = new RelayCommand(AddRowAboveExecute, CanAddRowAboveExecute);
-			AddRowBelowCommand = new RelayCommand(AddRowBelowExecute, CanAddRowBelowExecute);
-			DeleteRowCommand = new RelayCommand(DeleteRowExecute, CanDeleteRowExecute);
-			DeleteRowsCommand = new RelayCommand(DeleteRowsExecute, CanDeleteRowsExecute);
-			MergeCellsCommand = new RelayCommand(MergeCellsExecute, CanMergeCellsExecute);
+			AddColumnLeftCommand = new RelayCommand(AddColumnAfterExecuted, AddColumnLeftCanExecute);
+			AddColumnRightCommand = new RelayCommand(AddColumnLeftExecuted, AddColumnRightCanExecute);
+			DeleteColumnCommand = new RelayCommand(DeleteColumnExecute, DeleteColumnCanExecute);
+			DeleteColumnsCommand = new RelayCommand(DeleteColumnExecuted, DeleteColumnsCanExecute);
+			AddRowAboveCommand = new RelayCommand(AddRowAfterExecuted, AddRowTopCanExecute);
+			AddRowBelowCommand = new RelayCommand(AddRowTopExecuted, AddRowBottomCanExecute);
+			DeleteRowCommand = new RelayCommand(DeleteRowExecute, DeleteRowCanExecute);
+			DeleteRowsCommand = new RelayCommand(DeleteRowsExecuted, DeleteRowsCanExecute);
+			MergeCellsCommand = new RelayCommand(MergeCellsExecuted, MergeCellsCanExecute);
 		}
 
 		public void PasteExecute()

@@ -12,7 +12,7 @@ namespace ZenreVex.PopupHudEditor{
 	public partial class StatsTableViewModel : ViewModelBase<StatsTable>, IDropReceiver<PostflopDiagramDragInfo>, IActualSizeObserver, IMultipleFiltersContainer, IMassCloneable, IKeyboardScope{
 		
 		public IEnumerable<int> GetSelectedFilterIds(){
-			return SelectedCells.Select(x => x as IFilterContainer).OfType<IFilterContainer>().Select(x => x.GetFilterId());
+			return SelectedCells.Select(x => x.Content as IFilterContainer).OfType<IFilterContainer>().Select(x => x.FilterId);
 		}
 		
 		public ViewModelBase MassClone(MassCloneDialogResult dialogResult, object parent, MassCloneHelper massCloneHelper){
@@ -109,19 +109,19 @@ namespace ZenreVex.PopupHudEditor{
 		}
 		
 		public StatsTableCellViewModel GetLeftNeightbour(StatsTableCellViewModel cell) {
-			return Cells.FirstOrDefault(x => x.ValueRow == cell.ValueRow && x.CaptionColumn + x.CaptionColumnSpan == cell.CaptionColumn);
+			return Cells.FirstOrDefault(x => x.Row == cell.Row && x.Column + x.ColumnSpan == cell.Column);
 		}
 		
 		public StatsTableCellViewModel GetUpperNeightbour(StatsTableCellViewModel cell) {
-			return Cells.FirstOrDefault(x => x.ValueColumn == cell.ValueColumn && x.CaptionRow + x.CaptionRowSpan == cell.CaptionRow);
+			return Cells.FirstOrDefault(x => x.Column == cell.Column && x.Row + x.RowSpan == cell.Row);
 		}
 		
 		public StatsTableCellViewModel GetRightNeightbour(StatsTableCellViewModel cell) {
-			return Cells.FirstOrDefault(x => x.CaptionRow == cell.CaptionRow && x.ValueColumn + x.ValueColumnSpan == cell.ValueColumn);
+			return Cells.FirstOrDefault(x => x.Row == cell.Row && cell.Column + cell.ColumnSpan == x.Column);
 		}
 		
 		public StatsTableCellViewModel GetBottomNeightbour(StatsTableCellViewModel cell) {
-			return Cells.FirstOrDefault(x => x.CaptionColumn == cell.CaptionColumn && x.ValueRow + x.ValueRowSpan == cell.ValueRow);
+			return Cells.FirstOrDefault(x => x.Column == cell.Column && cell.Row + cell.RowSpan == x.Row);
 		}
 		
 		bool AddColumnAfterCanExecute() {
@@ -196,7 +196,7 @@ namespace ZenreVex.PopupHudEditor{
 			if(IsSelectionEmpty){
 				return false;
 			}
-			return SelectedCells.Any(x => x.ValueColumnSpan > 1 || x.CaptionRowSpan > 1);
+			return SelectedCells.Any(x => x.ColumnSpan > 1 || x.RowSpan > 1);
 		}
 		
 		void UnmergeCellsCanExecuted(){

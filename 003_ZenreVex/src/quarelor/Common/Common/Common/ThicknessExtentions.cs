@@ -2,7 +2,7 @@ using System.Windows;
 
 namespace ZenreVex.Common
 {
-  public static class ThicknessExtentions
+  public static partial class ThicknessExtentions
   {
     public static SerializableThickness ToSerializableThickness(this Thickness thick)
     {
