@@ -43,13 +43,13 @@ namespace ZenreVex.PopupHudEditor
                 FontOptions = new TemplatableViewModel<FontOptions, FontOptionsViewModel>(
                     model?.TemplatableFontOptions?.IsValid() ?? false
                         ? model.TemplatableFontOptions
-                        : new Templatable<FontOptions>(FontOptions.Default),
+                        : new Templatable<FontOptions>(ZenreVex.Common.FontOptions.Default),
                     x => new FontOptionsViewModel(x), undoRedoManager);
             }
             catch (InvalidOperationException e)
             {
                 FontOptions = new TemplatableViewModel<FontOptions, FontOptionsViewModel>(
-                    new Templatable<FontOptions>(FontOptions.Default),
+                    new Templatable<FontOptions>(ZenreVex.Common.FontOptions.Default),
                     x => new FontOptionsViewModel(x), undoRedoManager);
             }
 

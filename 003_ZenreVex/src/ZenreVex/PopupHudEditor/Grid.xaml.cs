@@ -227,7 +227,7 @@ namespace ZenreVex.PopupHudEditor
 
             if (global::Common.KeyExtensions.IsArrow(e.Key) && tb.CaretIndex == tb.Text.Length)
             {
-                UIElement scope = global::Common.UIElementExtensions.FindParentsWithDataContext<IKeyboardScope>(tb).FirstOrDefault(x => x.Focusable);
+                UIElement scope = ZenreVex.Common.UIElementExtensions.FindParentsWithDataContext<IKeyboardScope>(tb).FirstOrDefault(x => x.Focusable);
                 if (scope != null)
                 {
                     Keyboard.Focus(scope);
@@ -252,7 +252,7 @@ namespace ZenreVex.PopupHudEditor
                 return;
             }
 
-            UIElement scope = global::Common.UIElementExtensions.FindParentsWithDataContext<IKeyboardScope>(tb).FirstOrDefault(x => x.Focusable);
+            UIElement scope = ZenreVex.Common.UIElementExtensions.FindParentsWithDataContext<IKeyboardScope>(tb).FirstOrDefault(x => x.Focusable);
             if (scope != null)
             {
                 Keyboard.Focus(scope);

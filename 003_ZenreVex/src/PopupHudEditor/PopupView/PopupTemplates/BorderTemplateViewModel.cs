@@ -2,7 +2,7 @@ using ZenreVex.Common;
 
 namespace ZenreVex.PopupHudEditor
 {
-    public class BorderTemplateViewModel : TemplateViewModel<BorderOptions, BorderOptionsViewModel>
+    public partial class BorderTemplateViewModel : TemplateViewModel<BorderOptions, BorderOptionsViewModel>
     {
     }
 }

@@ -3,7 +3,7 @@ using ZenreVex.Model;
 
 namespace ZenreVex.PopupHudEditor
 {
-    public class CellBackgroundTemplateViewModel : TemplateViewModel<CellBackground, CellBackgroundViewModel>
+    public partial class CellBackgroundTemplateViewModel : TemplateViewModel<CellBackground, CellBackgroundViewModel>
     {
     }
 }

@@ -152,7 +152,7 @@ namespace ZenreVex.PopupHudEditor
 			var filter = SearchMultiEntityDialogService.ShowFilterSearchDialog();
 			if (filter == null) return;
 
-			cell.SetContent(new FilterCellContentViewModel(new StatCellContent<Filter>(filter), UndoRedoManager, cell));
+			cell.SetContent(new FilterCellContentViewModel(new StatCellContent<Filter>(filter.Id), UndoRedoManager, cell));
 		}
 
 		public void InsertBadgeExecute(StatsTableCellViewModel cell)
@@ -168,7 +168,7 @@ namespace ZenreVex.PopupHudEditor
 			var expression = SearchMultiEntityDialogService.ShowSearchDialog<ExpressionStat>();
 			if (expression == null) return;
 
-			cell.SetContent(new ExpressionStatCellContentViewModel(new StatCellContent<ExpressionStat>(expression), UndoRedoManager, cell));
+			cell.SetContent(new ExpressionStatCellContentViewModel(new StatCellContent<ExpressionStat>(expression.Id), UndoRedoManager, cell));
 		}
 
 		public void AddHandsCounterExecute(StatsTableCellViewModel cell)
@@ -196,7 +196,7 @@ namespace ZenreVex.PopupHudEditor
 		public void CreateExpressionStatExecute(StatsTableCellViewModel cell)
 		{
 			var standardExpressionStat = Workflow.Get<Factory<ExpressionStat>>().CreateObject();
-			cell.SetContent(EditorFactory.GetViewModel(new StatCellContent<ExpressionStat>(standardExpressionStat), UndoRedoManager, cell));
+			cell.SetContent(EditorFactory.GetViewModel(new StatCellContent<ExpressionStat>(standardExpressionStat.Id), UndoRedoManager, cell));
 			Workflow.Get<IMultiEntityEditorService<ExpressionStat>>().ShowEditor(standardExpressionStat);
 		}
 

@@ -10,7 +10,7 @@ using Common;
 
 namespace ZenreVex.Common
 {
-	public static class UIElementExtensions
+	public static partial class UIElementExtensions
 	{
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static ScrollViewer PackedIntoDarkScrollViewer(this UIElement el, bool focusable = false)

@@ -1,5 +1,6 @@
 namespace ZenreVex.Common
 {
+    using global::Common;
     using ZenreVex.PopupHudEditor;
 
     public partial class NavigationMenuViewModel

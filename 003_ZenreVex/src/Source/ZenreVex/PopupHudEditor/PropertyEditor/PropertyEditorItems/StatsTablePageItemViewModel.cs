@@ -1,4 +1,5 @@
 using Common;
+using ZenreVex.Common;
 using ZenreVex.Common.UndoRedo.Zenmenia;
 using System;
 using System.Linq;

@@ -2,7 +2,7 @@ using ZenreVex.Common;
 
 namespace ZenreVex.PopupHudEditor
 {
-    public class FontTemplateViewModel : TemplateViewModel<FontOptions, FontOptionsViewModel>
+    public partial class FontTemplateViewModel : TemplateViewModel<FontOptions, FontOptionsViewModel>
     {
     }
 }
