@@ -7,6 +7,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 using Common;
+using Common.ObjectCopier;
 using ZenreVex.Common;
 using ZenreVex.Common.UndoRedo.Zenmenia;
 using ZenreVex.Config;

@@ -1,3 +1,5 @@
+using Common.ObjectCopier;
+using ZenreVex.Common.UndoRedo.Zenmenia;
 using ZenreVex.Model;
 
 namespace ZenreVex.PopupHudEditor
@@ -13,6 +15,15 @@ namespace ZenreVex.PopupHudEditor
         {
             ModelUpdated += () => { };
             Changed += () => { };
+            SetModel(model);
+        }
+
+        /// <summary>Takes other display conditions; the undo step puts a copy of the current ones back.</summary>
+        public void SetModel(DisplayOptions model, UndoRedoManager undoRedoManager, IObjectCopier copier)
+        {
+            var modelBuf = copier.Clone(GetModel());
+            undoRedoManager.Push(x => x.SetModel(modelBuf, undoRedoManager, copier), this, "DisplayOptions.SetModel");
+            Model = model;
             SetModel(model);
         }
     }

@@ -1,4 +1,5 @@
 using Common;
+using Common.ObjectCopier;
 using Gurock.SmartInspect;
 using ZenreVex.Common;
 using ZenreVex.Model;

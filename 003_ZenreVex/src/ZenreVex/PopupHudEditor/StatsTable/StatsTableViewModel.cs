@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Input;
 using Common;
+using Common.ObjectCopier;
 using ZenreVex.Model;
 using ZenreVex.Common.UndoRedo.Zenmenia;
 using ZenreVex.Common;
@@ -82,9 +83,9 @@ namespace ZenreVex.PopupHudEditor
 		private void InitCommands()
 		{
 			CloneAndReplaceCommand = new RelayCommand<StatsTableCellViewModel>(observation => { }, observation => false);
-			AddNotesIconCommand = new RelayCommand<StatsTableCellViewModel>(cell => cell.SetContent(new NotesContentViewModel(new NotesContentMemento(), UndoRedoManager, cell)));
-			AddNicknameCommand = new RelayCommand<StatsTableCellViewModel>(cell => cell.SetContent(new NicknameContentViewModel(new NicknameContentMemento(), cell)));
-			AddCashWinRateCommand = new RelayCommand<StatsTableCellViewModel>(cell => cell.SetContent(new CashWinTotalsContentViewModel(new CashWinTotalsContentMemento(), cell)));
+			AddNotesIconCommand = new RelayCommand<StatsTableCellViewModel>(cell => cell.SetContent(new NotesIconCellContentViewModel(new NotesIconCellContent(), true, cell)));
+			AddNicknameCommand = new RelayCommand<StatsTableCellViewModel>(cell => cell.SetContent(new NicknameCellContentViewModel(new NicknameCellContent(), UndoRedoManager, cell)));
+			AddCashWinRateCommand = new RelayCommand<StatsTableCellViewModel>(cell => cell.SetContent(new CashWinRateContentViewModel(new CashWinRateCellContent(), UndoRedoManager, cell)));
 			AddHandsCounterCommand = new RelayCommand<StatsTableCellViewModel>(AddHandsCounterExecute, cell => !string.IsNullOrWhiteSpace(cell.Text));
 
 			UnmergeCellsCommand = new RelayCommand(UnmergeCellsCanExecuted, ResetSpanCanExecute);

@@ -14,5 +14,12 @@ namespace ZenreVex.Packages
 			Cursor = new StatsTableCursor { Table = context.Table };
 			_statChanges = new StatChangesBuilder(context.Table);
 		}
+
+		/// <summary>Sets the display conditions of the whole table: those of the stat page item that holds it.</summary>
+		public PopupStatBuilder TableDisplayOptions(DisplayOptions options)
+		{
+			_context.StatPageItem.DisplayOptions = options;
+			return this;
+		}
 	}
 }
