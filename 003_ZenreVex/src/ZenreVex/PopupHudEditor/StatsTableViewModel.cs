@@ -270,7 +270,7 @@ namespace ZenreVex.PopupHudEditor
             return 
                 Cells.Where(cell => cell.Column >= startColumn && cell.Column <= endColumn &&
                                     cell.Row >= startRow && cell.Row <= endRow)
-                    .All((cell) => cell.DisplayOptions == null || cell.DisplayOptions.Background == null || cell.DisplayOptions.Background.IsTransparent);
+                    .All((cell) => cell.Background == null || cell.Background.Value == null || cell.Background.Value.GetModel().IsDefault());
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
