@@ -15,12 +15,6 @@ namespace Common
             return element;
         }
 
-        public static T WithMaxHeight<T>(this T element, double maxHeight) where T : FrameworkElement
-        {
-            element.MaxHeight = maxHeight;
-            return element;
-        }
-
         public static void ShiftMargin(this FrameworkElement element, double dx, double dy)
         {
             Thickness margin = element.Margin;
