@@ -101,7 +101,7 @@ public class AddPreflopDiagramButtonViewModel : AddItemButtonViewModel
 		{
 			Bounds = new Rect(0.0, 0.0, double.NaN, double.NaN)
 		};
-		return new PreflopDiagramPageItemViewModel(statPageItem, new PreflopDiagramViewModel(diagramOptions, base.UndoRedoManager.HasRedoOperations, null), base.UndoRedoManager, null);
+		return new PreflopDiagramPageItemViewModel(statPageItem, new PreflopDiagramViewModel(diagramOptions, null, base.UndoRedoManager), base.UndoRedoManager, null);
 	}
 }
 public class AddHandsContainerButtonViewModel : AddItemButtonViewModel
