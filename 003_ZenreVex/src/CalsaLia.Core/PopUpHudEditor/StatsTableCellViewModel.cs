@@ -14,7 +14,7 @@ namespace ZenreVex.PopupHudEditor
     using HorizontalAlignment = System.Windows.HorizontalAlignment;
     using VerticalAlignment = System.Windows.VerticalAlignment;
 
-    public class StatsTableCellViewModel : ViewModelBase<StatsTableCell>
+    public partial class StatsTableCellViewModel : ViewModelBase<StatsTableCell>
         , IFocusable<StatsTableCellViewModel>
         , IDropReceiver<Filter>
         , IDropReceiver<Badge>
@@ -885,13 +885,13 @@ namespace ZenreVex.PopupHudEditor
         public void Receive(ExpressionStat expressionStat)
         {
             IsHighLighted = false;
-            SetContent(new ExpressionStatCellContentViewModel(new StatCellContent<ExpressionStat>(expressionStat), UndoRedoManager, this));
+            SetContent(new ExpressionStatCellContentViewModel(new StatCellContent<ExpressionStat>(expressionStat.Id), UndoRedoManager, this));
         }
 
         public void Receive(Filter filter)
         {
             IsHighLighted = false;
-            SetContent(new FilterCellContentViewModel(new StatCellContent<Filter>(filter), UndoRedoManager, this));
+            SetContent(new FilterCellContentViewModel(new StatCellContent<Filter>(filter.Id), UndoRedoManager, this));
         }
 
         public void Receive(StatsTableCellViewModel cell)
