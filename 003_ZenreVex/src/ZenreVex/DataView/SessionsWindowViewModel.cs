@@ -8,7 +8,7 @@ using System.Linq;
 
 namespace ZenreVex.DataView
 {
-   public class SessionsWindowViewModel : ObservableObject, IPlayerDialogObserver
+   public partial class SessionsWindowViewModel : ObservableObject, IPlayerDialogObserver
     {
         private PlayersRepository _playersRepo = default;
         private ReportDateRangeViewModel _dateRange = default;
@@ -137,7 +137,7 @@ namespace ZenreVex.DataView
             ConfigSessions.I.LastSelectedPlayer = player;
             ConfigSessions.I.Save();
 
-            LoadPlayersAsync(player);
+            LoadPlayersAsync(new SinglePlayersProvider(player));
         }
 
         //HERE WE LOAD PLAYER DATA TO SESSION CONTROL
