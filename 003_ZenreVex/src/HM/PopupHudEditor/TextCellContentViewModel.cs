@@ -8,7 +8,7 @@ using ZenreVex.Model;
 
 namespace ZenreVex.PopupHudEditor
 {
-    public class TextCellContentViewModel : ViewModelBase<TextCellContent>, IHasTemplatableFontOptionsViewModel, IHasAlignment
+    public partial class TextCellContentViewModel : ViewModelBase<TextCellContent>, IHasTemplatableFontOptionsViewModel, IHasAlignment
     {
         private readonly UndoRedoManager undoRedoManager;
 
@@ -43,13 +43,13 @@ namespace ZenreVex.PopupHudEditor
                 FontOptions = new TemplatableViewModel<FontOptions, FontOptionsViewModel>(
                     model?.TemplatableFontOptions?.IsValid() ?? false
                         ? model.TemplatableFontOptions
-                        : new Templatable<FontOptions>(FontOptions.Default),
+                        : new Templatable<FontOptions>(ZenreVex.Common.FontOptions.Default),
                     x => new FontOptionsViewModel(x), undoRedoManager);
             }
             catch (InvalidOperationException e)
             {
                 FontOptions = new TemplatableViewModel<FontOptions, FontOptionsViewModel>(
-                    new Templatable<FontOptions>(FontOptions.Default),
+                    new Templatable<FontOptions>(ZenreVex.Common.FontOptions.Default),
                     x => new FontOptionsViewModel(x), undoRedoManager);
             }
 

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Input;
 using Common;
+using Common.ObjectCopier;
 using ZenreVex.Model;
 using ZenreVex.Common.UndoRedo.Zenmenia;
 using ZenreVex.Common;
@@ -82,19 +83,19 @@ namespace ZenreVex.PopupHudEditor
 		private void InitCommands()
 		{
 			CloneAndReplaceCommand = new RelayCommand<StatsTableCellViewModel>(observation => { }, observation => false);
-			AddNotesIconCommand = new RelayCommand<StatsTableCellViewModel>(cell => cell.SetContent(new NotesContentViewModel(new NotesContentMemento(), UndoRedoManager, cell)));
-			AddNicknameCommand = new RelayCommand<StatsTableCellViewModel>(cell => cell.SetContent(new NicknameContentViewModel(new NicknameContentMemento(), cell)));
-			AddCashWinRateCommand = new RelayCommand<StatsTableCellViewModel>(cell => cell.SetContent(new CashWinTotalsContentViewModel(new CashWinTotalsContentMemento(), cell)));
+			AddNotesIconCommand = new RelayCommand<StatsTableCellViewModel>(cell => cell.SetContent(new NotesIconCellContentViewModel(new NotesIconCellContent(), true, cell)));
+			AddNicknameCommand = new RelayCommand<StatsTableCellViewModel>(cell => cell.SetContent(new NicknameCellContentViewModel(new NicknameCellContent(), UndoRedoManager, cell)));
+			AddCashWinRateCommand = new RelayCommand<StatsTableCellViewModel>(cell => cell.SetContent(new CashWinRateContentViewModel(new CashWinRateCellContent(), UndoRedoManager, cell)));
 			AddHandsCounterCommand = new RelayCommand<StatsTableCellViewModel>(AddHandsCounterExecute, cell => !string.IsNullOrWhiteSpace(cell.Text));
 
-			UnmergeCellsCommand = new RelayCommand(UnmergeCellsExecute, CanUnmergeCellsExecute);
-			CopyCommand = new RelayCommand(CopyExecute, CanCopyExecute);
-			CutCommand = new RelayCommand(CutExecute, CanCutExecute);
-			PasteCommand = new RelayCommand(PasteExecute, CanPasteExecute);
-			CopyStyleCommand = new RelayCommand(CopyStyleExecute, CanCopyStyleExecute);
-			PasteStyleCommand = new RelayCommand(PasteStyleExecute, CanPasteStyleExecute);
-			ClearCommand = new RelayCommand(ClearExecute, CanClearExecute);
-			AddPostflopDiagramCommand = new RelayCommand(AddPostflopDiagramExecute, CanAddPostflopDiagramExecute);
+			UnmergeCellsCommand = new RelayCommand(UnmergeCellsCanExecuted, ResetSpanCanExecute);
+			CopyCommand = new RelayCommand(CopyCellsExecuted, CopyCellExecuteCanCecute);
+			CutCommand = new RelayCommand(CopyFormattingExecuted, CopyFormattingCellCanExecute);
+			PasteCommand = new RelayCommand(PasteExecute, PasteCellsCanExecute);
+			CopyStyleCommand = new RelayCommand(CopyStyleExecute, PasteFormattingCellCanExecute);
+			PasteStyleCommand = new RelayCommand(PasteStyleExecute, ApplyStyleToCellCanExecute);
+			ClearCommand = new RelayCommand(ClearCellsExecuted, ClearCellsCanExecute);
+			AddPostflopDiagramCommand = new RelayCommand(AddPostflopDiagramExecute, InsertPostflopDiagramToCellCanExecute);
 			CreateFilterCommand = new RelayCommand<StatsTableCellViewModel>(CreateFilterExecute, cell => string.IsNullOrWhiteSpace(cell.Text));
 			CreateBadgeCommand = new RelayCommand<StatsTableCellViewModel>(CreateBadgeExecute, cell => string.IsNullOrWhiteSpace(cell.Text));
 			CreateExpressionStatCommand = new RelayCommand<StatsTableCellViewModel>(CreateExpressionStatExecute, cell => string.IsNullOrWhiteSpace(cell.Text));
@@ -104,15 +105,15 @@ namespace ZenreVex.PopupHudEditor
 			EditCommand = new RelayCommand<StatsTableCellViewModel>(cell => cell.GetEditorFocusHandler()(), cell => cell.GetEditorFocusHandler() != null);
 			CloneCommand = new RelayCommand<StatsTableCellViewModel>(cell => cell.GetCloneFocusHandler()(), cell => cell.GetCloneFocusHandler() != null);
 
-			AddColumnLeftCommand = new RelayCommand(AddColumnLeftExecute, CanAddColumnLeftExecute);
-			AddColumnRightCommand = new RelayCommand(AddColumnRightExecute, CanAddColumnRightExecute);
-			DeleteColumnCommand = new RelayCommand(DeleteColumnExecute, CanDeleteColumnExecute);
-			DeleteColumnsCommand = new RelayCommand(DeleteColumnsExecute, CanDeleteColumnsExecute);
-			AddRowAboveCommand = new RelayCommand(AddRowAboveExecute, CanAddRowAboveExecute);
-			AddRowBelowCommand = new RelayCommand(AddRowBelowExecute, CanAddRowBelowExecute);
-			DeleteRowCommand = new RelayCommand(DeleteRowExecute, CanDeleteRowExecute);
-			DeleteRowsCommand = new RelayCommand(DeleteRowsExecute, CanDeleteRowsExecute);
-			MergeCellsCommand = new RelayCommand(MergeCellsExecute, CanMergeCellsExecute);
+			AddColumnLeftCommand = new RelayCommand(AddColumnAfterExecuted, AddColumnLeftCanExecute);
+			AddColumnRightCommand = new RelayCommand(AddColumnLeftExecuted, AddColumnRightCanExecute);
+			DeleteColumnCommand = new RelayCommand(DeleteColumnExecute, DeleteColumnCanExecute);
+			DeleteColumnsCommand = new RelayCommand(DeleteColumnExecuted, DeleteColumnsCanExecute);
+			AddRowAboveCommand = new RelayCommand(AddRowAfterExecuted, AddRowTopCanExecute);
+			AddRowBelowCommand = new RelayCommand(AddRowTopExecuted, AddRowBottomCanExecute);
+			DeleteRowCommand = new RelayCommand(DeleteRowExecute, DeleteRowCanExecute);
+			DeleteRowsCommand = new RelayCommand(DeleteRowsExecuted, DeleteRowsCanExecute);
+			MergeCellsCommand = new RelayCommand(MergeCellsExecuted, MergeCellsCanExecute);
 		}
 
 		public void PasteExecute()
@@ -152,7 +153,7 @@ namespace ZenreVex.PopupHudEditor
 			var filter = SearchMultiEntityDialogService.ShowFilterSearchDialog();
 			if (filter == null) return;
 
-			cell.SetContent(new FilterCellContentViewModel(new StatCellContent<Filter>(filter), UndoRedoManager, cell));
+			cell.SetContent(new FilterCellContentViewModel(new StatCellContent<Filter>(filter.Id), UndoRedoManager, cell));
 		}
 
 		public void InsertBadgeExecute(StatsTableCellViewModel cell)
@@ -168,7 +169,7 @@ namespace ZenreVex.PopupHudEditor
 			var expression = SearchMultiEntityDialogService.ShowSearchDialog<ExpressionStat>();
 			if (expression == null) return;
 
-			cell.SetContent(new ExpressionStatCellContentViewModel(new StatCellContent<ExpressionStat>(expression), UndoRedoManager, cell));
+			cell.SetContent(new ExpressionStatCellContentViewModel(new StatCellContent<ExpressionStat>(expression.Id), UndoRedoManager, cell));
 		}
 
 		public void AddHandsCounterExecute(StatsTableCellViewModel cell)
@@ -196,7 +197,7 @@ namespace ZenreVex.PopupHudEditor
 		public void CreateExpressionStatExecute(StatsTableCellViewModel cell)
 		{
 			var standardExpressionStat = Workflow.Get<Factory<ExpressionStat>>().CreateObject();
-			cell.SetContent(EditorFactory.GetViewModel(new StatCellContent<ExpressionStat>(standardExpressionStat), UndoRedoManager, cell));
+			cell.SetContent(EditorFactory.GetViewModel(new StatCellContent<ExpressionStat>(standardExpressionStat.Id), UndoRedoManager, cell));
 			Workflow.Get<IMultiEntityEditorService<ExpressionStat>>().ShowEditor(standardExpressionStat);
 		}
 

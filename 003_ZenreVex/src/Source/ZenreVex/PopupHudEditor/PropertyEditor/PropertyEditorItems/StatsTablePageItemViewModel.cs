@@ -1,4 +1,5 @@
 using Common;
+using ZenreVex.Common;
 using ZenreVex.Common.UndoRedo.Zenmenia;
 using System;
 using System.Linq;
@@ -6,7 +7,7 @@ using System.Windows;
 
 namespace ZenreVex.PopupHudEditor
 {
-	public class StatsTablePageItemViewModel : StatPageItemViewModel
+	public partial class StatsTablePageItemViewModel : StatPageItemViewModel
 	{
 		private readonly StatsTableViewModel table;
 
