@@ -16,6 +16,7 @@ namespace ZenreVex.Poker
         Raise = 5,
         All_In = 6,
         Chat = 7,
+        PostBB = 8,
         FOLD = Fold,
         CALL = Call,
         BET = Bet,
