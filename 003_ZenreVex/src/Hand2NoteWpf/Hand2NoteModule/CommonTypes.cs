@@ -291,7 +291,7 @@ namespace ZenreVex.Common
         FontOptionsViewModel FontOptions { get; set; }
     }
 
-    public interface IHasTemplatableFontOptionsViewModel
+    public partial interface IHasTemplatableFontOptionsViewModel
     {
         TemplatableViewModel<FontOptions, FontOptionsViewModel> FontOptions { get; set; }
     }

@@ -99,7 +99,7 @@ namespace ZenreVex.Hud
                 if (actionInHand.Amount / hand.BBAmount > 4)
                     return true;
 
-                if (actionInHand.Type == ActionTypes.PostBB)
+                if (actionInHand.Type == Poker.ActionTypes.PostBB)
                     continue;
 
                 if (hasAction)
