@@ -79,9 +79,12 @@ namespace ZenreVex.DataModel
 
         public StatData AddData(StatData statData)
         {
+            if (statData.Cases + Cases > 0) // no case yet: no average to combine
+            {
 			float average = (statData.ActionProfitAverage * statData.Cases + ActionProfitAverage * Cases) / (statData.Cases + Cases);
             ActionProfitDispersion = GetDispersion(ActionProfitDispersion, ActionProfitAverage, Cases, statData.ActionProfitDispersion, statData.ActionProfitAverage, statData.Cases, average);
             ActionProfitAverage = average;
+            }
             ActionProfit += statData.ActionProfit;
 
             AmountWon += statData.AmountWon;
