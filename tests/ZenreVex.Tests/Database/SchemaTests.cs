@@ -15,10 +15,11 @@ namespace ZenreVex.Tests.Database
 			ConfigDbServer config = TestDatabase.Create();
 			try
 			{
-				CreateDatabaseQueries.UpdateDatabase();
+				DatabaseService.UpdateDatabase();
 				UpdateDbHelper.Update();
 
-				Assert.True(PgDatabaseHelper.TableExists("handhistory", config.DatabaseName, config.ServerConnection));
+				Assert.True(DatabaseService.IsBuilt(config.ServerConnection, config.DatabaseName));
+				Assert.True(DatabaseService.VerifyDatabase(config.ServerConnection, config.DatabaseName));
 				Assert.Equal("20160521", "SELECT value FROM key_value WHERE key = 'dbversion'".ExecuteSingleValue<string>());
 				Assert.Equal(0, "SELECT count(*) FROM handhistory".ExecuteInt());
 			}
@@ -47,6 +48,25 @@ namespace ZenreVex.Tests.Database
 			finally
 			{
 				TestDatabase.Drop(config);
+			}
+		}
+
+		/// <summary>The start drops a database that exists without the program's tables (IsBuilt false) and makes it
+		/// anew; a custom server's database that isn't the program's fails VerifyDatabase.</summary>
+		[Fact]
+		public void DatabaseWithoutTheProgramsTablesIsNotBuilt()
+		{
+			string name = "zenrevex_test_" + Guid.NewGuid().ToString("N");
+			using (var conn = TestDatabase.Server.Open())
+				CreateDatabaseQueries.CreateDatabase(name).ExecuteNonQuery(conn);
+			try
+			{
+				Assert.False(DatabaseService.IsBuilt(TestDatabase.Server, name));
+				Assert.False(DatabaseService.VerifyDatabase(TestDatabase.Server, name));
+			}
+			finally
+			{
+				PgDatabaseHelper.DropDatabase(TestDatabase.Server, name);
 			}
 		}
 	}

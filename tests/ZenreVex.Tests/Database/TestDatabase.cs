@@ -1,7 +1,6 @@
 using System;
 using Common;
 using ZenreVex.Database;
-using ZenreVex.Database.Queries;
 
 namespace ZenreVex.Tests.Database
 {
@@ -9,24 +8,25 @@ namespace ZenreVex.Tests.Database
 	/// or 5432), named by a ConfigDbServer that the program's connection provider then uses.</summary>
 	static class TestDatabase
 	{
+		/// <summary>The test server, as a ServerConnection of the program's settings.</summary>
+		public static ServerConnection Server
+		{
+			get
+			{
+				string port = Environment.GetEnvironmentVariable("PGPORT");
+				return new ServerConnection
+				{
+					Host = "127.0.0.1",
+					Port = string.IsNullOrEmpty(port) ? 5432 : int.Parse(port),
+					User = "postgres"
+				};
+			}
+		}
+
 		public static ConfigDbServer Create()
 		{
-			string port = Environment.GetEnvironmentVariable("PGPORT");
-			var server = new ServerConnection
-			{
-				Host = "127.0.0.1",
-				Port = string.IsNullOrEmpty(port) ? 5432 : int.Parse(port),
-				User = "postgres"
-			};
-			var config = new ConfigDbServer().SetCustomServer(server, "zenrevex_test_" + Guid.NewGuid().ToString("N"));
-
-			using (var conn = config.ServerConnection.Open())
-				CreateDatabaseQueries.CreateDatabase(config.DatabaseName).ExecuteNonQuery(conn);
-			using (var conn = config.ServerConnection.Open(config.DatabaseName))
-				CreateDatabaseQueries.BuildDatabase().ExecuteNonQuery(conn);
-			using (var conn = config.ServerConnection.Open(config.DatabaseName))
-				CreateDatabaseQueries.PostBuild().ExecuteNonQuery(conn);
-
+			var config = new ConfigDbServer().SetCustomServer(Server, "zenrevex_test_" + Guid.NewGuid().ToString("N"));
+			DatabaseService.CreateDatabase(config.ServerConnection, config.DatabaseName);
 			ConnectionProvider.IConnectionProvider = config;
 			return config;
 		}

@@ -14,7 +14,7 @@ namespace ZenreVex.DataModel
         public NicknameRoom Player;
 
         [ProtoMember(2)]
-        public List<Note> Notes;
+        public List<Note> Notes = new List<Note>();
 
         public bool IsEmpty()
         {
