@@ -83,6 +83,15 @@ namespace ZenreVex.Tests.ZenreVexCommon
 			Assert.Single(repository.ListObjects);
 		}
 
+		[Fact]
+		public void NewAndClonedStatsGetTheFirstFreeName()
+		{
+			Repository<ExpressionStat> repository = ProgramStats(Stat(9401, "new name"), Stat(9402, "new name1"), Stat(9403, "Steal"), Stat(9404, "Steal1"));
+
+			Assert.Equal("new name2", MultiEntityHelper.CreateNewUniqueName<ExpressionStat>());
+			Assert.Equal("Steal2", repository.GetById(9403).CreateCloneName());
+		}
+
 		[Theory]
 		[InlineData("Fold to 3bet", "fold", 0)]
 		[InlineData("Fold to 3bet", "3bet", 1)]
