@@ -5,7 +5,8 @@ using ZenreVex.Model;
 namespace ZenreVex.Common
 {
 	/// <summary>
-	/// Registers the program's shared editor services: the editors that open filters, stats and badges.
+	/// Registers the program's shared editor services: the editors that open filters, stats and badges; and the
+	/// service that writes hands to files (export, archive).
 	/// </summary>
 	public class CommonModule
 	{
@@ -16,6 +17,7 @@ namespace ZenreVex.Common
 				new MultiEntityEditorService<ExpressionStat, ExpressionStatViewModel>(x => new ExpressionStatViewModel(x)));
 			Workflow.RegisterInstance<IMultiEntityEditorService<Badge>>(
 				new MultiEntityEditorService<Badge, BadgeViewModel>(x => new BadgeViewModel(x)));
+			Workflow.RegisterInstance(new HandsSaveService());
 		}
 	}
 }

@@ -33,7 +33,7 @@ namespace ZenreVex.Hud
 	/// </summary>
 	public class RemoteTitleHelperPSSingle : ITableTitleDataHelper
 	{
-		private readonly object LockObject;
+		private readonly object LockObject = new object();
 		private TableTitleData tableTitleData;
 
 		public TableTitleData GetData(string tableTitle)
