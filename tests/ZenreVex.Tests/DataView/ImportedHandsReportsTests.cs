@@ -109,6 +109,8 @@ namespace ZenreVex.Tests.DataView
 			Assert.Equal(TimeSpan.FromMinutes(4), summary.TotalLength);
 			Assert.Equal(0.03, summary.WinningsData.AmountWon, 6);
 			Assert.Equal(_hands[0].DatePlayed, summary.DateStarts);
+			Assert.Empty(SessionsHelper.GetSessions(new List<ReportHandData>(), out SessionsSummary none));
+			Assert.Null(none);
 		}
 
 		[Fact]
