@@ -68,9 +68,6 @@ namespace ZenreVex.Tests.DataView
 
 		public ImportedHandsReportsTests()
 		{
-			// the hands' players judged with no stats (DatabaseModule registers the RegHelper of the players' base stats)
-			if (!Workflow.IsInitialized<IRegHelper>())
-				Workflow.RegisterInstance<IRegHelper>(new RegHelper_EveryoneFish());
 			// stored as the auto import stores the hands it reads (light parse, then the handhistory table)
 			using (var save = new SaveHandLightServiceCopyIn(1))
 				foreach (var hh in new[] { PokerStarsHand(201, "12:30", false), PokerStarsHand(202, "12:32", false), PokerStarsHand(203, "14:00", true), PokerStarsHand(204, "14:02", false) })

@@ -14,6 +14,9 @@ namespace ZenreVex.Tests.Protocol
 		{
 			foreach (PacketTypes id in Enum.GetValues(typeof(PacketTypes)))
 				TypeIdHelper.GetType((int) id);
+			// Hand reads its default IRegHelper once, when first used; DatabaseModule registers it at start before any
+			// hand is parsed: the tests' hands judge their players with no stats
+			global::Common.Workflow.RegisterInstance<ZenreVex.Database.IRegHelper>(new ZenreVex.DataView.RegHelper_EveryoneFish());
 		}
 	}
 }
