@@ -9,7 +9,7 @@ using ZenreVex.Poker;
 
 namespace ZenreVex.Import
 {
-    public class PreparedFiltersRepository
+    public partial class PreparedFiltersRepository
     {
         private readonly IProfileForGametypeProvider profileProvider;
         private readonly FilterCheckProxyProvider filterCheckProxyProvider;

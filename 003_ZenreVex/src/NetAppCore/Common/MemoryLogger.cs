@@ -7,7 +7,7 @@ using ZenreVex.Import;
 
 namespace ZenreVex.Common
 {
-    public class MemoryLogger
+    public partial class MemoryLogger
     {
         private Timer _timer;
         private MemoryProvider _memoryProvider;

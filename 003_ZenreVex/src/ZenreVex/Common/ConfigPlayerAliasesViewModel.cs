@@ -10,7 +10,7 @@ using ZenreVex.Model;
 
 namespace ZenreVex.Common
 {
-    public class ConfigPlayerAliasesViewModel : ObservableObject
+    public partial class ConfigPlayerAliasesViewModel : ObservableObject
     {
         Repository<PlayerAlias> aliasRepository;
 

@@ -7,7 +7,7 @@ using ZenreVex.Poker;
 
 namespace ZenreVex.Database
 {
-    public class QuickNotesService
+    public partial class QuickNotesService
     {
         private PlayerNotesProvider _notesProvider;
 

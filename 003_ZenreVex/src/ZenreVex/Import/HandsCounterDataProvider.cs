@@ -9,7 +9,7 @@ using ZenreVex.Poker;
 
 namespace ZenreVex.Import
 {
-    public class HandsCounterDataProvider
+    public partial class HandsCounterDataProvider
     {
         private List<int> countersFilters;
         private readonly Dictionary<CounterKey, CounterData> counterDatas = new Dictionary<CounterKey, CounterData>();

@@ -14,7 +14,7 @@ using ZenreVex.Properties;
 
 namespace ZenreVex
 {
-    public class RegistrationDialogViewModel : ObservableObject
+    public partial class RegistrationDialogViewModel : ObservableObject
     {
         private Action<Guid> registered;
 

@@ -15,7 +15,7 @@ namespace ZenreVex.PopupHudEditor
     /// <summary>
     /// Helper class cloning objects for mass clone operation in hud editor.
     /// </summary>
-    public class MassCloneHelper
+    public partial class MassCloneHelper
     {
         private const Positions AnyPosition = Positions.UTG | Positions.UTG1 | Positions.UTG2 | Positions.MP | Positions.MP1 |
             Positions.MP2 | Positions.CO | Positions.BTN | Positions.SB | Positions.BB;

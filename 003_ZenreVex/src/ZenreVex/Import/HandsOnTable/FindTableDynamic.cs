@@ -5,7 +5,7 @@ using System;
 
 namespace ZenreVex.Import
 {
-	public class FindTableDynamic : IFindTable
+	public partial class FindTableDynamic : IFindTable
 	{
 		private readonly ExpirableDictionary<long, IntPtr> gameNumberToTableHwnd;
 

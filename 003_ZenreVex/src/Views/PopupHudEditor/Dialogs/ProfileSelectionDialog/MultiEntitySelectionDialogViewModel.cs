@@ -6,7 +6,7 @@ using RelayCommand = Common.RelayCommand;
 
 namespace ZenreVex.PopupHudEditor
 {
-    public class MultiEntitySelectionDialogViewModel<T> : ObservableObject where T : MultiEntity, new()
+    public partial class MultiEntitySelectionDialogViewModel<T> : ObservableObject where T : MultiEntity, new()
     {
         #region Fields
 
