@@ -14,7 +14,7 @@ namespace ZenreVex.Config {
 	[Config]
 	[ProtoContract]
 	[ViewModel(typeof(ConfigAutoImportViewModel))]
-	public class ConfigAutoImport : SingleFileObject<ConfigAutoImport>, IHasDefault<ConfigAutoImport>
+	public partial class ConfigAutoImport : SingleFileObject<ConfigAutoImport>, IHasDefault<ConfigAutoImport>
 	{
 		#region Serialized properties
 
