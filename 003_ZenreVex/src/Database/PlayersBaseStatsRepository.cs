@@ -14,7 +14,7 @@ using Npgsql;
 
 namespace ZenreVex.Database
 {
-    public class PlayersBaseStatsRepository
+    public partial class PlayersBaseStatsRepository
     {
         private bool isLoaded;
         public bool IsLoaded { [MethodImpl(MethodImplOptions.NoInlining)] get { return isLoaded; } [MethodImpl(MethodImplOptions.NoInlining)] set { isLoaded = value; } }

@@ -49,7 +49,7 @@ namespace ZenreVex.Tests.Import
 			Assert.Equal(0, hand.GetPlayerData("Carol").PotWonAtSd);
 		}
 
-		private static readonly string[] PokerStarsHand =
+		internal static readonly string[] PokerStarsHand =
 		{
 			"PokerStars Hand #200000000001:  Hold'em No Limit ($0.01/$0.02 USD) - 2020/01/15 12:30:00 ET",
 			"Table 'Alpha II' 6-max Seat #1 is the button",
@@ -102,31 +102,35 @@ namespace ZenreVex.Tests.Import
 			Assert.Contains("incomplete", e.Message);
 		}
 
+		internal static readonly string[] PacificHand =
+		{
+			"***** 888poker Hand History for Game 1234567890 *****",
+			"$0.01/$0.02 Blinds No Limit Holdem - *** 15 01 2020 12:30:00",
+			"Table Oslo 6 Max (Real Money)",
+			"Seat 1 is the button",
+			"Total number of players : 3",
+			"Seat 1: Alice ( $2 )",
+			"Seat 2: Bob ( $2.50 )",
+			"Seat 3: Carol ( $1.80 )",
+			"Bob posts small blind [$0.01]",
+			"Carol posts big blind [$0.02]",
+			"** Dealing down cards **",
+			"Dealt to Alice [ Ah, Kd ]",
+			"Alice raises [$0.06]",
+			"Bob folds",
+			"Carol calls [$0.04]",
+			"** Dealing flop ** [ 2c, 7d, Jh ]",
+			"Carol checks",
+			"Alice bets [$0.08]",
+			"Carol folds",
+			"** Summary **",
+			"Alice collected [ $0.13 ]",
+		};
+
 		[Fact]
 		public void PacificHandIsParsed()
 		{
-			var hand = Parse(new PacificParser(),
-				"***** 888poker Hand History for Game 1234567890 *****",
-				"$0.01/$0.02 Blinds No Limit Holdem - *** 15 01 2020 12:30:00",
-				"Table Oslo 6 Max (Real Money)",
-				"Seat 1 is the button",
-				"Total number of players : 3",
-				"Seat 1: Alice ( $2 )",
-				"Seat 2: Bob ( $2.50 )",
-				"Seat 3: Carol ( $1.80 )",
-				"Bob posts small blind [$0.01]",
-				"Carol posts big blind [$0.02]",
-				"** Dealing down cards **",
-				"Dealt to Alice [ Ah, Kd ]",
-				"Alice raises [$0.06]",
-				"Bob folds",
-				"Carol calls [$0.04]",
-				"** Dealing flop ** [ 2c, 7d, Jh ]",
-				"Carol checks",
-				"Alice bets [$0.08]",
-				"Carol folds",
-				"** Summary **",
-				"Alice collected [ $0.13 ]");
+			var hand = Parse(new PacificParser(), PacificHand);
 
 			AssertTheHand(hand, Rooms.Pacific, 0.01, 0.02);
 			Assert.Equal(1234567890, hand.GameNumber);
@@ -135,7 +139,7 @@ namespace ZenreVex.Tests.Import
 			Assert.Equal(6, hand.TableSize);
 		}
 
-		private static readonly string[] PartyPokerHand =
+		internal static readonly string[] PartyPokerHand =
 		{
 			"***** Hand History for Game 1234567890 *****",
 			"$0.01/$0.02 USD NL Texas Hold'em - Wednesday, January 15, 12:30:00 ET 2020",
@@ -183,32 +187,36 @@ namespace ZenreVex.Tests.Import
 			Assert.Equal("Carol Check, Alice Bet 0.08, Carol Fold", Actions(hand, Streets.Flop));
 		}
 
+		internal static readonly string[] WinamaxHand =
+		{
+			"Winamax Poker - CashGame - HandId: #1234567-89-1579091400 - Holdem no limit (0.01€/0.02€) - 2020/01/15 12:30:00 UTC",
+			"Table: 'Nice 05' 6-max (real money) Seat #1 is the button",
+			"Seat 1: Alice (2€)",
+			"Seat 2: Bob (2.50€)",
+			"Seat 3: Carol (1.80€)",
+			"*** ANTE/BLINDS ***",
+			"Bob posts small blind 0.01€",
+			"Carol posts big blind 0.02€",
+			"Dealt to Alice [Ah Kd]",
+			"*** PRE-FLOP ***",
+			"Alice raises 0.04€ to 0.06€",
+			"Bob folds",
+			"Carol calls 0.04€",
+			"*** FLOP *** [2c 7d Jh]",
+			"Carol checks",
+			"Alice bets 0.08€",
+			"Carol folds",
+			"Alice collected 0.13€ from pot",
+			"*** SUMMARY ***",
+			"Total pot 0.13€ | Rake 0€",
+			"Board: [2c 7d Jh]",
+			"Seat 1: Alice (button) won 0.13€",
+		};
+
 		[Fact]
 		public void WinamaxHandIsParsed()
 		{
-			var hand = Parse(new WinamaxParser(),
-				"Winamax Poker - CashGame - HandId: #1234567-89-1579091400 - Holdem no limit (0.01€/0.02€) - 2020/01/15 12:30:00 UTC",
-				"Table: 'Nice 05' 6-max (real money) Seat #1 is the button",
-				"Seat 1: Alice (2€)",
-				"Seat 2: Bob (2.50€)",
-				"Seat 3: Carol (1.80€)",
-				"*** ANTE/BLINDS ***",
-				"Bob posts small blind 0.01€",
-				"Carol posts big blind 0.02€",
-				"Dealt to Alice [Ah Kd]",
-				"*** PRE-FLOP ***",
-				"Alice raises 0.04€ to 0.06€",
-				"Bob folds",
-				"Carol calls 0.04€",
-				"*** FLOP *** [2c 7d Jh]",
-				"Carol checks",
-				"Alice bets 0.08€",
-				"Carol folds",
-				"Alice collected 0.13€ from pot",
-				"*** SUMMARY ***",
-				"Total pot 0.13€ | Rake 0€",
-				"Board: [2c 7d Jh]",
-				"Seat 1: Alice (button) won 0.13€");
+			var hand = Parse(new WinamaxParser(), WinamaxHand);
 
 			AssertTheHand(hand, Rooms.Winamax, 0.01, 0.02);
 			Assert.Equal(1579091400, hand.GameNumber);
@@ -218,35 +226,43 @@ namespace ZenreVex.Tests.Import
 			Assert.Equal(6, hand.TableSize);
 		}
 
+		internal static readonly string[] WpnHand =
+		{
+			"Game started at: 2020/01/15 12:30:00",
+			"Game ID: 123456789 0.01/0.02 Brazil (Hold'em)",
+			"Seat 1 is the button",
+			"Seat 1: Alice (2).",
+			"Seat 2: Bob (2.50).",
+			"Seat 3: Carol (1.80).",
+			"Player Bob has small blind (0.01)",
+			"Player Carol has big blind (0.02)",
+			"Player Alice received card: [Ah]",
+			"Player Alice received card: [Kd]",
+			"Player Bob received a card.",
+			"Player Bob received a card.",
+			"Player Carol received a card.",
+			"Player Carol received a card.",
+			"Player Alice raises (0.06)",
+			"Player Bob folds",
+			"Player Carol calls (0.04)",
+			"*** FLOP ***: [2c 7d Jh]",
+			"Player Carol checks",
+			"Player Alice bets (0.08)",
+			"Player Carol folds",
+			"Uncalled bet (0.08) returned to Alice",
+			"------ Summary ------",
+			"Pot: 0.13. Rake 0.00",
+			"Board: [2c 7d Jh]",
+			"Player Alice does not show cards.Bets: 0.06. Collects: 0.13. Wins: 0.07.",
+			"Player Bob does not show cards.Bets: 0.01. Collects: 0. Loses: 0.01.",
+			"Player Carol does not show cards.Bets: 0.06. Collects: 0. Loses: 0.06.",
+			"Game ended at: 2020/01/15 12:31:00",
+		};
+
 		[Fact]
 		public void WinningPokerNetworkHandIsParsed()
 		{
-			var hand = Parse(new WPNParser(),
-				"Game started at: 2020/01/15 12:30:00",
-				"Game ID: 123456789 0.01/0.02 Brazil (Hold'em)",
-				"Seat 1 is the button",
-				"Seat 1: Alice (2).",
-				"Seat 2: Bob (2.50).",
-				"Seat 3: Carol (1.80).",
-				"Player Bob has small blind (0.01)",
-				"Player Carol has big blind (0.02)",
-				"Player Alice received card: [Ah]",
-				"Player Alice received card: [Kd]",
-				"Player Alice raises (0.06)",
-				"Player Bob folds",
-				"Player Carol calls (0.04)",
-				"*** FLOP ***: [2c 7d Jh]",
-				"Player Carol checks",
-				"Player Alice bets (0.08)",
-				"Player Carol folds",
-				"Uncalled bet (0.08) returned to Alice",
-				"------ Summary ------",
-				"Pot: 0.13. Rake 0.00",
-				"Board: [2c 7d Jh]",
-				"Player Alice does not show cards.Bets: 0.06. Collects: 0.13. Wins: 0.07.",
-				"Player Bob does not show cards.Bets: 0.01. Collects: 0. Loses: 0.01.",
-				"Player Carol does not show cards.Bets: 0.06. Collects: 0. Loses: 0.06.",
-				"Game ended at: 2020/01/15 12:31:00");
+			var hand = Parse(new WPNParser(), WpnHand);
 
 			AssertTheHand(hand, Rooms.WinningPokerNetwork, 0.01, 0.02);
 			Assert.Equal(123456789, hand.GameNumber);

@@ -5,7 +5,7 @@ using ZenreVex.Poker;
 
 namespace ZenreVex.Database
 {
-    public class UpdatePlayersCash : InsertPlayersCash
+    public partial class UpdatePlayersCash : InsertPlayersCash
     {
         private HashSet<Player> limpPlayers;
 

@@ -2,7 +2,7 @@ using ZenreVex.Poker;
 
 namespace ZenreVex.DataModel
 {
-    public class Player
+    public partial class Player
     {
         public Rooms Room;
         public string Nickname;

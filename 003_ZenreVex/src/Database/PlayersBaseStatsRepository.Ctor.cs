@@ -1,0 +1,16 @@
+using System.Collections.Generic;
+using ZenreVex.DataModel;
+
+namespace ZenreVex.Database
+{
+    public partial class PlayersBaseStatsRepository
+    {
+        /// <summary>No players until Load reads them; the changes wait in the insert and update caches until FlushChanges.</summary>
+        public PlayersBaseStatsRepository()
+        {
+            Players = new Dictionary<string, Player>();
+            insertPlayersBaseStats = new InsertPlayersCash();
+            updatePlayersBaseStats = new UpdatePlayersCash();
+        }
+    }
+}

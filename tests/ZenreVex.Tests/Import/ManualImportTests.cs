@@ -1,0 +1,94 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Threading;
+using Common;
+using Xunit;
+using ZenreVex.Common;
+using ZenreVex.Database;
+using ZenreVex.Import;
+using ZenreVex.ParseAndProcess;
+using ZenreVex.Poker;
+using ZenreVex.Tests.Database;
+
+namespace ZenreVex.Tests.Import
+{
+	/// <summary>
+	/// The manual import as ImportViewModel runs it: ImportHelper.ImportLightFromFiles reads the files, stores each
+	/// hand in the handhistory table and the players' base stats (VPIP, PFR) in the players table, on the test server.
+	/// The hands are those of HandParsersTests: Alice raises, Bob (SB) folds, Carol (BB) calls.
+	/// </summary>
+	[Collection("Database")]
+	public class ManualImportTests : IDisposable
+	{
+		private readonly ConfigDbServer _db = TestDatabase.Create();
+		private readonly string _file = Path.GetTempFileName();
+
+		public void Dispose()
+		{
+			File.Delete(_file);
+			TestDatabase.Drop(_db);
+		}
+
+		private LightImportObserver Import(params string[][] hands)
+		{
+			File.WriteAllText(_file, string.Join("\n\n\n", hands.Select(x => string.Join("\n", x))) + "\n");
+			// as DatabaseModule registers it for the import
+			Workflow.RegisterInstance(new PlayersBaseStatsRepository());
+			var observer = new LightImportObserver();
+			ImportHelper.ImportLightFromFiles(new[] { _file }, CancellationToken.None, observer, DateTime.MinValue);
+			return observer;
+		}
+
+		private static string PlayersVpip() => string.Join(", ",
+			"SELECT nickname || ' ' || vpip_cases || '/' || vpip_opps || ' pfr ' || pfr_cases FROM players ORDER BY nickname"
+				.ExecuteQuery(x => x.GetString(0)));
+
+		public static TheoryData<Rooms, string[]> RoomsHands => new TheoryData<Rooms, string[]>
+		{
+			{ Rooms.PokerStars, HandParsersTests.PokerStarsHand },
+			{ Rooms.Pacific, HandParsersTests.PacificHand },
+			{ Rooms.PartyPoker, HandParsersTests.PartyPokerHand },
+			{ Rooms.Winamax, HandParsersTests.WinamaxHand },
+			{ Rooms.WinningPokerNetwork, HandParsersTests.WpnHand },
+		};
+
+		[Theory]
+		[MemberData(nameof(RoomsHands))]
+		public void FileOfEachRoomIsStoredWithItsPlayersVpip(Rooms room, string[] hand)
+		{
+			var observer = Import(hand);
+
+			Assert.Equal((1, 1, 0), (observer.HandsProcessedCount, observer.FilesProcessedCount, observer.ErrorsCount));
+			Assert.Equal(1, $"SELECT count(*) FROM handhistory WHERE room_id = {(int)room}".ExecuteInt());
+			Assert.Equal("Alice 1/1 pfr 1, Bob 0/1 pfr 0, Carol 1/1 pfr 0", PlayersVpip());
+		}
+
+		/// <summary>
+		/// A broken hand (a seat line cut short) is refused by the light parse with a HandParsingException, which
+		/// ParseLightOrCatch turns into the observer's OnError. That catch logs through LogSessions, whose Telemetric
+		/// reads WPF's SystemParameters, so the file import takes the parse alone for the broken hand here; the rest of
+		/// the file is imported, a hand met twice counted once and reported as duplicate.
+		/// </summary>
+		[Fact]
+		public void BrokenHandIsRefusedAndRepeatedHandsAreDuplicates()
+		{
+			var broken = new StringBuilder(string.Join("\n", HandParsersTests.PokerStarsHand.Select(x => x.Replace("Bob ($2.50 in chips)", "Bob"))));
+			var e = Assert.Throws<HandParsingException>(() => ParseLightHelper.ParseLight(broken, broken.GetStrokes()));
+			Assert.Equal(broken.ToString(), e.Hh);
+
+			var second = HandParsersTests.PokerStarsHand.Select(x => x.Replace("#200000000001", "#200000000002").Replace("Carol: calls $0.04", "Carol: folds")).ToArray();
+			var observer = Import(HandParsersTests.PokerStarsHand, second, HandParsersTests.PokerStarsHand);
+
+			Assert.Equal((2, 1, 0), (observer.HandsProcessedCount, observer.DuplicatesCount, observer.ErrorsCount));
+			Assert.Equal(2, "SELECT count(*) FROM handhistory".ExecuteInt());
+			Assert.Equal("Alice 2/2 pfr 2, Bob 0/2 pfr 0, Carol 1/2 pfr 0", PlayersVpip());
+
+			// the same file again: each hand is in the database already
+			observer = Import(second);
+			Assert.Equal((0, 1), (observer.HandsProcessedCount, observer.DuplicatesCount));
+			Assert.Equal("Alice 2/2 pfr 2, Bob 0/2 pfr 0, Carol 1/2 pfr 0", PlayersVpip());
+		}
+	}
+}
