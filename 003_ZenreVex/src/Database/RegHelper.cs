@@ -7,7 +7,7 @@ using ZenreVex.Poker;
 
 namespace ZenreVex.Database
 {
-    public class RegHelper : IRegHelper
+    public partial class RegHelper : IRegHelper
     {
         private PlayersBaseStatsRepository _playersBaseStatsRepository;
         private IColorMarkersProvider _iColorMarkersProvider;

@@ -1,11 +1,15 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Text.RegularExpressions;
+using ClientServerCommon;
 using System.Threading;
 using Common;
 using Xunit;
 using ZenreVex.Common;
+using ZenreVex.Config;
 using ZenreVex.Database;
 using ZenreVex.Import;
 using ZenreVex.ParseAndProcess;
@@ -24,10 +28,17 @@ namespace ZenreVex.Tests.Import
 	{
 		private readonly ConfigDbServer _db = TestDatabase.Create();
 		private readonly string _file = Path.GetTempFileName();
+		private readonly string _configs = Directory.CreateTempSubdirectory("zenrevex-config").FullName;
+
+		public ManualImportTests()
+		{
+			SingleFileObject<ConfigHeronames>.ConfigDirectory = _configs;
+		}
 
 		public void Dispose()
 		{
 			File.Delete(_file);
+			Directory.Delete(_configs, true);
 			TestDatabase.Drop(_db);
 		}
 
@@ -89,6 +100,40 @@ namespace ZenreVex.Tests.Import
 			observer = Import(second);
 			Assert.Equal((0, 1), (observer.HandsProcessedCount, observer.DuplicatesCount));
 			Assert.Equal("Alice 2/2 pfr 2, Bob 0/2 pfr 0, Carol 1/2 pfr 0", PlayersVpip());
+		}
+
+		/// <summary>
+		/// The licence gate of the stats (BuildStatsHelper.HandAccepted through LicenseProvider.Hits): without trial or
+		/// subscription only the free limits count. A $0.25/$0.50 hand is imported like any other, read back as
+		/// ImportHelper.BuildStats reads the unbuilt hands, and left out of the players' stats.
+		/// </summary>
+		[Fact]
+		public void HandAboveTheFreeLimitsIsStoredButNotCounted()
+		{
+			var above = HandParsersTests.PokerStarsHand.Select(x => Regex.Replace(x.Replace("#200000000001", "#200000000002"), @"\$([0-9.]+)",
+				m => "$" + (double.Parse(m.Groups[1].Value, CultureInfo.InvariantCulture) * 25).ToString(CultureInfo.InvariantCulture))).ToArray();
+			Import(HandParsersTests.PokerStarsHand, above);
+
+			// the reg/fish judge of the hands' players, as DatabaseModule makes it
+			var markers = new ColorMarkersRepository();
+			markers.LoadAll();
+			var regHelper = new RegHelper();
+			Workflow.RegisterInstance<IColorMarkersProvider>(new ColorMarkersProvider(markers, regHelper));
+			var hands = new UnbuiltHandsProvider().GetUnbuiltHands().Select(x => Hand.FromHandHistoryOrThrow(x.Hh, null, regHelper, x.Room)).ToList();
+			Assert.Equal(new[] { 0.02, 0.5 }, hands.Select(x => x.BBAmount));
+			Assert.True(LicenseProvider.Hits(hands[0], null, null));
+			Assert.False(LicenseProvider.Hits(hands[1], null, null));
+			Assert.False(LicenseProvider.Hits(hands[1], new TrialInfo { IsActive = false }, null));
+			Assert.False(LicenseProvider.Hits(hands[1], null, new SubscriptionInfo { IsActive = true, DateEnds = DateTime.Now.AddDays(-1), NlCashMaxBb = 1000 }));
+
+			// as ImportHelper.ProcessHand hands it on; the licence answers (none here) are read through the sender's key
+			Workflow.RegisterInstance<IEncryptedMessageSender>(new EncryptedMessageSender(null, null, null, null));
+			var buildStats = new BuildStatsHelper(new PsdPartialCache(), null);
+			hands[1].IdInDatabase = 2;
+			buildStats.HandleHand(hands[1]);
+			Assert.True(buildStats.PsdCache.IsEmpty);
+			Assert.Equal(2, buildStats.MaxImportedHandId);
+			Assert.Equal("Alice", ConfigHeronames.I.GetHeroname(Rooms.PokerStars));
 		}
 	}
 }

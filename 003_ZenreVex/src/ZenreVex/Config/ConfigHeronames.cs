@@ -9,7 +9,7 @@ using System.Collections.Generic;
 namespace ZenreVex.Config {
   [Serializable]
   [ProtoBuf.ProtoContract]
-  public class ConfigHeronames : global::Common.SingleFileObject<ConfigHeronames> {
+  public partial class ConfigHeronames : global::Common.SingleFileObject<ConfigHeronames> {
 
     private static ConfigHeronames config;
 

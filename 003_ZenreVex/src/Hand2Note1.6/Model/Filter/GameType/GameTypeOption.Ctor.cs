@@ -11,12 +11,13 @@ namespace ZenreVex.Model
 
         /// <param name="popupProfileName">name of the popup profile chosen for the game type (0 when none is loaded by that name)</param>
         /// <param name="hudProfileName">name of the HUD profile chosen for the game type</param>
+        /// <param name="fishRegOption">how its players are judged reg or fish (the default when null)</param>
         public GameTypeOption(int id, string name, GameType gameType, string popupProfileName, string hudProfileName, FishRegOption fishRegOption)
         {
             Id = id;
             Name = name;
             GameType = gameType;
-            FishRegOption = fishRegOption;
+            FishRegOption = fishRegOption ?? ZenreVex.Model.FishRegOption.Default;
             PopupProfileId = popupRepository?.ListObjects.FirstOrDefault(x => x.Name == popupProfileName)?.Id ?? 0;
             HudProfileId = hudRepository?.ListObjects.FirstOrDefault(x => x.Name == hudProfileName)?.Id ?? 0;
         }
