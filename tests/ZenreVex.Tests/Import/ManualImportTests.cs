@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -52,6 +53,16 @@ namespace ZenreVex.Tests.Import
 			return observer;
 		}
 
+		/// <summary>The stored hands not built yet, read as ImportHelper.BuildStats reads them, players judged reg or fish as DatabaseModule sets it up.</summary>
+		private static List<Hand> UnbuiltHands()
+		{
+			var markers = new ColorMarkersRepository();
+			markers.LoadAll();
+			var regHelper = new RegHelper();
+			Workflow.RegisterInstance<IColorMarkersProvider>(new ColorMarkersProvider(markers, regHelper));
+			return new UnbuiltHandsProvider().GetUnbuiltHands().Select(x => Hand.FromHandHistoryOrThrow(x.Hh, null, regHelper, x.Room)).ToList();
+		}
+
 		private static string PlayersVpip() => string.Join(", ",
 			"SELECT nickname || ' ' || vpip_cases || '/' || vpip_opps || ' pfr ' || pfr_cases FROM players ORDER BY nickname"
 				.ExecuteQuery(x => x.GetString(0)));
@@ -63,6 +74,27 @@ namespace ZenreVex.Tests.Import
 			{ Rooms.PartyPoker, HandParsersTests.PartyPokerHand },
 			{ Rooms.Winamax, HandParsersTests.WinamaxHand },
 			{ Rooms.WinningPokerNetwork, HandParsersTests.WpnHand },
+			{ Rooms.IPoker, IPokerHand },
+		};
+
+		/// <summary>The same hand in iPoker's XML (no parser test has one): a session with its general part and one game.</summary>
+		private static readonly string[] IPokerHand =
+		{
+			"<session sessioncode=\"1\">",
+			"<general><gametype>Holdem NL $0.01/$0.02</gametype><nickname>Alice</nickname><tablename>Vienna, 12345</tablename><tablecurrency>USD</tablecurrency></general>",
+			"<game gamecode=\"5000000001\">",
+			"<general><startdate>2020-01-15 12:30:00</startdate><players>",
+			"<player seat=\"1\" name=\"Alice\" chips=\"$2\" dealer=\"1\" win=\"$0.13\" bet=\"$0.14\" />",
+			"<player seat=\"2\" name=\"Bob\" chips=\"$2.50\" dealer=\"0\" win=\"0\" bet=\"$0.01\" />",
+			"<player seat=\"3\" name=\"Carol\" chips=\"$1.80\" dealer=\"0\" win=\"0\" bet=\"$0.06\" />",
+			"</players></general>",
+			"<round no=\"0\"><action no=\"1\" player=\"Bob\" type=\"1\" sum=\"$0.01\" /><action no=\"2\" player=\"Carol\" type=\"2\" sum=\"$0.02\" /></round>",
+			"<round no=\"1\"><cards type=\"Pocket\" player=\"Alice\">HA DK</cards>",
+			"<action no=\"3\" player=\"Alice\" type=\"23\" sum=\"$0.06\" /><action no=\"4\" player=\"Bob\" type=\"0\" sum=\"0\" /><action no=\"5\" player=\"Carol\" type=\"3\" sum=\"$0.04\" /></round>",
+			"<round no=\"2\"><cards type=\"Flop\">C2 D7 HJ</cards>",
+			"<action no=\"6\" player=\"Carol\" type=\"4\" sum=\"0\" /><action no=\"7\" player=\"Alice\" type=\"5\" sum=\"$0.08\" /><action no=\"8\" player=\"Carol\" type=\"0\" sum=\"0\" /></round>",
+			"</game>",
+			"</session>",
 		};
 
 		[Theory]
@@ -114,12 +146,7 @@ namespace ZenreVex.Tests.Import
 				m => "$" + (double.Parse(m.Groups[1].Value, CultureInfo.InvariantCulture) * 25).ToString(CultureInfo.InvariantCulture))).ToArray();
 			Import(HandParsersTests.PokerStarsHand, above);
 
-			// the reg/fish judge of the hands' players, as DatabaseModule makes it
-			var markers = new ColorMarkersRepository();
-			markers.LoadAll();
-			var regHelper = new RegHelper();
-			Workflow.RegisterInstance<IColorMarkersProvider>(new ColorMarkersProvider(markers, regHelper));
-			var hands = new UnbuiltHandsProvider().GetUnbuiltHands().Select(x => Hand.FromHandHistoryOrThrow(x.Hh, null, regHelper, x.Room)).ToList();
+			var hands = UnbuiltHands();
 			Assert.Equal(new[] { 0.02, 0.5 }, hands.Select(x => x.BBAmount));
 			Assert.True(LicenseProvider.Hits(hands[0], null, null));
 			Assert.False(LicenseProvider.Hits(hands[1], null, null));
