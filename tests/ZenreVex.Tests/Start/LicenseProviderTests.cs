@@ -47,6 +47,8 @@ namespace ZenreVex.Tests.Start
 
 			Assert.False(LicenseProvider.TrialInfoAnswer.TrialInfo(LicenseProvider.Decryptor).IsActive);
 			Assert.False(LicenseProvider.LicenseInfoAnswer.SubscriptionInfo(LicenseProvider.Decryptor).IsActive);
+			// what the navigation menu asks before it opens range research (its window needs WPF, so not run here)
+			Assert.False(LicenseProvider.LicenseInfoAnswer.SubscriptionInfo(LicenseProvider.Decryptor).IsRangeResearchEnabled);
 			Assert.False(LicenseProvider.IsPackPurchased("pack"));
 		}
 
