@@ -14,7 +14,7 @@ namespace ZenreVex.Common
 
     public static IEnumerable<T> GetFlags<T>(T value)
     {
-      return GetValues<T>().Where(x => (value as Enum).HasFlag(x as Enum));
+      return GetValues<T>().Where(x => Convert.ToInt64(x) != 0 && (value as Enum).HasFlag(x as Enum));
     }
   }
 }
