@@ -75,6 +75,8 @@ namespace ZenreVex.Tests.Start
 
 			Assert.False(LicenseProvider.TrialInfoAnswer.TrialInfo(LicenseProvider.Decryptor).IsActive);
 			Assert.False(LicenseProvider.LicenseInfoAnswer.SubscriptionInfo(LicenseProvider.Decryptor).IsActive);
+			// what the navigation menu asks before it opens range research (its window needs WPF, so not run here)
+			Assert.False(LicenseProvider.LicenseInfoAnswer.SubscriptionInfo(LicenseProvider.Decryptor).IsRangeResearchEnabled);
 			Assert.False(LicenseProvider.IsPackPurchased("pack"));
 
 			// the import builds no statistics of a hand outside the free limits
