@@ -6,7 +6,7 @@ using System.Runtime.CompilerServices;
 
 namespace ZenreVex
 {
-    public class FilterCheckProxy
+    public partial class FilterCheckProxy
     {
         #region Properties
         public Filter BaseFilter;

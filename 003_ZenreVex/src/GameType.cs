@@ -8,7 +8,7 @@ using Range = ZenreVex.Common.Range;
 namespace ZenreVex.Poker
 {
 	[ProtoContract]
-	public class GameType : IEquatable<GameType>
+	public partial class GameType : IEquatable<GameType>
 	{
 		[ProtoMember(1, IsRequired = true)]
 		public bool IsHoldem { get; set; }

@@ -7,7 +7,7 @@ using ProtoBuf;
 namespace ZenreVex.Model
 {
 	[ProtoContract]
-	public class HandStrengthFilter
+	public partial class HandStrengthFilter
 	{
 		#region default
 

@@ -18,7 +18,7 @@ using ProtoBuf;
 #endregion
 
 [ProtoContract]
-public class HandStrengthCard : ProtoObject
+public partial class HandStrengthCard : ProtoObject
 	{
 		[ProtoMember(1)]
 		public List<ProtoObject> Items;

@@ -19,7 +19,7 @@ namespace ZenreVex.Model
 {
     [Serializable]
     [ProtoBuf.ProtoContract]
-    public class Filter : MultiEntity, ICopyable<Filter>, IHasFiltersToImport
+    public partial class Filter : MultiEntity, ICopyable<Filter>, IHasFiltersToImport
     {
         [ProtoBuf.ProtoMember(1)]
         public List<StreetFilterOptions> Streets;
