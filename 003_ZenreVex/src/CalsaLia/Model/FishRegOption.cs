@@ -4,7 +4,7 @@ using ProtoBuf;
 namespace ZenreVex.Model
 {
     [ProtoContract]
-    public class FishRegOption
+    public partial class FishRegOption
     {
         [ProtoMember(1)]
         public Common.Range VpipRange;

@@ -35,7 +35,7 @@ namespace ZenreVex.Config
                 }
             }
 
-            toRemove.ForEach(x => model.GameTypes.Remove(x));
+            model.GameTypes.RemoveAll(x => toRemove.Exists(y => ReferenceEquals(x, y)));
             return model;
         }
 

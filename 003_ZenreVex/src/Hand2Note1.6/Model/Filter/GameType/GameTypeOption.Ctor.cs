@@ -5,8 +5,11 @@ namespace ZenreVex.Model
 {
     public partial class GameTypeOption
     {
+        /// <summary>A new game type of the game types page: any NL/PL hold'em cash game, the default fish/reg option.</summary>
         public GameTypeOption()
         {
+            GameType = new GameType();
+            FishRegOption = FishRegOption.Default;
         }
 
         /// <param name="popupProfileName">name of the popup profile chosen for the game type (0 when none is loaded by that name)</param>
@@ -16,7 +19,7 @@ namespace ZenreVex.Model
             Id = id;
             Name = name;
             GameType = gameType;
-            FishRegOption = fishRegOption;
+            FishRegOption = fishRegOption ?? FishRegOption.Default;
             PopupProfileId = popupRepository?.ListObjects.FirstOrDefault(x => x.Name == popupProfileName)?.Id ?? 0;
             HudProfileId = hudRepository?.ListObjects.FirstOrDefault(x => x.Name == hudProfileName)?.Id ?? 0;
         }
