@@ -11,7 +11,7 @@ using Range = ZenreVex.Common.Range;
 
 namespace ZenreVex.Model
 {
-     public class StatBuilder
+     public partial class StatBuilder
     {
         Filter filter;
         Streets currentStreet = Streets.Preflop;
