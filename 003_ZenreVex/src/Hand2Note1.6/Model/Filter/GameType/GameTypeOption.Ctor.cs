@@ -5,8 +5,14 @@ namespace ZenreVex.Model
 {
     public partial class GameTypeOption
     {
+        /// <summary>
+        /// A new game type of the game types page: any NL/PL hold'em cash game, a fish/reg option of no conditions
+        /// (protobuf merges a loaded game type into these, so they hold no value the file would leave out).
+        /// </summary>
         public GameTypeOption()
         {
+            GameType = new GameType();
+            FishRegOption = new FishRegOption();
         }
 
         /// <param name="popupProfileName">name of the popup profile chosen for the game type (0 when none is loaded by that name)</param>
