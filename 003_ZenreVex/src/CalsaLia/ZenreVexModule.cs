@@ -31,6 +31,7 @@ namespace ZenreVex
 			Telemetric.Main.TrackMetric(TeleMetrics.AvailableMemoryMb, new MemoryProvider().GetAvailableMemoryMb());
 			Workflow.RegisterInstance(new MemoryLogger().Start());
 			Workflow.RegisterInstance(new MemoryMonitor(new ImportMemoryLimitPolicy(8000f), 10000, LogSessions.Main).Start());
+			Workflow.RegisterInstance(new GCNotifier(new GCLogger()));
 			new global::Common.CommonModule().Initialize(eventAggregator);
 			Workflow.RegisterInstance<IMessageDialogService>(new MessageBoxDialogService());
 			Workflow.RegisterInstance<IFileDialogs>(new FileDialogs());

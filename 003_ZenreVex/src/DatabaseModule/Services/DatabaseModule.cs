@@ -45,6 +45,7 @@ namespace ZenreVex.Database
             var playerStatProvider = new PsdCache();
             Workflow.RegisterInstance(playerStatProvider);
 	        Workflow.RegisterInstance<IPlayerStatisticsDataProvider>(playerStatProvider);
+			Workflow.RegisterInstance(new BadgesCache());
 
 			Workflow.RegisterInstance(new GamenumbersDatabaseProvider());
 			Workflow.RegisterInstance(new CheckDuplicates(Workflow.Get<GamenumbersDatabaseProvider>()));

@@ -12,6 +12,7 @@ namespace ZenreVex.Common
 	{
 		public void Initialize()
 		{
+			Workflow.RegisterInstance<IMultiEntityDialogService>(new MultiEntityDialogService());
 			Workflow.RegisterInstance<IMultiEntityEditorService<Filter>>(new FilterEditorSevice());
 			Workflow.RegisterInstance<IMultiEntityEditorService<ExpressionStat>>(
 				new MultiEntityEditorService<ExpressionStat, ExpressionStatViewModel>(x => new ExpressionStatViewModel(x)));

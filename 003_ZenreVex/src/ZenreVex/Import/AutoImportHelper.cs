@@ -57,7 +57,7 @@ namespace ZenreVex.Import
         public int ImportNewHands(IEnumerable<HandLightParseResult> handsLight)
         {
             var buildStatsHelper = new BuildStatsHelper(Workflow.Get<PsdCache>(),
-                                                        Workflow.Get<UnbuiltHandsProvider>());
+                                                        Workflow.Get<IUnbuiltHandsProvider>());
 
             int importedHandsCount = 0;
             int handsCount = DatabaseService.GetHandsCount();

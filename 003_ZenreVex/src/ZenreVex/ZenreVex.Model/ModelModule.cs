@@ -15,7 +15,7 @@ using Gurock.SmartInspect;
 
 namespace ZenreVex.Model
 {
-	public class ModelModule
+	public partial class ModelModule
 	{
 		public static bool IsProtoMetadataLoaded;
 		
@@ -40,6 +40,9 @@ namespace ZenreVex.Model
 			var filterFactory = new FactoryWithDialogs<Filter>(new ObjectCopierProto(), GlobalConfig.AllowCreateBaseEntities);
 			Workflow.RegisterInstance<Factory<Filter>>(filterFactory);
 			Workflow.RegisterInstance<FactoryWithDialogs<Filter>>(filterFactory);
+			RegisterFactory<Badge>();
+			RegisterFactory<ExpressionStat>();
+			RegisterFactory<RangeReport>();
 
 			LoadMultiEntities<PopupProfile>(PathsProvider.GetRelativeDir<PopupProfile>(), PathsProvider.PopupProfileExtension, "PopupProfiles");
 			LoadMultiEntities<HudProfile>(PathsProvider.GetRelativeDir<HudProfile>(), PathsProvider.HudProfileExtenion, "HudProfiles");

@@ -14,6 +14,7 @@ namespace ZenreVex.DataView
             Workflow.RegisterInstance<IUncheckedHandsService>(new UncheckedHandsService());
             Workflow.RegisterInstance(new FiltersDataChangedEventAggregator());
             Workflow.RegisterInstance(new ReportFilterFileInfoRepository(new ReportFilterSaveLoad()));
+            Workflow.RegisterInstance(new ImageCache());
         }
     }
 }
