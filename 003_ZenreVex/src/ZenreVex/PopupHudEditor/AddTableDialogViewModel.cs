@@ -6,7 +6,7 @@ using ZenreVex.Common;
 
 namespace ZenreVex.PopupHudEditor
 {
-    public class AddTableDialogViewModel : global::Common.ObservableObject
+    public partial class AddTableDialogViewModel : global::Common.ObservableObject
     {
         #region Fields
 

@@ -21,7 +21,7 @@ namespace ZenreVex.Model
 {
   using PopupHudEditor = ZenreVex.Properties.PopupHudEditor;
   [ProtoContract]
-  public class DisplayOptions :
+  public partial class DisplayOptions :
     IHasDisplayFilters,
     IHasFiltersToImport
   {

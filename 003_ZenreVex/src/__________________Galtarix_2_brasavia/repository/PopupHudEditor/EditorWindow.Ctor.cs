@@ -1,0 +1,21 @@
+using System.Windows.Controls;
+using System.Windows.Data;
+using Common;
+
+namespace ZenreVex.PopupHudEditor
+{
+	public partial class EditorWindow
+	{
+		/// <summary>
+		/// The hud and popup editors' window: its keys (undo, redo, copy, cut, paste, delete), its Preview button
+		/// bound to the editor's preview, and the editor told when the window closes (it saves its panels' states).
+		/// </summary>
+		public EditorWindow()
+		{
+			InitializeComponent();
+			KeyDown += EditorWindowKeyDown;
+			PreviewButton.SetBinding(Button.CommandProperty, new Binding(nameof(EditorViewModel.PreviewCommand)));
+			Closing += (sender, e) => (DataContext as IParentWindowClosingObserver)?.OnParentWindowClosing();
+		}
+	}
+}
