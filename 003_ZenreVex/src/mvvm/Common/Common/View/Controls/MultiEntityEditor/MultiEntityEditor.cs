@@ -10,7 +10,7 @@ namespace ZenreVex.Common
     public partial class MultiEntityEditorViewModel<T, TViewModel> : ObservableObject, IDialogViewModel<T>
     where T : MultiEntity where TViewModel : ViewModelBase<T>
     {
-        public string EditorsTitle => (string)typeof(T).GetProperty($"{typeof(T).Name}sEditor").GetValue(null);
+        public string EditorsTitle => (string)typeof(Properties.Common).GetProperty($"{typeof(T).Name}sEditor").GetValue(null);
 
         private readonly Func<T, TViewModel> viewModelContructor;
                 

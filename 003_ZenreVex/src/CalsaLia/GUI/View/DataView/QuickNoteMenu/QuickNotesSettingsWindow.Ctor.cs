@@ -1,0 +1,10 @@
+namespace ZenreVex.DataView
+{
+    public partial class QuickNotesSettingsWindow
+    {
+        public QuickNotesSettingsWindow()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace ZenreVex.Database
+{
+    public partial class ExportProgressWindow
+    {
+        public ExportProgressWindow()
+        {
+            InitializeComponent();
+        }
+    }
+}

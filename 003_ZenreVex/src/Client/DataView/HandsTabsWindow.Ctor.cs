@@ -1,0 +1,10 @@
+namespace ZenreVex.DataView
+{
+    public partial class HandsTabsWindow
+    {
+        public HandsTabsWindow()
+        {
+            InitializeComponent();
+        }
+    }
+}

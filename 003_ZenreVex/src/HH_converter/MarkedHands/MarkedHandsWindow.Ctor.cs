@@ -1,0 +1,10 @@
+namespace ZenreVex.MarkedHands
+{
+    public partial class MarkedHandsWindow
+    {
+        public MarkedHandsWindow()
+        {
+            InitializeComponent();
+        }
+    }
+}

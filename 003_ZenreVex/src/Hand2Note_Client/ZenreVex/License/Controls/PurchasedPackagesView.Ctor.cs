@@ -1,0 +1,10 @@
+namespace ZenreVex.License.Controls
+{
+    public partial class PurchasedPackagesView
+    {
+        public PurchasedPackagesView()
+        {
+            InitializeComponent();
+        }
+    }
+}

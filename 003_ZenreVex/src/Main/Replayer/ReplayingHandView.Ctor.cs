@@ -1,0 +1,11 @@
+namespace ZenreVex.Replayer
+{
+    public partial class ReplayingHandView
+    {
+        public ReplayingHandView()
+        {
+            InitializeComponent();
+            SizeChanged += ReplayingHandView_SizeChanged;
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace ZenreVex.DataView
+{
+    public partial class NotesIconManualView
+    {
+        public NotesIconManualView()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace ZenreVex.Database
+{
+    public partial class PlayersListView
+    {
+        public PlayersListView()
+        {
+            InitializeComponent();
+        }
+    }
+}
