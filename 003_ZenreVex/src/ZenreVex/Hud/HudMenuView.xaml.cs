@@ -4,7 +4,7 @@ using Common;
 
 namespace ZenreVex.Hud
 {
-    public class HudMenuView : UserControl
+    public partial class HudMenuView : UserControl
     {
     }
 }

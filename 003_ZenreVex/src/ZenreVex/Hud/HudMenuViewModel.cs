@@ -21,6 +21,9 @@ namespace ZenreVex.Hud
         public HudMenuViewModel(GameTypeOption gameType, int hudProfileId, ISwitchProfileDialogObserver switchProfileDialogObserver, nint tableHwnd)
         {
             TableHwnd = tableHwnd;
+            _isPopupsDisabled = HudManager.IsPopupsDisabled;
+            _isHudLocked = ConfigHudGeneral.I.IsHudLocked;
+            SwitchDialog = new SwitchGametypeProfileDialogViewModel<HudProfile>(gameType, hudProfileId, switchProfileDialogObserver, ConfigGameTypes.I.PreviousGameTypesInHud);
         }
         
         public nint TableHwnd { get; set; }

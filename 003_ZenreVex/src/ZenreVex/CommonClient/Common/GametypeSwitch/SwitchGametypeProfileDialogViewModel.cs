@@ -5,7 +5,7 @@ using ZenreVex.Model;
 
 namespace ZenreVex.Common
 {
-    public class SwitchGametypeProfileDialogViewModel<T> : ObservableObject where T : MultiEntity
+    public partial class SwitchGametypeProfileDialogViewModel<T> : ObservableObject where T : MultiEntity
     {
         private readonly ISwitchProfileDialogObserver observer;
         private Repository<T> repository;
