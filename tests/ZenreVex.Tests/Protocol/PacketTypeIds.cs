@@ -2,6 +2,9 @@ using System;
 using System.Runtime.CompilerServices;
 using ClientServerCommon;
 
+// the program's services, settings and licence state are static, as in the program: the tests run one at a time
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace ZenreVex.Tests.Protocol
 {
 	internal static class PacketTypeIds
