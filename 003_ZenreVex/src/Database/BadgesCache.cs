@@ -10,7 +10,7 @@ using ZenreVex.Poker;
 
 namespace ZenreVex.Database
 {
-	public class BadgesCache : KeyValueCache<PlayerGameTypeId, List<int>>
+	public partial class BadgesCache : KeyValueCache<PlayerGameTypeId, List<int>>
 	{
 		private static Repository<Badge> _repository = Workflow.Get<Repository<Badge>>();
 

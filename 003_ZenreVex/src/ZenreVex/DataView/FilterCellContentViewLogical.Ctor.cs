@@ -18,6 +18,10 @@ namespace ZenreVex.DataView
             _filter = statCellContent.EntityId.GetEntity<Filter>();
 
             Update(statCellContent, data, context);
+
+            // the filter's data changed for the player in the game type
+            if (data.GameTypeOption != null)
+                context.FilterStatDataEventAggregator?.Subscribe(statCellContent.EntityId, data.Player, data.GameTypeOption.GameType, this, x => x.OnFilterDataChanged());
         }
     }
 }

@@ -1,6 +1,6 @@
 namespace ZenreVex.DataView
 {
-    public class FiltersDataChangedEventAggregator : PlayerDataEventAggregator
+    public partial class FiltersDataChangedEventAggregator : PlayerDataEventAggregator
     {
         private void OnPlayerStatisticDataChanged(PsdChangedEventArgs e)
         {

@@ -9,7 +9,7 @@ namespace ZenreVex.Config
 {
 	public partial class ConfigViewModel
 	{
-		/// <summary>The settings window's pages, each over its setting's singleton; Save writes the changed ones.</summary>
+		/// <summary>The settings window's pages, each over its setting's singleton; Save writes the changed ones and tells the program the settings are saved.</summary>
 		public ConfigViewModel()
 		{
 			ConfigHandView = new ConfigHandViewViewModel();
@@ -45,7 +45,11 @@ namespace ZenreVex.Config
 				: packs.PurchasedPacksIds.Select(id => new PurchasedPackageInfo { Name = id, IsLifetime = true })
 					.Concat(packs.SubscribedPacks.Where(x => x.IsActiveNow).Select(x => new PurchasedPackageInfo { Name = x.PackId, DaysLeft = x.DaysLeft }))
 					.ToList());
-			SaveCommand = new RelayCommand(SaveAllConfigChanges);
+			SaveCommand = new RelayCommand(() =>
+			{
+				SaveAllConfigChanges();
+				WorkflowPoint.SettingsSaved.Publish(null);
+			});
 		}
 	}
 }

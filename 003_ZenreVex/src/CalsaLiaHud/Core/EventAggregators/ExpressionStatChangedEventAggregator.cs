@@ -7,7 +7,7 @@ using System.Linq;
 
 namespace ZenreVex.DataView
 {
-    public class ExpressionStatChangedEventAggregator: PlayerDataEventAggregator
+    public partial class ExpressionStatChangedEventAggregator: PlayerDataEventAggregator
     {
         private static Repository<ExpressionStat> m_oExpressionStatRepository = Workflow.Get<Repository<ExpressionStat>>();
 

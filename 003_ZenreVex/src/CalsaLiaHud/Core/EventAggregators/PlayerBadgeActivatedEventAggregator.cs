@@ -4,7 +4,7 @@ using System.Windows;
 
 namespace ZenreVex.DataView
 {
-    public class PlayerBadgeActivatedEventAggregator: PlayerDataEventAggregator
+    public partial class PlayerBadgeActivatedEventAggregator: PlayerDataEventAggregator
     {
         private void OnPlayerBadgeActivated(PlayersBadgeEventArgs e)
         {

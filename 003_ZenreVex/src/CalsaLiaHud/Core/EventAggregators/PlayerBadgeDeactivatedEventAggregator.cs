@@ -4,7 +4,7 @@ using System.Windows;
 
 namespace ZenreVex.DataView
 {
-    public class PlayerBadgeDeactivatedEventAggregator: PlayerDataEventAggregator
+    public partial class PlayerBadgeDeactivatedEventAggregator: PlayerDataEventAggregator
     {
         private void OnPlayerBadgeDeactivated(PlayersBadgeEventArgs e)
         {

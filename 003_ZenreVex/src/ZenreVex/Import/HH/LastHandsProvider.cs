@@ -8,7 +8,7 @@ using System.Linq;
 
 namespace ZenreVex.Import
 {
-    public class LastHandsProvider : ILastHandsProvider
+    public partial class LastHandsProvider : ILastHandsProvider
     {
         public Dictionary<long, LastHandProxy> LastHands;
 

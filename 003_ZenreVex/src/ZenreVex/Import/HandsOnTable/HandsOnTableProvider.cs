@@ -10,7 +10,7 @@ using ZenreVex.ParseAndProcess;
 
 namespace ZenreVex.Import
 {
-	public class HandsOnTableProvider: IHandsOnTableProvider
+	public partial class HandsOnTableProvider: IHandsOnTableProvider
 	{
 		private readonly Dictionary<IntPtr, List<Hand>> handsOnTable = new Dictionary<IntPtr, List<Hand>>();
 		private readonly object locker = new object();

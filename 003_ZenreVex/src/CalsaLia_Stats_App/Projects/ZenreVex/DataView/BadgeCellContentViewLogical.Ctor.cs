@@ -8,7 +8,7 @@ namespace ZenreVex.DataView;
 public partial class BadgeCellContentViewLogical
 {
     /// <summary>
-    /// Visible while the badge is active for the player in the game type.
+    /// Visible while the badge is active for the player in the game type; shown or hidden as it is activated or deactivated.
     /// </summary>
     public BadgeCellContentViewLogical(BadgeCellContent content, NicknameRoom player, GameTypeOption gameTypeOption, StatisticsViewContext context, StatisticsViewData statData)
     {
@@ -18,5 +18,12 @@ public partial class BadgeCellContentViewLogical
         HorizontalAlignment = content.HorizontalAlignment;
         VerticalAlignment = content.VerticalAlignment;
         IsVisible = content.Badge != null && gameTypeOption != null && _cache.IsBadgeActive(content.Badge.Id, player, gameTypeOption.Id);
+
+        // the badge's activation and deactivation for the player in the game type (the context's aggregators hand them on)
+        if (content.Badge != null && gameTypeOption != null)
+        {
+            context.BadgeActivatedEventAggregator?.Subscribe(content.Badge.Id, player, gameTypeOption.GameType, this, x => x.OnBadgeActivated());
+            context.BadgeDeactivatedEventAggregator?.Subscribe(content.Badge.Id, player, gameTypeOption.GameType, this, x => x.OnBadgeDeactivated());
+        }
     }
 }

@@ -22,5 +22,9 @@ public partial class HandsContainerViewLogical
         _ctx = context;
         _maxSize = maxSize;
         _didPreflopFold = _filter != null && _filter.IsPreflopFilter();
+
+        // the filter's data changed for the player in the game type
+        if (data.GameTypeOption != null)
+            context.FilterStatDataEventAggregator?.Subscribe(container.FilterId, data.Player, data.GameTypeOption.GameType, this, x => x.OnFilterStatDataChanged());
     }
 }

@@ -11,7 +11,7 @@ namespace ZenreVex.DataView
     {
         /// <summary>
         /// The notes of a note group on the player, with an empty note on top to write a new one; the window's
-        /// SaveNotesInWindowHelper saves them when it closes. The parts are built here, as the generated page would.
+        /// SaveNotesInWindowHelper saves them when it closes; a quick note added to the player goes on top. The parts are built here, as the generated page would.
         /// </summary>
         public NotesContainerManualView(string noteGroupTitle, Guid noteGroupId, List<Note> notes, NicknameRoom player, double columnWidth, double newLineHandMinWidth)
         {
@@ -30,6 +30,10 @@ namespace ZenreVex.DataView
             _contentLoaded = true;
 
             Loaded += NotesContainerManualView_OnLoaded;
+
+            // a quick note added to the player is shown on top of its note group
+            global::Common.Workflow.EventAggregator.GetEvent<QuickNoteAdded>()
+                .Subscribe(AddNewQuickNote, Microsoft.Practices.Prism.Events.ThreadOption.PublisherThread, false, x => x.Player.Equals(_nicknameRoom));
         }
     }
 }
