@@ -14,7 +14,7 @@ namespace ZenreVex.Model
     [Config]
     [ViewModel(typeof(ConfigGameTypesViewModel))]
     [ProtoContract]
-    public class ConfigGameTypes : SingleFileObject<ConfigGameTypes>, IHasDefault<ConfigGameTypes>
+    public partial class ConfigGameTypes : SingleFileObject<ConfigGameTypes>, IHasDefault<ConfigGameTypes>
     {
         private static ConfigGameTypes i_;
         public static ConfigGameTypes I { [MethodImpl(MethodImplOptions.NoInlining)]get { return i_ ?? (i_ = new ConfigGameTypes().Load()); } [MethodImpl(MethodImplOptions.NoInlining)]set { i_ = value; } }

@@ -2,7 +2,7 @@ using Common;
 
 namespace ZenreVex.Import
 {
-	public class ImportStateProvider
+	public partial class ImportStateProvider
 	{
 		public bool IsManualImportRunning
 		{
