@@ -16,7 +16,7 @@ namespace ZenreVex.Common
 {
     #region Not for saving
     [ProtoContract, Serializable]
-    public class ConfigWindowsPositions : SingleFileObject<ConfigWindowsPositions>
+    public partial class ConfigWindowsPositions : SingleFileObject<ConfigWindowsPositions>
     {
         static ConfigWindowsPositions m_instance = null;
         public static ConfigWindowsPositions I

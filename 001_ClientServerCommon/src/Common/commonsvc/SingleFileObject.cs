@@ -14,7 +14,10 @@ namespace Common
         /// <summary>The directory the single-file objects are kept in.</summary>
         public static string ConfigDirectory = System.IO.Path.Combine(Environment.CurrentDirectory, "Config", "Properties");
 
-        private static readonly ISaveLoadObjectService SaveLoad = new SaveLoadObjectProto();
+        // the configs are protobuf contracts; the few that aren't (plain [Serializable], e.g. ConfigHudDeltas) are kept as JSON
+        private static readonly ISaveLoadObjectService SaveLoad = Attribute.IsDefined(typeof(T), typeof(ProtoBuf.ProtoContractAttribute))
+            ? new SaveLoadObjectProto()
+            : (ISaveLoadObjectService)new SaveLoadObjectJson();
 
         public string Path => System.IO.Path.Combine(ConfigDirectory, typeof(T).Name + ".cg");
 

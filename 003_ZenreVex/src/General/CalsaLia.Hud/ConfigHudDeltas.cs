@@ -12,7 +12,7 @@ using Newtonsoft.Json;
 namespace ZenreVex.Hud
 {
     [Serializable]
-    public class ConfigHudDeltas : SingleFileObject<ConfigHudDeltas>
+    public partial class ConfigHudDeltas : SingleFileObject<ConfigHudDeltas>
     {
         public List<HudUserDelta> HudUserDeltas;
 

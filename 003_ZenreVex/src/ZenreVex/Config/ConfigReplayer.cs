@@ -12,7 +12,7 @@ namespace ZenreVex.Config
     [ProtoContract]
     [ViewModelAttribute(typeof(ConfigReplayerViewModel))]
     [AutoView]
-    public class ConfigReplayer : SingleFileObject<ConfigReplayer>
+    public partial class ConfigReplayer : SingleFileObject<ConfigReplayer>
     {
         private static ConfigReplayer singleton;
         public static ConfigReplayer I => singleton ?? (singleton = new ConfigReplayer().Load());

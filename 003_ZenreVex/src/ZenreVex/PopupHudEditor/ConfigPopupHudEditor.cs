@@ -8,7 +8,7 @@ using ProtoBuf;
 namespace ZenreVex.PopupHudEditor
 {
   [ProtoContract]
-  public class ConfigPopupHudEditor : SingleFileObject<ConfigPopupHudEditor>
+  public partial class ConfigPopupHudEditor : SingleFileObject<ConfigPopupHudEditor>
   {
     private static ConfigPopupHudEditor _i;
 

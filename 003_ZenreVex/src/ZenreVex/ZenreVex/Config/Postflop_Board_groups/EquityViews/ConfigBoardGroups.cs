@@ -11,7 +11,7 @@ namespace ZenreVex.Config
     [Config]
     [ViewModel(typeof(ConfigBoardGroupsViewModel))]
     [ProtoContract]
-    public class ConfigBoardGroups : SingleFileObject<ConfigBoardGroups>
+    public partial class ConfigBoardGroups : SingleFileObject<ConfigBoardGroups>
     {
         static  ConfigBoardGroups _instance;
         [ProtoMember(1)] public List<int> FlopGroups;
