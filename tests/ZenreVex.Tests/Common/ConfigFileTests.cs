@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using Common;
 using Xunit;
+using ZenreVex.Config;
 using ZenreVex.Import;
 
 namespace ZenreVex.Tests
@@ -14,6 +15,7 @@ namespace ZenreVex.Tests
 		public ConfigFileTests()
 		{
 			SingleFileObject<ConfigImport>.ConfigDirectory = _directory;
+			SingleFileObject<ConfigCustomOptions>.ConfigDirectory = _directory;
 		}
 
 		public void Dispose()
@@ -52,6 +54,19 @@ namespace ZenreVex.Tests
 			loaded.LastMonthsToImport = 3;
 			loaded.Save();
 			Assert.Equal(3, new ConfigImport().Load().LastMonthsToImport);
+		}
+
+		[Fact]
+		public void ConfigWithoutProtobufContractIsSavedAndLoadedBack()
+		{
+			var config = new ConfigCustomOptions().Load();
+			config.IPokerAmountWonExcludesReturnedBetStartDate = new DateTime(2019, 5, 1);
+			config.Save();
+
+			ConfigCustomOptions loaded = new ConfigCustomOptions().Load();
+
+			Assert.Equal(new DateTime(2019, 5, 1), loaded.IPokerAmountWonExcludesReturnedBetStartDate);
+			Assert.Null(loaded.IPokerAmountWonExcludesReturnedBetEndDate);
 		}
 	}
 }
