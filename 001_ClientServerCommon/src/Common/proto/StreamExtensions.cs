@@ -15,17 +15,7 @@ namespace Common
 
         public static int ReadLengthPrefix(this Stream stream)
         {
-            var prefix = new byte[4];
-            int read = 0;
-            while (read < prefix.Length)
-            {
-                int length = stream.Read(prefix, read, prefix.Length - read);
-                if (length == 0)
-                    throw new EndOfStreamException("The stream ended inside a length prefix");
-                read += length;
-            }
-
-            return BitConverter.ToInt32(prefix, 0);
+            return stream.ReadInt();
         }
 
         /// <summary>A 4-byte little-endian int at the stream's position (as BitConverter.GetBytes wrote it).</summary>
