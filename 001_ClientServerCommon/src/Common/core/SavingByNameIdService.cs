@@ -7,9 +7,7 @@ namespace Common
     {
         public static string GetFileName(string name, int id, string extension)
         {
-            foreach (char c in Path.GetInvalidFileNameChars())
-                name = name.Replace(c, '_');
-            return $"{name}_{id}{extension}";
+            return $"{FileHelper.ReplaceRestrictedCharsInFileName(name)}_{id}{extension}";
         }
 
         public static string GetPath(string directory, string name, int id, string extension)
