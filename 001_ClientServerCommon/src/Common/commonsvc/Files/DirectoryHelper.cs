@@ -50,8 +50,7 @@ namespace Common
         public static bool VerifyFolderName(string name)
         {
             return !string.IsNullOrWhiteSpace(name)
-                   && name.IndexOfAny(Path.GetInvalidFileNameChars()) < 0
-                   && name.IndexOfAny(new[] { '\\', '/', ':', '*', '?', '"', '<', '>', '|' }) < 0
+                   && !name.Any(FileHelper.IsRestricted)
                    && name.Trim('.').Length > 0;
         }
 

@@ -47,7 +47,8 @@ namespace Common
             return result.ToString();
         }
 
-        private static bool IsRestricted(char c)
+        /// <summary>A character a file or folder name can't hold on Windows.</summary>
+        internal static bool IsRestricted(char c)
         {
             return c < 32 || "\\/:*?\"<>|".IndexOf(c) >= 0;
         }
