@@ -76,9 +76,7 @@ namespace Common
         /// <summary>Looks in the named database; with no server and no database named, in the program's own.</summary>
         public static bool TableExists(string tableName, string databaseName, ServerConnection sc)
         {
-            using (var conn = sc == null && databaseName == null
-                       ? ConnectionProvider.GetOpened()
-                       : (sc ?? ConnectionProvider.IConnectionProvider.ServerConnection).Open(databaseName ?? ConnectionProvider.IConnectionProvider.DatabaseName))
+            using (var conn = (sc ?? ConnectionProvider.IConnectionProvider.ServerConnection).Open(databaseName ?? ConnectionProvider.IConnectionProvider.DatabaseName))
             {
                 return TableExists(tableName, conn);
             }
