@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Linq;
 using ZenreVex.ParseAndProcess;
 using ZenreVex.Model;
 using ZenreVex.Poker;
@@ -16,7 +15,7 @@ namespace ZenreVex
         {
             handMasks = new Dictionary<string, HandHsMask>();
 
-            var board = new Board(ParseBoard(hand.Board));
+            var board = new Board(hand.Board?.GetCards());
             FlopBoard flopMask = BoardToMaskConverter.GetFlopMask(board);
             TurnBoard turnMask = BoardToMaskConverter.GetTurnMask(board);
             RiverBoard riverMask = BoardToMaskConverter.GetRiverMask(board);
@@ -34,15 +33,6 @@ namespace ZenreVex
                     PreflopCardsMask = player.PreflopCardsNmb
                 };
             }
-        }
-
-        /// <summary>The cards of a board written as "AsKd7c..." (none when the hand ended preflop).</summary>
-        private static List<Card> ParseBoard(string board)
-        {
-            if (string.IsNullOrEmpty(board))
-                return new List<Card>();
-
-            return Enumerable.Range(0, board.Length / 2).Select(i => new Card(board.Substring(i * 2, 2))).ToList();
         }
     }
 }
