@@ -25,8 +25,9 @@ namespace ZenreVex
             GapFlop1 = FlopSecondCard != null ? FlopHighCard.Rank - FlopSecondCard.Rank : 0;
             GapFlop2 = FlopThirdCard != null ? FlopSecondCard.Rank - FlopThirdCard.Rank : 0;
             IsFlopXXX = flopDistinct.Count == 1;
-            IsFlop3f = MaxOfOneSuit(FlopCards) == 3;
-            IsFlop2f = MaxOfOneSuit(FlopCards) == 2;
+            int flopSuited = MaxOfOneSuit(FlopCards);
+            IsFlop3f = flopSuited == 3;
+            IsFlop2f = flopSuited == 2;
 
             if (Cards.Count < 4)
                 return;
@@ -83,7 +84,7 @@ namespace ZenreVex
         /// <summary>One card of each rank, the highest first.</summary>
         private static List<Card> DistinctRanksDescending(List<Card> cards)
         {
-            return cards.GroupBy(x => x.Rank).Select(x => x.First()).OrderByDescending(x => x.Rank).ToList();
+            return cards.SelectDistictCards().OrderByDescending(x => x.Rank).ToList();
         }
 
         /// <summary>How many cards each rank has, the largest groups first (e.g. 2,1,1 for a paired turn).</summary>
