@@ -58,13 +58,7 @@ namespace Common
         /// null when start is missing, up to the end when end is missing.</summary>
         public static string BetweenFirstAndNext(this string text, string start, string end)
         {
-            int from = text.IndexOf(start, StringComparison.Ordinal);
-            if (from < 0)
-                return null;
-
-            from += start.Length;
-            int to = text.IndexOf(end, from, StringComparison.Ordinal);
-            return to < 0 ? text.Substring(from) : text.Substring(from, to - from);
+            return text.BetweenFirstAndNext(start, end, 0);
         }
 
         /// <summary>The text after the first occurrence of the marker; null when it is missing.</summary>
