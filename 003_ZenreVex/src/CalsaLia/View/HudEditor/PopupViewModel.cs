@@ -2,7 +2,6 @@ namespace ZenreVex.PopupHudEditor
 {
     using Common;
     using global::Common;
-    using global::Common;
     using Model;
     using System.Collections.ObjectModel;
     using System.Linq;
