@@ -3,11 +3,12 @@ namespace ZenreVex.Common
     using System.Linq;
     using global::Common;
     using ZenreVex.Import;
+    using ZenreVex.MarkedHands;
     using ZenreVex.Model;
+    using ZenreVex.PopupHudEditor;
 
     /// <summary>
-    /// The navigation menu's commands, joined to the windows they open. The editors of HUDs and popups and the
-    /// marked hands window are opened by their own parts of the class (NavigationMenuViewModel.*.cs).
+    /// The navigation menu's commands, joined to the windows they open.
     /// </summary>
     public partial class NavigationMenuViewModel
     {
@@ -22,9 +23,9 @@ namespace ZenreVex.Common
             this.OpenFiltersEditorCommand = new RelayCommand(this.OpenEditor<Filter>);
             this.OpenBadgesEditorCommand = new RelayCommand(this.OpenEditor<Badge>);
             this.OpenExpressionStatsEditorCommand = new RelayCommand(this.OpenEditor<ExpressionStat>);
-            this.OpenHudEditorCommand = new RelayCommand(() => this.OpenHudEditor());
-            this.OpenPopupEditorCommand = new RelayCommand(() => this.OpenPopupEditor());
-            this.OpenMarkedHandsCommand = new RelayCommand(() => this.OpenMarkedHands());
+            this.OpenHudEditorCommand = new RelayCommand(this.OpenHudEditor);
+            this.OpenPopupEditorCommand = new RelayCommand(this.OpenPopupEditor);
+            this.OpenMarkedHandsCommand = new RelayCommand(MarkedHandsService.OpenMarkedHandsWindow);
         }
 
         private void OpenEditor<T>() where T : MultiEntity
@@ -32,10 +33,18 @@ namespace ZenreVex.Common
             Workflow.Get<IMultiEntityEditorService<T>>().ShowEditor(Workflow.Get<Repository<T>>().ListObjects.FirstOrDefault());
         }
 
-        partial void OpenHudEditor();
+        // the editors open the profile they had selected last (they save it); the first one when it is gone
 
-        partial void OpenPopupEditor();
+        private void OpenHudEditor()
+        {
+            var profile = Workflow.Get<Repository<HudProfile>>().ListObjects.FirstOrDefault(x => x.Id == ConfigPopupHudEditor.I.LastSelectedHudProfileId);
+            new EditorWindow { DataContext = new HudEditorViewModel(profile) }.SetToOpenNearMouseToFitMonitor(0d, 0d).Show();
+        }
 
-        partial void OpenMarkedHands();
+        private void OpenPopupEditor()
+        {
+            var profile = Workflow.Get<Repository<PopupProfile>>().ListObjects.FirstOrDefault(x => x.Id == ConfigPopupHudEditor.I.LastSelectedPopupProfileId);
+            new EditorWindow { DataContext = new PopupEditorViewModel(profile) }.SetToOpenNearMouseToFitMonitor(0d, 0d).Show();
+        }
     }
 }
