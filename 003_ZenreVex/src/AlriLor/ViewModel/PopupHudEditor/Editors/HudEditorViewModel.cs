@@ -51,7 +51,7 @@ namespace ZenreVex.PopupHudEditor
                     {
                         Popup = popup,
                         Id = this.Profile.Id
-                    }).EditorsPreview(true).Build();
+                    }).EditorsPreview().Build();
 
                     ReplayerService.ShowReplayer(replayerProps);
                 }
