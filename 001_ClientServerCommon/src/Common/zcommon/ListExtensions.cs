@@ -7,7 +7,7 @@ namespace Common
         /// <summary>Removes the item if the collection holds it; true when it was removed.</summary>
         public static bool RemoveIfExists<T>(this ICollection<T> collection, T item)
         {
-            return collection.Contains(item) && collection.Remove(item);
+            return collection.Remove(item);
         }
     }
 }
