@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.InteropServices;
 using System.Windows;
 using System.Windows.Media;
 
@@ -86,19 +85,9 @@ namespace Common
         /// <summary>The mouse in the window's units (device-independent pixels).</summary>
         private static Point GetMousePosition(Window window)
         {
-            GetCursorPos(out POINT point);
+            Point point = MousePositionProvider.GetMousePositionOnScreen();
             DpiScale dpi = VisualTreeHelper.GetDpi(window);
             return new Point(point.X / dpi.DpiScaleX, point.Y / dpi.DpiScaleY);
         }
-
-        [StructLayout(LayoutKind.Sequential)]
-        private struct POINT
-        {
-            public int X;
-            public int Y;
-        }
-
-        [DllImport("user32.dll")]
-        private static extern bool GetCursorPos(out POINT point);
     }
 }
