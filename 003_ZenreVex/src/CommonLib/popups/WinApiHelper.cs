@@ -84,16 +84,7 @@ namespace Common
         /// </summary>
         public static nint FindTable(Func<string, bool> isTitleMatch, string className = null)
         {
-            nint found = 0;
-            EnumWindows((hwnd, l) =>
-            {
-                if (!IsWindowVisible(hwnd) || !IsClassMatch(hwnd, className) || !isTitleMatch(GetWindowTitle(hwnd)))
-                    return true;
-
-                found = hwnd;
-                return false;
-            }, IntPtr.Zero);
-            return found;
+            return FindVisibleWindow(hwnd => isTitleMatch(GetWindowTitle(hwnd)), className);
         }
 
         /// <summary>
@@ -102,21 +93,7 @@ namespace Common
         /// </summary>
         public static nint FindTablePacific(Func<string, bool> isTitleMatch, string className = null)
         {
-            nint found = 0;
-            EnumWindows((hwnd, l) =>
-            {
-                if (!IsWindowVisible(hwnd) || !IsClassMatch(hwnd, className))
-                    return true;
-
-                if (isTitleMatch(GetWindowTitle(hwnd)) || IsAnyChildTitleMatch(hwnd, isTitleMatch))
-                {
-                    found = hwnd;
-                    return false;
-                }
-
-                return true;
-            }, IntPtr.Zero);
-            return found;
+            return FindVisibleWindow(hwnd => isTitleMatch(GetWindowTitle(hwnd)) || IsAnyChildTitleMatch(hwnd, isTitleMatch), className);
         }
 
         /// <summary>
@@ -223,6 +200,20 @@ namespace Common
             }
 
             return (dpiScaleX.Value, dpiScaleY.Value);
+        }
+
+        private static nint FindVisibleWindow(Func<IntPtr, bool> isMatch, string className)
+        {
+            nint found = 0;
+            EnumWindows((hwnd, l) =>
+            {
+                if (!IsWindowVisible(hwnd) || !IsClassMatch(hwnd, className) || !isMatch(hwnd))
+                    return true;
+
+                found = hwnd;
+                return false;
+            }, IntPtr.Zero);
+            return found;
         }
 
         private static bool IsClassMatch(IntPtr hwnd, string className)
