@@ -7,10 +7,7 @@ namespace Common
     {
         public static T FindParent<T>(this IHasParent item) where T : class
         {
-            object parent = item.Parent;
-            while (parent != null && !(parent is T))
-                parent = (parent as IHasParent)?.Parent;
-            return (T)parent;
+            return ViewModelTreeHelper.FindParent<T>(item);
         }
     }
 }
