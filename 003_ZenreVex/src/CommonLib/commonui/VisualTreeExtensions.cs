@@ -13,10 +13,7 @@ namespace Common
     {
         public static T FindParent<T>(this DependencyObject element) where T : DependencyObject
         {
-            DependencyObject parent = GetParent(element);
-            while (parent != null && !(parent is T))
-                parent = GetParent(parent);
-            return (T)parent;
+            return (T)element.FindParent(parent => parent is T);
         }
 
         /// <summary>
