@@ -1,6 +1,7 @@
 using System;
 using System.Windows;
 using System.Windows.Threading;
+using ZenreVex.Common;
 
 namespace Common
 {
@@ -17,8 +18,7 @@ namespace Common
 
         public static void ShiftMargin(this FrameworkElement element, double dx, double dy)
         {
-            Thickness margin = element.Margin;
-            element.Margin = new Thickness(margin.Left + dx, margin.Top + dy, margin.Right, margin.Bottom);
+            element.Margin = element.Margin.Shift(dx, dy, 0, 0);
         }
 
         public static T AlignToStretchCenter<T>(this T element) where T : FrameworkElement
