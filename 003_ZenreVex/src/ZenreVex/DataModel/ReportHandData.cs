@@ -141,7 +141,7 @@ namespace ZenreVex.DataModel
                 RiverActionRow = player.RiverActionRow,
                 AllInStreet = player.AllinStreet,
                 LastStreet = player.LastSeenStreet,
-                PlayersCountOnFlop = sawFlop < 2 ? (PlayersCountOnFlop?)null : sawFlop == 2 ? global::ZenreVex.Poker.PlayersCountOnFlop.Two : sawFlop == 3 ? global::ZenreVex.Poker.PlayersCountOnFlop.Three : global::ZenreVex.Poker.PlayersCountOnFlop.FourOrMore,
+                PlayersCountOnFlop = sawFlop < 2 ? (PlayersCountOnFlop?)null : PlayersCountOnFlopHelper.ToPlayersCountOnFlop(sawFlop),
             };
         }
 
