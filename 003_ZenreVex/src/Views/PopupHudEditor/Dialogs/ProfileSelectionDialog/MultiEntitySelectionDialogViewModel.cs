@@ -31,7 +31,7 @@ namespace ZenreVex.PopupHudEditor
 
                 if (isChanged)
                 {
-                    SelectedItemChanged?.Invoke(value);
+                    SelectedItemChanged.Invoke(value);
                 }
 
                 RaisePropertyChanged("SelectedItem");
