@@ -1,5 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
+using ZenreVex.Common;
 using ZenreVex.Model;
 
 namespace ZenreVex.DataView
@@ -12,11 +13,7 @@ namespace ZenreVex.DataView
         public PreflopDiagramBackgroundView(PreflopDiagramSize size)
         {
             SnapsToDevicePixels = true;
-            for (int i = 0; i < 13; i++)
-            {
-                RowDefinitions.Add(new RowDefinition());
-                ColumnDefinitions.Add(new ColumnDefinition());
-            }
+            this.AddRows(13).AddColumns(13, new GridLength(1, GridUnitType.Star));
 
             var cellMargin = size.MarginBetwwenCells ? new Thickness(0.5) : new Thickness(0);
             for (int row = 0; row < 13; row++)
@@ -29,9 +26,7 @@ namespace ZenreVex.DataView
                         Margin = cellMargin,
                         CornerRadius = new CornerRadius(size.CornerRadius)
                     };
-                    SetRow(cell, row);
-                    SetColumn(cell, column);
-                    Children.Add(cell);
+                    this.Add(cell, column, row);
                 }
             }
         }

@@ -1,6 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using Common;
+using ZenreVex.Common;
 using ZenreVex.Config;
 using ZenreVex.Model;
 
@@ -15,11 +16,7 @@ namespace ZenreVex.DataView
         {
             Width = size.Edge;
             Height = size.Edge;
-            for (int i = 0; i < 13; i++)
-            {
-                RowDefinitions.Add(new RowDefinition());
-                ColumnDefinitions.Add(new ColumnDefinition());
-            }
+            this.AddRows(13).AddColumns(13, new GridLength(1, GridUnitType.Star));
 
             var foreground = ConfigPreflopDiagram.I.Foreground?.ToBrush();
             for (int row = 0; row < 13; row++)
@@ -36,9 +33,7 @@ namespace ZenreVex.DataView
                     };
                     if (foreground != null)
                         text.Foreground = foreground;
-                    SetRow(text, row);
-                    SetColumn(text, column);
-                    Children.Add(text);
+                    this.Add(text, column, row);
                 }
             }
         }
