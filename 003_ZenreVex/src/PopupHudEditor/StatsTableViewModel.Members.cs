@@ -81,10 +81,6 @@ namespace ZenreVex.PopupHudEditor
         private void HighlightChangedHandler(StatsTableCellViewModel cell)
         {
             ToggleHighlight(cell);
-            if (cell.IsHighLighted)
-            {
-                new MessageEventArgs(MessageType.TableStyleApplied).BubbleUp(cell);
-            }
         }
 
         /// <summary>Undo of a cell's removal: puts the cell back at its index.</summary>
