@@ -13,7 +13,7 @@ namespace ZenreVex.Model
         public CellBackgroundViewModel(CellBackground model) : base(model, false)
         {
             LastSelectedColors = new ObservableCollection<string>(new[] { CellBackground.Default.Background }
-                .Concat((PopupHudEditor.ConfigPopupHudEditor.I.LastSelectedBackgrounds ?? Enumerable.Empty<string>()).Take(5)));
+                .Concat(PopupHudEditor.ConfigPopupHudEditor.I.LastSelectedBackgrounds.Take(5)));
 
             ColorPicker = new ColorPickerViewModel(model.Background);
             ColorPicker.SelectedColorChanged += OnColorChanged;
