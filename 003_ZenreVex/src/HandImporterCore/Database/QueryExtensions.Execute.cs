@@ -61,25 +61,22 @@ namespace ZenreVex.Database
 
         public static int ExecuteInt(this string query, NpgsqlConnection conn)
         {
-            using (var connection = conn ?? ConnectionProvider.GetOpened())
-            using (var command = new NpgsqlCommand(query, connection))
-            {
-                object value = command.ExecuteScalar();
-                return value == null || value is DBNull ? 0 : Convert.ToInt32(value);
-            }
+            return RunScalar(query, Convert.ToInt32, conn);
         }
 
         /// <summary>The first column of the first row, converted; default(T) when there is no row.</summary>
         public static T ExecuteSingleValue<T>(this string query, Func<object, T> convert = null)
         {
-            using (var connection = ConnectionProvider.GetOpened())
+            return RunScalar(query, convert ?? (value => (T)Convert.ChangeType(value, typeof(T))), null);
+        }
+
+        static T RunScalar<T>(string query, Func<object, T> convert, NpgsqlConnection conn)
+        {
+            using (var connection = conn ?? ConnectionProvider.GetOpened())
             using (var command = new NpgsqlCommand(query, connection))
             {
                 object value = command.ExecuteScalar();
-                if (value == null || value is DBNull)
-                    return default(T);
-
-                return convert != null ? convert(value) : (T)Convert.ChangeType(value, typeof(T));
+                return value == null || value is DBNull ? default(T) : convert(value);
             }
         }
     }
