@@ -5,8 +5,6 @@ namespace ZenreVex.Poker.Entities
 {
     public partial class PreflopRangeCellHoldem
     {
-        const string Ranks = "AKQJT98765432";
-
         /// <summary>
         /// A cell of the 13x13 holdem grid: row/column are ranks from the ace; above the diagonal suited, below offsuit.
         /// </summary>
@@ -20,8 +18,9 @@ namespace ZenreVex.Poker.Entities
             isOffsuit = row > col;
             weight = PreflopDiagramHelper.GetCellWeight(cellNmb);
 
-            char high = Ranks[isOffsuit ? col : row];
-            char low = Ranks[isOffsuit ? row : col];
+            string abbr = PreflopDiagramHelper.ToPreflopCellAbbr(cellNmb);
+            char high = abbr[0];
+            char low = abbr[1];
             var suits = PreflopDiagramHelper.Suits;
             possibleHands = new List<string>();
             for (int i = 0; i < suits.Count; i++)
