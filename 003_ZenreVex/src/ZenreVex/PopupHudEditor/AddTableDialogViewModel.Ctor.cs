@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Collections.ObjectModel;
 
 using ZenreVex.Common;
@@ -15,7 +14,7 @@ namespace ZenreVex.PopupHudEditor
         {
             mAddTable = addTable;
             mLastTableSizesLimit = 2;
-            LastTableSizes = new ObservableCollection<TableSize>(ConfigPopupHudEditor.I.LastAddedTableSizes ?? new List<TableSize>());
+            LastTableSizes = new ObservableCollection<TableSize>(ConfigPopupHudEditor.I.LastAddedTableSizes);
             TableSizeDialog = new TableSizeSelectionGridViewModel();
             TableSizeDialog.UserSelectedTableSize += OnTableSizeSelected;
             AddLastTableSizeCommand = new global::Common.RelayCommand<TableSize>(OnAddLastTableSize);
