@@ -1,11 +1,16 @@
+using System.ComponentModel;
+using System.Windows;
 using ObteTia;
+using ZenreVex.Common;
+using ZenreVex.Database;
+using ZenreVex.Import;
 
 namespace ZenreVex
 {
 	/// <summary>
 	/// The program's main window, opened by the loading window once the program is loaded: the navigation menu,
 	/// import, players list, subscription, registration, version, played-hands indicator and theme switcher.
-	/// Each view is placed by its own part of the class (MainApplicationWindow.*.cs).
+	/// Closing it asks, then ends the program by ApplicationHelper.ShutDown.
 	/// </summary>
 	public partial class MainApplicationWindow : MaterialWindow
 	{
@@ -13,33 +18,26 @@ namespace ZenreVex
 		{
 			InitializeComponent();
 
-			ShowNavigationMenu();
-			ShowImport();
-			ShowPlayersList();
-			ShowPlayedHandsIndicator();
-			ShowThemeSwitcher();
-			ShowSubscription();
-			ShowRegistration();
-			ShowVersion();
-			JoinClosing();
+			NavigationMenuContent = new NavigationMenuView { DataContext = new NavigationMenuViewModel() };
+			ImportHost.Content = new ImportView { DataContext = new ImportViewModel() };
+			PlayersListHost.Content = new PlayersListView { DataContext = new PlayersListViewModel() };
+			PlayedHandsIndicatorHost.Content = new PlayedHandsIndicatorView { DataContext = new PlayedHandsIndicatorViewModel() };
+			ThemeSwitcherHost.Content = new ThemeSwitcherView { DataContext = new ThemeSwitcherViewModel() };
+			SubscriptionHost.Content = new SubscriptionViewModel();
+			RegistrationHost.Content = new RegistrationDialogView { DataContext = new RegistrationDialogViewModel() };
+			VersionHost.Content = new VersionDialogView { DataContext = new VersionDialogViewModel() };
+			Closing += OnClosing;
 		}
 
-		partial void ShowNavigationMenu();
+		private void OnClosing(object sender, CancelEventArgs e)
+		{
+			if (ApplicationHelper.IsShuttingDown)
+				return;
 
-		partial void ShowImport();
+			e.Cancel = true;
 
-		partial void ShowPlayersList();
-
-		partial void ShowPlayedHandsIndicator();
-
-		partial void ShowThemeSwitcher();
-
-		partial void ShowSubscription();
-
-		partial void ShowRegistration();
-
-		partial void ShowVersion();
-
-		partial void JoinClosing();
+			if (MessageBox.Show(this, Properties.MainWindow.AreYouSureYouWantCloseApp, Title, MessageBoxButton.YesNo) == MessageBoxResult.Yes)
+				ApplicationHelper.ShutDown();
+		}
 	}
 }
