@@ -1,11 +1,14 @@
+using System.Threading.Tasks;
 using System.Windows;
+using Common;
 using ObteTia;
+using ZenreVex.Common;
+using ZenreVex.Import;
 
 namespace ZenreVex
 {
 	/// <summary>
-	/// Shows the loading status while the program loads (LoadingWindow.Load.cs: Loader.LoadAsync, then the main window
-	/// and what runs once the program is loaded).
+	/// Shows the loading status while the program loads.
 	/// </summary>
 	public partial class LoadingWindow : MaterialWindow, ILoadStatusObserver
 	{
@@ -14,12 +17,26 @@ namespace ZenreVex
 			InitializeComponent();
 		}
 
-		private void OnLoaded(object sender, RoutedEventArgs e)
+		/// <summary>
+		/// Runs Loader.LoadAsync; once loaded, opens the main window as the application's main window, tells the
+		/// program it is loaded and starts the auto import (off the UI thread, as AutoImportWorker requires).
+		/// </summary>
+		private async void OnLoaded(object sender, RoutedEventArgs e)
 		{
-			Load();
-		}
+			if (!await Loader.LoadAsync(this))
+			{
+				ApplicationHelper.ShutDown();
+				return;
+			}
 
-		partial void Load();
+			var mainWindow = new MainApplicationWindow();
+			Application.Current.MainWindow = mainWindow;
+			mainWindow.Show();
+			Close();
+
+			Workflow.EventAggregator.GetEvent<ApplicationLoaded>().Publish(null);
+			await Task.Factory.StartNew(() => Workflow.Get<AutoImportWorker>().Start());
+		}
 
 		public void OnStatusChanged(string newStatus)
 		{
