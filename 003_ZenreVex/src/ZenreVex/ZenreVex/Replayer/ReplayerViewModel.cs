@@ -2,7 +2,6 @@ namespace ZenreVex.Replayer
 {
     using Common;
     using global::Common;
-    using global::Common;
     using Config;
     using Database;
     using Gurock.SmartInspect;
