@@ -1,5 +1,5 @@
 using System.Windows;
-using System.Windows.Media;
+using Common;
 
 namespace ZenreVex.Common
 {
@@ -35,9 +35,7 @@ namespace ZenreVex.Common
             if (Application.Current == null || string.IsNullOrWhiteSpace(color))
                 return;
 
-            var brush = new SolidColorBrush((Color)ColorConverter.ConvertFromString(color));
-            brush.Freeze();
-            Application.Current.Resources[key] = brush;
+            Application.Current.Resources[key] = color.ToBrush();
         }
     }
 }
