@@ -121,7 +121,7 @@ namespace Gurock.SmartInspect
         /// <summary>Clears the viewer: written as a marker entry, as a log file keeps what came before.</summary>
         public void ClearAll() => Send(Level.Message, "ClearAll");
 
-        private static string Format(object value) =>
+        internal static string Format(object value) =>
             value == null ? "<null>" : Convert.ToString(value, CultureInfo.InvariantCulture);
 
         /// <summary>The object's public fields and readable properties, one "name = value" line each.</summary>

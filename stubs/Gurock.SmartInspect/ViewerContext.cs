@@ -1,7 +1,6 @@
 // Stand-in for Gurock SmartInspect's viewer contexts (no registry serves SmartInspect): text builders whose
 // content Session.LogCustomContext writes as the entry's data.
 using System;
-using System.Globalization;
 using System.Text;
 
 namespace Gurock.SmartInspect
@@ -26,7 +25,7 @@ namespace Gurock.SmartInspect
     public class ValueListViewerContext : ViewerContext
     {
         public void AppendKeyValue(string key, object value) =>
-            AppendLine(key + " = " + (value == null ? "<null>" : Convert.ToString(value, CultureInfo.InvariantCulture)));
+            AppendLine(key + " = " + Session.Format(value));
     }
 
     public class InspectorViewerContext : ValueListViewerContext
