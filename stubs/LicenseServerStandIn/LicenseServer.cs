@@ -95,15 +95,7 @@ namespace LicenseServerStandIn
         {
             int length = stream.ReadLengthPrefix();
             var data = new byte[length];
-            int read = 0;
-            while (read < length)
-            {
-                int count = stream.Read(data, read, length - read);
-                if (count == 0)
-                    throw new EndOfStreamException();
-                read += count;
-            }
-
+            stream.ReadExactly(data, 0, length);
             return data;
         }
 
