@@ -23,9 +23,9 @@ namespace ZenreVex.Tests.Hud
 			{
 				var player = new NicknameRoom("maniac", Rooms.PokerStars);
 				var notes = new PlayerNotesProvider().GetNotes(player);
-				Assert.Empty(notes.Notes ?? new List<Note>());
-				notes.Notes = new List<Note> { new Note { Id = Guid.NewGuid(), NoteGroupName = "Preflop notes",
-					NoteBoxData = new NoteBoxData { DocumentsXaml = "3bets light", NotedHands = new List<NotedHand>() } } };
+				Assert.Empty(notes.Notes);
+				notes.Notes.Add(new Note { Id = Guid.NewGuid(), NoteGroupName = "Preflop notes",
+					NoteBoxData = new NoteBoxData { DocumentsXaml = "3bets light", NotedHands = new List<NotedHand>() } });
 
 				new PlayerNotesProvider().SaveNotes(notes);
 
