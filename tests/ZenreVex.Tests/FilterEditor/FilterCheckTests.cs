@@ -6,7 +6,6 @@ using Common;
 using Xunit;
 using ZenreVex.Database;
 using ZenreVex.DataModel;
-using ZenreVex.DataView;
 using ZenreVex.FilterEditor;
 using ZenreVex.Model;
 using ZenreVex.ParseAndProcess;
@@ -22,12 +21,6 @@ namespace ZenreVex.Tests.FilterEditor
 	[Collection("Database")]
 	public class FilterCheckTests
 	{
-		static FilterCheckTests()
-		{
-			// The program registers its RegHelper in DatabaseModule before any hand is processed.
-			Workflow.RegisterInstance<IRegHelper>(new RegHelper_EveryoneFish());
-		}
-
 		private static string PokerStarsHand(long gameNumber, string sb, string bb) => string.Join("\n",
 			$"PokerStars Hand #{gameNumber}:  Hold'em No Limit (${sb}/${bb} USD) - 2020/01/15 12:30:00 ET",
 			"Table 'Alpha II' 6-max Seat #1 is the button",
