@@ -1,13 +1,12 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using ClientServerCommon;
 using Common;
-using Gurock.SmartInspect;
 using LicenseServerStandIn;
 using Xunit;
 using ZenreVex.Hud;
 using ZenreVex.Poker;
+using ZenreVex.Tests.Protocol;
 
 namespace ZenreVex.Tests.Hud
 {
@@ -70,9 +69,7 @@ namespace ZenreVex.Tests.Hud
 			server.Start();
 			try
 			{
-				var sender = new EncryptedMessageSender(new MessageSenderClient("127.0.0.1", server.Port, 10000),
-					new Session(new SmartInspect("ZenreVex.Tests"), "Network"),
-					new ClientPacketHeader("fingerprint", null, null, "host", new List<string>()), null);
+				var sender = LicenseServerProtocolTests.Sender(server.Port);
 				sender.RequestKeyUntilConnectedAsync(null).Wait();
 				Workflow.RegisterInstance<IEncryptedMessageSender>(sender);
 

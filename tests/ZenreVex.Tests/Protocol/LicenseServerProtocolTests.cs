@@ -30,7 +30,8 @@ namespace ZenreVex.Tests.Protocol
 			Directory.Delete(_folder, true);
 		}
 
-		private static EncryptedMessageSender Sender(int port)
+		/// <summary>The program's client of the licence server at 127.0.0.1:<paramref name="port"/>.</summary>
+		internal static EncryptedMessageSender Sender(int port)
 		{
 			return new EncryptedMessageSender(new MessageSenderClient("127.0.0.1", port, 10000),
 				new Session(new SmartInspect("ZenreVex.Tests"), "Network"),
@@ -47,29 +48,6 @@ namespace ZenreVex.Tests.Protocol
 
 			Assert.Equal("7.1.2.3", info.CurrentVersion);
 			Assert.True(info.IsRequired);
-		}
-
-		[Fact]
-		public void TrialInfoDecryptedWithClientKeyIsInactive()
-		{
-			var sender = Sender(_server.Port);
-			sender.RequestKey();
-
-			TrialInfoAnswer answer = sender.Request(new TrialInfoRequest());
-
-			Assert.False(answer.TrialInfo(sender.Decryptor).IsActive);
-		}
-
-		[Fact]
-		public void LicenseInfoDecodesToInactiveSubscriptionWithoutPacks()
-		{
-			var sender = Sender(_server.Port);
-			sender.RequestKey();
-
-			LicenseInfoAnswer answer = sender.Request(new LicenseInfoRequest());
-
-			Assert.False(answer.SubscriptionInfo(sender.Decryptor).IsActive);
-			Assert.Empty(answer.PurchasedPacksInfo(sender.Decryptor).GetActivePacksIds());
 		}
 
 		[Fact]

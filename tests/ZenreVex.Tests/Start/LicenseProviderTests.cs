@@ -4,9 +4,9 @@ using System.IO;
 using System.Threading.Tasks;
 using ClientServerCommon;
 using Common;
-using Gurock.SmartInspect;
 using LicenseServerStandIn;
 using Xunit;
+using ZenreVex.Tests.Protocol;
 using ZenreVex.Database;
 using ZenreVex.DataView;
 using ZenreVex.Import;
@@ -63,9 +63,7 @@ namespace ZenreVex.Tests.Start
 		[Fact]
 		public async Task StandInAnswersLeaveNoTrialNoSubscriptionAndNoPack()
 		{
-			var sender = new EncryptedMessageSender(new MessageSenderClient("127.0.0.1", _server.Port, 10000),
-				new Session(new SmartInspect("ZenreVex.Tests"), "Network"),
-				new ClientPacketHeader("fingerprint", null, null, "host", new List<string>()), null);
+			var sender = LicenseServerProtocolTests.Sender(_server.Port);
 			await sender.RequestKeyUntilConnectedAsync(null);
 
 			// as Loader.LoadAsync does, without and with a serial key
