@@ -5,6 +5,7 @@ using Xunit;
 using ZenreVex.DataView;
 using ZenreVex.ParseAndProcess;
 using ZenreVex.Replayer;
+using ZenreVex.Tests.Import;
 
 namespace ZenreVex.Tests.Replayer
 {
@@ -12,37 +13,10 @@ namespace ZenreVex.Tests.Replayer
 	/// does: the pot and the stacks of each step.</summary>
 	public class ReplayHandStatesTests
 	{
-		private static readonly string PokerStarsHand = string.Join("\n",
-			"PokerStars Hand #200000000001:  Hold'em No Limit ($0.01/$0.02 USD) - 2020/01/15 12:30:00 ET",
-			"Table 'Alpha II' 6-max Seat #1 is the button",
-			"Seat 1: Alice ($2 in chips)",
-			"Seat 2: Bob ($2.50 in chips)",
-			"Seat 3: Carol ($1.80 in chips)",
-			"Bob: posts small blind $0.01",
-			"Carol: posts big blind $0.02",
-			"*** HOLE CARDS ***",
-			"Dealt to Alice [Ah Kd]",
-			"Alice: raises $0.04 to $0.06",
-			"Bob: folds",
-			"Carol: calls $0.04",
-			"*** FLOP *** [2c 7d Jh]",
-			"Carol: checks",
-			"Alice: bets $0.08",
-			"Carol: folds",
-			"Uncalled bet ($0.08) returned to Alice",
-			"Alice collected $0.13 from pot",
-			"Alice: doesn't show hand",
-			"*** SUMMARY ***",
-			"Total pot $0.13 | Rake $0",
-			"Board [2c 7d Jh]",
-			"Seat 1: Alice (button) collected ($0.13)",
-			"Seat 2: Bob (small blind) folded before Flop",
-			"Seat 3: Carol (big blind) folded on the Flop");
-
 		[Fact]
 		public void EachStepOfAReplayedHandHasItsPotAndStacks()
 		{
-			Hand hand = Hand.FromHandHistoryOrThrow(PokerStarsHand, iRegHelper: new RegHelper_EveryoneFish());
+			Hand hand = Hand.FromHandHistoryOrThrow(string.Join("\n", HandParsersTests.PokerStarsHand), iRegHelper: new RegHelper_EveryoneFish());
 
 			var steps = ReplayHandStatesHelper.GetStates(hand, "Alice").Select(s => string.Format(CultureInfo.InvariantCulture,
 				"{0} | pot {1} | {2}", s.IsFirstState ? "start" : s.IsFinalState ? "end" : s.IsBoardDealingState ? "flop dealt" : s.LastActionInHand.ToString(),
