@@ -4,9 +4,9 @@ using System.Text;
 using Common;
 using Xunit;
 using ZenreVex.Database;
-using ZenreVex.Database.Queries;
 using ZenreVex.ParseAndProcess;
 using ZenreVex.Poker;
+using ZenreVex.Tests.Database;
 
 namespace ZenreVex.Tests.Import
 {
@@ -53,17 +53,9 @@ namespace ZenreVex.Tests.Import
 			Assert.Equal(new[] { "Alice" }, hands[1].PlayersParseData.Where(x => x.DidVpip).Select(x => x.Nickname));
 			Assert.True(hands[1].GetPlayerData("Alice").DidPfr);
 
-			string port = Environment.GetEnvironmentVariable("PGPORT");
-			var server = new ServerConnection { Host = "127.0.0.1", Port = string.IsNullOrEmpty(port) ? 5432 : int.Parse(port), User = "postgres" };
-			var config = new ConfigDbServer().SetCustomServer(server, "zenrevex_test_" + Guid.NewGuid().ToString("N"));
-			using (var conn = config.ServerConnection.Open())
-				CreateDatabaseQueries.CreateDatabase(config.DatabaseName).ExecuteNonQuery(conn);
+			ConfigDbServer config = TestDatabase.Create();
 			try
 			{
-				using (var conn = config.ServerConnection.Open(config.DatabaseName))
-					CreateDatabaseQueries.BuildDatabase().ExecuteNonQuery(conn);
-				ConnectionProvider.IConnectionProvider = config;
-
 				using (var save = new SaveHandLightServiceCopyIn(7))
 					foreach (var hand in hands)
 						save.Write(hand);
@@ -75,7 +67,7 @@ namespace ZenreVex.Tests.Import
 			}
 			finally
 			{
-				PgDatabaseHelper.DropDatabase(config.ServerConnection, config.DatabaseName);
+				TestDatabase.Drop(config);
 			}
 		}
 	}
