@@ -13,15 +13,9 @@ using ZenreVex.Poker;
 
 namespace ZenreVex.Tests.Convert
 {
-	[CollectionDefinition("CurrentDirectory", DisableParallelization = true)]
-	public class CurrentDirectoryCollection
-	{
-	}
-
 	/// <summary>MainConverter run, as the README shows, in a 2.0 installation's folder (the current directory and the
 	/// program's root). The program's PathsProvider names its folders with '\', so on Linux what it writes lands beside
 	/// the installation, in files named "inst\...": both stay under the test's own temporary folder.</summary>
-	[Collection("CurrentDirectory")]
 	public class MainConverterTests : IDisposable
 	{
 		private readonly string _temp = Directory.CreateTempSubdirectory("convert").FullName;

@@ -22,7 +22,6 @@ namespace ZenreVex.Tests.DataView
 	/// BuildStatsHelper takes it (ReportHandData.FromHand). Alice wins $0.03 at 12:30 and 12:32, loses $0.06 at 14:00,
 	/// wins $0.03 at 14:02 ($0.01/$0.02).
 	/// </summary>
-	[Collection("Database")]
 	public class ImportedHandsReportsTests : IDisposable
 	{
 		private static string PokerStarsHand(long gameNumber, string time, bool carolCalls) => string.Join("\n", new[]

@@ -6,7 +6,6 @@ using ZenreVex.Poker;
 
 namespace ZenreVex.Tests.Database
 {
-	[Collection("Database")]
 	public class ColorMarkerTests
 	{
 		[Fact]

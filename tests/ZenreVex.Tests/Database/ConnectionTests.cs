@@ -9,7 +9,6 @@ namespace ZenreVex.Tests.Database
 	/// <summary>DatabaseLoader leaves a custom server that TryConnect or VerifyDatabase fails on; the start starts the
 	/// bundled server unless one answers at its connection. (DatabaseLoader itself logs through LogSessions, whose
 	/// telemetry reads WPF's SystemParameters, so these run the checks it rests on.)</summary>
-	[Collection("Database")]
 	public class ConnectionTests
 	{
 		[Fact]

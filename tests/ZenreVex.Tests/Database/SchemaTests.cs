@@ -6,7 +6,6 @@ using ZenreVex.Database.Queries;
 
 namespace ZenreVex.Tests.Database
 {
-	[Collection("Database")]
 	public class SchemaTests
 	{
 		[Fact]

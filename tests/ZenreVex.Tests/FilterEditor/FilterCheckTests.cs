@@ -18,7 +18,6 @@ namespace ZenreVex.Tests.FilterEditor
 	/// hands as the filter test does. The editor's tabs of actions and hand strength need WPF at run time; the hand
 	/// details don't.
 	/// </summary>
-	[Collection("Database")]
 	public class FilterCheckTests
 	{
 		private static string PokerStarsHand(long gameNumber, string sb, string bb) => string.Join("\n",

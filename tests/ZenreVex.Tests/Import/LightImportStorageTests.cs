@@ -15,7 +15,6 @@ namespace ZenreVex.Tests.Import
 	/// players' preflop flags), then stored in the handhistory table by SaveHandLightServiceCopyIn, on the test server
 	/// that .ci/run starts on 127.0.0.1.
 	/// </summary>
-	[Collection("Database")]
 	public class LightImportStorageTests
 	{
 		private static string[] PokerStarsHand(long gameNumber, string carolsAction) => new[]

@@ -24,7 +24,6 @@ namespace ZenreVex.Tests.Import
 	/// hand in the handhistory table and the players' base stats (VPIP, PFR) in the players table, on the test server.
 	/// The hands are those of HandParsersTests: Alice raises, Bob (SB) folds, Carol (BB) calls.
 	/// </summary>
-	[Collection("Database")]
 	public class ManualImportTests : IDisposable
 	{
 		private readonly ConfigDbServer _db = TestDatabase.Create();
