@@ -13,10 +13,10 @@ namespace ZenreVex
         public StreetDetails StreetDetails = new StreetDetails();
 
         public List<ActionInFilterRow> ActionsCase;
-        public List<ActionInFilterRow> ActionsOpp;
+        public List<ActionInFilterRow> ActionsOpp = new List<ActionInFilterRow>();
 
         public List<string> HitActionHashes;
-        public List<string> OppActionHashes;
+        public List<string> OppActionHashes = new List<string>();
 
         /// <summary>
         /// Don't check if a player has an opponents on the last street (on the actual board)

@@ -9,8 +9,8 @@ namespace ZenreVex.DataModel
 {
     public class PreflopDiagramDataProxy
     {
-        public Dictionary<byte, List<int>> RaiseHands;
-        public Dictionary<byte, List<int>> CallHands;
+        public Dictionary<byte, List<int>> RaiseHands = new Dictionary<byte, List<int>>();
+        public Dictionary<byte, List<int>> CallHands = new Dictionary<byte, List<int>>();
         public Dictionary<PreflopRangeGroup, double> ActionProfitGroupsData;
         
         [MethodImpl(MethodImplOptions.NoInlining)]

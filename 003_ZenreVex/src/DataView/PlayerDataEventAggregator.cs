@@ -9,7 +9,7 @@ namespace ZenreVex.DataView
 {
     public class PlayerDataEventAggregator<T>
     {
-        protected readonly Dictionary<DataKey, List<WeakDelegate>> Subscribers;
+        protected readonly Dictionary<DataKey, List<WeakDelegate>> Subscribers = new Dictionary<DataKey, List<WeakDelegate>>();
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Subscribe(int dataId, NicknameRoom player, GameType gameType, Action<T> action)

@@ -17,7 +17,7 @@ namespace ZenreVex.Import
         }
 
         public bool IsStopping = false;
-        protected object LockObject;
+        protected object LockObject = new object();
 
         public event Action<Worker> Started = delegate { };
 

@@ -14,7 +14,7 @@ namespace ZenreVex.DataModel
 {
   public class PostflopDiagramDataProxy
   {
-    public List<PostflopDiagramCellDataProxy> ListCellDataProxies;
+    public List<PostflopDiagramCellDataProxy> ListCellDataProxies = new List<PostflopDiagramCellDataProxy>();
     public int TotalHands;
     public StatData StatData;
 
@@ -84,8 +84,8 @@ namespace ZenreVex.DataModel
     public int FilterGroupId;
     public FilterGroup FilterGroup;
     public int HitedHandsCount;
-    public List<int> ListHitedHandsIds;
-    public List<double> ActionProfitsInHands;
+    public List<int> ListHitedHandsIds = new List<int>();
+    public List<double> ActionProfitsInHands = new List<double>();
     public double ActionProfit;
 
     public double ActionProfitAverage

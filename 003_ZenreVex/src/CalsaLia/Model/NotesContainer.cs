@@ -50,7 +50,7 @@ namespace ZenreVex.Model
     [ProtoContract]
 	public class HudProfile : MultiEntity, IHasPopup
 	{
-		private Popup _popup;
+		private Popup _popup = new Popup();
 
 		[ProtoMember(1)]
 		public Popup Popup { [MethodImpl(MethodImplOptions.NoInlining)] get { return _popup; } [MethodImpl(MethodImplOptions.NoInlining)] set { _popup = value; } }

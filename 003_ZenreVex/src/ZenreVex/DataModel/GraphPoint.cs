@@ -119,7 +119,7 @@ namespace ZenreVex.DataModel
 		/// <summary>
 		/// Key - place, Value - count of tournaments where player get that place
 		/// </summary>
-		public int[] PlaceCounts;
+		public int[] PlaceCounts = new int[12];
 		public int TotalPlaces;
 
 		/// <param name="place">if place is negative, that means that player have not got any reward</param>

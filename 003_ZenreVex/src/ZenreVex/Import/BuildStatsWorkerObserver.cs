@@ -15,7 +15,7 @@ namespace ZenreVex.Import
     /// <summary>
     /// Used to gather info about progress, errors, displays progress of playersStats building.
     /// </summary>
-    public class BuildStatsWorkerObserver : IBuildStatsWorkerObserver, IEnumerationWorkerObserver<Hand>, IWorkerObserver, IProgressProvider, IDisposable
+    public partial class BuildStatsWorkerObserver : IBuildStatsWorkerObserver, IEnumerationWorkerObserver<Hand>, IWorkerObserver, IProgressProvider, IDisposable
     {
         public int HandsProcessedCount;
         public int HandsCountToImport;

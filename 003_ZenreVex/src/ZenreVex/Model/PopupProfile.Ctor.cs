@@ -4,6 +4,7 @@ namespace ZenreVex.Model
 	{
 		public PopupProfile()
 		{
+			Popup = new Popup();
 		}
 
 		public PopupProfile(Popup popup)

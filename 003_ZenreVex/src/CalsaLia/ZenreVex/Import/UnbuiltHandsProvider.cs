@@ -33,7 +33,7 @@ namespace ZenreVex.Import
             }
         }
 
-        protected object LockObject;
+        protected object LockObject = new object();
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public IEnumerable<HandHistoryFromDb> GetUnbuiltHands()

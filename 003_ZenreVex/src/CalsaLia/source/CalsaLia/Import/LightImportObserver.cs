@@ -20,7 +20,7 @@ namespace ZenreVex.Import
 		public int FilesProcessedCount;
 		public int OutDatedCount;
 
-		public Stopwatch Clock;
+		public Stopwatch Clock = new Stopwatch();
 		public bool IsCompleted;
 
 		public int FilesToImportCount { get => _filesToImportCount; set => _filesToImportCount = value; }
@@ -109,9 +109,9 @@ namespace ZenreVex.Import
 
 		public event Action Started;
 
-		public event Action Stopping;
+		public event Action Stopping = delegate { };
 
-		public event Action Stopped;
+		public event Action Stopped = delegate { };
 
 		public event Action Completed;
 

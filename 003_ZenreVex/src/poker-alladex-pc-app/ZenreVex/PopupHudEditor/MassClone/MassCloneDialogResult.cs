@@ -11,9 +11,9 @@ namespace ZenreVex.PopupHudEditor
         public bool CloneByParameters;
         public Positions PlayerPosition;
         public Positions VillainPosition;
-        public Range EffStackOnFirstActionRange;
+        public Range EffStackOnFirstActionRange = Range.ZeroToInf;
         public bool IsEffStackAmongVpiped;
-        public Range PlayersCount;
+        public Range PlayersCount = new Range(2, 10);
         public bool IsStacksizeInBB;
         public bool ApplyDisplayConditions;
 
