@@ -211,7 +211,12 @@ namespace ObteTia
             NavigationDrawer = (Drawer)GetTemplateChild("PART_NavigationDrawer");
             NavigationToggleButton = (ToggleButton)GetTemplateChild("PART_NavigationToggleButton");
             if (NavigationDrawer != null && NavigationToggleButton != null)
-                PreviewMouseLeftButtonDown += NavigationToggle_PreviewMouseLeftButtonDown;
+                PreviewMouseLeftButtonDown += (sender, e) =>
+                {
+                    // a click inside the open drawer reaches its item; one outside it and the toggle closes it
+                    if (VisualTreeHelper.HitTest(NavigationDrawer, e.GetPosition(NavigationDrawer)) == null)
+                        NavigationToggle_PreviewMouseLeftButtonDown(sender, e);
+                };
             var mainWindowPtr = new WindowInteropHelper(this).Handle; // Получение указателя главного окна
             HwndSource mainWindowSrc = System.Windows.Interop.HwndSource.FromHwnd(mainWindowPtr); //HwndSource с главным окном
             mainWindowSrc.AddHook(new HwndSourceHook(WindowProc)); // Добавление обработчика обратного вызова

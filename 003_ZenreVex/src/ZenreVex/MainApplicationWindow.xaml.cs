@@ -18,7 +18,7 @@ namespace ZenreVex
 		{
 			InitializeComponent();
 
-			NavigationMenuContent = new NavigationMenuView { DataContext = new NavigationMenuViewModel() };
+			NavigationMenuContent = new NavigationMenuView { DataContext = new NavigationMenuViewModel(Title) };
 			ImportHost.Content = new ImportView { DataContext = new ImportViewModel() };
 			PlayersListHost.Content = new PlayersListView { DataContext = new PlayersListViewModel() };
 			PlayedHandsIndicatorHost.Content = new PlayedHandsIndicatorView { DataContext = new PlayedHandsIndicatorViewModel() };

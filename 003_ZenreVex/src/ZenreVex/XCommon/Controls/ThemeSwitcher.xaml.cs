@@ -3,7 +3,7 @@ using Common;
 
 namespace ZenreVex.Common
 {
-    public class ThemeSwitcherViewModel : ObservableObject
+    public partial class ThemeSwitcherViewModel : ObservableObject
     {
 	    private List<string> availablePrimaryColors;
 	    private List<string> availableAccentColors;
