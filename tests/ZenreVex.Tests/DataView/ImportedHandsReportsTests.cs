@@ -148,5 +148,28 @@ namespace ZenreVex.Tests.DataView
 				Directory.Delete(folder, true);
 			}
 		}
+
+		[Fact]
+		public void ExportGroupedByFoldersWritesEachHandUnderItsDateFolder()
+		{
+			string folder = Directory.CreateTempSubdirectory("export").FullName;
+			try
+			{
+				new ZenreVex.Common.CommonModule().Initialize();
+				string dir = Path.Combine(folder, "hands");
+
+				// the reports export grouped by folders (ExportWithDialog(..., true)): dir\yyyy\M\d\table.txt
+				int count = new ExportHandsHelper().Export(_alice.Select(x => x.HandId).ToHandsFromDatabase(), dir, CancellationToken.None, true);
+
+				Assert.Equal(4, count);
+				string path = dir + "\\2020\\1\\15\\Alpha II.txt";
+				Assert.True(Directory.Exists(Path.GetDirectoryName(path)));
+				Assert.Equal(_hands.Select(x => "\r\n\r\n" + x.HH).Aggregate((a, b) => a + b).Replace("\r\n", Environment.NewLine), File.ReadAllText(path));
+			}
+			finally
+			{
+				Directory.Delete(folder, true);
+			}
+		}
 	}
 }

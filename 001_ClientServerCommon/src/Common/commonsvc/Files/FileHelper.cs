@@ -12,11 +12,15 @@ namespace Common
                 File.Delete(path);
         }
 
-        /// <summary>Creates an empty file unless it exists; true when it was created.</summary>
+        /// <summary>Creates an empty file, and its folder, unless it exists; true when it was created.</summary>
         public static bool CreateIfNotExists(string path)
         {
             if (File.Exists(path))
                 return false;
+
+            string dir = Path.GetDirectoryName(path);
+            if (!string.IsNullOrEmpty(dir))
+                DirectoryHelper.CreateIfNotExists(dir);
 
             File.Create(path).Dispose();
             return true;

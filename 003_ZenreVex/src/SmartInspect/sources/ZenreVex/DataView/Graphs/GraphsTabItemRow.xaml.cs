@@ -16,7 +16,7 @@ namespace ZenreVex.DataView
     /// <summary>
     /// Represents the content of the "Graphs" pane within the stats overview panel
     /// </summary>
-    public class GraphsTabItemLogical : FrameworkElementLogical
+    public partial class GraphsTabItemLogical : FrameworkElementLogical
     {
         private readonly PlayersStatisticsData data;
         private readonly bool isTournament;
@@ -28,7 +28,7 @@ namespace ZenreVex.DataView
             GraphsIconBrush = new ImageBrush
             {
                 ImageSource = new System.Windows.Media.Imaging.BitmapImage(new System.Uri(
-                    "pack://application:,,,/ZenreVex;component/Resources/Icons/AltaNor/graph_22x15.png"))
+                    "pack://application:,,,/calsalia;component/Resources/Icons/AltaNor/graph_22x15.png"))
             };
             GraphsIconBrush.Freeze();
         }
