@@ -91,6 +91,7 @@ namespace ZenreVex.DataView
                 {
                     _isTourneysMode = value;
                     RaisePropertyChanged("IsTourneysMode");
+                    RaisePropertyChanged("SelectedSessions");
 
                     SyncIsTourniesMode();
                 }

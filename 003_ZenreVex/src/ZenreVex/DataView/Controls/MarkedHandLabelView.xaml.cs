@@ -8,7 +8,7 @@ namespace ZenreVex.DataView.Controls
   /// <summary>
   /// Interaction logic for MarkedHandLabelView.xaml
   /// </summary>
-  public class MarkedHandLabelView : UserControl
+  public partial class MarkedHandLabelView : UserControl
   {
   }
 }

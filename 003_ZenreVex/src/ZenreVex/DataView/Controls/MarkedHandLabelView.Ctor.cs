@@ -1,0 +1,10 @@
+namespace ZenreVex.DataView.Controls
+{
+  public partial class MarkedHandLabelView
+  {
+    public MarkedHandLabelView()
+    {
+      InitializeComponent();
+    }
+  }
+}

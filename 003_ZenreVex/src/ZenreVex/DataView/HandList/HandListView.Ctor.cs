@@ -1,0 +1,10 @@
+namespace ZenreVex.DataView.HandList
+{
+    public partial class HandListView
+    {
+        public HandListView()
+        {
+            InitializeComponent();
+        }
+    }
+}

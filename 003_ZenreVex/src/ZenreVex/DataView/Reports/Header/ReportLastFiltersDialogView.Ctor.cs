@@ -1,0 +1,10 @@
+namespace ZenreVex.DataView.Reports.Header
+{
+    public partial class ReportLastFiltersDialogView
+    {
+        public ReportLastFiltersDialogView()
+        {
+            InitializeComponent();
+        }
+    }
+}
