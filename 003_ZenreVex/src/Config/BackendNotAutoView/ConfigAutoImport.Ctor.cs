@@ -8,7 +8,8 @@ namespace ZenreVex.Config
 		/// The non-serialized intervals of the auto import (the first commit sets them nowhere; at 0 the timers would
 		/// spin and no hand file would count as fresh): new hands checked each second, archiving each minute, the
 		/// players saved as often as the import's players cache (ConfigImport), files written within the last hour
-		/// taken as fresh at start, and new hand-history folders looked for every 10 seconds.
+		/// taken as fresh at start, and new hand-history folders looked for every 10 seconds. The side tracker's service
+		/// is made as the settings page makes it on save, so a config loaded or made new has it too.
 		/// </summary>
 		public ConfigAutoImport()
 		{
@@ -17,6 +18,7 @@ namespace ZenreVex.Config
 			SavePlayersIntervalMs = ConfigImport.SavePlayersCacheIntervalSec * 1000;
 			FreshHandsPeriodMin = 60;
 			DirectoryCreationMonitorIntervalSec = 10;
+			ResetSideTrackerService();
 		}
 	}
 }

@@ -11,7 +11,7 @@ namespace ZenreVex.Import
     public partial class ImportAnimatedCardsView : UserControl
     {
         private const string CardsFolder =
-            "pack://application:,,,/ZenreVex;component\\Resources\\Icons\\AltaNor\\ImportCards\\";
+            "pack://application:,,,/calsalia;component\\Resources\\Icons\\AltaNor\\ImportCards\\";
 
         private int animDuration = 800;
 
