@@ -9,7 +9,7 @@ namespace ZenreVex.Common
             LastColors = ConfigColorPicker.I.LastSelectedColors.ToObservableCollection();
 
             InitColorCommand();
-            InitColorCanvasAndMenu();
+            // the ColorCanvas (a FrameworkElement) is made by its getter when the opened picker shows it, on the UI thread
         }
     }
 }

@@ -28,7 +28,7 @@ namespace ZenreVex.Common
 
         public ColorCanvas ColorCanvas
         {
-            get => _colorCanvas;
+            get { if (_colorCanvas == null) InitColorCanvasAndMenu(); return _colorCanvas; }
             set => _colorCanvas = value;
         }
 
