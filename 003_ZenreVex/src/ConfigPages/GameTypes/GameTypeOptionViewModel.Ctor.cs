@@ -16,6 +16,8 @@ namespace ZenreVex.Config
             Workflow.EventAggregator.GetEvent<MultiEntitySaved<PopupProfile>>().Subscribe(PopupProfileSaved);
             Workflow.EventAggregator.GetEvent<MultiEntityCloned<PopupProfile>>().Subscribe(PopupProfilesCloned);
             Workflow.EventAggregator.GetEvent<MultiEntityDeleted<PopupProfile>>().Subscribe(PopupProfileDeleted);
+            UpdateAvailableHuds();
+            UpdateAvailablePopups();
         }
     }
 }

@@ -1,0 +1,10 @@
+namespace ZenreVex.Common
+{
+    public partial class ColorPickerDialogView
+    {
+        public ColorPickerDialogView()
+        {
+            InitializeComponent();
+        }
+    }
+}
