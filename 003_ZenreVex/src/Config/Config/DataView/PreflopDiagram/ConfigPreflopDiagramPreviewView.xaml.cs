@@ -13,7 +13,7 @@ using ZenreVex.Poker;
 using Range = ZenreVex.Common.Range;
 
 namespace ZenreVex.Config {
-  public class ConfigPreflopDiagramPreviewView : SimpleGrid {
+  public partial class ConfigPreflopDiagramPreviewView : SimpleGrid {
     private PreflopDiagramSize _diagramSize;
 
     private ConfigPreflopDiagramViewModel GetViewModel() {

@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using ZenreVex.Model;
+using ZenreVex.Poker;
 
 namespace ZenreVex.FilterEditor
 {
@@ -7,6 +9,8 @@ namespace ZenreVex.FilterEditor
         public BetSizingOptionViewModel(BetSizingOption model, bool setModel = true, object parent = null)
             : base(model, setModel, parent)
         {
+            AvailableActionTypes = new List<ActionTypes> { ActionTypes.Call, ActionTypes.Bet, ActionTypes.Raise };
+            AvailableHandStages = new List<HandStage> { HandStage.Preflop, HandStage.Postflop, HandStage.Flop, HandStage.Turn, HandStage.River };
         }
     }
 }
