@@ -11,7 +11,7 @@ using ZenreVex.PopupHudEditor;
 
 namespace ZenreVex.Config
 {
-    public class FiltersMaintainaceViewModel : ObservableObject, ILoadedObserver
+    public partial class FiltersMaintainaceViewModel : ObservableObject, ILoadedObserver
     {
         private int totalFilters;
         private int filtersInPopups;

@@ -5,6 +5,7 @@ namespace ZenreVex.Config
         public ConfigMaintainanceView()
         {
             InitializeComponent();
+            Loaded += (s, e) => ((ConfigMaintainanceViewModel)DataContext).FiltersMaintainance.OnLoaded();
         }
     }
 }
