@@ -1,0 +1,10 @@
+namespace ZenreVex.Common.Controls.CustomControls.PlayerAliases
+{
+    public partial class ConfigAliasesView
+    {
+        public ConfigAliasesView()
+        {
+            InitializeComponent();
+        }
+    }
+}
