@@ -11,7 +11,7 @@ namespace ZenreVex.Replayer
     {
 #region Instance fields
 
-        public Dictionary<Rooms, Brush> Backgrounds;
+        public Dictionary<Rooms, Brush> Backgrounds = new Dictionary<Rooms, Brush>();
 
 #endregion
 

@@ -57,7 +57,8 @@ namespace ZenreVex.DataView
             if (e.Handled || e.ClickCount > 1)
                 return;
 
-            ReplayerService.ShowReplayer(ReplayerViewProps.Create(_props).Build());
+            ReplayerService.ShowReplayer(ReplayerViewProps.Create(_props)
+                .Change(x => x.Context = new ReplayerViewContext(_context.ReplayerHandListProvider, _props)).Build());
             e.Handled = true;
         }
     }

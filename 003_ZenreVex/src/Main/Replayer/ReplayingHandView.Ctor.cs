@@ -6,6 +6,8 @@ namespace ZenreVex.Replayer
         {
             InitializeComponent();
             SizeChanged += ReplayingHandView_SizeChanged;
+            // a hand switched to in the same replayer gets the view's size, which arranges its seats
+            DataContextChanged += (s, e) => ReplayingHandView_SizeChanged(s, null);
         }
     }
 }

@@ -1,0 +1,10 @@
+namespace ZenreVex.Replayer
+{
+	public partial class HandHistoryDialogView
+	{
+		public HandHistoryDialogView()
+		{
+			InitializeComponent();
+		}
+	}
+}

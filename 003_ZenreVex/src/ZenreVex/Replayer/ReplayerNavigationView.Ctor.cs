@@ -1,0 +1,10 @@
+namespace ZenreVex.Replayer
+{
+	public partial class ReplayerNavigationView
+	{
+		public ReplayerNavigationView()
+		{
+			InitializeComponent();
+		}
+	}
+}
