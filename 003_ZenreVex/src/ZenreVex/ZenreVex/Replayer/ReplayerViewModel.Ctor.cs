@@ -30,7 +30,8 @@ namespace ZenreVex.Replayer
             SwitchProfileCommand = new RelayCommand<ReplayerProfile>(SwitchProfile, CurrentProfileCanBeChanged);
 
             Hands = props.Context?.Hands;
-            if (Hands != null && Hands.Count > 0)
+            // the list's hands: by their ids, or only those it has loaded (lists that give no ids)
+            if (Hands != null && (Hands.Count > 0 || props.Context.LoadedHands?.Count > 0))
             {
                 List<ReplayerHandListItemViewModel> loadedHands = props.Context.LoadedHands?
                     .Where(x => x.Hand != null)
