@@ -2,12 +2,17 @@ namespace ZenreVex.Replayer
 {
     public partial class ReplayerWindow
     {
-        /// <summary>The window alone: the caller sets its DataContext and HUD (ReplayerService); the window sizes
-        /// itself once loaded and stops the replay on closing.</summary>
+        /// <summary>The window alone: the caller sets its DataContext and HUD (ReplayerService); the window keeps
+        /// the hand view's aspect ratio and stops the replay on closing.</summary>
         public ReplayerWindow(bool fake)
         {
             InitializeComponent();
-            DataContextChanged += (s, e) => viewModel = e.NewValue as ReplayerViewModel;
+            // the hand view's aspect ratio starts as its replayer profile's width to height (RecalcSize measures it once loaded)
+            DataContextChanged += (s, e) =>
+            {
+                viewModel = e.NewValue as ReplayerViewModel;
+                handViewAspectRatio = viewModel.CurrentHand.ReplayerProfile.ReplayerWidthToHeight;
+            };
             Loaded += RecalcSize;
             Closing += OnWindowClosing;
         }
