@@ -4,7 +4,7 @@ namespace ZenreVex.DataView.Controls
 {
   public class HandViewOptions
   {
-    public bool AssignReplayer { get; set; }
+    public bool AssignReplayer { get; set; } = true;
     public bool DisplayDatePlayed { get; set; }
   }
 }
