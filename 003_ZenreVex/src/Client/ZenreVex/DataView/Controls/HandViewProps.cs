@@ -108,7 +108,7 @@ namespace ZenreVex.DataView
 
         public HandViewOptions Options;
 
-        public HandViewContext Context;
+        public HandViewContext Context = new HandViewContext();
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static HandViewPropsBuilder Create(Hand hand)
