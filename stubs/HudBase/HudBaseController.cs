@@ -8,14 +8,13 @@ using System.Windows.Media;
 namespace HudBase
 {
     /// <summary>
-    /// Shows a HUD as a child window over a poker table window and reports when a table window is resized,
+    /// Shows a HUD as a top-level window owned by a poker table window (so it stays above it) and reports when a table window is resized,
     /// moved or closed (WinEvent hook on the tables it shows HUDs on).
     /// </summary>
     public class HudBaseController
     {
-        private const int WS_CHILD = 0x40000000;
+        private const int WS_POPUP = unchecked((int)0x80000000);
         private const int WS_VISIBLE = 0x10000000;
-        private const int WS_CLIPSIBLINGS = 0x04000000;
         private const uint EVENT_OBJECT_DESTROY = 0x8001;
         private const uint EVENT_OBJECT_LOCATIONCHANGE = 0x800B;
         private const uint WINEVENT_OUTOFCONTEXT = 0;
@@ -57,16 +56,16 @@ namespace HudBase
         }
 
         /// <summary>
-        /// Creates a child window of the table window at the table's HUD area and puts the HUD in it
+        /// Creates a window owned by the table window at the table's HUD area (screen coordinates) and puts the HUD in it
         /// </summary>
         public HwndSource ShowHudBaseOnWindow(IntPtr tableHwnd, Visual hud, Rect area, double gapX, double gapY)
         {
             var parameters = new HwndSourceParameters("HudBase")
             {
                 ParentWindow = tableHwnd,
-                WindowStyle = WS_CHILD | WS_VISIBLE | WS_CLIPSIBLINGS,
-                PositionX = (int)(area.X + gapX),
-                PositionY = (int)(area.Y + gapY),
+                WindowStyle = WS_POPUP | WS_VISIBLE,
+                PositionX = (int)area.X,
+                PositionY = (int)area.Y,
                 Width = (int)area.Width,
                 Height = (int)area.Height,
                 UsesPerPixelOpacity = true

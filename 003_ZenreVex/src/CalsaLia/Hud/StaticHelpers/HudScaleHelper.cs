@@ -36,6 +36,7 @@ namespace ZenreVex.Hud
 			if (!toScaleHud)
 				return new HudTableArea
 				{
+					ScaleX = 1, ScaleY = 1,
 					PrescaledGapX = gapX,
 					PrescaledGapY = gapY,
 					PrescaledArea = new Rect(
