@@ -48,6 +48,7 @@ namespace ZenreVex.DataView
 
             PopupHelper.SetPlayer(window, data.Player);
             InitializePopup(window, windowViewLogical, tableViewLogical, firstSelectedTabIndex);
+            window.Closing += (s, e) => ((MainPopupViewModel)tableViewLogical.RootView.DataContext).ColorMarkerDialog?.OnParentWindowClosing();
 
             window.Topmost = true;
             window.Show();

@@ -70,6 +70,7 @@ namespace ZenreVex.DataView
 			popupWnd = popupWnd.ToPinOnRightClick();
 
 			colorMarkerPageView.ColorMarkerChanged += cm => popupWnd.Close();
+			popupWnd.Closing += (s, e) => colorMarkerPageView.OnParentWindowClosing();
 
 			popupWnd.Closed += (s, e) => Workflow.Get<IUncheckedHandsService>().SetAllHandsChecked(Vm.Player);
 
