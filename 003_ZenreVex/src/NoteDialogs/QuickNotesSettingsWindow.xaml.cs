@@ -49,6 +49,7 @@ namespace ZenreVex.DataView
 		public void Save()
 		{
 			Workflow.Get<QuickNotesRepository>().Save(GetModel());
+			Workflow.EventAggregator.GetEvent<QuickNotesChanged>().Publish(Model);
 		}
 	}
 }

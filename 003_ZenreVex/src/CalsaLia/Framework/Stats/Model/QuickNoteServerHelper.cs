@@ -11,6 +11,6 @@ namespace ZenreVex.Model
     public class NoteGroupQuickNotes
     {
         public Guid GroupId;
-        public List<QuickNote> QuickNotes;
+        public List<QuickNote> QuickNotes = new List<QuickNote>();
     }
 }

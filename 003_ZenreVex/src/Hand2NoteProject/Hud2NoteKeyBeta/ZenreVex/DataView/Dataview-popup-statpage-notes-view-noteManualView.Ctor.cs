@@ -11,33 +11,24 @@ namespace ZenreVex.DataView
     {
         /// <summary>
         /// A note to read and edit: its text with the noted hands, the date it was written and a separator below
-        /// (shown when another note follows). The parts are built here, as the generated page would.
+        /// (shown when another note follows). The page (NoteManualView.xaml under cs/dataview/.../notes/view) has no
+        /// x:Class, as its generated part is the first commit's, so its parts are found by name.
         /// </summary>
         public NoteManualView(Note note, NicknameRoom player, double columnWidth, double newLineHandMinWidth)
         {
             _note = note;
             _nicknameRoom = player;
+            InitializeComponent();
+            Border = (Border)FindName(nameof(Border));
+            NoteBox = (NoteBox)FindName(nameof(NoteBox));
+            TextBlockDate = (TextBlock)FindName(nameof(TextBlockDate));
+            Separator = (Separator)FindName(nameof(Separator));
 
-            NoteBox = new NoteBox { Heroname = player.Nickname };
+            NoteBox.Heroname = player.Nickname;
             if (columnWidth > 0 && !double.IsInfinity(columnWidth) && !double.IsNaN(columnWidth))
                 NoteBox.Width = columnWidth;
             NoteBox.SetDocument(new NoteDocumentConverter(player.Nickname).Convert(note.NoteBoxData));
-
-            TextBlockDate = new TextBlock
-            {
-                Text = note.NoteBoxData == null ? null : note.DateWritten.GetDaysString(),
-                FontSize = 10,
-                Opacity = 0.6,
-                HorizontalAlignment = HorizontalAlignment.Right
-            };
-            Separator = new Separator { Visibility = Visibility.Collapsed };
-
-            Border = new Border
-            {
-                Child = new StackPanel { Children = { NoteBox, TextBlockDate, Separator } }
-            };
-            Content = Border;
-            _contentLoaded = true;
+            TextBlockDate.Text = note.NoteBoxData == null ? null : note.DateWritten.GetDaysString();
         }
     }
 }

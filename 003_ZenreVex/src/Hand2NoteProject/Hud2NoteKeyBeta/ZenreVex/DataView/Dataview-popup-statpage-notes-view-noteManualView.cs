@@ -82,7 +82,7 @@ namespace ZenreVex.DataView
                 return;
             }
             _contentLoaded = true;
-            Uri resourceLocator = new Uri("/ZenreVex;component/dataview/logicaltree/popup/statpage/notes/view/notemanualview.xaml", UriKind.Relative);
+            Uri resourceLocator = new Uri("/calsalia;component/003_zenrevex/src/cs/dataview/logicaltree/popup/statpage/notes/view/notemanualview.xaml", UriKind.Relative);
             System.Windows.Application.LoadComponent(this, resourceLocator);
         }
 

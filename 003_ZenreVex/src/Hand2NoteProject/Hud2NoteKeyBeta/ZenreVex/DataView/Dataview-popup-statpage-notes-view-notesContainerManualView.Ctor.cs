@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 using ZenreVex.DataModel;
+using ZenreVex.Model;
 using ZenreVex.Poker;
 
 namespace ZenreVex.DataView
@@ -10,8 +11,10 @@ namespace ZenreVex.DataView
     public partial class NotesContainerManualView
     {
         /// <summary>
-        /// The notes of a note group on the player, with an empty note on top to write a new one; the window's
-        /// SaveNotesInWindowHelper saves them when it closes; a quick note added to the player goes on top. The parts are built here, as the generated page would.
+        /// The notes of a note group on the player, with an empty note on top to write a new one and the note group's
+        /// quick notes menu; the window's SaveNotesInWindowHelper saves them when it closes; a quick note added to the
+        /// player goes on top. The page (NotesContainerManualView.xaml under cs/dataview/.../notes/view) has no x:Class,
+        /// as its generated part is the first commit's, so its parts are found by name.
         /// </summary>
         public NotesContainerManualView(string noteGroupTitle, Guid noteGroupId, List<Note> notes, NicknameRoom player, double columnWidth, double newLineHandMinWidth)
         {
@@ -22,12 +25,20 @@ namespace ZenreVex.DataView
             _newLineHandMinWidth = newLineHandMinWidth;
             InitialNotes = notes ?? new List<Note>();
 
-            tbNoteGroup = new TextBlock { Text = noteGroupTitle, FontWeight = FontWeights.SemiBold };
-            QuickNotesContentControl = new ContentControl();
-            NotesItemsControl = new ItemsControl();
-            NotesBorder = new Border { Child = NotesItemsControl };
-            Content = new StackPanel { Children = { tbNoteGroup, QuickNotesContentControl, NotesBorder } };
-            _contentLoaded = true;
+            InitializeComponent();
+            tbNoteGroup = (TextBlock)FindName(nameof(tbNoteGroup));
+            QuickNotesContentControl = (ContentControl)FindName(nameof(QuickNotesContentControl));
+            NotesBorder = (Border)FindName(nameof(NotesBorder));
+            NotesItemsControl = (ItemsControl)FindName(nameof(NotesItemsControl));
+
+            tbNoteGroup.Text = noteGroupTitle;
+            QuickNotesContentControl.Content = new QuickNoteMenu
+            {
+                NoteGroup = new NoteGroup { Title = noteGroupTitle, Id = noteGroupId },
+                Player = player,
+                RootHeader = "Quick note",
+                Style = (Style)Application.Current.FindResource("QuickNoteMenuStyle")
+            };
 
             Loaded += NotesContainerManualView_OnLoaded;
 
