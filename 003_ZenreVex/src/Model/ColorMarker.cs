@@ -10,7 +10,7 @@ using ProtoBuf;
 
 [Serializable]
 [ProtoContract]
-public class ColorMarker
+public partial class ColorMarker
 	{
 		[ProtoMember(1)]
 		public Guid Id;

@@ -40,8 +40,8 @@ namespace ZenreVex.Config {
 			{
 				ColorMarkers = new List<ColorMarker>
 				{
-					new ColorMarker {Color = "#FFA30407", Description = "Reg", IsReg = true},
-					new ColorMarker {Color = "#FF029B02", Description = "Fish", IsReg = false}
+					new ColorMarker {Id = new Guid("6f3d2f1e-5b0a-4c1e-9a53-2d0f6c1b7a01"), Color = "#FFA30407", Description = "Reg", IsReg = true},
+					new ColorMarker {Id = new Guid("6f3d2f1e-5b0a-4c1e-9a53-2d0f6c1b7a02"), Color = "#FF029B02", Description = "Fish", IsReg = false}
 				}
 			};
 		}

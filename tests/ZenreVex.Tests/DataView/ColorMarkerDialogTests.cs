@@ -1,0 +1,48 @@
+using System.Linq;
+using Common;
+using Xunit;
+using ZenreVex.Database;
+using ZenreVex.DataView;
+using ZenreVex.Poker;
+using ZenreVex.Tests.Database;
+
+namespace ZenreVex.Tests.DataView
+{
+	/// <summary>The colour marker dialog of the popup and the notes icon: the marker chosen is saved when its window
+	/// closes (OnParentWindowClosing), and the player's marker is then found among the configured ones.</summary>
+	public class ColorMarkerDialogTests
+	{
+		[Fact]
+		public void MarkerChosenAgainInTheDialogIsSavedAndFoundForThePlayer()
+		{
+			ConfigDbServer config = TestDatabase.Create();
+			try
+			{
+				var repository = new ColorMarkersRepository();
+				repository.LoadAll();
+				Workflow.RegisterInstance<IColorMarkersProvider>(new ColorMarkersProvider(repository, null));
+				var player = new NicknameRoom("calling station", Rooms.PokerStars);
+
+				var dialog = new ColorMarkerDialogViewModel(player, null, null);
+				Assert.Null(dialog.ColorMarker);
+				dialog.ColorMarker = dialog.AvailableColorMarkers.Single(x => x.IsReg);
+				dialog.OnParentWindowClosing();
+
+				var reopened = new ColorMarkerDialogViewModel(player, null, null);
+				Assert.True(reopened.ColorMarker.IsReg);
+				reopened.ColorMarker = reopened.AvailableColorMarkers.Single(x => !x.IsReg);
+				reopened.OnParentWindowClosing();
+
+				var restarted = new ColorMarkersRepository();
+				restarted.LoadAll();
+				ColorMarkerResult marker = new ColorMarkersProvider(restarted, null).GetMarker(player, null);
+				Assert.Equal("Fish", marker.ColorMarker.Description);
+				Assert.False(marker.IsAutomated);
+			}
+			finally
+			{
+				TestDatabase.Drop(config);
+			}
+		}
+	}
+}
