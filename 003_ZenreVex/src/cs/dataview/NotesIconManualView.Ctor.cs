@@ -9,15 +9,18 @@ namespace ZenreVex.DataView
             InitializeComponent();
         }
 
-        // a left click opens the player's notes, a right click the colour marker and last hands dialog
-        private void OnMouseLeftButtonUp(object sender, MouseButtonEventArgs e)
+        // a left click opens the player's notes (handled, so the stat page item under it doesn't open the main popup),
+        // a right click the colour marker and last hands dialog
+        private void OnMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
             CreatePlayerNotesWindow().Show();
+            e.Handled = true;
         }
 
         private void OnMouseRightButtonUp(object sender, MouseButtonEventArgs e)
         {
             CreateDialogWindow().Show();
+            e.Handled = true;
         }
     }
 }
