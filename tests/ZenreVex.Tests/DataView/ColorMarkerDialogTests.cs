@@ -1,6 +1,7 @@
 using System.Linq;
 using Common;
 using Xunit;
+using ZenreVex.Config;
 using ZenreVex.Database;
 using ZenreVex.DataView;
 using ZenreVex.Poker;
@@ -16,6 +17,8 @@ namespace ZenreVex.Tests.DataView
 		public void MarkerChosenAgainInTheDialogIsSavedAndFoundForThePlayer()
 		{
 			ConfigDbServer config = TestDatabase.Create();
+			var configured = ConfigColorMarkers.I.ColorMarkers;
+			ConfigColorMarkers.I.ColorMarkers = new ConfigColorMarkers().Default().ColorMarkers; // a fresh install's Reg and Fish
 			try
 			{
 				var repository = new ColorMarkersRepository();
@@ -41,6 +44,7 @@ namespace ZenreVex.Tests.DataView
 			}
 			finally
 			{
+				ConfigColorMarkers.I.ColorMarkers = configured;
 				TestDatabase.Drop(config);
 			}
 		}

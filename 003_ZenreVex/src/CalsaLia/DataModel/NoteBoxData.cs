@@ -7,7 +7,7 @@ using System.Runtime.CompilerServices;
 namespace ZenreVex.DataModel
 {
     [Serializable, ProtoContract]
-    public class Note
+    public partial class Note
     {
         [ProtoMember(1)]
         public Guid Id;
