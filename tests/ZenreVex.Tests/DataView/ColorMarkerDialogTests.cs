@@ -32,7 +32,7 @@ namespace ZenreVex.Tests.DataView
 				dialog.OnParentWindowClosing();
 
 				var reopened = new ColorMarkerDialogViewModel(player, null, null);
-				Assert.True(reopened.ColorMarker.IsReg);
+				Assert.Same(reopened.AvailableColorMarkers.Single(x => x.IsReg), reopened.ColorMarker); // the list shows it
 				reopened.ColorMarker = reopened.AvailableColorMarkers.Single(x => !x.IsReg);
 				reopened.OnParentWindowClosing();
 

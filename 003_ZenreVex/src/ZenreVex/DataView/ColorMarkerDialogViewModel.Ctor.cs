@@ -20,7 +20,8 @@ namespace ZenreVex.DataView
             AvailableColorMarkers = ConfigColorMarkers.I.ColorMarkers.ToList();
 
             initialColorMarker = colorMarkersProvider?.GetMarkerSetByUser(player);
-            colorMarker = initialColorMarker;
+            // the list shows the configured marker the player's marker stands for (found by Id, as ColorMarkersProvider.GetMarker does)
+            colorMarker = initialColorMarker == null ? null : AvailableColorMarkers.FirstOrDefault(x => x.Id == initialColorMarker.Id);
 
             PropertyChanged += ColorMarkerDialogViewModel_PropertyChanged;
         }
