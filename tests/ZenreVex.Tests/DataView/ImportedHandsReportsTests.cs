@@ -156,7 +156,10 @@ namespace ZenreVex.Tests.DataView
 			try
 			{
 				new ZenreVex.Common.CommonModule().Initialize();
-				string dir = Path.Combine(folder, "hands");
+				// the folder chosen, reached through "hands", which nothing has made: on Windows the file's date folders
+				// (dir\2020\1\15) don't exist, on Linux (where \ is no separator) "hands" doesn't; either way only
+				// FileHelper.CreateIfNotExists making the file's folder lets the hands be written
+				string dir = Path.Combine(folder, "hands", "..");
 
 				// the reports export grouped by folders (ExportWithDialog(..., true)): dir\yyyy\M\d\table.txt
 				int count = new ExportHandsHelper().Export(_alice.Select(x => x.HandId).ToHandsFromDatabase(), dir, CancellationToken.None, true);
