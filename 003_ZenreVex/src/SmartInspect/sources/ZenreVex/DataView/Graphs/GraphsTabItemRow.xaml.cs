@@ -16,7 +16,7 @@ namespace ZenreVex.DataView
     /// <summary>
     /// Represents the content of the "Graphs" pane within the stats overview panel
     /// </summary>
-    public partial class GraphsTabItemLogical : FrameworkElementLogical
+    public class GraphsTabItemLogical : FrameworkElementLogical
     {
         private readonly PlayersStatisticsData data;
         private readonly bool isTournament;
