@@ -7,7 +7,7 @@ namespace ZenreVex.Config
         /// <summary>The maintenance page's filters: their counts (made when the page loads) and the deletion of the unused ones.</summary>
         public FiltersMaintainaceViewModel()
         {
-            DeleteUnusedFilters = new RelayCommand(DeleteUnusedFiltersExecute);
+            DeleteUnusedFilters = new RelayCommand(DeleteUnusedFiltersExecute, CanExecuteDeleteUnusedFilters);
         }
     }
 }

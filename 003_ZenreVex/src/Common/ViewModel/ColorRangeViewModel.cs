@@ -4,7 +4,7 @@ using ZenreVex.Model;
 
 namespace ZenreVex.Common {
 
-  public class ColorRangeViewModel : ViewModelBase<ColorRange> {
+  public partial class ColorRangeViewModel : ViewModelBase<ColorRange> {
 
     private RangeViewModel _range;
     private ColorPickerViewModel _colorPicker;
