@@ -20,7 +20,7 @@ namespace ZenreVex.DataView
 
         public HandViewOptions Options;
 
-        public HandViewContext Context;
+        public HandViewContext Context = new HandViewContext();
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static HandIdViewPropsBuilder Create(int handId)
