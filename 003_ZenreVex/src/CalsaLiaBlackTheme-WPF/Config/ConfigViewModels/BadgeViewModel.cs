@@ -99,7 +99,7 @@ namespace ZenreVex.Config
                 RaisePropertyChanged("Background");
             }
         }
-        private ColorPickerViewModel backgroundPicker;
+        private ColorPickerViewModel backgroundPicker = new ColorPickerViewModel();
         public ColorPickerViewModel BackgroundPicker
         {
             get { return backgroundPicker; }
