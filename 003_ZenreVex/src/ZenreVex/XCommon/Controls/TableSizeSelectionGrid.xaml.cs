@@ -9,8 +9,8 @@ namespace ZenreVex.Common
     public class TableSizeSelectionGridViewModel : ObservableObject
     {
         public TableSizeSelectionCellViewModel LeftTopCell;
-        private int rows;
-        private int columns;
+        private int rows = 10;
+        private int columns = 10;
         private int selectedRows;
         private int selectedColumns;
         private ObservableCollection<TableSizeSelectionCellViewModel> cells;
@@ -208,7 +208,7 @@ namespace ZenreVex.Common
                     Cells.Add(new TableSizeSelectionCellViewModel { IsSelected = false, Column = j, Row = i });
                 }
             
-            SelectCommand = new RelayCommand(SelectedClick);
+            SelectCommand = new RelayCommand(SelectedClick, CanSelectClick);
 
             ClickCommand = new RelayCommand(SelectedClick);
 

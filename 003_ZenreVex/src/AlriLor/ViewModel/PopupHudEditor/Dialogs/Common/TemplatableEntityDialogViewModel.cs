@@ -13,7 +13,7 @@ namespace ZenreVex.PopupHudEditor
     /// </summary>
     /// <typeparam name="T">Is of generic type T</typeparam>
     /// <typeparam name="TViewModel">Is of generic type TViewModel</typeparam>
-    public class TemplatableEntityDialogViewModel<T, TViewModel> : ObservableObject, IMouseClickOnItemObserver where TViewModel : ViewModelBase<T>, IHasChangedEvent<TViewModel>
+    public partial class TemplatableEntityDialogViewModel<T, TViewModel> : ObservableObject, IMouseClickOnItemObserver where TViewModel : ViewModelBase<T>, IHasChangedEvent<TViewModel>
     {
         public readonly ITemplatedEntityDialogObserver<T> DialogObserver;
         protected bool IsDeleting;

@@ -1,5 +1,8 @@
 using Common;
+using ZenreVex.Common;
 using ZenreVex.Database;
+using ZenreVex.Model;
+using ZenreVex.PopupHudEditor.AddItemsToolbar;
 
 namespace ZenreVex.PopupHudEditor
 {
@@ -7,7 +10,9 @@ namespace ZenreVex.PopupHudEditor
 	{
 		/// <summary>
 		/// The editor's commands, its add-table dialog, the players its preview shows, and the panels' collapsed
-		/// states as the editor saved them when its window closed.
+		/// states as the editor saved them when its window closed; its filters' tree, the buttons that add items to
+		/// the stat page, and the font, background and border dialogs (starting at what was last applied) whose
+		/// choices this editor applies to the selected cells.
 		/// </summary>
 		public EditorViewModel()
 		{
@@ -16,6 +21,20 @@ namespace ZenreVex.PopupHudEditor
 			this.IsFiltersPanelCollapsed = ConfigPopupHudEditor.I.IsFiltersPanelCollapsed;
 			this.AddTableDialog = new AddTableDialogViewModel(this);
 			this.initializeCommands();
+
+			this.FiltersTree = TreeHelper.CloneMultiEntityTree<Filter>();
+			this.AddTabsButton = new AddTabsButtonViewModel(() => this.UndoRedoManager);
+			this.AddNotesContainerButton = new AddNotesContainerButtonViewModel(() => this.UndoRedoManager);
+			this.AddHandsContainerButton = new AddHandsContainerButtonViewModel(() => this.UndoRedoManager);
+			this.AddPreflopDiagramButton = new AddPreflopDiagramButtonViewModel(() => this.UndoRedoManager);
+			this.AddPostflopDiagramButton = new AddPostflopDiagramButtonViewModel(() => this.UndoRedoManager);
+
+			this.FontDialog = new TemplatableEntityDialogViewModel<FontOptions, FontOptionsViewModel>(this, x => new FontOptionsViewModel(x));
+			this.FontDialog.SetSelectedCustomEntity(ConfigEditorFontDialog.I.LastAppliedFont ?? new FontOptions());
+			this.BackgroundDialog = new TemplatableEntityDialogViewModel<CellBackground, CellBackgroundViewModel>(this, x => new CellBackgroundViewModel(x));
+			this.BackgroundDialog.SetSelectedCustomEntity(ConfigEditorBackgroundDialog.I.LastAppliedCustomBackground ?? new CellBackground());
+			this.EditorBorderDialog = new TemplatableEntityDialogViewModel<BorderOptions, BorderOptionsViewModel>(this, x => new BorderOptionsViewModel(x));
+			this.EditorBorderDialog.SetSelectedCustomEntity(ConfigEditorBorderDialog.I.LastAppliedCustomBorder ?? new BorderOptions());
 		}
 	}
 }
