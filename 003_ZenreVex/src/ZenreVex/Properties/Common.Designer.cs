@@ -907,6 +907,15 @@ namespace ZenreVex.Properties {
         }
         
         /// <summary>
+        ///   Ищет локализованную строку, похожую на Filters editor.
+        /// </summary>
+        public static string FiltersEditor {
+            get {
+                return ResourceManager.GetString("FiltersEditor", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Ищет локализованную строку, похожую на Filters naming.
         /// </summary>
         public static string FiltersNaming {
