@@ -9,6 +9,7 @@ namespace ZenreVex.FilterEditor
             : base(model, false, parent)
         {
             UndoRedoManager = undoRedoManager;
+            AvailableGroups = new AvailableFilterGroupsViewModel(new UndoRedoManager());
             SetModel(model);
         }
     }
