@@ -69,6 +69,22 @@ namespace ZenreVex.Tests.ZenreVexCommon
 			Assert.NotNull(editor.EntitiesTree.GetTreeItem(kept));
 		}
 
+		/// <summary>The create command's factory makes the stat with its parameterless constructor (Activator): the editor
+		/// opens it and writes it back.</summary>
+		[Fact]
+		public void EditorOpensAStatMadeNew()
+		{
+			var made = new ExpressionStat { Id = 9501, Name = "new name" };
+			ProgramStats(Stat(9502, "Steal"), made);
+			var editor = Editor(null);
+
+			editor.EntitiesTree.SelectedItem = editor.EntitiesTree.GetTreeItem(made);
+			editor.EntitiesPool.SelectedItem.Expression.Value = "1";
+
+			Assert.Same(made, editor.EntitiesPool.SelectedItem.Model);
+			Assert.Equal("1", editor.EntitiesPool.SelectedItem.GetModel().Expression.Value);
+		}
+
 		[Theory]
 		[InlineData("Other name", 9302)]
 		[InlineData("Squeeze", 9301)]

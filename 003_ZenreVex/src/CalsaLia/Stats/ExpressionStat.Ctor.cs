@@ -4,6 +4,7 @@ namespace ZenreVex.Model
     {
         public ExpressionStat()
         {
+            Expression = new StatisticalExpression();
         }
 
         public ExpressionStat(StatisticalExpression expression)
