@@ -6,7 +6,7 @@ using ProtoBuf;
 namespace ZenreVex.Model
 {
     [ProtoContract]
-    public partial class Badge : MultiEntity
+    public class Badge : MultiEntity
     {
         [ProtoMember(1)]
         public StatisticalExpression StatisticalExpression;

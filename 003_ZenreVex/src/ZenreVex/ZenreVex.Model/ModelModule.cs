@@ -40,7 +40,9 @@ namespace ZenreVex.Model
 			var filterFactory = new FactoryWithDialogs<Filter>(new ObjectCopierProto(), GlobalConfig.AllowCreateBaseEntities);
 			Workflow.RegisterInstance<Factory<Filter>>(filterFactory);
 			Workflow.RegisterInstance<FactoryWithDialogs<Filter>>(filterFactory);
-			RegisterFactory<Badge>();
+			var badgeFactory = new BadgeFactory(new ObjectCopierProto(), GlobalConfig.AllowCreateBaseEntities);
+			Workflow.RegisterInstance<Factory<Badge>>(badgeFactory);
+			Workflow.RegisterInstance<FactoryWithDialogs<Badge>>(badgeFactory);
 			RegisterFactory<ExpressionStat>();
 			RegisterFactory<RangeReport>();
 
