@@ -13,7 +13,7 @@ namespace ZenreVex.Model
 	/// Page with stats: tables, notes containers and child popups.
 	/// </summary>
 	[ProtoContract]
-	public class StatPage : MultiEntity, ICloneable<StatPage>, IHasRequiredStatsToImport
+	public partial class StatPage : MultiEntity, ICloneable<StatPage>, IHasRequiredStatsToImport
 	{
 		#region Properties
 

@@ -6,6 +6,7 @@ namespace ZenreVex.Model
     {
         public StatPageItem()
         {
+            Border = new BorderOptions();
         }
 
         public StatPageItem(ProtoObject content)
