@@ -30,9 +30,9 @@ namespace ZenreVex.PopupHudEditor
 			this.AddPostflopDiagramButton = new AddPostflopDiagramButtonViewModel(() => this.UndoRedoManager);
 
 			this.FontDialog = new TemplatableEntityDialogViewModel<FontOptions, FontOptionsViewModel>(this, x => new FontOptionsViewModel(x));
-			this.FontDialog.SetSelectedCustomEntity(ConfigEditorFontDialog.I.LastAppliedFont ?? new FontOptions());
+			this.FontDialog.SetSelectedCustomEntity(ConfigEditorFontDialog.I.LastAppliedFont ?? FontOptions.Default);
 			this.BackgroundDialog = new TemplatableEntityDialogViewModel<CellBackground, CellBackgroundViewModel>(this, x => new CellBackgroundViewModel(x));
-			this.BackgroundDialog.SetSelectedCustomEntity(ConfigEditorBackgroundDialog.I.LastAppliedCustomBackground ?? new CellBackground());
+			this.BackgroundDialog.SetSelectedCustomEntity(ConfigEditorBackgroundDialog.I.LastAppliedCustomBackground ?? CellBackground.Default);
 			this.EditorBorderDialog = new TemplatableEntityDialogViewModel<BorderOptions, BorderOptionsViewModel>(this, x => new BorderOptionsViewModel(x));
 			this.EditorBorderDialog.SetSelectedCustomEntity(ConfigEditorBorderDialog.I.LastAppliedCustomBorder ?? new BorderOptions());
 		}
