@@ -8,7 +8,7 @@ namespace ZenreVex.PopupHudEditor
 {
     public class MassCloneDialogResult
     {
-        public bool CloneByParameters;
+        public bool CloneByParameters = true;
         public Positions PlayerPosition;
         public Positions VillainPosition;
         public Range EffStackOnFirstActionRange = Range.ZeroToInf;
