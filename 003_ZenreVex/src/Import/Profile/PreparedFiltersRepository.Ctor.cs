@@ -11,7 +11,8 @@ namespace ZenreVex.Import
     {
         /// <summary>
         /// The filters and filter groups to import per game type, dropped when a profile they come from is saved
-        /// or the game types change.
+        /// or the game types change, and when a profile is created (a set prepared while no profile existed stands
+        /// for the empty profile, which nothing saves: the first profile created now takes its place).
         /// </summary>
         public PreparedFiltersRepository()
         {
@@ -25,6 +26,8 @@ namespace ZenreVex.Import
             events.GetEvent<MultiEntitySaved<HudProfile>>().Subscribe(OnHudProfileChanged);
             events.GetEvent<MultiEntitySaved<PopupProfile>>().Subscribe(OnPopupProfileChanged);
             events.GetEvent<SingletonChanged<ConfigGameTypes>>().Subscribe(OnGameTypesChanged);
+            events.GetEvent<MultiEntityCreated<HudProfile>>().Subscribe(x => Clear());
+            events.GetEvent<MultiEntityCreated<PopupProfile>>().Subscribe(x => Clear());
         }
     }
 }

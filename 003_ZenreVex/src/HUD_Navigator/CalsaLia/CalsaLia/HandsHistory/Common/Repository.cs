@@ -31,6 +31,7 @@ namespace ZenreVex.Common
         public Repository<T> Load(bool includeSubFolders, Session log = null)
         {
             string extentionLocked = PathsProvider.GetExtensionLocked<T>();
+            DirectoryHelper.CreateIfNotExists(_directory);
 
             IEnumerable<string> fileNames = Directory.GetFiles(_directory, "*" + extentionLocked, includeSubFolders ? SearchOption.AllDirectories : SearchOption.TopDirectoryOnly)
                 .Union(Directory.GetFiles(_directory, "*" + _extension, includeSubFolders ? SearchOption.AllDirectories : SearchOption.TopDirectoryOnly));
