@@ -23,7 +23,7 @@ namespace ZenreVex.Tests.DataView
 			{
 				var repository = new ColorMarkersRepository();
 				repository.LoadAll();
-				Workflow.RegisterInstance<IColorMarkersProvider>(new ColorMarkersProvider(repository, null));
+				Workflow.RegisterInstance<IColorMarkersProvider>(new ColorMarkersProvider(repository, new RegHelper()));
 				var player = new NicknameRoom("calling station", Rooms.PokerStars);
 
 				var dialog = new ColorMarkerDialogViewModel(player, null, null);
