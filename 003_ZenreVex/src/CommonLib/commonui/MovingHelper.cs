@@ -1,12 +1,14 @@
 using System;
 using System.Windows;
 using System.Windows.Input;
+using System.Windows.Media;
 
 namespace Common
 {
     /// <summary>
-    /// Lets the user drag an element with the mouse. A window is moved by the drag itself; any element raises
-    /// the Moved event with the drag's delta (on each mouse move or once at the end) for its handlers to move it.
+    /// Lets the user drag an element with the mouse, from a press that no control inside handled. A window is moved on
+    /// the screen, another element by its Margin in its parent; each raises the Moved event with the drag's delta (on
+    /// each mouse move or once at the end).
     /// </summary>
     public static class MovingHelper
     {
@@ -27,7 +29,7 @@ namespace Common
             }
 
             /// <summary>
-            /// Shift of the mouse in screen pixels.
+            /// Shift of the mouse: in screen pixels for a window, in its parent's units for another element.
             /// </summary>
             public Point Delta { get; }
 
@@ -147,7 +149,7 @@ namespace Common
             element.LostMouseCapture -= OnLostMouseCapture;
             if (!subscribe)
                 return;
-            element.AddHandler(down, (MouseButtonEventHandler)OnMouseDown, true);
+            element.AddHandler(down, (MouseButtonEventHandler)OnMouseDown);
             element.AddHandler(move, (MouseEventHandler)OnMouseMove, true);
             element.AddHandler(up, (MouseButtonEventHandler)OnMouseUp, true);
             element.LostMouseCapture += OnLostMouseCapture;
@@ -165,7 +167,7 @@ namespace Common
             element.SetValue(DragStateProperty, new DragState
             {
                 Button = e.ChangedButton,
-                LastPoint = element.PointToScreen(e.GetPosition(element))
+                LastPoint = GetPoint(element, e)
             });
             if ((bool)element.GetValue(AllowCaptureMouseProperty))
                 element.CaptureMouse();
@@ -183,7 +185,7 @@ namespace Common
                 return;
             }
 
-            Point point = element.PointToScreen(e.GetPosition(element));
+            Point point = GetPoint(element, e);
             var delta = new Point(point.X - state.LastPoint.X, point.Y - state.LastPoint.Y);
             if (delta.X == 0 && delta.Y == 0)
                 return;
@@ -193,6 +195,8 @@ namespace Common
                 window.Left += delta.X;
                 window.Top += delta.Y;
             }
+            else if (!(element is Window))
+                ((FrameworkElement)element).ShiftMargin(delta.X, delta.Y);
 
             state.LastPoint = point;
             state.TotalDelta = new Point(state.TotalDelta.X + delta.X, state.TotalDelta.Y + delta.Y);
@@ -224,6 +228,11 @@ namespace Common
             bool moved = state.TotalDelta.X != 0 || state.TotalDelta.Y != 0;
             if (moved && !(bool)element.GetValue(PublishBoolEventContinuoslyProperty))
                 element.RaiseEvent(new MovedEventArgs(MovedEvent, element, state.TotalDelta));
+        }
+
+        private static Point GetPoint(UIElement element, MouseEventArgs e)
+        {
+            return element is Window ? element.PointToScreen(e.GetPosition(element)) : e.GetPosition(VisualTreeHelper.GetParent(element) as IInputElement);
         }
 
         private static MouseButtonState GetButtonState(MouseEventArgs e, MouseButton button)
