@@ -239,6 +239,7 @@ namespace ZenreVex.Hud
                 HudBaseController.WindowSizeChanged -= OnTableSizeChanged;
                 HudBaseController.WindowMoved -= OnTableWindowMoved;
                 HudBaseController.WindowClosed -= OnTableWindowClosed;
+                Workflow.Get<HudManager>().OnTableClosed(tableHwnd);
             }
         }
 
