@@ -56,5 +56,17 @@ namespace ZenreVex.Tests.Hud
 			dialog.SwitchGameTypeCommand.Execute(gameTypes[1]);
 			Assert.Equal((gameTypes[1], 2), table.GameTypeSwitched);
 		}
+
+		[Fact]
+		public void GameTypeIsSwitchedWithTheFreshInstallsFallbackProfile()
+		{
+			var gameTypes = ConfigGameTypes.I.GameTypes;
+			var table = new Table();
+			// the HUD's profile where none is made yet (ProfilesForGametypeProvider's new HudProfile()): in no repository
+			var dialog = new HudMenuViewModel(gameTypes[0], new HudProfile().Id, table, 0).SwitchDialog;
+
+			dialog.SwitchGameTypeCommand.Execute(gameTypes[1]);
+			Assert.Equal((gameTypes[1], 0), table.GameTypeSwitched);
+		}
 	}
 }

@@ -167,10 +167,10 @@ namespace ZenreVex.Hud
             return new StatisticsViewData
             {
                 Psd = psd,
-                HandsCount = psd.GetHandsCount(hudData.Hand.GameTypeOption.Id),
-                GameTypeStatData = psd.GetGameTypeDataFull(hudData.Hand.GameTypeOption.Id),
+                HandsCount = psd.GetHandsCount(hudData.GameTypeOption.Id),
+                GameTypeStatData = psd.GetGameTypeDataFull(hudData.GameTypeOption.Id),
                 CurrentHand = hudData.Hand,
-                GameTypeOption = hudData.Hand.GameTypeOption,
+                GameTypeOption = hudData.GameTypeOption,
                 NoteGroups = noteGroups,
                 PlayerNotes = playerNotesProvider.GetNotes(nickRoom),
                 FilterIdsWithNotes = playerNotesProvider.GetNotes(nickRoom).GetFilterIdsWithNotes(),
@@ -290,8 +290,8 @@ namespace ZenreVex.Hud
             }
 
             PlayersStatisticsData psd = playerStatisticsDataProvider.GetPsd(displayData.Player);
-            int handsCount = psd?.GetHandsCount(currentHudData.Hand.GameTypeOption.Id) ?? 0;
-            GameTypeStatData gameTypeStatData = psd?.GetGameTypeDataFull(currentHudData.Hand.GameTypeOption.Id);
+            int handsCount = psd?.GetHandsCount(currentHudData.GameTypeOption.Id) ?? 0;
+            GameTypeStatData gameTypeStatData = psd?.GetGameTypeDataFull(currentHudData.GameTypeOption.Id);
 
             foreach (
                 StatPageItem statPageItem in

@@ -72,7 +72,7 @@ namespace ZenreVex.Common
             if (GameType != gametype)
             {
                 GameType = gametype;
-                observer.OnGameTypeSwitched(gametype, Profile.Id);
+                observer.OnGameTypeSwitched(gametype, Profile?.Id ?? 0);
             }
         }
 

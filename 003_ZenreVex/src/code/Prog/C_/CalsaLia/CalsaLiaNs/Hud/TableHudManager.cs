@@ -500,7 +500,7 @@ namespace ZenreVex.Hud
       if (hudData != null)
       {
         hudData.GameTypeOption = gameType;
-        hudData.HudProfile = profileId.GetEntity<HudProfile>();
+        hudData.HudProfile = profileId.GetEntity<HudProfile>() ?? hudData.HudProfile;
         hudData.HudPopupProxy = Workflow.Get<HudProfileProxyProvider>().GetProxy(profileId);
         hudData.TableHudManager = this;
         UpdateHudForNewHand(hudData);
