@@ -44,5 +44,35 @@ namespace ZenreVex.Tests.Hud
 				Directory.Delete(root, true);
 			}
 		}
+
+		/// <summary>A note as NoteDocumentConverter makes it (no list set by the caller) keeps the hand noted in it, and one
+		/// with no hands, whose file holds no list, reads back with an empty one (the notes window counts them).</summary>
+		[Fact]
+		public void NotesKeepTheirHandsAndANoteWithNoneReadsBackWithAnEmptyList()
+		{
+			string root = Directory.CreateTempSubdirectory("notes").FullName;
+			string oldRoot = Directories.Root;
+			Directories.Root = Path.Combine(root, "r");
+			try
+			{
+				var player = new NicknameRoom("nit", Rooms.PokerStars);
+				var notes = new PlayerNotesProvider().GetNotes(player);
+				var withHand = new NoteBoxData { DocumentsXaml = "folds to 3bets" };
+				withHand.NotedHands.Add(new NotedHand { Hh = "PokerStars Hand #1: Hold'em No Limit", OffsetIndex = 3 });
+				notes.Notes.Add(new Note { NoteBoxData = withHand });
+				notes.Notes.Add(new Note { NoteBoxData = new NoteBoxData { DocumentsXaml = "tight" } });
+				new PlayerNotesProvider().SaveNotes(notes);
+
+				var reloaded = new PlayerNotesProvider().GetNotes(player).Notes;
+				NotedHand hand = Assert.Single(reloaded[0].NoteBoxData.NotedHands);
+				Assert.Equal(("PokerStars Hand #1: Hold'em No Limit", 3), (hand.Hh, hand.OffsetIndex));
+				Assert.Empty(reloaded[1].NoteBoxData.NotedHands);
+			}
+			finally
+			{
+				Directories.Root = oldRoot;
+				Directory.Delete(root, true);
+			}
+		}
 	}
 }

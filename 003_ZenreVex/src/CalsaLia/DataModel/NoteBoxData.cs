@@ -29,7 +29,7 @@ namespace ZenreVex.DataModel
     }
 
     [Serializable, ProtoContract]
-    public class NoteBoxData
+    public partial class NoteBoxData
     {
         [ProtoMember(1)]
         public string DocumentsXaml;
