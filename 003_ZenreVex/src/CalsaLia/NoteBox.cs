@@ -12,7 +12,7 @@ namespace ZenreVex.DataView
     using System.Windows.Input;
     using System.Windows.Markup;
 
-    public class NoteBox : RichTextBox
+    public partial class NoteBox : RichTextBox
     {
         public static readonly DependencyProperty IsEmptyProperty;
         public static readonly DependencyProperty HeronameProperty;
