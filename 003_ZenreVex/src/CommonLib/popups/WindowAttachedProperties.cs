@@ -6,7 +6,8 @@ namespace Common
 {
     /// <summary>
     /// Behaviours attached to popup windows: closing on a left or right click (a click that moved the window by
-    /// dragging does not count), closing after a note was written from it, and forcing a collection once closed.
+    /// dragging, or that a control inside handled, does not count), closing after a note was written from it, and
+    /// forcing a collection once closed.
     /// </summary>
     public static class WindowAttachedProperties
     {
@@ -91,12 +92,12 @@ namespace Common
             if (!(d is Window wnd))
                 return;
 
-            wnd.PreviewMouseLeftButtonDown -= OnPreviewMouseButtonDown;
-            wnd.PreviewMouseLeftButtonUp -= OnPreviewMouseButtonUp;
+            wnd.RemoveHandler(UIElement.MouseLeftButtonDownEvent, (MouseButtonEventHandler)OnMouseButtonDown);
+            wnd.MouseLeftButtonUp -= OnMouseButtonUp;
             if ((bool)e.NewValue)
             {
-                wnd.PreviewMouseLeftButtonDown += OnPreviewMouseButtonDown;
-                wnd.PreviewMouseLeftButtonUp += OnPreviewMouseButtonUp;
+                wnd.AddHandler(UIElement.MouseLeftButtonDownEvent, (MouseButtonEventHandler)OnMouseButtonDown, true);
+                wnd.MouseLeftButtonUp += OnMouseButtonUp;
             }
         }
 
@@ -105,22 +106,24 @@ namespace Common
             if (!(d is Window wnd))
                 return;
 
-            wnd.PreviewMouseRightButtonDown -= OnPreviewMouseButtonDown;
-            wnd.PreviewMouseRightButtonUp -= OnPreviewMouseButtonUp;
+            wnd.RemoveHandler(UIElement.MouseRightButtonDownEvent, (MouseButtonEventHandler)OnMouseButtonDown);
+            wnd.MouseRightButtonUp -= OnMouseButtonUp;
             if ((bool)e.NewValue)
             {
-                wnd.PreviewMouseRightButtonDown += OnPreviewMouseButtonDown;
-                wnd.PreviewMouseRightButtonUp += OnPreviewMouseButtonUp;
+                wnd.AddHandler(UIElement.MouseRightButtonDownEvent, (MouseButtonEventHandler)OnMouseButtonDown, true);
+                wnd.MouseRightButtonUp += OnMouseButtonUp;
             }
         }
 
-        private static void OnPreviewMouseButtonDown(object sender, MouseButtonEventArgs e)
+        // A press that a control inside handled (button, tab, menu, text box) is that control's: no click of the window
+        private static void OnMouseButtonDown(object sender, MouseButtonEventArgs e)
         {
             var wnd = (Window)sender;
-            wnd.SetValue(PositionOnMouseDownProperty, new Point(wnd.Left, wnd.Top));
+            wnd.SetValue(PositionOnMouseDownProperty, e.Handled ? (Point?)null : new Point(wnd.Left, wnd.Top));
         }
 
-        private static void OnPreviewMouseButtonUp(object sender, MouseButtonEventArgs e)
+        // Reached only when no control inside handled the release
+        private static void OnMouseButtonUp(object sender, MouseButtonEventArgs e)
         {
             var wnd = (Window)sender;
             var positionOnMouseDown = (Point?)wnd.GetValue(PositionOnMouseDownProperty);
@@ -134,7 +137,9 @@ namespace Common
             if (canClose != null && !canClose())
                 return;
 
-            wnd.Close();
+            // A right click still opens a context menu (the element's, or a text box's) once this event went through,
+            // and that marks it handled: the window closes after that, on a click that no one handled
+            wnd.Dispatcher.BeginInvoke(new Action(() => { if (!e.Handled) wnd.Close(); }));
         }
     }
 }
