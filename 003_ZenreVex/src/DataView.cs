@@ -157,7 +157,7 @@ namespace ZenreVex.DataView
     }
 
     [Serializable]
-    public class ConfigFilterDescription : SingleFileObject<ConfigFilterDescription>
+    public partial class ConfigFilterDescription : SingleFileObject<ConfigFilterDescription>
     {
         public static FontOptionsViewModel DetailsFontStatic
         {
