@@ -42,7 +42,7 @@ namespace ZenreVex.Common {
 				return;
 			}
 
-			Process.Start(url);
+			global::Common.Helpers.UrlHelper.OpenUrl(url, LogSessions.Main);
 		}
 	}
 }

@@ -23,6 +23,7 @@ namespace ZenreVex.Import
 
         private void OnViewLoaded(object sender, RoutedEventArgs e)
         {
+            Loaded -= OnViewLoaded;
             var vm = (ImportViewModel) DataContext;
             vm.FirstLightImportStarted += OnFirstLightImportStarted;
             vm.NotFirstLightImportStarted += OnLightImportStarted;

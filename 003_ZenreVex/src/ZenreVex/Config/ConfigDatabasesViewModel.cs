@@ -133,7 +133,7 @@ namespace ZenreVex.Config
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void OpenDatabaseClusterFolderExecute()
         {
-            Process.Start(ConfigDbServer.I.DataDirectory);
+            Process.Start(new ProcessStartInfo(ConfigDbServer.I.DataDirectory) { UseShellExecute = true });
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

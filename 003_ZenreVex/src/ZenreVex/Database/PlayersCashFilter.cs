@@ -5,7 +5,7 @@ using ZenreVex.Common;
 namespace ZenreVex.Database
 {
     [ProtoContract]
-    public class PlayersCashFilter
+    public partial class PlayersCashFilter
     {
         [ProtoMember(1)]
         public Range HandsRange;

@@ -5,7 +5,7 @@ namespace ZenreVex.Database
 {
 
     [ProtoContract]
-    public class PlayersTournametnsFilter
+    public partial class PlayersTournametnsFilter
     {
         [ProtoMember(1)]
         public Range HandsRange;

@@ -28,6 +28,7 @@ namespace ZenreVex.Database
 			TournamentsFiter = new PlayersTournamentsFilterViewModel(ConfigPlayersList.I.PlayersTournamentsFilter);
 			TournamentsFiter.FilterChanged += DispatchTournamentsFilterChanged;
 			RefreshCommand = new RelayCommand(OnCumulatedSearchExecute);
+			OpenPlayersPopupCommand = new RelayCommand<PlayerInListViewModel>(OpenMainPopup, x => x != null);
 
 			_playersRepository.PlayerUpdated += NotifyPlayerChanged;
 			Workflow.EventAggregator.GetEvent<PlayersrRepositoryReloaded>().Subscribe(UpdatedHandData, ThreadOption.PublisherThread, true, null);

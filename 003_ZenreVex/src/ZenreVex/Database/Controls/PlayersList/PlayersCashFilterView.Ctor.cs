@@ -1,0 +1,10 @@
+namespace ZenreVex.Database
+{
+    public partial class PlayersCashFilterView
+    {
+        public PlayersCashFilterView()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace ZenreVex.Database
+{
+    public partial class PlayersTournamentsFilterView
+    {
+        public PlayersTournamentsFilterView()
+        {
+            InitializeComponent();
+        }
+    }
+}
