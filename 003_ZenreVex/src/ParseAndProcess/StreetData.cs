@@ -4,7 +4,7 @@ using System.Linq;
 
 namespace ZenreVex.ParseAndProcess
 {
-    public class StreetData
+    public partial class StreetData
     {
         public Streets Street;
         public List<Card> BoardCards;

@@ -13,6 +13,7 @@ namespace ZenreVex.Hud
             Workflow.RegisterInstance<IFindTable>(findTable);
             Workflow.RegisterInstance(new ZoomTablesProvider());
             Workflow.RegisterInstance(new HudManager(findTable));
+            new DynamicMessagesReceiver(DynamicMessagesReceiver.PipeName, Workflow.Get<HudManager>().OnDynamicMessagesReceived).Start();
             Workflow.RegisterInstance<IActionHitsStatRanges>(new ActionHitsRanges());
         }
     }

@@ -78,6 +78,7 @@ namespace ZenreVex.Hud
                         BBAmount = sideSoftware.IsCaption() ? strToken[4].ToInt() / 100.0 : Convert.ToDouble(strToken[4], CultureInfo.InvariantCulture),
                         Ante = sideSoftware.IsCaption() ? strToken[5].ToInt() / 100.0 : Convert.ToDouble(strToken[5], CultureInfo.InvariantCulture),
                         TableSize = Convert.ToInt32(strToken[6]),
+                        Players = new List<PlayerMessageData>(),
                         OriginalMessage = msg
                     };
 
@@ -136,6 +137,7 @@ namespace ZenreVex.Hud
                         Type = DynamicMessageTypes.Deal,
                         GameNumber = Convert.ToInt64(strToken[1]),
                         Street = (Streets)(Convert.ToInt32(strToken[2]) + 2),
+                        NewBoardCards = new List<Card>(),
                         OriginalMessage = msg
                     };
                     dealMessageData.TableHwnd = _tableMap.GetValue(dealMessageData.GameNumber);

@@ -1,0 +1,74 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.IO.Pipes;
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace ZenreVex.Hud
+{
+	/// <summary>
+	/// Receives the side programs' dynamic messages on a named pipe, a line per message: the side program's name
+	/// (a <see cref="SideSoftware"/>), a tab, the message. Each message is parsed, held by <see cref="EarlyActionsManager"/>
+	/// while its hand's start has not come, and handed on as a numbered <see cref="DynamicMessagesSequence"/>.
+	/// </summary>
+	public class DynamicMessagesReceiver
+	{
+		public const string PipeName = "calsalia.dynamic";
+
+		private readonly string _pipeName;
+		private readonly Action<DynamicMessagesSequence> _handler;
+		private readonly object _sync = new object();
+		private int _indexOverall;
+
+		public DynamicMessagesReceiver(string pipeName, Action<DynamicMessagesSequence> handler)
+		{
+			_pipeName = pipeName;
+			_handler = handler;
+		}
+
+		public void Start()
+		{
+			new Thread(Listen) { IsBackground = true, Name = "Dynamic messages" }.Start();
+		}
+
+		private void Listen()
+		{
+			while (true)
+			{
+				var pipe = new NamedPipeServerStream(_pipeName, PipeDirection.In, NamedPipeServerStream.MaxAllowedServerInstances);
+				pipe.WaitForConnection();
+				Task.Run(() => Read(pipe));
+			}
+		}
+
+		private void Read(NamedPipeServerStream pipe)
+		{
+			using (var reader = new StreamReader(pipe))
+			{
+				string line;
+				while ((line = reader.ReadLine()) != null)
+				{
+					string[] sideSoftwareAndMessage = line.Split('\t', 2);
+					OnMessageReceived(sideSoftwareAndMessage[1], Enum.Parse<SideSoftware>(sideSoftwareAndMessage[0]));
+				}
+			}
+		}
+
+		private void OnMessageReceived(string msg, SideSoftware sideSoftware)
+		{
+			lock (_sync)
+			{
+				IDynamicMessageData data = DynamicMessageParser.Parse(msg, sideSoftware);
+				if (!EarlyActionsManager.OnMessageReceived(data, out List<IDynamicMessageData> earlyActions))
+					return;
+
+				_handler(new DynamicMessagesSequence(data, earlyActions, sideSoftware)
+				{
+					IndexOverall = ++_indexOverall,
+					IndexOnTable = DynamicMessagesIndexManager.GetIndexOnTable(data.TableHwnd)
+				});
+			}
+		}
+	}
+}
