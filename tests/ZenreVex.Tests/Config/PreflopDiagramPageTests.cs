@@ -38,5 +38,16 @@ namespace ZenreVex.Tests
 			Assert.Equal(new[] { "#FF024A02", "#FF000000" }, saved.Select(x => x.Color));
 			Assert.Equal(0.3, saved[1].Range.Right);
 		}
+
+		[Fact]
+		public void AColorRangeAddedIsEditedAndSavedBack()
+		{
+			var page = new ListViewModel<ColorRange, ColorRangeViewModel>(new List<ColorRange>(), new Common.UndoRedo.Zenmenia.UndoRedoManager(), null);
+
+			page.AddNewItemCommand.Execute(null);
+			page.Items[0].Range.Right = 0.5;
+
+			Assert.Equal(0.5, page.GetModel()[0].Range.Right);
+		}
 	}
 }

@@ -1,10 +1,12 @@
+using System;
 using Common;
 using ZenreVex.Common;
+using Range = ZenreVex.Common.Range;
 
 namespace ZenreVex.RangeResearch
 {
     /// <summary>
-    /// The base stats ranges of a range report, edited in the report's view.
+    /// The base stats ranges of a range report, edited in the report's view; Changed is raised with each edit of a range.
     /// </summary>
     public class BaseStatsRangeViewModel : ViewModelBase<BaseStatsRange>
     {
@@ -12,30 +14,39 @@ namespace ZenreVex.RangeResearch
         {
         }
 
-        public Range VpipRange { get; set; }
-        public Range PfrRange { get; set; }
-        public Range VpipPfrDifference { get; set; }
-        public Range LimpRange { get; set; }
-        public Range HandsRange { get; set; }
+        public event Action<BaseStatsRangeViewModel> Changed;
+
+        public RangeViewModel VpipRange { get; set; }
+        public RangeViewModel PfrRange { get; set; }
+        public RangeViewModel VpipPfrDifference { get; set; }
+        public RangeViewModel LimpRange { get; set; }
+        public RangeViewModel HandsRange { get; set; }
 
         public override void SetModel(BaseStatsRange model)
         {
             base.SetModel(model);
-            VpipRange = model.VpipRange;
-            PfrRange = model.PfrRange;
-            VpipPfrDifference = model.VpipPfrDifference;
-            LimpRange = model.LimpRange;
-            HandsRange = model.HandsRange;
+            VpipRange = CreateRange(model.VpipRange);
+            PfrRange = CreateRange(model.PfrRange);
+            VpipPfrDifference = CreateRange(model.VpipPfrDifference);
+            LimpRange = CreateRange(model.LimpRange);
+            HandsRange = CreateRange(model.HandsRange);
         }
 
         public override BaseStatsRange GetModel(BaseStatsRange model)
         {
-            model.VpipRange = VpipRange;
-            model.PfrRange = PfrRange;
-            model.VpipPfrDifference = VpipPfrDifference;
-            model.LimpRange = LimpRange;
-            model.HandsRange = HandsRange;
+            model.VpipRange = VpipRange.GetModel();
+            model.PfrRange = PfrRange.GetModel();
+            model.VpipPfrDifference = VpipPfrDifference.GetModel();
+            model.LimpRange = LimpRange.GetModel();
+            model.HandsRange = HandsRange.GetModel();
             return model;
+        }
+
+        private RangeViewModel CreateRange(Range range)
+        {
+            var viewModel = new RangeViewModel(range);
+            viewModel.Changed += x => Changed?.Invoke(this);
+            return viewModel;
         }
     }
 }

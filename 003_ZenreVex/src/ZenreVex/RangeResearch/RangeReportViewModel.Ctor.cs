@@ -34,6 +34,7 @@ namespace ZenreVex.RangeResearch
 			events.GetEvent<MultiEntitySaved<PlayerAlias>>().Subscribe(OnAliasesEdited);
 
 			PropertyChanged += PropertyChangedHandler;
+			BaseStatsRange.Changed += BaseStatsChanged;
 			Expression.PropertyChanged += ExpressionChanged;
 		}
 	}

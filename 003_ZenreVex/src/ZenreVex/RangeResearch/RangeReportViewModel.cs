@@ -81,6 +81,9 @@ namespace ZenreVex.RangeResearch
 			if (repHeader != null)
 			{
 				this.BuildProgressResult = $"{repHeader.PlayersLoaded}/{repHeader.PlayersProcessed} {Properties.RangeResearch.PlayersFound}";
+				this.HasReportResult = true;
+				this.Result = new RangeReportResultViewModel(new RangeReportResult { Header = repHeader });
+				this.Result.IsSelected = true;
 			}
 
 

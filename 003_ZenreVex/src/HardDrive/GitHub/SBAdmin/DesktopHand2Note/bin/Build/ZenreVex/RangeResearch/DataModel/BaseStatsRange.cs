@@ -8,7 +8,7 @@ namespace ZenreVex.RangeResearch
 {
 //Диапазоны для базовой статистики
   [ProtoContract]
-  public class BaseStatsRange : global::Common.IHasIsDefault
+  public partial class BaseStatsRange : global::Common.IHasIsDefault
   {
     [ProtoMember(1)]
     public Range VpipRange;

@@ -7,7 +7,7 @@ namespace ZenreVex.RangeResearch
 {
 //Один отчет
   [ProtoContract]
-  public class RangeReport : MultiEntity
+  public partial class RangeReport : MultiEntity
   {
     //Типы игр
     [ProtoMember(1)]

@@ -30,7 +30,7 @@ namespace ZenreVex.RangeResearch
   }
 
   [ProtoContract]
-  public class RangeReportResultData
+  public partial class RangeReportResultData
   {
     [ProtoMember(1)]
     public List<NicknameRoom> FoundPlayers;
