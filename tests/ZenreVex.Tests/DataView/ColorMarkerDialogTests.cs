@@ -23,6 +23,7 @@ namespace ZenreVex.Tests.DataView
 			{
 				var repository = new ColorMarkersRepository();
 				repository.LoadAll();
+				Workflow.RegisterInstance(new PlayersBaseStatsRepository()); // as DatabaseModule registers it before the RegHelper
 				Workflow.RegisterInstance<IColorMarkersProvider>(new ColorMarkersProvider(repository, new RegHelper()));
 				var player = new NicknameRoom("calling station", Rooms.PokerStars);
 
