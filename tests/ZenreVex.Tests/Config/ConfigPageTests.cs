@@ -1,8 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Common;
 using Xunit;
 using ZenreVex.Config;
+using ZenreVex.Model;
+using ZenreVex.Poker;
 
 namespace ZenreVex.Tests
 {
@@ -15,6 +19,8 @@ namespace ZenreVex.Tests
 		{
 			SingleFileObject<ConfigLogging>.ConfigDirectory = _directory;
 			SingleFileObject<ConfigHudGeneral>.ConfigDirectory = _directory;
+			SingleFileObject<ConfigAutoImport>.ConfigDirectory = _directory;
+			SingleFileObject<ConfigBetSizing>.ConfigDirectory = _directory;
 		}
 
 		public void Dispose()
@@ -65,6 +71,39 @@ namespace ZenreVex.Tests
 			ConfigHudGeneral loaded = new ConfigHudGeneral().Load();
 			Assert.Equal(1.0, loaded.GapBetweenStatsX);
 			Assert.Equal(ConfigHudGeneral.MinGapBetweenStatsY, loaded.GapBetweenStatsY);
+		}
+
+		/// <summary>Every auto-import folder removed on the page: the empty list is saved and loaded back empty, and the
+		/// page opens on it again (the auto import's start reads the same list).</summary>
+		[Fact]
+		public void EmptiedAutoImportFolderListIsLoadedEmpty()
+		{
+			ConfigAutoImport saved = new ConfigAutoImport().Load();
+			saved.AutoImportFolders = new List<string> { _directory };
+			saved.Save();
+
+			var page = new ConfigAutoImportViewModel(new ConfigAutoImport().Load());
+			page.AutoImportFolders.SelectedItems = page.AutoImportFolders.Items.ToList();
+			page.AutoImportFolders.RemoveSelectionCommand.Execute(null);
+			Assert.True(page.SaveIfChanged());
+
+			ConfigAutoImport loaded = new ConfigAutoImport().Load();
+			Assert.Empty(loaded.AutoImportFolders);
+			Assert.Empty(new ConfigAutoImportViewModel(loaded).AutoImportFolders.Items);
+		}
+
+		/// <summary>The bet sizings page opens on a fresh install's sizings (ConfigBetSizing.Default), showing each one's amount
+		/// and stack ranges; one added there is postflop, to pot, over any amount and stack, and is saved and loaded back.</summary>
+		[Fact]
+		public void BetSizingsPageOpensOnTheDefaultsAndSavesAnAddedSizing()
+		{
+			var page = new ConfigBetSizingViewModel(new ConfigBetSizing().Load());
+			page.BetSizingOptions.AddNewItemCommand.Execute(null);
+			Assert.True(page.SaveIfChanged());
+
+			BetSizingOption added = new ConfigBetSizing().Load().BetSizingOptions.Last();
+			Assert.Equal((HandStage.Postflop, true, false), (added.HandStage, added.ToPot, added.InBB));
+			Assert.True(added.AmountRange.IsZeroToInf && added.StacksizeToXRange.IsZeroToInf);
 		}
 	}
 }

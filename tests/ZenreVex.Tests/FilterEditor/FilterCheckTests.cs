@@ -4,12 +4,15 @@ using System.Text;
 using System.Threading;
 using Common;
 using Xunit;
+using ZenreVex.Config;
 using ZenreVex.Database;
 using ZenreVex.DataModel;
 using ZenreVex.FilterEditor;
 using ZenreVex.Model;
 using ZenreVex.ParseAndProcess;
+using ZenreVex.Poker;
 using ZenreVex.Tests.Database;
+using ZenreVex.Tests.Import;
 
 namespace ZenreVex.Tests.FilterEditor
 {
@@ -102,6 +105,20 @@ namespace ZenreVex.Tests.FilterEditor
 			{
 				TestDatabase.Drop(config);
 			}
+		}
+
+		/// <summary>The stats build sorts a postflop bet by a fresh install's bet sizings (ConfigBetSizing.Default): Alice's
+		/// flop bet of $0.08 into $0.13 is the "0.6-0.8 pot" bet and no other.</summary>
+		[Fact]
+		public void DefaultBetSizingsSortAFlopBetByThePot()
+		{
+			Hand hand = Hand.FromHandHistoryOrThrow(string.Join("\n", HandParsersTests.PokerStarsHand), iRegHelper: new ZenreVex.DataView.RegHelper_EveryoneFish());
+			ActionInHand bet = hand.GetPlayersLastActionOnStreet("Alice", Streets.Flop);
+
+			var hits = new ConfigBetSizing().Default().GetOptions(ActionTypes.Bet, HandStage.Postflop)
+				.Where(x => BetSizingHelper.ActionHitCase(bet, x, hand.GetPlayer("Alice")));
+
+			Assert.Equal(new[] { "0.6-0.8 pot" }, hits.Select(x => x.Description));
 		}
 	}
 }

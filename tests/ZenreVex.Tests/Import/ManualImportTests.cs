@@ -12,6 +12,7 @@ using Xunit;
 using ZenreVex.Common;
 using ZenreVex.Config;
 using ZenreVex.Database;
+using ZenreVex.DataModel;
 using ZenreVex.Import;
 using ZenreVex.ParseAndProcess;
 using ZenreVex.Poker;
@@ -160,6 +161,21 @@ namespace ZenreVex.Tests.Import
 			Assert.True(buildStats.PsdCache.IsEmpty);
 			Assert.Equal(2, buildStats.MaxImportedHandId);
 			Assert.Equal("Alice", ConfigHeronames.I.GetHeroname(Rooms.PokerStars));
+		}
+
+		/// <summary>Clear stats (the Import tab's UnbuiltHandsProvider.ClearAllStatistics) empties the statistics cache that
+		/// the HUD and popups read, so neither they nor the next auto-import flush bring back a player's old statistics.</summary>
+		[Fact]
+		public void ClearedStatisticsAreDroppedFromTheCache()
+		{
+			LargeObjectsTableHelper.CreateTableIfNotExists(); // as DatabaseModule does at start
+			var cache = new PsdCache();
+			NicknameRoom alice = "Alice".ToNicknameRoom(Rooms.PokerStars);
+			cache.AddToCache(alice, new PlayersStatisticsData { Player = alice, TotalHandsCount = 7, IsChangedByAutoImport = true });
+
+			UnbuiltHandsProvider.ClearAllStatistics();
+
+			Assert.True(cache.IsEmpty);
 		}
 	}
 }

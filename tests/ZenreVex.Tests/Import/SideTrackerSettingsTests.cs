@@ -43,5 +43,16 @@ namespace ZenreVex.Tests.Import
 			var service = Assert.IsType<TELVAREL3Service>(loaded.SideTrackerService.Value);
 			Assert.Equal(_side.DatabaseName, service.DatabaseName);
 		}
+
+		/// <summary>PokerTracker 4 keeps cash and tournament hands in two tables; importing all of its hands reads both
+		/// result sets of the one query (both tables made here in the side database, which TestDatabase points the program at).</summary>
+		[Fact]
+		public void Pt4CashAndTournamentHandsAreRead()
+		{
+			"CREATE TABLE cash_hand_histories (id_hand int, history text); CREATE TABLE tourney_hand_histories (id_hand int, history text); INSERT INTO cash_hand_histories VALUES (1, 'cash hand'); INSERT INTO tourney_hand_histories VALUES (1, 'tourney hand')"
+				.ExecuteNonQuery();
+
+			Assert.Equal(new[] { "cash hand", "tourney hand" }, new PT4Service(_side.DatabaseName, TestDatabase.Server).GetAllHands());
+		}
 	}
 }

@@ -20,6 +20,8 @@ namespace ZenreVex.Tests.Protocol
 			// Hand reads its default IRegHelper once, when first used; DatabaseModule registers it at start before any
 			// hand is parsed: the tests' hands judge their players with no stats
 			global::Common.Workflow.RegisterInstance<ZenreVex.Database.IRegHelper>(new ZenreVex.DataView.RegHelper_EveryoneFish());
+			// ZenreVexModule registers the memory monitor (not started here) before any statistics cache is made, which joins it
+			global::Common.Workflow.RegisterInstance(new global::Common.MemoryMonitor(new ZenreVex.Database.Services.ImportMemoryLimitPolicy(8000f), 10000, null));
 		}
 	}
 }

@@ -8,7 +8,7 @@ using ZenreVex.Poker;
 
 namespace ZenreVex.Database
 {
-    public class PsdCache : KeyValueCache<NicknameRoom, PlayersStatisticsData>, IPlayerStatisticsDataProvider
+    public partial class PsdCache : KeyValueCache<NicknameRoom, PlayersStatisticsData>, IPlayerStatisticsDataProvider
     {
         public bool IsFlushing;
 

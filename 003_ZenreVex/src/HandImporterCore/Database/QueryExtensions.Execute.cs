@@ -47,8 +47,12 @@ namespace ZenreVex.Database
                 var reader = command.ExecuteReader();
                 using (var proxy = new CancelableDataReaderProxy(reader, command))
                 {
-                    while (proxy.Dr.Read())
-                        yield return readMethod(reader);
+                    do
+                    {
+                        while (proxy.Dr.Read())
+                            yield return readMethod(reader);
+                    }
+                    while (reader.NextResult());
                 }
             }
         }

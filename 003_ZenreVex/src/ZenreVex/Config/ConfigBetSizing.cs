@@ -14,7 +14,7 @@ namespace ZenreVex.Config
     [ConfigAttribute]
     [ProtoContract]
     [ViewModelAttribute(typeof(ConfigBetSizingViewModel))]
-    public class ConfigBetSizing : SingleFileObject<ConfigBetSizing>, IEquatable<ConfigBetSizing>, IHasDefault<ConfigBetSizing>
+    public partial class ConfigBetSizing : SingleFileObject<ConfigBetSizing>, IEquatable<ConfigBetSizing>, IHasDefault<ConfigBetSizing>
     {
         private static ConfigBetSizing singleton;
         public static ConfigBetSizing I => singleton ?? (singleton = new ConfigBetSizing().Load());

@@ -103,6 +103,7 @@ namespace ZenreVex.Import
                             hand.IdInDatabase = handsCount;
 
                             LogSessions.AutoImport.LogMessage("Entry1 #" + hand.GameNumber);
+                            buildStatsHelper.HandsBuiltCount++;
                             buildStatsHelper.HandleHand(hand, true, true);
 
                             LogSessions.AutoImport.IncCounter("Autoimported hands");

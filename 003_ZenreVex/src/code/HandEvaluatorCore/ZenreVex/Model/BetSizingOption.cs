@@ -8,7 +8,7 @@ using Range = ZenreVex.Common.Range;
 namespace ZenreVex.Model
 {
     [ProtoContract]
-    public class BetSizingOption : IEquatable<BetSizingOption>
+    public partial class BetSizingOption : IEquatable<BetSizingOption>
     {
         [ProtoMember(1)]
         public int IdShort;
