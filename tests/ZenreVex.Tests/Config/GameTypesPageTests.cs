@@ -6,6 +6,7 @@ using Xunit;
 using ZenreVex.Common;
 using ZenreVex.Config;
 using ZenreVex.Model;
+using ZenreVex.Poker;
 
 namespace ZenreVex.Tests.Config
 {
@@ -44,6 +45,21 @@ namespace ZenreVex.Tests.Config
 			Assert.Equal(new[] { "NL Cash 3-10 max", "Tourney 3-10 max", "Cap 3-10 max", "Limit 3-10 max", "NL Cash HU",
 				"Tourney HU", "Cap HU", "Limit HU", "NL Cash 6 max" }, loaded.GameTypes.Select(x => x.Name));
 			Assert.Equal(6, loaded.GameTypes.Last().GameType.PlayersInHandRange.Left);
+		}
+
+		[Fact]
+		public void EveryGameTypeRemovedOnThePageIsReadBackAsNone()
+		{
+			var page = new ConfigGameTypesViewModel(new ConfigGameTypes().Load());
+			foreach (var gameType in page.GameTypes.Items.ToList())
+				page.GameTypes.RemoveItem(gameType);
+			page.SaveIfChanged();
+
+			// protobuf writes nothing for an empty list: what the program loads at its next start
+			var loaded = new ConfigGameTypes().Load();
+			Assert.Empty(loaded.GameTypes);
+			Assert.Null(loaded.FirstGameType);
+			Assert.Equal(0, loaded.GetPopupProfileId(new GameType()));
 		}
 	}
 }

@@ -10,7 +10,7 @@ namespace ZenreVex.Config {
 	[Config]
 	[ViewModel(typeof(ConfigColorMarkersViewModel))]
 	[ProtoContract]
-	public class ConfigColorMarkers : SingleFileObject<ConfigColorMarkers>, IHasDefault<ConfigColorMarkers>
+	public partial class ConfigColorMarkers : SingleFileObject<ConfigColorMarkers>, IHasDefault<ConfigColorMarkers>
 	{
 		#region Serialized properties
 

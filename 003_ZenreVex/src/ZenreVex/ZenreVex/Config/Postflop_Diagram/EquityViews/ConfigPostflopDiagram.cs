@@ -16,7 +16,7 @@ namespace ZenreVex.Config
     [Config]
     [AutoView]
     [ViewModel(typeof(ConfigPostflopDiagramViewModel))]
-    public class ConfigPostflopDiagram : SingleFileObject<ConfigPostflopDiagram>, IHasDefault<ConfigPostflopDiagram>
+    public partial class ConfigPostflopDiagram : SingleFileObject<ConfigPostflopDiagram>, IHasDefault<ConfigPostflopDiagram>
     {
         static ConfigPostflopDiagram _instance;
         [ProtoMember(1)] public bool IsVertical;
