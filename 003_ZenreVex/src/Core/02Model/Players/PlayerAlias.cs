@@ -7,7 +7,7 @@ using ProtoBuf;
 namespace ZenreVex.Model
 {
 	[ProtoContract]
-	public class PlayerAlias : MultiEntity, IPlayersProvider, IEquatable<PlayerAlias>
+	public partial class PlayerAlias : MultiEntity, IPlayersProvider, IEquatable<PlayerAlias>
 	{
 		[ProtoMember(1)] public List<NicknameRoom> Players;
 
