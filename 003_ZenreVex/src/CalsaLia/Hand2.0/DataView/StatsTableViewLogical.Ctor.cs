@@ -34,7 +34,7 @@ namespace ZenreVex.DataView
 
         private bool HitsDisplayOptions(Model.StatsTableCell cell)
         {
-            if (cell.DisplayOptions == null || m_data.CurrentHand == null)
+            if (cell.DisplayOptions == null || m_data.CurrentHand == null || m_data.PlayerInHand == null)
                 return true;
 
             if (m_data.PlayerDynamicDisplayData != null && !DisplayOptionsHelper.HitsDynamicOptions(cell.DisplayOptions, m_data.PlayerDynamicDisplayData))
