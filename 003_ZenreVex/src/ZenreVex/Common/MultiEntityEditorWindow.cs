@@ -12,11 +12,11 @@ using ZenreVex.Common.Controls;
 
 namespace ZenreVex.Common
 {
-    public class MultiEntityEditorWindow<T> : MultiEntityEditorWindow where T : MultiEntity
+    public partial class MultiEntityEditorWindow<T> : MultiEntityEditorWindow where T : MultiEntity
     {
         public static readonly DependencyProperty TreePanelWidthProperty = DependencyProperty.Register(nameof(TreePanelWidth), typeof(double), typeof(MultiEntityEditorWindow<T>), new PropertyMetadata(EntitiesTreeDefaulWidth));
-        public Thumb EntitiesTreeThumb => Content.Cast<FrameworkElement>().FindChild<Thumb>("PART_EntitiesTreeThumb");
-        public FrameworkElement EntitiesTree => Content.Cast<FrameworkElement>().FindChild<FrameworkElement>("PART_EntitiesTree");
+        public Thumb EntitiesTreeThumb => this.FindChild<Thumb>("PART_EntitiesTreeThumb");
+        public FrameworkElement EntitiesTree => this.FindChild<TreeView>("PART_EntitiesTree");
 
         public double TreePanelWidth
         {

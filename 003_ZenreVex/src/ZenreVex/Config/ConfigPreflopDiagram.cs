@@ -106,6 +106,7 @@ namespace ZenreVex.Config
         {
             return new ConfigPreflopDiagram
                    {
+                       LastCreatedDiagramSizeId = 6,
                        RaiseColorRanges = new List<ColorRange>
                                           {
                                               new ColorRange(0, 0.1, "#FF024A02"),

@@ -95,7 +95,6 @@ namespace ZenreVex.PopupHudEditor
                     return;
 
                 DialogResult.OverwriteExistingFiltersWithSameName = res.Overwrite;
-                dialogSuccessTrigger();
             }
 
             dialogSuccessTrigger();

@@ -42,6 +42,7 @@ namespace ZenreVex.PopupHudEditor
         protected override void OnInitialized(EventArgs e)
         {
             base.OnInitialized(e);
+            ReloadData();
             DragDropController.SetIsDropTarget(this, true);
         }
     }
