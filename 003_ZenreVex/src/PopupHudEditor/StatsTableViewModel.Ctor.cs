@@ -21,7 +21,6 @@ namespace ZenreVex.PopupHudEditor
             Cells = new ObservableCollection<StatsTableCellViewModel>();
             SelectedCells = new ObservableCollection<StatsTableCellViewModel>();
             SelectedCells.CollectionChanged += OnSelectionCollectionChanged;
-            GotFocusedCell += OnFocusChanged;
             LostFocusedCell += OnCellRemoved;
             CellAdded += OnCellAdded;
             CellRemoved += OnCellRemoved;

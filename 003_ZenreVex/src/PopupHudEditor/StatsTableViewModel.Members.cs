@@ -58,8 +58,10 @@ namespace ZenreVex.PopupHudEditor
             previewCellDeleted?.Invoke(cell);
         }
 
+        /// <summary>A cell took the focus: it becomes the table's focused cell (the one before loses it).</summary>
         private void CellGotFocusHandler(StatsTableCellViewModel cell)
         {
+            OnFocusChanged(cell);
             KeyboardScope = cell;
         }
 
