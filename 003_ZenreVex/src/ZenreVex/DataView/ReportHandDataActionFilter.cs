@@ -9,7 +9,7 @@ using ProtoBuf;
 namespace ZenreVex.DataView
 {
     [ProtoContract]
-    public class ReportHandDataActionFilter : IEquatable<ReportHandDataActionFilter>
+    public partial class ReportHandDataActionFilter : IEquatable<ReportHandDataActionFilter>
     {
         [ProtoMember(1)]
         public List<PreflopActionRows> PreflopActionRows;

@@ -10,7 +10,7 @@ using Range = ZenreVex.Common.Range;
 namespace ZenreVex.DataView
 {
     [ProtoContract]
-    public class ReportHandDataFilter : IEquatable<ReportHandDataFilter>
+    public partial class ReportHandDataFilter : IEquatable<ReportHandDataFilter>
     {
         [ProtoMember(1)] [CanBeNull] public Rooms? Room;
         [ProtoMember(2)] public Range FishCount;

@@ -7,7 +7,7 @@ using Range = ZenreVex.Common.Range;
 namespace ZenreVex.DataView
 {
    [ProtoContract]
-   public class TournamentInfoFilter : IEquatable<TournamentInfoFilter>
+   public partial class TournamentInfoFilter : IEquatable<TournamentInfoFilter>
    {
        [ProtoMember(1)]
        public Range BuyIn;

@@ -8,7 +8,7 @@ using Range = ZenreVex.Common.Range;
 namespace ZenreVex.DataView
 {
 	[ProtoContract]
-	public class ReportFilter : IEquatable<ReportFilter>
+	public partial class ReportFilter : IEquatable<ReportFilter>
 	{
 		[ProtoMember(1)]
 		public ReportHandDataFilter ReportHandDataFilter;
