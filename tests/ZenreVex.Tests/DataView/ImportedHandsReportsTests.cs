@@ -10,6 +10,7 @@ using ZenreVex.Common;
 using ZenreVex.Database;
 using ZenreVex.DataModel;
 using ZenreVex.DataView;
+using ZenreVex.DataView.HandList;
 using ZenreVex.ParseAndProcess;
 using ZenreVex.Poker;
 using ZenreVex.Tests.Database;
@@ -125,6 +126,36 @@ namespace ZenreVex.Tests.DataView
 			Assert.Equal(new[] { 0.25, 0.5, 0.75, 1 }, points.Select(x => x.X));
 			double width = graph.AmountRange.Width;
 			Assert.Equal(new[] { 1.5, 3, 0, 1.5 }, points.Select(x => Math.Round(width + graph.AmountRange.Left - x.AmountWon * width, 6)));
+		}
+
+		[Fact]
+		public void APlayerChosenAloneShowsTheRowsHandsWithHisNetWon()
+		{
+			// the player dialog hands the reports a player chosen alone as it hands an alias: its SelectedObject as IPlayersProvider
+			object chosen = "Alice".ToNicknameRoom(Rooms.PokerStars);
+			IPlayersProvider players = chosen as IPlayersProvider;
+			Assert.Equal(new[] { "Alice".ToNicknameRoom(Rooms.PokerStars) }, players.GetPlayers());
+
+			// a row's hands as its hands tab shows them (ShowHandsCommand's FirstHitePlayerProvider over the report's players, then
+			// HandsInTabLazyCollection.LoadItem, whose base logs through WPF)
+			var focus = new FirstHitePlayerProvider(players);
+			var hands = _hands.Select(x => new HandInTabsData(x, focus.GetFocusedPlayer(x).Nickname, null)).ToList();
+			Assert.All(hands, x => Assert.Equal("Alice", x.Heroname));
+			Assert.Equal(new[] { 0.03, 0.03, -0.06, 0.03 }, hands.Select(x => Math.Round(x.NetWon, 6)));
+		}
+
+		[Fact]
+		public void AReportFilterLoadedBackHitsTheHandsItsRangesHold()
+		{
+			// as a report takes a filter file's filter (SetActiveFileFilter: CloneByProto), none of its action rows saved
+			ReportFilter filter = new ReportFilter().CloneByProto();
+			Assert.True(filter.HitsAllHands());
+			Assert.All(_alice, x => Assert.True(filter.ReportHandDataFilter.Hits(x)));
+
+			filter.ReportHandDataFilter.TableSize = new ZenreVex.Common.Range(9, 10);
+			ReportFilter fullRing = filter.CloneByProto();
+			Assert.False(fullRing.ReportHandDataFilter.HitsAllHands());
+			Assert.DoesNotContain(_alice, x => fullRing.ReportHandDataFilter.Hits(x)); // 6-max hands
 		}
 
 		[Fact]
