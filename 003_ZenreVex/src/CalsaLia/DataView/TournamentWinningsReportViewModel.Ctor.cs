@@ -19,7 +19,7 @@ namespace ZenreVex.DataView {
             this.firstColumnHeader = firstColumnHeader;
             tournamentInfoRepo = Workflow.Get<TournamentInfoRepository>();
             Rows = new ObservableCollection<TournamentWinningsRow>();
-            RowsView = new ListCollectionView(Rows);
+            RowsView = new ListCollectionView(Rows) { CustomSort = firstColumnSorter };
             ExportHandsFromRowCommand = new RelayCommand<TournamentWinningsRow>(ExportHandsFromRowAsync);
             ShowHandsCommand = new RelayCommand<TournamentWinningsRow>(showHands);
         }

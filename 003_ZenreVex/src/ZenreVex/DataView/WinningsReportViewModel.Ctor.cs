@@ -17,7 +17,7 @@ namespace ZenreVex.DataView
 			FirstColumnSorter = firstColumnSorter;
 			FirstColumnHeader = firstColumnHeader;
 			Rows = new ObservableCollection<WinningsReportRow>();
-			RowsView = new ListCollectionView( Rows );
+			RowsView = new ListCollectionView( Rows ) { CustomSort = firstColumnSorter };
 			ExportHandsFromRowCommand = new RelayCommand<WinningsReportRow>( ExportHandsFromRowCommand_Execute );
 			ShowHandsCommand = new RelayCommand<WinningsReportRow>( ShowHandsCommand_Execute );
 		}
