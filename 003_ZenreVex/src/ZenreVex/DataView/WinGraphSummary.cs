@@ -27,7 +27,7 @@ namespace ZenreVex.DataView
 		public List<GraphGridLineData> VerticalGridLines;
 		public List<GraphGridLineData> HorizontalGridLines;
 		public List<WinGraphPoint> WinGraphPoints;
-		public Range AmountRange;
+		public Range AmountRange = new Range();
 		public int HandsCount;
 	}
 
