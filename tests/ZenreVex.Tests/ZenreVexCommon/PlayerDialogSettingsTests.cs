@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Common;
@@ -42,6 +43,20 @@ namespace ZenreVex.Tests.ZenreVexCommon
 			Assert.Equal(new[] { Player(5), Player(10), Player(9) }, loaded.LastSelectedPlayers.Take(3));
 			Assert.DoesNotContain(Player(0), loaded.LastSelectedPlayers);
 			Assert.Single(loaded.LastSelectedPlayers, Player(5));
+		}
+
+		[Fact]
+		public void EachPlayerChosenIsToldToTheOpenPlayerDialogs()
+		{
+			// every PlayerDialogViewModel subscribes to refresh its last players
+			ConfigPlayerDialog config = new ConfigPlayerDialog().Load();
+			var told = new List<object>();
+			config.OnSelectedEntityAction += told.Add;
+
+			config.OnPlayerSelected(Player(1));
+			config.OnPlayerSelected(Player(1));
+
+			Assert.Equal(new object[] { Player(1), Player(1) }, told);
 		}
 	}
 }

@@ -43,6 +43,7 @@ namespace ZenreVex.Common
             {
                 this.LastSelectedAliasIds.RemoveLast();
             }
+            OnSelectedEntityAction?.Invoke(aliasId.GetEntity<Model.PlayerAlias>());
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -50,6 +51,7 @@ namespace ZenreVex.Common
         {
             if (object.Equals(this.LastSelectedPlayers.FirstOrDefault(), player))
             {
+                OnSelectedEntityAction?.Invoke(player);
                 return false;
             }
 
@@ -61,6 +63,7 @@ namespace ZenreVex.Common
                 this.LastSelectedPlayers.RemoveLast();
             }
 
+            OnSelectedEntityAction?.Invoke(player);
             return true;
         }
     }
