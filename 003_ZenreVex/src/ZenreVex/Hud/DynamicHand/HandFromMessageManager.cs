@@ -91,6 +91,7 @@ namespace ZenreVex.Hud
                                 Nickname = actionMessageData.Nickname,
                                 Type = actionMessageData.ActionType,
                                 Amount = actionMessageData.BetAmount,
+                                Street = Streets.Preflop,
                             };
                             hand.IsInInitialState = false;
                             hand.GetOrCreateStreetData(Streets.Preflop).Actions.Add(action);
@@ -117,6 +118,7 @@ namespace ZenreVex.Hud
                         Nickname = actionMessage.Nickname,
                         Type = actionMessage.ActionType,
                         Amount = actionMessage.BetAmount,
+                        Street = _currentStreet.GetValue(msg.GameNumber),
                     };
                     if (hand != null)
                     {
@@ -216,6 +218,7 @@ namespace ZenreVex.Hud
                 FoldedPlayers = a.FoldedPlayers.ToList(),
                 TableName = a.TableName,
                 GameTypeOption = a.GameTypeOption,
+                TournamentInfo = a.TournamentInfo,
                 SideSoftware = a.SideSoftware
             };
 
@@ -246,6 +249,7 @@ namespace ZenreVex.Hud
                         Nickname = y.Nickname,
                         Amount = y.Amount,
                         Type = y.Type,
+                        Street = y.Street,
                     })
                     .ToList()
             })
