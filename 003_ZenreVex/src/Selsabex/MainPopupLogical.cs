@@ -28,7 +28,7 @@ namespace ZenreVex.DataView
                 DataContext = new MainPopupViewModel(Data, Context),
                 Background = Popup.Background.ToBrush(),
                 TabsPlacement = Popup.TabsPlacement,
-                TabStripPlacement = Popup.TabsPlacement == PopupTabsPlacement.Left ? System.Windows.Controls.Dock.Top :
+                TabStripPlacement = Popup.TabsPlacement == PopupTabsPlacement.TopLeft ? System.Windows.Controls.Dock.Top :
                     Popup.TabsPlacement == PopupTabsPlacement.LeftTop ? System.Windows.Controls.Dock.Left : System.Windows.Controls.Dock.Bottom,
                 IsContentSwitchAnimated = false,
             };
