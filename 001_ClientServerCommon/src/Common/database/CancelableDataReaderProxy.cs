@@ -66,6 +66,14 @@ namespace Common
                     owner.isRead = true;
                 return hasRow;
             }
+
+            /// <summary>Moves to the next result set, whose rows are then unread.</summary>
+            public bool NextResult()
+            {
+                bool hasResult = Inner.NextResult();
+                owner.isRead = !hasResult;
+                return hasResult;
+            }
         }
     }
 }

@@ -52,7 +52,7 @@ namespace ZenreVex.Database
                         while (proxy.Dr.Read())
                             yield return readMethod(reader);
                     }
-                    while (reader.NextResult());
+                    while (proxy.Dr.NextResult());
                 }
             }
         }
