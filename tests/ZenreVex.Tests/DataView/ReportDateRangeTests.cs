@@ -1,4 +1,5 @@
 using System;
+using ZenreVex.Config;
 using ZenreVex.DataView;
 using Xunit;
 
@@ -39,6 +40,21 @@ namespace ZenreVex.Tests.DataView
 
 			Assert.Null(range.GetDateRange());
 			Assert.True(range.Hits(new DateTime(1999, 1, 1)));
+		}
+
+		[Fact]
+		public void AFreshInstallsReportShowsAllTimeAndAMonthToPickFrom()
+		{
+			// a report's range as ReportViewModel makes it when nothing is saved for the report yet
+			var dialog = new ReportDateRangeViewModel();
+			dialog.SetModel(new ConfigReports().GetDateRange(ReportTypes.Results, false));
+			Assert.True(dialog.GetModel().Hits(new DateTime(2000, 1, 1)));
+
+			// the "From" choice, as the window's radio buttons set it
+			dialog.AllTime = false;
+			dialog.IsSpecificDatesSelected = true;
+			Assert.Equal(DateTime.Today.AddMonths(-1), dialog.SelectedDateStart);
+			Assert.Equal(DateTime.Today.AddDays(1), dialog.SelectedDateEnd);
 		}
 	}
 }

@@ -64,6 +64,7 @@ namespace ZenreVex.Config {
       if (range == null) {
         range = new ReportDateRange();
         range.AllTime = true;
+        range.DateEnds = DateTime.Now;
       }
 
       return range;
