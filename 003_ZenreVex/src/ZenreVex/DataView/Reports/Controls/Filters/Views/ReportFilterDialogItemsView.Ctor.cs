@@ -1,0 +1,10 @@
+namespace ZenreVex.DataView
+{
+    public partial class ReportFilterDialogItemsView
+    {
+        public ReportFilterDialogItemsView()
+        {
+            InitializeComponent();
+        }
+    }
+}

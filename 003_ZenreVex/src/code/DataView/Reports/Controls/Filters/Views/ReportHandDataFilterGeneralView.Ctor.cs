@@ -1,0 +1,10 @@
+namespace ZenreVex.DataView
+{
+    public partial class ReportHandDataFilterGeneralView
+    {
+        public ReportHandDataFilterGeneralView()
+        {
+            InitializeComponent();
+        }
+    }
+}
