@@ -14,7 +14,7 @@ using ZenreVex.Poker;
 namespace ZenreVex.DataView
 {
 	/// <summary>View with StatNotesList and AddNote button</summary>
-	public class StatNotesDialogView: Control
+	public partial class StatNotesDialogView: Control
 	{
 		static StatNotesDialogView()
 		{

@@ -12,7 +12,7 @@ using ZenreVex.Model;
 
 namespace ZenreVex.DataView.HandList
 {
-    public class HandListViewManual : VirtualizingStackPanel, IReplayerHandListProvider
+    public partial class HandListViewManual : VirtualizingStackPanel, IReplayerHandListProvider
     {
         private readonly IEnumerable<HandViewProps> _handViewDatas;
         public List<int> ShownHandsIds;

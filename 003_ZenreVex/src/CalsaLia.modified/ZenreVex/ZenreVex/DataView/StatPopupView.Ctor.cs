@@ -28,11 +28,14 @@ namespace ZenreVex.DataView
         }
 
         /// <summary>
-        /// The stat's name, then how often it happens, how the hands ended and what followed.
+        /// The stat's name and the player's notes on it (not in a range research report, whose cells have no note
+        /// marker either), then how often it happens, how the hands ended and what followed.
         /// </summary>
         protected void AddCommonStats()
         {
             this.AddChild(GetHeaderTextBlock(Filter?.Name ?? string.Empty));
+            if (!Context.IsRangeResearchReport)
+                this.AddChild(new StatNotesDialogView(Data, Context, FilterId));
             if (Data.StatData == null)
                 return;
 
