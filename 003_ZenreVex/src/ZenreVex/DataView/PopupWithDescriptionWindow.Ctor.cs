@@ -20,7 +20,7 @@ namespace ZenreVex.DataView
             SizeToContent = SizeToContent.WidthAndHeight;
             Background = System.Windows.Media.Brushes.Transparent;
 
-            PopupViewBorder.Child = WithHideButton(popupView, PopupViewBorder.Child);
+            PopupViewBorder.Child = WithHideButton(popupView, PopupViewBorder);
             if (descriptionView == null)
             {
                 IsDescriptionVisible = false;
@@ -28,12 +28,14 @@ namespace ZenreVex.DataView
                 return;
             }
 
-            DescriptionViewBorder.Child = WithHideButton(descriptionView, DescriptionViewBorder.Child);
+            DescriptionViewBorder.Child = WithHideButton(descriptionView, DescriptionViewBorder);
             IsDescriptionVisible = ConfigPopupsOnStats.I.IsDescriptionVisible;
         }
 
-        private static UIElement WithHideButton(FrameworkElement view, UIElement button)
+        private static UIElement WithHideButton(FrameworkElement view, Border border)
         {
+            var button = border.Child;
+            border.Child = null; // the button leaves the Border before the grid takes it
             var grid = new Grid();
             grid.Children.Add(view);
             if (button is FrameworkElement buttonElement)
