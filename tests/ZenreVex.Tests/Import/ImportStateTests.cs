@@ -1,3 +1,4 @@
+using System;
 using Common;
 using Xunit;
 using ZenreVex.Import;
@@ -11,6 +12,7 @@ namespace ZenreVex.Tests.Import
 		public void ManualImportRunsFromItsStartToItsStop()
 		{
 			var state = new ImportStateProvider();
+			GC.Collect(); // the players repositories of earlier tests, whose databases are dropped, stop reloading on ManualImportStopped
 
 			Workflow.EventAggregator.GetEvent<ManualImportStarted>().Publish(null);
 			Assert.True(state.IsManualImportRunning);

@@ -163,6 +163,27 @@ namespace ZenreVex.Tests.Import
 			Assert.Equal("Alice", ConfigHeronames.I.GetHeroname(Rooms.PokerStars));
 		}
 
+		/// <summary>
+		/// The players list's repository after a manual import: ImportHelper stores the hands, its BuildStats saves each
+		/// player's statistics into player_pdi (here as its SavePsdCachePartialCopyIn writes them, with the player's winnings
+		/// in the hand: the build itself reads WPF types through the profiles' popups), then the Import tab publishes ManualImportStopped.
+		/// </summary>
+		[Fact]
+		public void ImportedPlayersReachThePlayersRepository()
+		{
+			var repository = new PlayersRepository();
+			Import(HandParsersTests.PokerStarsHand);
+			Hand hand = UnbuiltHands().Single();
+			using (var save = new SavePsdCachePartialCopyIn())
+				foreach (PlayerInHand player in hand.Players)
+					save.Write(new PlayersStatisticsData { Player = player.Nickname.ToNicknameRoom(hand.Room), WinnningsSummary = PlayerWinningsSummary.FromPlayerInHand(player, hand) });
+
+			Workflow.EventAggregator.GetEvent<ManualImportStopped>().Publish(null);
+
+			Assert.Equal(3, repository.PlayersCount);
+			Assert.Equal(1, repository.GetPlayer("Alice".ToNicknameRoom(Rooms.PokerStars)).HandsCount);
+		}
+
 		/// <summary>Clear stats (the Import tab's UnbuiltHandsProvider.ClearAllStatistics) empties the statistics cache that
 		/// the HUD and popups read, so neither they nor the next auto-import flush bring back a player's old statistics.</summary>
 		[Fact]
