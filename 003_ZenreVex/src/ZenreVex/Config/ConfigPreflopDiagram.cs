@@ -12,7 +12,7 @@ namespace ZenreVex.Config
     [ProtoContract]
     [ViewModelAttribute(typeof(ConfigPreflopDiagramViewModel))]
     [Serializable]
-    public class ConfigPreflopDiagram : SingleFileObject<ConfigPreflopDiagram>, IHasDefault<ConfigPreflopDiagram>
+    public partial class ConfigPreflopDiagram : SingleFileObject<ConfigPreflopDiagram>, IHasDefault<ConfigPreflopDiagram>
     {
         private static ConfigPreflopDiagram singleton;
         public static ConfigPreflopDiagram I => singleton ?? (singleton = new ConfigPreflopDiagram().Load());
