@@ -9,7 +9,7 @@ namespace ZenreVex.FilterEditor
         public BetSizingOptionViewModel(BetSizingOption model, bool setModel = true, object parent = null)
             : base(model, setModel, parent)
         {
-            AvailableActionTypes = new List<ActionTypes> { ActionTypes.Call, ActionTypes.Bet, ActionTypes.Raise };
+            AvailableActionTypes = new List<ActionTypes> { ActionTypes.Fold, ActionTypes.Call, ActionTypes.Bet, ActionTypes.Raise };
             AvailableHandStages = new List<HandStage> { HandStage.Preflop, HandStage.Postflop, HandStage.Flop, HandStage.Turn, HandStage.River };
         }
     }
