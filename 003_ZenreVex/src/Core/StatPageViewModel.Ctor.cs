@@ -10,7 +10,8 @@ namespace ZenreVex.PopupHudEditor
 	{
 		/// <summary>
 		/// A tab of a popup in the editor: its items (tables, diagrams, inner tabs, notes, hands), the selection
-		/// across them and the commands that add, delete, copy and paste them.
+		/// across them and the commands that add, delete, copy and paste them; its own add-table dialog puts a table at
+		/// its top left (an empty page's start offers it).
 		/// </summary>
 		public StatPageViewModel(StatPage model, UndoRedoManager undoRedoManager, object parent)
 			: base(model, false, parent)
@@ -21,6 +22,7 @@ namespace ZenreVex.PopupHudEditor
 			StatPageItems = new ObservableCollection<StatPageItemViewModel>();
 			StatPageItems.CollectionChanged += OnStatPageItemCollectionChanged;
 			InitCommands();
+			AddTableDialog = new AddTableDialogViewModel(this);
 			SetModel(model);
 			IsItemsCollectionEmpty = StatPageItems.Count == 0;
 		}

@@ -469,7 +469,7 @@ namespace ZenreVex.PopupHudEditor
 				{
 					new StatPage()
 					{
-						Name = "new tab"
+						Title = "new tab"
 					}
 				}
 			}, this);

@@ -34,7 +34,7 @@ namespace ZenreVex.PopupHudEditor
                     this.IsHiddenInEditor = value.IsHiddenInEditor;
                     if (value.Popup.StatPages.Count == 0)
                     {
-                        value.Popup.StatPages.Add(new StatPage { Name = "New tab" });
+                        value.Popup.StatPages.Add(new StatPage { Title = "New tab" });
                     }
 
                     this.RootPopup = new PopupViewModel(value.Popup, this) { IsRootPopup = true };

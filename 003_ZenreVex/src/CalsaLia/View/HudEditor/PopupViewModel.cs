@@ -309,7 +309,7 @@ namespace ZenreVex.PopupHudEditor
         {
             using (new UndoTransaction(TabsUndoRedoManager, "AddNewTab"))
             {
-                var newStatPage = new StatPageViewModel(new StatPage { Name = "New tab" }, new UndoRedoManager(), this);
+                var newStatPage = new StatPageViewModel(new StatPage { Title = "New tab" }, new UndoRedoManager(), this);
                 AddStatPage(newStatPage);
                 newStatPage.IsSelected = true;
             }

@@ -5,8 +5,9 @@ using System.Linq;
 namespace ZenreVex.Common
 {
     /// <summary>
-    /// Hands the dragged data between the data contexts of the drag source (IDragSource) and of the drop target (IDropReceiver&lt;T&gt;):
-    /// a drop target receives the dragged data of the types it declares
+    /// Hands the dragged data between the data contexts of the drag source (IDragSource, or IMultipleDragSource for
+    /// several pieces) and of the drop target (IDropReceiver&lt;T&gt;): a drop target receives the first piece, in
+    /// the source's order, of the types it declares, or the whole DragInfo when it declares that
     /// </summary>
     public static class DragDropCastHelper
     {
@@ -15,6 +16,13 @@ namespace ZenreVex.Common
         /// </summary>
         public static DragInfo GetDragData(object dataContext)
         {
+            if (dataContext is IMultipleDragSource multipleDragSource)
+            {
+                var infos = new DragInfo();
+                multipleDragSource.GetDragDatas().ForEach(infos.AddDataAndCast);
+                return infos.Datas.Count > 0 ? infos : null;
+            }
+
             object data = (dataContext as IDragSource)?.GetDragData();
             if (data == null)
                 return null;
@@ -45,17 +53,18 @@ namespace ZenreVex.Common
         }
 
         /// <summary>
-        /// Pairs of the IDropReceiver&lt;T&gt; interface of the data context and the dragged data that is a T
+        /// Pairs of the IDropReceiver&lt;T&gt; interface of the data context and the dragged data that is a T (the
+        /// DragInfo itself last)
         /// </summary>
         private static IEnumerable<Tuple<Type, object>> GetReceivable(object dataContext, DragInfo dragInfo)
         {
             if (dataContext == null || dragInfo?.Datas == null)
                 yield break;
 
-            foreach (Type receiver in dataContext.GetType().GetInterfaces().Where(x => x.IsGenericType && x.GetGenericTypeDefinition() == typeof(IDropReceiver<>)))
+            Type[] receivers = dataContext.GetType().GetInterfaces().Where(x => x.IsGenericType && x.GetGenericTypeDefinition() == typeof(IDropReceiver<>)).ToArray();
+            foreach (object data in dragInfo.Datas.Values.Append(dragInfo))
             {
-                Type receivedType = receiver.GetGenericArguments()[0];
-                foreach (object data in dragInfo.Datas.Values.Where(receivedType.IsInstanceOfType))
+                foreach (Type receiver in receivers.Where(x => x.GetGenericArguments()[0].IsInstanceOfType(data)))
                     yield return Tuple.Create(receiver, data);
             }
         }

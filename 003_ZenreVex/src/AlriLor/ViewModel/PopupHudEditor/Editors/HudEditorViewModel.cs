@@ -51,7 +51,7 @@ namespace ZenreVex.PopupHudEditor
                     {
                         Popup = popup,
                         Id = this.Profile.Id
-                    }).EditorsPreview().Build();
+                    }).EditorsPreview().ShowHud().Build();
 
                     ReplayerService.ShowReplayer(replayerProps);
                 }

@@ -40,7 +40,7 @@ public class AddTabsButtonViewModel : AddItemButtonViewModel
 			{
 				new StatPage
 				{
-					Name = "new tab"
+					Title = "new tab"
 				}
 			}
 		};

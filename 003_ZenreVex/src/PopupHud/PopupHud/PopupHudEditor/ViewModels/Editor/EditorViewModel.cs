@@ -250,7 +250,7 @@ namespace ZenreVex.PopupHudEditor
 
 		public void AddTable(int columns, int rows)
 		{
-			if (this.SelectedPopup.SelectedStatPage != null)
+			if (this.SelectedPopup?.SelectedStatPage != null)
 			{
 				this.SelectedPopup.SelectedStatPage.CreateTableInCenterCommand.Execute(new CreateTableCommandParameter(0, 0, columns, rows));
 			}

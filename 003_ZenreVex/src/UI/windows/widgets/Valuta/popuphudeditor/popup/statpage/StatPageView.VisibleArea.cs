@@ -1,5 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Input;
+using Common;
 
 namespace ZenreVex.PopupHudEditor
 {
@@ -10,6 +12,12 @@ namespace ZenreVex.PopupHudEditor
 		{
 			if (DataContext is StatPageViewModel statPage)
 				statPage.VisibleAreaCenter = new Point(e.HorizontalOffset + e.ViewportWidth / 2, e.VerticalOffset + e.ViewportHeight / 2);
+		}
+
+		/// <summary>A double click edits the page's focused cell: its filter, badge or stat in their editor, its text in place.</summary>
+		private void StatPageScrollViewer_MouseDoubleClick(object sender, MouseButtonEventArgs e)
+		{
+			DataContext.Cast<IDoubleClickObserver>().OnDoubleClick();
 		}
 	}
 }
