@@ -3,7 +3,7 @@ using ZenreVex.Model;
 
 namespace ZenreVex.PopupHudEditor 
 {
-    public class DefaultDisplayOptionsProvider : ObservableObject 
+    public partial class DefaultDisplayOptionsProvider : ObservableObject 
     {
         private DisplayOptionsViewModel displayOptions;
         private bool isDisplayOptionsHidden;

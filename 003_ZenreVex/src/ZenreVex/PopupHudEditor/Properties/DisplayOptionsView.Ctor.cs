@@ -1,0 +1,10 @@
+namespace ZenreVex.PopupHudEditor
+{
+    public partial class DisplayOptionsView
+    {
+        public DisplayOptionsView()
+        {
+            InitializeComponent();
+        }
+    }
+}
