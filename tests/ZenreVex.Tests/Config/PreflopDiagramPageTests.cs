@@ -49,5 +49,17 @@ namespace ZenreVex.Tests
 
 			Assert.Equal(0.5, page.GetModel()[0].Range.Right);
 		}
+
+		/// <summary>A list made without an undo manager (the display options' filter lists) removes its selection too.</summary>
+		[Fact]
+		public void AListWithoutUndoRemovesItsSelection()
+		{
+			var page = new ListViewModel<ColorRange, ColorRangeViewModel>(new List<ColorRange> { new ColorRange(0, 0.1, "#FF024A02") }, null, null);
+
+			page.SelectedItems = new System.Collections.ArrayList { page.Items[0] };
+			page.RemoveSelectionCommand.Execute(null);
+
+			Assert.Empty(page.GetModel());
+		}
 	}
 }

@@ -20,7 +20,7 @@ namespace ZenreVex.Common.UndoRedo.Zenmenia
         public UndoTransaction(UndoRedoManager manager, string name = "") : this(name)
         {
             this.manager = manager;
-            manager.StartTransaction(this);
+            manager?.StartTransaction(this);
         }
 
         public string Name { get; }
