@@ -14,6 +14,14 @@ namespace ZenreVex.PopupHudEditor
 				statPage.VisibleAreaCenter = new Point(e.HorizontalOffset + e.ViewportWidth / 2, e.VerticalOffset + e.ViewportHeight / 2);
 		}
 
+		/// <summary>The tabs share this view (TabControl's content template): a page shown in it learns the centre at once.</summary>
+		private void StatPageView_DataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
+		{
+			if (e.NewValue is StatPageViewModel statPage)
+				statPage.VisibleAreaCenter = new Point(StatPageScrollViewer.HorizontalOffset + StatPageScrollViewer.ViewportWidth / 2,
+					StatPageScrollViewer.VerticalOffset + StatPageScrollViewer.ViewportHeight / 2);
+		}
+
 		/// <summary>A double click edits the page's focused cell: its filter, badge or stat in their editor, its text in place.</summary>
 		private void StatPageScrollViewer_MouseDoubleClick(object sender, MouseButtonEventArgs e)
 		{
