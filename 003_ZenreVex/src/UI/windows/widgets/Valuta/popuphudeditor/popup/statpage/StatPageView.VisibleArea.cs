@@ -10,14 +10,18 @@ namespace ZenreVex.PopupHudEditor
 		/// <summary>The stat page learns the centre of its visible area, where the items added "in centre" go.</summary>
 		private void StatPageScrollViewer_ScrollChanged(object sender, ScrollChangedEventArgs e)
 		{
-			if (DataContext is StatPageViewModel statPage)
-				statPage.VisibleAreaCenter = new Point(e.HorizontalOffset + e.ViewportWidth / 2, e.VerticalOffset + e.ViewportHeight / 2);
+			SetVisibleAreaCenter(DataContext);
 		}
 
 		/// <summary>The tabs share this view (TabControl's content template): a page shown in it learns the centre at once.</summary>
 		private void StatPageView_DataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
 		{
-			if (e.NewValue is StatPageViewModel statPage)
+			SetVisibleAreaCenter(e.NewValue);
+		}
+
+		private void SetVisibleAreaCenter(object dataContext)
+		{
+			if (dataContext is StatPageViewModel statPage)
 				statPage.VisibleAreaCenter = new Point(StatPageScrollViewer.HorizontalOffset + StatPageScrollViewer.ViewportWidth / 2,
 					StatPageScrollViewer.VerticalOffset + StatPageScrollViewer.ViewportHeight / 2);
 		}
