@@ -503,6 +503,7 @@ namespace ZenreVex.DataView
 
         public void OnRangeChanged(ZenreVex.Common.Range range)
         {
+            if (!_allowOnChange) return;
             var fo = GetModel();
 
             FilterChanged?.Invoke(fo);

@@ -111,6 +111,7 @@ namespace ZenreVex.DataView {
 
 		// --------------------------------------------------------------------------------
 		public void OnRangeChanged(Range range) {
+			if (this.isSettingModel) return;
 			TournamentInfoFilter model = this.GetModel();
 			this.FilterChanged?.Invoke(model);
 			this.observer?.OnTournamentFilterChanged(model);
