@@ -9,7 +9,7 @@ namespace ZenreVex.DataView
     [ViewModel(typeof(ConfigNotesViewModel))]
     [Config]
     [ProtoContract]
-    public class ConfigNotes : SingleFileObject<ConfigNotes>
+    public partial class ConfigNotes : SingleFileObject<ConfigNotes>
     {
         public static ConfigNotes I
         {

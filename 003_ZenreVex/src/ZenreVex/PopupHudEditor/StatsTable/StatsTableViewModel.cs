@@ -86,7 +86,7 @@ namespace ZenreVex.PopupHudEditor
 			AddNotesIconCommand = new RelayCommand<StatsTableCellViewModel>(cell => cell.SetContent(new NotesIconCellContentViewModel(new NotesIconCellContent(), true, cell)));
 			AddNicknameCommand = new RelayCommand<StatsTableCellViewModel>(cell => cell.SetContent(new NicknameCellContentViewModel(new NicknameCellContent(), UndoRedoManager, cell)));
 			AddCashWinRateCommand = new RelayCommand<StatsTableCellViewModel>(cell => cell.SetContent(new CashWinRateContentViewModel(new CashWinRateCellContent(), UndoRedoManager, cell)));
-			AddHandsCounterCommand = new RelayCommand<StatsTableCellViewModel>(AddHandsCounterExecute, cell => !string.IsNullOrWhiteSpace(cell.Text));
+			AddHandsCounterCommand = new RelayCommand<StatsTableCellViewModel>(AddHandsCounterExecute, cell => !string.IsNullOrWhiteSpace(cell?.Text));
 
 			UnmergeCellsCommand = new RelayCommand(UnmergeCellsCanExecuted, ResetSpanCanExecute);
 			CopyCommand = new RelayCommand(CopyCellsExecuted, CopyCellExecuteCanCecute);
@@ -96,14 +96,14 @@ namespace ZenreVex.PopupHudEditor
 			PasteStyleCommand = new RelayCommand(PasteStyleExecute, ApplyStyleToCellCanExecute);
 			ClearCommand = new RelayCommand(ClearCellsExecuted, ClearCellsCanExecute);
 			AddPostflopDiagramCommand = new RelayCommand(AddPostflopDiagramExecute, InsertPostflopDiagramToCellCanExecute);
-			CreateFilterCommand = new RelayCommand<StatsTableCellViewModel>(CreateFilterExecute, cell => string.IsNullOrWhiteSpace(cell.Text));
-			CreateBadgeCommand = new RelayCommand<StatsTableCellViewModel>(CreateBadgeExecute, cell => string.IsNullOrWhiteSpace(cell.Text));
-			CreateExpressionStatCommand = new RelayCommand<StatsTableCellViewModel>(CreateExpressionStatExecute, cell => string.IsNullOrWhiteSpace(cell.Text));
-			InsertFilterCommand = new RelayCommand<StatsTableCellViewModel>(InsertFilterExecute, cell => string.IsNullOrWhiteSpace(cell.Text));
-			InsertBadgeCommand = new RelayCommand<StatsTableCellViewModel>(InsertBadgeExecute, cell => string.IsNullOrWhiteSpace(cell.Text));
-			InsertExpressionStatCommand = new RelayCommand<StatsTableCellViewModel>(InsertExpressionStatExecute, cell => string.IsNullOrWhiteSpace(cell.Text));
-			EditCommand = new RelayCommand<StatsTableCellViewModel>(cell => cell.GetEditorFocusHandler()(), cell => cell.GetEditorFocusHandler() != null);
-			CloneCommand = new RelayCommand<StatsTableCellViewModel>(cell => cell.GetCloneFocusHandler()(), cell => cell.GetCloneFocusHandler() != null);
+			CreateFilterCommand = new RelayCommand<StatsTableCellViewModel>(CreateFilterExecute, cell => cell != null && string.IsNullOrWhiteSpace(cell.Text));
+			CreateBadgeCommand = new RelayCommand<StatsTableCellViewModel>(CreateBadgeExecute, cell => cell != null && string.IsNullOrWhiteSpace(cell.Text));
+			CreateExpressionStatCommand = new RelayCommand<StatsTableCellViewModel>(CreateExpressionStatExecute, cell => cell != null && string.IsNullOrWhiteSpace(cell.Text));
+			InsertFilterCommand = new RelayCommand<StatsTableCellViewModel>(InsertFilterExecute, cell => cell != null && string.IsNullOrWhiteSpace(cell.Text));
+			InsertBadgeCommand = new RelayCommand<StatsTableCellViewModel>(InsertBadgeExecute, cell => cell != null && string.IsNullOrWhiteSpace(cell.Text));
+			InsertExpressionStatCommand = new RelayCommand<StatsTableCellViewModel>(InsertExpressionStatExecute, cell => cell != null && string.IsNullOrWhiteSpace(cell.Text));
+			EditCommand = new RelayCommand<StatsTableCellViewModel>(cell => cell.GetEditorFocusHandler()(), cell => cell?.GetEditorFocusHandler() != null);
+			CloneCommand = new RelayCommand<StatsTableCellViewModel>(cell => cell.GetCloneFocusHandler()(), cell => cell?.GetCloneFocusHandler() != null);
 
 			AddColumnLeftCommand = new RelayCommand(AddColumnAfterExecuted, AddColumnLeftCanExecute);
 			AddColumnRightCommand = new RelayCommand(AddColumnLeftExecuted, AddColumnRightCanExecute);
