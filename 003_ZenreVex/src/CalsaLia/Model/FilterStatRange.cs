@@ -6,7 +6,7 @@ using System.Runtime.CompilerServices;
 namespace ZenreVex.Model
 {
 	[ProtoContract]
-	public class FilterStatRange
+	public partial class FilterStatRange
 	{
 		[ProtoMember(1)]
 		public int FilterId;
