@@ -101,6 +101,7 @@ namespace ZenreVex.Config
             ShowEffStacksize = model.ShowEffStacksize;
             CardsAbbreviationColor = MakeColorLazy(model.CardsAbbreviationForeground);
             AutoReplay = model.AutoReplay;
+            ActionSeprator = model.ActionSeparator;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -148,6 +149,7 @@ namespace ZenreVex.Config
             model.CardsAbbreviationForeground = CardsAbbreviationColor.SelectedColor;
             model.AutoReplay = AutoReplay;
             model.ShowEffStacksize = ShowEffStacksize;
+            model.ActionSeparator = ActionSeprator;
 
             return model;
         }
@@ -535,6 +537,7 @@ namespace ZenreVex.Config
 
         public ConfigHandViewViewModel() : base(ConfigHandView.I)
         {
+            AvailableCardSizes = new List<double> { 10, 12, 14, 16, 18, 20, 22, 24 };
             PropertyChanged += OnPropertyChanged;
 
             RefreshHand();

@@ -1,3 +1,5 @@
+using System.Linq;
+
 namespace ZenreVex.Config
 {
     public partial class RoomOptionsViewModel
@@ -5,6 +7,7 @@ namespace ZenreVex.Config
         public RoomOptionsViewModel(RoomOptions model, bool setModel = true, object parent = null)
             : base(model, setModel, parent)
         {
+            AvailableTimeZones = Enumerable.Range(-12, 27).ToList();
         }
     }
 }
