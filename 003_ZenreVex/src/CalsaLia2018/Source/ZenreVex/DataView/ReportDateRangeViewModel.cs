@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Linq;
 using System.Windows.Input;
 using Common;
 
@@ -36,6 +37,8 @@ namespace ZenreVex.DataView
 
         public ReportDateRangeViewModel()
         {
+            AvailableHours = Enumerable.Range(1, 23).ToList();
+            AvailableDays = Enumerable.Range(1, 30).ToList();
             PropertyChanged += OnPropertyChanged;
         }
 
