@@ -506,6 +506,7 @@ namespace ZenreVex.Replayer
                     : null;
                 
                 DealerChipPoint = seatPositionData.DealerChipPosition.Scale(width, height);
+                IsBetAmountToTheLeftOfChips = seatPositionData.ChipAmountToTheLeftOfChips;
 
                 NicknameFontSize = Math.Min(profile.NicknameFontSize, Math.Max(11, profile.NicknameFontSize * replayerSize.Width / 700));
                 StacksizeFontSize = Math.Min(profile.StacksizeFontSize, Math.Max(11, profile.StacksizeFontSize * replayerSize.Width / 700));
