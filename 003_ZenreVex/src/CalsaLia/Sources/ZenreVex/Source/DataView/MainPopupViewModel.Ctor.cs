@@ -1,4 +1,6 @@
 using System.Globalization;
+using ZenreVex.Common;
+using ZenreVex.Model;
 
 namespace ZenreVex.DataView
 {
@@ -12,6 +14,9 @@ namespace ZenreVex.DataView
 			HandsString = data.HandsCount.ToString(CultureInfo.InvariantCulture) + " hands";
 			if (!context.IsRangeResearchReport)
 				ColorMarkerDialog = new ColorMarkerDialogViewModel(data.Player, data.GameTypeOption, context);
+			// the player's popup switches its own game type and profile (OnGameTypeSwitched, OnProfileSwitched)
+			if (!context.IsRangeResearchReport)
+				SwitchGametypeProfileDialog = new SwitchGametypeProfileDialogViewModel<PopupProfile>(data.GameTypeOption, context.PopupProfile.Id, this, ConfigGameTypes.I.PreviousGameTypesInPopup);
 		}
 	}
 }
