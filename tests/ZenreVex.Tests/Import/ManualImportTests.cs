@@ -34,22 +34,26 @@ namespace ZenreVex.Tests.Import
 		public ManualImportTests()
 		{
 			SingleFileObject<ConfigHeronames>.ConfigDirectory = _configs;
+			SingleFileObject<ConfigImport>.ConfigDirectory = _configs;
 		}
 
 		public void Dispose()
 		{
+			ConfigImport.I.LastMonthsToImport = 0;
 			File.Delete(_file);
 			Directory.Delete(_configs, true);
 			TestDatabase.Drop(_db);
 		}
 
-		private LightImportObserver Import(params string[][] hands)
+		private LightImportObserver Import(params string[][] hands) => ImportPlayedSince(DateTime.MinValue, hands);
+
+		private LightImportObserver ImportPlayedSince(DateTime minDatePlayed, params string[][] hands)
 		{
 			File.WriteAllText(_file, string.Join("\n\n\n", hands.Select(x => string.Join("\n", x))) + "\n");
 			// as DatabaseModule registers it for the import
 			Workflow.RegisterInstance(new PlayersBaseStatsRepository());
 			var observer = new LightImportObserver();
-			ImportHelper.ImportLightFromFiles(new[] { _file }, CancellationToken.None, observer, DateTime.MinValue);
+			ImportHelper.ImportLightFromFiles(new[] { _file }, CancellationToken.None, observer, minDatePlayed);
 			return observer;
 		}
 
@@ -197,6 +201,24 @@ namespace ZenreVex.Tests.Import
 			UnbuiltHandsProvider.ClearAllStatistics();
 
 			Assert.True(cache.IsEmpty);
+		}
+
+		/// <summary>The Import tab's period as its ComboBox sets ImportPeriod: ConfigImport.LastMonthsToImport, then the
+		/// MinDatePlayedToImport that ImportFromFilesExecute hands to the import.</summary>
+		[Fact]
+		public void HandsOlderThanTheChosenPeriodAreNotStored()
+		{
+			Workflow.RegisterInstance<IUnbuiltHandsProvider>(new UnbuiltHandsProvider()); // as ImportModule registers it
+			var tab = new ImportViewModel();
+			tab.ImportPeriod = tab.AvailableImportPeriods[1];
+
+			string recent = DateTime.Now.AddDays(-3).ToString("yyyy/MM/dd HH:mm:ss", CultureInfo.InvariantCulture);
+			string[] recentHand = HandParsersTests.PokerStarsHand.Select(x => x.Replace("#200000000001", "#200000000002").Replace("2020/01/15 12:30:00", recent)).ToArray();
+			var observer = ImportPlayedSince(tab.MinDatePlayedToImport, HandParsersTests.PokerStarsHand, recentHand);
+
+			Assert.Equal(1, new ConfigImport().Load().LastMonthsToImport);
+			Assert.Equal((1, 1), (observer.HandsProcessedCount, observer.OutDatedCount));
+			Assert.Equal(1, "SELECT count(*) FROM handhistory".ExecuteInt());
 		}
 	}
 }
