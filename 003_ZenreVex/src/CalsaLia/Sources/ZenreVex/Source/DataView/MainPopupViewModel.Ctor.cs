@@ -13,10 +13,11 @@ namespace ZenreVex.DataView
 			Nickname = data.Nickname;
 			HandsString = data.HandsCount.ToString(CultureInfo.InvariantCulture) + " hands";
 			if (!context.IsRangeResearchReport)
+			{
 				ColorMarkerDialog = new ColorMarkerDialogViewModel(data.Player, data.GameTypeOption, context);
-			// the player's popup switches its own game type and profile (OnGameTypeSwitched, OnProfileSwitched)
-			if (!context.IsRangeResearchReport)
+				// the player's popup switches its own game type and profile (OnGameTypeSwitched, OnProfileSwitched)
 				SwitchGametypeProfileDialog = new SwitchGametypeProfileDialogViewModel<PopupProfile>(data.GameTypeOption, context.PopupProfile.Id, this, ConfigGameTypes.I.PreviousGameTypesInPopup);
+			}
 		}
 	}
 }
