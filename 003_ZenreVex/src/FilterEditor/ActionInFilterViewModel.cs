@@ -300,6 +300,7 @@ namespace ZenreVex.FilterEditor
             AddPar(IsHero, ActionParameters.IsHeroByNickname);
             AddPar(IsNotHero, ActionParameters.IsNotHeroByNickname);
             AddPar(IsHeroInHand, ActionParameters.IsHeroLeftInHand);
+            AddPar(PotBeforeActionRange, ActionParameters.PotBeforeActionLeft, ActionParameters.PotBeforeActionRight);
 
             #endregion
 

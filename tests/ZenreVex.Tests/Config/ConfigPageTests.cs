@@ -47,6 +47,14 @@ namespace ZenreVex.Tests
 		}
 
 		[Fact]
+		public void RoomsPageListsSupportedRoomsFirst()
+		{
+			var page = new ConfigRoomsViewModel(new ConfigRooms().Default());
+
+			Assert.Equal(Rooms.Microgaming, page.RoomsOptions.Items.Last().Room);
+		}
+
+		[Fact]
 		public void ResetToDefaultClearsThePageUntilSaved()
 		{
 			ConfigLogging saved = new ConfigLogging().Load();

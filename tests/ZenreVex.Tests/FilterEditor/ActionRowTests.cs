@@ -7,7 +7,7 @@ using ZenreVex.Poker;
 
 namespace ZenreVex.Tests.FilterEditor
 {
-	/// <summary>A street of the filter editor's action tab: a row of actions removed by its Remove row button.</summary>
+	/// <summary>A street of the filter editor's action tab: a row of actions removed by its Remove row button, an action's details saved.</summary>
 	public class ActionRowTests
 	{
 		[Fact]
@@ -21,6 +21,17 @@ namespace ZenreVex.Tests.FilterEditor
 
 			Assert.Empty(flop.GetModel().ActionRows);
 			Assert.True(flop.ActionRows.Single().IsActionsEmpty);
+		}
+
+		[Fact]
+		public void ActionsPotBeforeActionRangeIsSaved()
+		{
+			var flop = new StreetFilterOptionsViewModel(new StreetFilterOptions(), Streets.Flop, new UndoRedoManager());
+			flop.ActionRows[0].AddNewActionCommand.Execute(FilterActionTypes.PlayerBets);
+
+			flop.ActionRows[0].Actions[0].PotBeforeActionRange.Left = 10;
+
+			Assert.Equal(10, flop.GetModel().ActionRows.Single().Actions.Single().Pars[ActionParameters.PotBeforeActionLeft]);
 		}
 	}
 }

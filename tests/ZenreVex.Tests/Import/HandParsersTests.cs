@@ -94,6 +94,40 @@ namespace ZenreVex.Tests.Import
 		}
 
 		[Fact]
+		public void NicknameBeginningAnotherGetsItsOwnLines()
+		{
+			var hand = Parse(new PokerStarsParser(), PokerStarsHand.Select(x => x.Replace("Carol", "Bob2")).ToArray());
+
+			Assert.Equal("Alice Raise 0.06, Bob Fold, Bob2 Call 0.04", Actions(hand, Streets.Preflop));
+		}
+
+		[Fact]
+		public void SundayMillionHandCountsItsTournamentAsAnMtt()
+		{
+			Hand hand = Hand.FromHandHistoryOrThrow(string.Join("\n",
+				"PokerStars Hand #200000000002: Tournament #300000001, $200+$15 USD Hold'em No Limit - Level I (10/20) - 2020/01/19 20:00:00 ET",
+				"Table '300000001 1' 9-max Seat #1 is the button",
+				"Seat 1: Alice (10000 in chips)",
+				"Seat 2: Bob (10000 in chips)",
+				"Alice: posts small blind 10",
+				"Bob: posts big blind 20",
+				"*** HOLE CARDS ***",
+				"Dealt to Alice [Ah Kd]",
+				"Alice: folds",
+				"Uncalled bet (10) returned to Bob",
+				"Bob collected 20 from pot",
+				"*** SUMMARY ***",
+				"Total pot 20 | Rake 0",
+				"Seat 1: Alice (button) (small blind) folded before Flop",
+				"Seat 2: Bob (big blind) collected (20)"), iRegHelper: new ZenreVex.DataView.RegHelper_EveryoneFish());
+			var tournaments = new ZenreVex.Database.TournamentInfoRepository();
+
+			tournaments.OnHandImported(hand);
+
+			Assert.True(tournaments.Get(300000001).IsMtt);
+		}
+
+		[Fact]
 		public void PokerStarsHandCutBeforeItsSummaryIsRefused()
 		{
 			var cut = PokerStarsHand.TakeWhile(x => !x.StartsWith("*** SUMMARY")).ToArray();

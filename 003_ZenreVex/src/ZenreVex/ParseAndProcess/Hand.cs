@@ -136,6 +136,8 @@ namespace ZenreVex.ParseAndProcess
             IsAnonimousTable = parseResult.IsAnonimousTable ?? false;
             ContainsRunItTwice = parseResult.ContainsRunItTwice ?? false;
 
+            parseResult.TournamentInfo.SpecialTournamentInfo = SpecialTournamentsHelper.GetSpecialTournaments(Room)?.FirstOrDefault(x =>
+                x.BuyIn == parseResult.TournamentInfo.BuyIn && x.Rake == parseResult.TournamentInfo.Rake && x.Currency == parseResult.TournamentInfo.Currency);
             TournamentInfo = HandTournamentInfo.FromParsedData(parseResult.TournamentInfo, parseResult.TableSize);
             TableNumber = parseResult.TableNumber;
 

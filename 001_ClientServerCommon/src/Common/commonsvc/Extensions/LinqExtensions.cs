@@ -17,15 +17,20 @@ namespace Common
             return string.Join(separator ?? string.Empty, source.Select(selector));
         }
 
+        /// <summary>Sorts by the key, smallest first: a list is sorted in place and returned, other sources into a new list.</summary>
         public static List<T> SortBy<T, TKey>(this IEnumerable<T> source, Func<T, TKey> keySelector)
         {
-            return source.OrderBy(keySelector).ToList();
+            return SortedInPlace(source, source.OrderBy(keySelector).ToList());
         }
 
         /// <summary>Sorts by the key, largest first: a list is sorted in place and returned, other sources into a new list.</summary>
         public static List<T> SortByDesc<T, TKey>(this IEnumerable<T> source, Func<T, TKey> keySelector, IComparer<TKey> comparer)
         {
-            var sorted = source.OrderByDescending(keySelector, comparer).ToList();
+            return SortedInPlace(source, source.OrderByDescending(keySelector, comparer).ToList());
+        }
+
+        private static List<T> SortedInPlace<T>(IEnumerable<T> source, List<T> sorted)
+        {
             if (source is List<T> list)
             {
                 list.Clear();
