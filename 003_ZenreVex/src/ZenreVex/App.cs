@@ -20,6 +20,7 @@ namespace ZenreVex
 		protected override void OnStartup(StartupEventArgs e)
 		{
 			base.OnStartup(e);
+			DispatcherUnhandledException += OnDispatcherUnhandledException;
 			ShowLoadingWindow();
 		}
 

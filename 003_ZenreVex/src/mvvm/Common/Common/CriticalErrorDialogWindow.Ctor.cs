@@ -1,0 +1,10 @@
+namespace ZenreVex.Common
+{
+    public partial class CriticalErrorDialogWindow
+    {
+        public CriticalErrorDialogWindow()
+        {
+            InitializeComponent();
+        }
+    }
+}
