@@ -35,7 +35,7 @@ namespace Common
 
         private static T Cast(object parameter)
         {
-            return parameter == null ? default(T) : (T)parameter;
+            return parameter is T t ? t : default(T);
         }
     }
 }
