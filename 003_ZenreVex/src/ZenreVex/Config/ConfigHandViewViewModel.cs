@@ -101,7 +101,6 @@ namespace ZenreVex.Config
             ShowEffStacksize = model.ShowEffStacksize;
             CardsAbbreviationColor = MakeColorLazy(model.CardsAbbreviationForeground);
             AutoReplay = model.AutoReplay;
-            ActionSeprator = model.ActionSeparator;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -149,7 +148,6 @@ namespace ZenreVex.Config
             model.CardsAbbreviationForeground = CardsAbbreviationColor.SelectedColor;
             model.AutoReplay = AutoReplay;
             model.ShowEffStacksize = ShowEffStacksize;
-            model.ActionSeparator = ActionSeprator;
 
             return model;
         }
