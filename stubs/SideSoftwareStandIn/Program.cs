@@ -1,6 +1,7 @@
 // Runs the stand-in side program (see SideProgram.cs): it sends the running program a hand's start and preflop actions
-// for a table.
+// for a table, or as PartyCaption a PartyPoker hand history from a file.
 using System;
+using System.IO;
 
 namespace SideSoftwareStandIn
 {
@@ -9,13 +10,21 @@ namespace SideSoftwareStandIn
         /// <summary>
         /// Usage: SideSoftwareStandIn SIDESOFTWARE TABLEHWND [HERO]: the side program's name (StarsHelper, IPokerTools,
         /// WPNTools, MPNTools), the table window's handle in decimal, the hero's nickname.
+        /// Or: SideSoftwareStandIn PartyCaption TABLEHWND HHFILE: PartyPoker's caption sends the file's hand history.
         /// </summary>
         public static int Main(string[] args)
         {
             if (args.Length < 2 || !long.TryParse(args[1], out long tableHwnd))
             {
-                Console.Error.WriteLine("usage: SideSoftwareStandIn SIDESOFTWARE TABLEHWND [HERO]");
+                Console.Error.WriteLine("usage: SideSoftwareStandIn SIDESOFTWARE TABLEHWND [HERO], or PartyCaption TABLEHWND HHFILE");
                 return 2;
+            }
+
+            if (args[0] == "PartyCaption")
+            {
+                using (var party = new SideProgram("calsalia.dynamic", args[0]))
+                    party.HandHistory(tableHwnd, File.ReadAllText(args[2]));
+                return 0;
             }
 
             string hero = args.Length > 2 ? args[2] : "Hero";

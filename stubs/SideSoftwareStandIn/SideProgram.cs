@@ -2,7 +2,8 @@
 // be had. It sends the program's dynamic HUD the messages of a table's hands over the named pipe that the program's
 // DynamicMessagesReceiver listens on: a line per message, the side program's name, a tab, then the message's fields
 // separated by char 31 (players by char 30, a player's fields by char 29), amounts in decimals as the side programs
-// that are no captions send them.
+// that are no captions send them. As PartyPoker's caption (PartyCaption) it sends a table's hand history, its line breaks
+// as char 30.
 using System;
 using System.Globalization;
 using System.IO;
@@ -43,6 +44,12 @@ namespace SideSoftwareStandIn
         public void Action(long gameNumber, string nickname, Act action, double amount)
         {
             Send("Action", gameNumber, nickname, (int)action, Number(amount));
+        }
+
+        /// <summary>PartyCaption's message: the table window's handle (hex) on a line of its own, then the hand history.</summary>
+        public void HandHistory(long tableHwnd, string hh)
+        {
+            _writer.WriteLine(_name + "\t" + "HANDLE=" + tableHwnd.ToString("X") + RecordSeparator + hh.ReplaceLineEndings(RecordSeparator.ToString()));
         }
 
         private void Send(params object[] fields)

@@ -10,7 +10,7 @@ using ZenreVex.Common;
 
 namespace ZenreVex.Hud
 {
-    public class DynamicHandHelperPartyCaption : IDynamicHandHelper
+    public partial class DynamicHandHelperPartyCaption : IDynamicHandHelper
     {
 		private readonly IHeronameProvider heronameProvider;
 		private object sync;

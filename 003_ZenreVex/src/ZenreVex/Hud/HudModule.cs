@@ -13,7 +13,9 @@ namespace ZenreVex.Hud
             Workflow.RegisterInstance<IFindTable>(findTable);
             Workflow.RegisterInstance(new ZoomTablesProvider());
             Workflow.RegisterInstance(new HudManager(findTable));
-            new DynamicMessagesReceiver(DynamicMessagesReceiver.PipeName, Workflow.Get<HudManager>().OnDynamicMessagesReceived).Start();
+            var hudManager = Workflow.Get<HudManager>();
+            new DynamicMessagesReceiver(DynamicMessagesReceiver.PipeName, hudManager.OnDynamicMessagesReceived,
+                new DynamicHandHelperPartyCaption(), hudManager.OnPartyPokerDynamicHandReceived).Start();
             Workflow.RegisterInstance<IActionHitsStatRanges>(new ActionHitsRanges());
         }
     }
