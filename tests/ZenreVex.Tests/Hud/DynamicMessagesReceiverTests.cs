@@ -3,7 +3,9 @@ using System.Collections.Concurrent;
 using SideSoftwareStandIn;
 using Xunit;
 using ZenreVex.Hud;
+using ZenreVex.ParseAndProcess;
 using ZenreVex.Poker;
+using ZenreVex.Tests.Import;
 
 namespace ZenreVex.Tests.Hud
 {
@@ -14,7 +16,7 @@ namespace ZenreVex.Tests.Hud
 		{
 			var handedOn = new BlockingCollection<DynamicMessagesSequence>();
 			string pipeName = "calsalia.test." + Guid.NewGuid().ToString("N");
-			new DynamicMessagesReceiver(pipeName, handedOn.Add).Start();
+			new DynamicMessagesReceiver(pipeName, handedOn.Add, null, null).Start();
 
 			long gameNumber = 43001, tableHwnd = 4300;
 			using (var side = new SideProgram(pipeName, "StarsHelper"))
@@ -38,6 +40,39 @@ namespace ZenreVex.Tests.Hud
 			var call = Assert.IsType<ActionMessageData>(action.FirstMessage);
 			Assert.Equal((nint)tableHwnd, action.TableHwnd);
 			Assert.Equal(("Ann", ActionTypes.Call, 0.06), (call.Nickname, call.ActionType, call.BetAmount));
+		}
+
+		/// <summary>PartyPoker's caption helper as the receiver hands it a message. The program's
+		/// DynamicHandHelperPartyCaption logs each message through LogSessions first, whose telemetry reads WPF's
+		/// SystemParameters: it runs on Windows only.</summary>
+		private class PartyCaption : IDynamicHandHelper
+		{
+			public readonly Hand Hand = new Hand { TableHwnd = 4400, GameNumber = 1234567890 };
+			public string Received;
+
+			public Hand OnReceived(string msg)
+			{
+				Received = msg;
+				return Hand;
+			}
+		}
+
+		[Fact]
+		public void PartyCaptionsHandHistoryGoesWithItsLineBreaksToItsHelperAndItsHandToTheHud()
+		{
+			var handedOn = new BlockingCollection<(Hand Hand, int Index)>();
+			var partyCaption = new PartyCaption();
+			string pipeName = "calsalia.test." + Guid.NewGuid().ToString("N");
+			new DynamicMessagesReceiver(pipeName, null, partyCaption, (hand, index) => handedOn.Add((hand, index))).Start();
+
+			using (var side = new SideProgram(pipeName, "PartyCaption"))
+				side.HandHistory(4400, string.Join("\n", HandParsersTests.PartyPokerHand));
+
+			Assert.True(handedOn.TryTake(out var received, 10000));
+			Assert.Equal("HANDLE=1130\r\n" + string.Join("\r\n", HandParsersTests.PartyPokerHand), partyCaption.Received);
+			Assert.Equal((partyCaption.Hand, 1), received);
+			DynamicMessagesSequence message = received.Hand.DynamicMessage;
+			Assert.Equal((DynamicMessageTypes.HandHistory, 1, 1), (message.Type, message.IndexOverall, message.IndexOnTable));
 		}
 	}
 }
