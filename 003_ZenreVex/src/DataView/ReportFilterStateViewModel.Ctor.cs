@@ -25,6 +25,7 @@ namespace ZenreVex.DataView
 
             LastFiltersDialog = new ReportLastFiltersDialogViewModel(state.LastFilters);
             LastFiltersDialog.UserChangedSelectedFilter += HandleFilterFileChanged;
+            Workflow.EventAggregator.GetEvent<ReportFilterFileInfoChanged>().Subscribe(HandleFilterFileContentsChanged);
 
             activeFileFilter = state.ActiveFileFilter;
             if (activeFileFilter != null)

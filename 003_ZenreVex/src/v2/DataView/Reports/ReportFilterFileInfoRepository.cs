@@ -13,13 +13,20 @@ namespace ZenreVex.DataView.Reports
 		
 		public ReportFilterFileInfo Get(string path)
 		{
-			return _saveLoad.Load(path);
+			lock (_lock)
+				return FileInfos.GetValueOrDefault(path) ?? (FileInfos[path] = _saveLoad.Load(path));
 		}
 
 		public ReportFilterFileInfo Save(string path, ReportFilter filter)
 		{
-			ReportFilterFileInfo reportFilterFileInfo = new ReportFilterFileInfo { Filter = filter, FileName = path };
-			_saveLoad.Save(reportFilterFileInfo);
+			ReportFilterFileInfo reportFilterFileInfo;
+			lock (_lock)
+			{
+				reportFilterFileInfo = FileInfos.GetValueOrDefault(path) ?? (FileInfos[path] = new ReportFilterFileInfo { FileName = path });
+				reportFilterFileInfo.Filter = filter.CloneByProto();
+				_saveLoad.Save(reportFilterFileInfo);
+			}
+			Workflow.EventAggregator.GetEvent<ReportFilterFileInfoChanged>().Publish(reportFilterFileInfo);
 			return reportFilterFileInfo;
 		}
 	}
