@@ -124,7 +124,7 @@ namespace ClientServerCommon
             {
                 answer = await RequestAsync(packet);
             }
-            catch (Exception e)
+            catch (Exception e) when (e is IOException || e is System.Net.Sockets.SocketException)
             {
             }
 
@@ -142,11 +142,12 @@ namespace ClientServerCommon
         public TAnswer RequestUntilConnected<TAnswer>(IRequestClientPacket<TAnswer> packet, IConnectionObserver observer)
         {
             TAnswer answer = default(TAnswer);
+        retry:
             try
             {
                 answer = Request<TAnswer>(packet);
             }
-            catch (Exception e)
+            catch (Exception e) when (e is IOException || e is System.Net.Sockets.SocketException)
             {
             }
 
@@ -156,7 +157,7 @@ namespace ClientServerCommon
             observer?.OnConnectionLost();
             RequestKeyUntilConnected(observer);
             observer?.OnReconnected();
-            return RequestUntilConnected<TAnswer>(packet, observer);
+            goto retry;
         }
         
 
