@@ -109,7 +109,7 @@ namespace ConvertFrom2_0Lib
                 Name = oldStatPage.Name,
                 IsBase = oldStatPage.IsBase,
                 Title = oldStatPage.Title,
-                StatPageItems = oldStatPage.StatPageItems.Select(ConvertStatPageItem).ToList()
+                StatPageItems = oldStatPage.StatPageItems.Select(ConvertStatPageItem).Where(x => x != null).ToList()
             };
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -129,7 +129,7 @@ namespace ConvertFrom2_0Lib
             else if (oldItem is Old.StatPageItemContainer<Old.HandListOptions>)
                 item = new StatPageItem(ConvertHandsContainer(oldItem.Cast<Old.StatPageItemContainer<Old.HandListOptions>>().Child));
             else
-                item = null;
+                return null;
             item.IdInPage = oldItem.IdInPage;
             if (oldItem is Old.StatPageItemContainer<Old.PreflopDiagramOptions>)
                 item.Bounds = new Rect(oldItem.StartPointXY.X, oldItem.StartPointXY.Y, double.NaN, double.NaN);
