@@ -5,6 +5,7 @@ namespace ConvertFrom2_0Lib.Old
     using System.Diagnostics.CodeAnalysis;
     using System.Linq;
     using System.Runtime.CompilerServices;
+    using System.Text.RegularExpressions;
     
     using Common;
     
@@ -79,12 +80,12 @@ namespace ConvertFrom2_0Lib.Old
         
         public bool RequiresBoardHit
         {
-            get { return DicId_HandStrengthCell.Any(kv => kv.Value.RequeresBoardHit && SystemStr.Contains(kv.Key.ToString())); }
+            get { return DicId_HandStrengthCell.Any(kv => kv.Value.RequeresBoardHit && Regex.IsMatch(SystemStr, @"(?<!\d)" + kv.Key.ToString() + @"(?!\d)")); }
         }
         
         public bool ContainsHandStrengthConditions
         {
-            get { return DicId_HandStrengthCell.Any(kv => (long)kv.Value.HandValueMask > 0L && SystemStr.Contains(kv.Key.ToString())); }
+            get { return DicId_HandStrengthCell.Any(kv => (long)kv.Value.HandValueMask > 0L && Regex.IsMatch(SystemStr, @"(?<!\d)" + kv.Key.ToString() + @"(?!\d)")); }
         }
         
         public bool IsPartialPreflopRange
