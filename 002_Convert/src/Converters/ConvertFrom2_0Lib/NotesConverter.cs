@@ -22,9 +22,11 @@ namespace ConvertFrom2_0Lib
                 {
                     var notes = new SaveLoadObjectXML().TryLoadObject<PlayerNotes>(files[i]);
                     if (notes != null)
+                    {
                         new PlayerNotesSaveLoad().SaveNotes(notes);
+                        File.Delete(files[i]);
+                    }
                 }
-                File.Delete(files[i]);
             }
         }
     }
