@@ -36,7 +36,7 @@ namespace ConvertFrom2_0Lib
 				oldFilter =>
 				{
 					var filter = ConvertFilter(oldFilter);
-					var treeMarker = filterTreeMarkers.FirstOrDefault(x => x.Contains(oldFilter.Name + ".f"));
+					var treeMarker = filterTreeMarkers.FirstOrDefault(x => Path.GetFileName(x) == oldFilter.Name + ".f" || Path.GetFileName(x) == "%" + oldFilter.Name + ".f");
 					var filterDir = PathsProvider.GetAbsoluteDir<Filter>();
 					if (treeMarker != null)
 					{
