@@ -293,7 +293,7 @@ namespace ConvertFrom2_0Lib.Old {
 	/// <summary>
 	/// 	Size of pot before this action in bb
 	/// </summary>
-	[ActionPar(@"Pot", @"Пот", 12, true, false, false)]
+	[ActionPar(@"Pot", @"Пот", 12, false, true, false)]
 	PotBeforeActionRight = 17,
 	
 	/// <summary>
