@@ -84,7 +84,7 @@ namespace ZenreVex.DataView.Services
                 return ranges;
 
             var newRanges = ranges.GetRange(0, maxCount - 1);
-            newRanges.Add(new Range(0, ranges.Last().Left));
+            newRanges.Add(new Range(ranges.Skip(maxCount - 1).Min(x => x.Left), ranges[maxCount - 1].Right));
 
             return newRanges;
         }
