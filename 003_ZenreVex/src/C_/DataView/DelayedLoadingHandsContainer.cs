@@ -18,6 +18,7 @@ namespace ZenreVex.DataView
         private ObservableCollection<Hand> handsCollection;
         public int LastLoadedHandIndex;
         private bool loadInProc;
+        private readonly object indexLock = new object();
 
         private bool loadingFirst;
 
@@ -72,11 +73,17 @@ namespace ZenreVex.DataView
 
         protected virtual Hand GetNextHand()
         {
-            if (LastLoadedHandIndex + 1 < handsIds.Count)
+            int index;
+            lock (indexLock)
+            {
+                if (LastLoadedHandIndex + 1 >= handsIds.Count)
+                    return null;
+                index = ++LastLoadedHandIndex;
+            }
+
                 try
                 {
-                    var hand = HandsFromDatabaseProvider.GetHand(handsIds[LastLoadedHandIndex + 1]);
-                    LastLoadedHandIndex++;
+                    var hand = HandsFromDatabaseProvider.GetHand(handsIds[index]);
                     return hand;
                 }
                 catch (Exception e)
@@ -84,8 +91,6 @@ namespace ZenreVex.DataView
                     LogSessions.Main.LogExceptionUnique("in DelayedLoadingHandsViewModel.GetNextHand", e, null, Level.Warning);
                     return null;
                 }
-
-            return null;
         }
 
         // Load next hands if need
