@@ -16,6 +16,11 @@ namespace ZenreVex.DataView
             set => SetValue(HandViewPropsProperty, value);
         }
 
+        public HandViewContainer()
+        {
+            Loaded += HandViewContainer_Loaded;
+        }
+
         public override void OnApplyTemplate()
         {
             base.OnApplyTemplate();
