@@ -11,7 +11,7 @@ namespace ZenreVex.DataView
 
         public static readonly DependencyProperty ContextProperty =
             DependencyProperty.Register("Context", typeof(StatisticsViewContext), typeof(StatisticsViewDataContainer),
-                new PropertyMetadata(null));
+                new PropertyMetadata(null, DataPropertyChanged));
 
         public StatisticsViewData Data
         {
