@@ -10,9 +10,9 @@ namespace ZenreVex.DataView
         {
             StatisticsViewData data = null;
             if (values[0] != null)
-                data = (StatisticsViewData)values[0];
+                data = values[0] as StatisticsViewData;
 
-            var context = (StatisticsViewContext)values[1];
+            var context = values[1] as StatisticsViewContext;
             if (data == null || context == null)
                 return null;
             if (context.PopupProfile == null)
