@@ -35,7 +35,7 @@ namespace ZenreVex.FilterEditor
         {
             if ( !IsInDialogMode )
                 return false;
-            if ( EntitiesPool.SelectedItem.ActionTab.IsDefault && EntitiesPool.SelectedItem.HandStrengthTab.ExpressionPanelPanel.IsDefault && EntitiesPool.SelectedItem.PreflopTab.HandDetails.IsDefault )
+            if ( EntitiesPool.SelectedItem == null || EntitiesPool.SelectedItem.ActionTab.IsDefault && EntitiesPool.SelectedItem.HandStrengthTab.ExpressionPanelPanel.IsDefault && EntitiesPool.SelectedItem.PreflopTab.HandDetails.IsDefault )
                 return false;
             return true;
         }
