@@ -40,6 +40,9 @@ namespace ZenreVex
 					}
 				}
 
+				if (read < totalBytes)
+					throw new EndOfStreamException("Connection closed before the whole update was received.");
+
 				observer.OnDownloadCompleted();
 			}
 		}
