@@ -30,7 +30,7 @@ namespace ZenreVex.DataModel
             double amountWonMainCurrency = data.AmountWon.InMainCurrency(data.Currency);
             double amountWonInBB = (double)data.AmountWon / data.BBAmount;
 
-            WinGraphVector addition = new WinGraphVector();
+            WinGraphVector addition = vector;
             addition.HandsCount = vector.HandsCount + 1;
             addition.AmountWon = vector.AmountWon + amountWonMainCurrency;
             addition.AmountWonInBB = vector.AmountWonInBB + amountWonInBB;
