@@ -112,6 +112,8 @@ namespace ZenreVex.Common
         {
             SessionAdvanced logSession;
             TablePlayerInfo tableInfo = new TablePlayerInfo {player = player, table = tableName};
+            lock (m_lock)
+            {
             if (hudSessions.TryGetValue(tableInfo, out logSession))
                 return logSession;
 
@@ -122,6 +124,7 @@ namespace ZenreVex.Common
             hudSessions.Add(tableInfo, logSession);
 
             return logSession;
+            }
         }
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
