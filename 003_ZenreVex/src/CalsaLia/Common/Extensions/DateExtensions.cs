@@ -63,7 +63,7 @@ namespace ZenreVex.Common
 
     public static DateTime ToDateTime(this ushort date)
     {
-      var result = new DateTime(2010 + (date >> 3)).Add(new TimeSpan(BitHelper.GetBits(date, 3, 0), 0, 0, 0));
+      var result = new DateTime(2010 + (date >> 3), 1, 1).Add(new TimeSpan(BitHelper.GetBits(date, 3, 0), 0, 0, 0));
       return result;
     }
 
