@@ -38,6 +38,10 @@ namespace ZenreVex.Common
 						foundChild = (T)child;
 						break;
 					}
+
+					foundChild = FindChild<T>(child, childName);
+					if (foundChild is not null)
+						break;
 				}
 				else
 				{
