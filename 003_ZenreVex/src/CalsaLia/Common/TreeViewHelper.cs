@@ -43,9 +43,19 @@ namespace ZenreVex.Common
 				return;
 
 			if (!treeViewExpansionMappings.ContainsKey(d))
+			{
 				treeViewExpansionMappings.Add(d, new TreeViewExpansion(d as TreeView));
+				((TreeView) d).Unloaded += TreeView_Unloaded;
+			}
 
 			treeViewExpansionMappings[d].OnSelectedItemChanged(e.NewValue);
+		}
+
+		private static void TreeView_Unloaded(object sender, RoutedEventArgs e)
+		{
+			var view = (TreeView) sender;
+			view.Unloaded -= TreeView_Unloaded;
+			treeViewExpansionMappings.Remove(view);
 		}
 
 		public static readonly DependencyProperty IsBroughtIntoViewWhenSelectedProperty;
