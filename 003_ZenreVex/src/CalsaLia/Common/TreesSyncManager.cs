@@ -152,10 +152,12 @@ namespace ZenreVex.Common
 
             foreach (RootFolder tree in Trees.NotEqual(rootFolder))
             {
-                tree.FindFolder(parentFolderName)
-                    .GetChildFolders()
-                    .First(x => string.Equals(x.FolderName, previousFolderName, StringComparison.OrdinalIgnoreCase))
-                    .FolderName = folder.FolderName;
+                var renamedFolder = tree.FindFolder(parentFolderName)
+                    ?.GetChildFolders()
+                    ?.FirstOrDefault(x => string.Equals(x.FolderName, previousFolderName, StringComparison.OrdinalIgnoreCase));
+
+                if (renamedFolder != null)
+                    renamedFolder.FolderName = folder.FolderName;
             }
         }
 
