@@ -42,7 +42,7 @@ namespace ZenreVex.DataView
 				_previosDate = handGraphData.Date;
 			}
 
-			return (double)timeSum.Ticks / timePlayed.Ticks;
+			return timePlayed.Ticks == 0 ? 0 : (double)timeSum.Ticks / timePlayed.Ticks;
 		}
 
 		public static TimeSpan GetTimePlayed(IEnumerable<DateTime> dates)
