@@ -97,7 +97,11 @@ namespace ZenreVex.DataView.Services
         private void OnCrevChanged()
         {
             var groups = Format == ExportPreflopRangeFormats.CardrunnersEV ? CrevWeightGroups : WeightGroups;
-            groups.Select(x => x.GetModel()).ToList();
+            var models = groups.Select(x => x.GetModel()).ToList();
+            if (Format == ExportPreflopRangeFormats.CardrunnersEV)
+                Model.CrevWeightGroups = models;
+            else
+                Model.WeightGroups = models;
             ApplyChanges();
 
             ConfigPreflopDiagram.I.Save();
