@@ -157,15 +157,11 @@ namespace ZenreVex.FilterEditor
 				}
 
 				this.CasesCount++;
-				if (this.CasesCount % HandsCountChunk == 0)
-				{
-					this.CancellationTokenSource.Cancel();
-				}
-				else
+				bool chunkReached = this.CasesCount % HandsCountChunk == 0;
 				{
 					DispatcherHelper.Invoke(() =>
 					{
-						if (this.CancellationTokenSource == null || this.CancellationTokenSource.IsCancellationRequested)
+						if (this.CancellationTokenSource == null || (!chunkReached && this.CancellationTokenSource.IsCancellationRequested))
 						{
 							return;
 						}
@@ -175,6 +171,10 @@ namespace ZenreVex.FilterEditor
 							HitedPlayer = hitedPlayer,
 						});
 					}, DispatcherPriority.Normal);
+				}
+				if (chunkReached)
+				{
+					this.CancellationTokenSource.Cancel();
 				}
 			}
 		}
