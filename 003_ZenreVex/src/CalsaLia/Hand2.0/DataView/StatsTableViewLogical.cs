@@ -369,7 +369,7 @@ namespace ZenreVex.DataView
             if (!Config.ConfigHudGeneral.I.CustomGapBetweenStats || !m_context.IsHud)
                 return cell.Padding.ToThickness();
 
-            return new Thickness(Config.ConfigHudGeneral.I.GapBetweenStatsY, Config.ConfigHudGeneral.I.GapBetweenStatsY - 3, 0, 0);
+            return new Thickness(Config.ConfigHudGeneral.I.GapBetweenStatsX, Config.ConfigHudGeneral.I.GapBetweenStatsY - 3, 0, 0);
         }
     }
 }
