@@ -20,10 +20,10 @@ namespace ZenreVex.Hud
 		{
 			string windowTitle = WinApiHelper.GetWindowTitle(WinApiHelper.FindTable(x => x.Contains("Full Tilt"), "Qt5QWindowIcon"));
 
-			if (!windowTitle.Contains("Logged In As "))
+			if (!windowTitle.Contains("Logged in as "))
 				return null;
 
-			return windowTitle.FromFirstToEnd("Logged In As ").Trim();
+			return windowTitle.FromFirstToEnd("Logged in as ").Trim();
 		}
 	}
 }
