@@ -121,7 +121,7 @@ public partial class HandStrengthCard : ProtoObject
 					expression.Add("(");
 					var hsp = (item as HandStrengthCard).GetHandStrengthProxy(getNextIdFunc);
 
-					expression.Add(hsp.Exression);
+					expression.Add(hsp.Exression ?? string.Empty);
 					hsp.Cells.ForEach(x => res.Cells.Add(x.Key, x.Value));
 
 					expression.Add(")");
