@@ -129,7 +129,16 @@ namespace ZenreVex.DataView
         public void SetCaretAfterFirstBlock()
         {
             DispatcherHelper.Invoke(() => Focus(), System.Windows.Threading.DispatcherPriority.Input);
-            CaretPosition = global::Common.LinqExtensions.Cast<Paragraph>(Document.Blocks.FirstBlock).Inlines.FirstInline.ContentEnd;
+            var par = Document.Blocks.FirstBlock as Paragraph;
+
+            if (par?.Inlines.FirstInline != null)
+            {
+                CaretPosition = par.Inlines.FirstInline.ContentEnd;
+            }
+            else if (par != null)
+            {
+                CaretPosition = par.ContentStart;
+            }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
