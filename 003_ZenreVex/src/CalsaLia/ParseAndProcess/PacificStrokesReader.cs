@@ -31,7 +31,7 @@ namespace ZenreVex.ParseAndProcess
       this.HandParseResult.BBAmount = Current.SkipTo(index + "posts big blind".Length + 1).ReadDouble();
       player = new PlayerParsedData() {Nickname = CurrentStroke.Substring(0, CurrentStroke.IndexOf("posts big blind", StringComparison.Ordinal) - 1), Stacksize = this.HandParseResult.BBAmount.Value*100 };
 
-      int seat = PlayersSorted.First(x => x.PostedSmallBlind == true).SeatNmb + 1;
+      int seat = (PlayersSorted.FirstOrDefault(x => x.PostedSmallBlind == true)?.SeatNmb ?? 0) + 1;
 
       if (seat > (this.HandParseResult.TableSize ?? 10))
         seat = 1;
