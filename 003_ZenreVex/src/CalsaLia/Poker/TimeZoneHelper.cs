@@ -37,7 +37,7 @@ namespace ZenreVex.Poker
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static string ReplaceTimeZoneAbbr(string dateStr)
         {
-            return timeZonesNames.Aggregate(dateStr, (current, kv) => current.Replace(kv.Key, kv.Value));
+            return timeZonesNames.OrderByDescending(kv => kv.Key.Length).Aggregate(dateStr, (current, kv) => current.Replace(kv.Key, kv.Value));
         }
     }
 }
