@@ -29,9 +29,10 @@ namespace ZenreVex.Database
 
             if (dir != null)
             {
+                var wnd = WindowPositionHelper.SetOpenInCenterMouse(new ExportProgressWindow());
+
                 try
                 {
-                    var wnd = WindowPositionHelper.SetOpenInCenterMouse(new ExportProgressWindow());
 
                     wnd.Show();
 
@@ -49,8 +50,11 @@ namespace ZenreVex.Database
 
                     Workflow.Get<IMessageDialogService>().ShowOkDialog(string.Format("{0} {1}!", count, Properties.Poker.HandsExported));
                 }
-                catch (AggregateException)
+                catch (Exception)
                 {
+                    wnd.Closed -= Wnd_Closed;
+
+                    wnd.Close();
                 }
             }
         }
