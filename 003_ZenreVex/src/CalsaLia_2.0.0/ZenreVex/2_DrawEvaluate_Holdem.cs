@@ -188,7 +188,7 @@ namespace ZenreVex
                 }
                 else
                 {
-                    gutShoutOut = max == 14 ? 14 : 1;
+                    gutShoutOut = max == 14 ? min - 1 : max + 1;
                     return 1;
                 }
             }
