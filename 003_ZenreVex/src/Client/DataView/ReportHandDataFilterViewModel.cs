@@ -347,7 +347,7 @@ namespace ZenreVex.DataView
             {
                 _fishVpip = value;
 
-                RaisePropertyChanged("MaxFishVpip");
+                RaisePropertyChanged(nameof(FishVpip));
             }
         }
 
