@@ -182,7 +182,7 @@ namespace ZenreVex.Common
             ProgressDetails = IWorkerProgressProvider.ProgressDetails;
             var elapsedTime = IWorkerProgressProvider.ElapsedTime;
 
-            ElapsedTimeString = $"{elapsedTime.TotalHours.Rounded(0)}:{elapsedTime.Minutes}:{elapsedTime.Seconds}";
+            ElapsedTimeString = $"{(int)elapsedTime.TotalHours}:{elapsedTime.Minutes}:{elapsedTime.Seconds}";
         }
 
         //---------------------------------------------------------------------
