@@ -117,6 +117,9 @@ namespace ZenreVex.Common
 			}
 			if (column.CanUserSort) {
 				column.SortDirection = this.SortDirection;
+				if (this.SortDirection.HasValue) {
+					sortDescriptions.Add(new SortDescription(column.SortMemberPath, this.SortDirection.Value));
+				}
 			}
 			if ((column.DisplayIndex != this.DisplayIndex) && column.CanUserReorder) {
 				var lastIndex = gridColumnCount != 0 ? gridColumnCount - 1 : 0;
