@@ -39,6 +39,8 @@ namespace ZenreVex.Common
                     row = RowDefinitions.Count - 1;
                 if (col >= ColumnDefinitions.Count)
                     col = ColumnDefinitions.Count - 1;
+                if (row < 0 || col < 0)
+                    continue;
                 List<UIElement> cell = cells[row][col];
                 if (cell != null)
                     cell.Add(child);
@@ -56,7 +58,7 @@ namespace ZenreVex.Common
                     List<UIElement> cell = cells[i][j];
                     if (cell != null)
                     {
-                        cellSize.Width += cell.MaxOrDefault(x => x.DesiredSize.Width);
+                        cellSize.Width += cell.Sum(x => x.DesiredSize.Width);
                         cellSize.Height = Math.Max(cellSize.Height, cell.MaxOrDefault(x => x.DesiredSize.Height));
                     }
                 }
