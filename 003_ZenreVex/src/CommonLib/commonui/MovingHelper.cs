@@ -192,8 +192,10 @@ namespace Common
 
             if (element is Window window && (ContainerTypes)element.GetValue(ContainerTypeProperty) != ContainerTypes.MovingEventsSender)
             {
-                window.Left += delta.X;
-                window.Top += delta.Y;
+                var shift = new Vector(delta.X, delta.Y);
+                shift = PresentationSource.FromVisual(window)?.CompositionTarget?.TransformFromDevice.Transform(shift) ?? shift;
+                window.Left += shift.X;
+                window.Top += shift.Y;
             }
             else if (!(element is Window))
                 ((FrameworkElement)element).ShiftMargin(delta.X, delta.Y);
