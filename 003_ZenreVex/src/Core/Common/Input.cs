@@ -55,7 +55,8 @@ namespace ZenreVex.Common
                     return;
                 }
 
-                if (GetKeyboardScope(el).OnKeyPressed(e1))
+                var scope = GetKeyboardScope(el);
+                if (scope != null && scope.OnKeyPressed(e1))
                 {
                     e1.Handled = true;
                 }
