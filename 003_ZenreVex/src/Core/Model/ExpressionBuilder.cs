@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;
+using System.Text.RegularExpressions;
 using Common;
 using ZenreVex.Common;
 using ZenreVex.Packages;
@@ -459,15 +460,17 @@ namespace ZenreVex.Model
         public ExpressionBuilder Raise1stTo3Bet()
         {
             List<int> newIds = new List<int>();
+            var idMap = new Dictionary<int, int>();
             foreach (var filterId in filterIds.Distinct())
             {
                 var filter = filterId.GetEntityOrThrow<Filter>();
                 var builder = Filter.Clone(filter, null).Raised1stTo3Bet().Build();
                 newIds.Add(builder.Id);
 
-                previousExpression = previousExpression.Replace(filter.Id.ToString(), builder.Id.ToString());
+                idMap[filter.Id] = builder.Id;
             }
 
+            previousExpression = ReplaceFilterIds(previousExpression, idMap);
             filterIds = newIds;
             return ChangeName(n => n.Replace("Raised 1st", "Did 3Bet"));
         }
@@ -480,6 +483,7 @@ namespace ZenreVex.Model
         public ExpressionBuilder CallRaiseToCall3Bet()
         {
             List<int> newIds = new List<int>();
+            var idMap = new Dictionary<int, int>();
             foreach (var filterId in filterIds.Distinct())
             {
                 var filter = filterId.GetEntityOrThrow<Filter>();
@@ -487,10 +491,17 @@ namespace ZenreVex.Model
                 var builder = Filter.Clone(filter, null).CallRaiseToCall3Bet().Build();
                 newIds.Add(builder.Id);
 
-                previousExpression = previousExpression.Replace(filter.Id.ToString(), builder.Id.ToString());
+                idMap[filter.Id] = builder.Id;
             }
+            previousExpression = ReplaceFilterIds(previousExpression, idMap);
             filterIds = newIds;
             return ChangeName(n => n.Replace("Called Raise", "Called 3Bet"));
+        }
+
+        private static string ReplaceFilterIds(string expression, Dictionary<int, int> idMap)
+        {
+            return Regex.Replace(expression, @"(?<=[A-Za-z]\()\d+(?=\))",
+                m => idMap.TryGetValue(int.Parse(m.Value), out var newId) ? newId.ToString() : m.Value);
         }
 
         #endregion
