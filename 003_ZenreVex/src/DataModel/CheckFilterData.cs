@@ -94,6 +94,7 @@ namespace ZenreVex.DataModel
                 Hand = Hand,
                 PlayerInHand = PlayerInHand,
                 DaysToKeepExtraStat = DaysToKeepExtraStat,
+                ActionProfit = ActionProfit,
                 LastHerosActionTypeInFilter = LastHerosActionTypeInFilter,
                 PlayersInHand = PlayersInHand,
                 Filter = Filter,
