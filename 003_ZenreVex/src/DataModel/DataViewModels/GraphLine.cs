@@ -9,7 +9,7 @@ namespace ZenreVex.DataView
 	public class GraphLine : FrameworkElement
 	{
 		public static readonly DependencyProperty PointsProperty = 
-			DependencyProperty.Register("Points", typeof(List<Point>), typeof(GraphLine), new PropertyMetadata(null));
+			DependencyProperty.Register("Points", typeof(List<Point>), typeof(GraphLine), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.AffectsRender));
 
 		public static readonly DependencyProperty ForegroundProperty =
 			DependencyProperty.Register("Foreground", typeof(Brush), typeof(GraphLine), new PropertyMetadata(null));
