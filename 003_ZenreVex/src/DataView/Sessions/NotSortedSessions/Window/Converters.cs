@@ -17,7 +17,7 @@ namespace ZenreVex.DataView
                 dateEnds = (DateTime)values[1];
             }
 
-            DateTime start = (DateTime)values[0];
+            DateTime start = values[0] is DateTime ? (DateTime)values[0] : DateTime.MinValue;
 
             if (dateEnds == DateTime.MaxValue)
                 return Properties.Common.AllTime;
