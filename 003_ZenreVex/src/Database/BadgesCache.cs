@@ -36,7 +36,7 @@ namespace ZenreVex.Database
 			bool result = false;
 			foreach (KeyValuePair<PlayerGameTypeId, List<int>> kv in CachedItems.Where(kv => kv.Key.Player.Equals(player) && kv.Key.GameTypeId == gameTypeOption.Id))
 			{
-				foreach (Badge badge in _repository.ListObjects.Where(x => x.StatisticalExpression.FiltersIds.Any(changedFiltersIds.Contains)))
+				foreach (Badge badge in _repository.ListObjects.Where(x => x.StatisticalExpression != null && x.StatisticalExpression.FiltersIds.Any(changedFiltersIds.Contains)))
 				{
 					object res = ExpressionHelper.TryEvaluate(badge.StatisticalExpression, gameTypeStatData);
 
