@@ -43,7 +43,7 @@ namespace ZenreVex.Database
         [MethodImpl(MethodImplOptions.NoInlining)]
         public Task LoadInBackground()
         {
-            return LoadingTask = Task.Factory.StartNew(Load).ContinueWith(a => LoadingTask = null);
+            return LoadingTask = Task.Factory.StartNew(Load).ContinueWith(a => { LoadingTask = null; a.GetAwaiter().GetResult(); });
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
