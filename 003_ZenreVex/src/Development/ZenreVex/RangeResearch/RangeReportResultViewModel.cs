@@ -77,7 +77,14 @@ namespace ZenreVex.RangeResearch
 		{
 			if(!this.IsLoaded && !this.IsLoading)
 			{
-				await LoadAsync();
+				try
+				{
+					await LoadAsync();
+				}
+				catch(Exception)
+				{
+					this.IsLoading = false;
+				}
 			}
 		}
 
