@@ -93,7 +93,7 @@ namespace ZenreVex
             }
 
             hasAir = false;
-            if (heroCards.Last() == best5cards.Last())
+            if (heroCardsInHand.Any(c => c == best5cards.Last()))
             {
                 hasPair = true;
                 return false;
