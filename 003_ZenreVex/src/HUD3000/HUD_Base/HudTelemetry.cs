@@ -167,7 +167,7 @@ namespace ZenreVex.Hud
         public static string GetGameTypesString()
         {
             List<GameTypeOption> gameTypes = ConfigGameTypes.I.Default().GameTypes.ToList();
-            List<GameTypeOption> playedGameTypes = PlayedTables.Select(x => gameTypes.FirstOrDefault(y => x.TelemetryData.GameType.IsSubtypeOf(y.GameType))).DistinctBy(x => x.Id, x => x.Id).ToList();
+            List<GameTypeOption> playedGameTypes = PlayedTables.Select(x => gameTypes.FirstOrDefault(y => x.TelemetryData.GameType.IsSubtypeOf(y.GameType))).Where(x => x != null).DistinctBy(x => x.Id, x => x.Id).ToList();
 
             playedGameTypes.Sort(new ComparerLamda<GameTypeOption>(x => x.Id, x => x.Id, true));
 
