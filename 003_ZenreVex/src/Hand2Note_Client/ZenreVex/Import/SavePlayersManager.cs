@@ -59,9 +59,14 @@ namespace ZenreVex.Import
                     //Во избежании бесконечной рекурсии
                     importMemoryMonitor.Stop();
 
-                    buildStatsHelper.Values.ForEach(x => x.PsdCache.FlushAllItems());
-
-                    Task.Delay(1500).ContinueWith((a) => GCHelper.CollectAndLog()).ContinueWith(a => importMemoryMonitor.Start()).Wait();
+                    try
+                    {
+                        buildStatsHelper.Values.ForEach(x => x.PsdCache.FlushAllItems());
+                    }
+                    finally
+                    {
+                        Task.Delay(1500).ContinueWith((a) => GCHelper.CollectAndLog()).ContinueWith(a => importMemoryMonitor.Start()).Wait();
+                    }
                 }
 
                 stopwatch.Stop();
@@ -70,6 +75,7 @@ namespace ZenreVex.Import
             }
             finally
             {
+                IsSavingPlayers = false;
                 if (lockTaken)
                     Monitor.Exit(syncRoot);
             }
