@@ -55,7 +55,7 @@ namespace ZenreVex.DataView
                             .ToList();
                     }
 
-                    if (containers.All(x => x.Id != note.Id))
+                    if (containers.All(x => x.Id != note.NoteGroupId))
                     {
                         yield return note;
                     }
