@@ -32,6 +32,7 @@ namespace ZenreVex.ParseAndProcess
         public HandParseResult Parse(StringBuilder hh, List<string> strokes)
         {
             Result = new HandParseResult(Rooms.IPoker, hh);
+            _playersByNickname.Clear();
 
             Hh = hh.ToString();
             ReformatHandHistory();
@@ -114,8 +115,8 @@ namespace ZenreVex.ParseAndProcess
 
             if (Result.DatePlayed.HasValue && ConfigCustomOptions.I.IPokerAmountWonExcludesReturnedBetStartDate.HasValue)
             {
-                Result.PotWonIncludesReturnedBet = ConfigCustomOptions.I.IPokerAmountWonExcludesReturnedBetStartDate <= Result.DatePlayed.Value
-                    && Result.DatePlayed.Value <= (ConfigCustomOptions.I.IPokerAmountWonExcludesReturnedBetEndDate ?? DateTime.MaxValue);
+                Result.PotWonIncludesReturnedBet = !(ConfigCustomOptions.I.IPokerAmountWonExcludesReturnedBetStartDate <= Result.DatePlayed.Value
+                    && Result.DatePlayed.Value <= (ConfigCustomOptions.I.IPokerAmountWonExcludesReturnedBetEndDate ?? DateTime.MaxValue));
             }
             else
             {
