@@ -83,7 +83,7 @@ namespace ZenreVex.Common.Infrastructure
         protected override void ClearItems()
         {
             base.ClearItems();
-            this.LoadedItemIndex = 0;
+            this.LoadedItemIndex = -1;
         }
 
         private TValue LoadNextItem()
