@@ -32,10 +32,15 @@ namespace ZenreVex.Import
                 throw new System.InvalidOperationException("Tying to start EnumerationWorker while it is stopping");
             }
 
-            for (int i = 0; i < _threadsCount; i++)
+            lock (_tasks)
             {
-                Thread.Sleep(100);
-                _tasks.Add(Task.Factory.StartNew(WorkerThread).ContinueWith(OnTaskCompleted));
+                for (int i = 0; i < _threadsCount; i++)
+                {
+                    Thread.Sleep(100);
+                    Task task = Task.Factory.StartNew(WorkerThread);
+                    _tasks.Add(task);
+                    task.ContinueWith(OnTaskCompleted);
+                }
             }
 
             OnStarted();
@@ -63,11 +68,14 @@ namespace ZenreVex.Import
 
         public void OnTaskCompleted(Task task)
         {
-            _tasks.Remove(task);
-
-            if (_tasks.Count != 0)
+            lock (_tasks)
             {
-                return;
+                _tasks.Remove(task);
+
+                if (_tasks.Count != 0)
+                {
+                    return;
+                }
             }
 
             if (!StopRequested)
