@@ -43,7 +43,7 @@ namespace ZenreVex.Database
         public virtual IEnumerable<string> GetNewHands()
         {
             int databaseLastHandId = GetLastHandIdInDatabase();
-            if (LastImportedHandId - databaseLastHandId > 50)
+            if (databaseLastHandId - LastImportedHandId > 50)
             {
                 LogSessions.AutoImport.LogErrorUnqiue("Trying to autoimport from side tracker it is importing hands", "aisidetracker");
             }
