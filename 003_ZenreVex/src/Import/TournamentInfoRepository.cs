@@ -40,7 +40,8 @@ namespace ZenreVex.Database
                 if (info.InitialStacksize == 0 && IsPureCash(hand))
                     info.InitialStacksize = (short) hand.Players.Min(x => x.InitialStacksize/(1 + x.TournamentInfo.RebuysCount));
                 
-                info.InitialBbAmount = (short) hand.BBAmount;
+                if (info.InitialBbAmount == 0 || (short) hand.BBAmount < info.InitialBbAmount)
+                    info.InitialBbAmount = (short) hand.BBAmount;
 
                 info.TotalPlayers = Math.Max(info.TotalPlayers, hand.Players.Max(x => x.TournamentInfo.Place));
 
