@@ -54,7 +54,7 @@ namespace ZenreVex.Model
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void ReplaceFilter(int filterId, int filterIdToReplace)
 		{
-			Value = Value.Replace(filterIdToReplace.ToString(), filterId.ToString());
+			Value = Value.Replace("(" + filterIdToReplace + ")", "(" + filterId + ")");
 			FiltersIds.Replace(x => x == filterIdToReplace, filterId);
 		}
     }
