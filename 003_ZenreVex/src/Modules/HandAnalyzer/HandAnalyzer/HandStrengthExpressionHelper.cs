@@ -18,8 +18,9 @@ namespace ZenreVex
             if (expression.Length > 25)
             {
                 bool longCache;
-                if (LongCache.TryGetValue(expression, out longCache))
-                    return longCache;
+                lock (LongCache)
+                    if (LongCache.TryGetValue(expression, out longCache))
+                        return longCache;
                 lock (LongCache)
                 {
                     if (!LongCache.TryGetValue(expression, out longCache))
@@ -31,8 +32,9 @@ namespace ZenreVex
                 return longCache;
             }
             bool shortCache;
-            if (ShortCache.TryGetValue(expression, out shortCache))
-                return shortCache;
+            lock (ShortCache)
+                if (ShortCache.TryGetValue(expression, out shortCache))
+                    return shortCache;
             lock (ShortCache)
             {
                 if (!ShortCache.TryGetValue(expression, out shortCache))
