@@ -62,6 +62,8 @@ namespace ZenreVex.Hud
                 return;
 
             HwndSource = HudBaseController.ShowHudBaseOnWindow(hudData.TableHwnd, hudGrid, hudTableArea.Area, hudTableArea.ScaledGapX, hudTableArea.ScaledGapY);
+            if (HwndSource == null)
+                return;
 
             //HwndSource.Handle - The native window handle associated with this window.
             if (HwndSource != null && HwndSource.Handle != IntPtr.Zero)
