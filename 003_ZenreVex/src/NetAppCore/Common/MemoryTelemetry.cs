@@ -18,6 +18,7 @@ namespace ZenreVex.Common
 
         public MemoryTelemetry Start()
         {
+            _memoryProvider = new MemoryProvider();
             _timer = new Timer(600000);
             _timer.Elapsed += OnTimerElapsed;
             _timer.Start();
