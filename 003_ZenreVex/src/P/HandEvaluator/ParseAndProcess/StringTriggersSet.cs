@@ -64,6 +64,7 @@ namespace ZenreVex.ParseAndProcess
                         _justCheckingTrigger.HitLength = 0;
                         _justCheckingTrigger = null;
                         _isWaitingOnStart = true;
+                        continue;
                     }
                     else
                     {
