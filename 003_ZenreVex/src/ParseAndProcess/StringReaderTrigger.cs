@@ -54,7 +54,7 @@ namespace ZenreVex.ParseAndProcess
         return false;
       }
 
-      StateLength = 0;
+      StateLength = FirstChar == c ? 1 : 0;
       return false;
     }
 
