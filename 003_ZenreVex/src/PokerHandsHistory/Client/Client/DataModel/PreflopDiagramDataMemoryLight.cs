@@ -176,8 +176,9 @@ namespace ZenreVex.DataModel
             lock (mLock)
             {
                 return PreflopCellDatas
+                    .ToList()
                     .SortBy(x => -x.DatePlayed)
-                    .Select(x => x.HandId).Distinct();
+                    .Select(x => x.HandId).Distinct().ToList();
             }
         }
 
