@@ -55,7 +55,7 @@ namespace ZenreVex.PopupHudEditor
             int minColumn = cells.Min(c => c.Column);
             int minRow = cells.Min(c => c.Row);
 
-            List<StatsTableCell> newCells = cells.Select(cell => cell.Model).ToList();
+            List<StatsTableCell> newCells = cells.Select(cell => cell.Model.CloneByProto()).ToList();
             newCells.ForEach(cell => cell.Column -= minColumn);
             newCells.ForEach(cell => cell.Row -= minRow);
 
@@ -138,7 +138,7 @@ namespace ZenreVex.PopupHudEditor
             {
                 SetColumnsCount(ColumnsCount - 1);
 
-                GetWideCells().Where(c => c.ContainsCell(index, index + 1))
+                GetWideCells().Where(c => c.ContainsColumnsRange(index, index + 1))
                     .ForEach(c => c.IncrementColumnSpan(-1));
 
                 UndoRedoManager.Push(table => table.RestoreWideCells(), this, "");
@@ -219,7 +219,7 @@ namespace ZenreVex.PopupHudEditor
             {
                 SetRowsCount(RowsCount - 1);
 
-                GetWideCells().Where(c => c.ContainsCell(index, index + 1))
+                GetWideCells().Where(c => c.ContainsRowsRange(index, index + 1))
                     .ForEach(c => c.IncrementRowSpan(-1));
 
                 UndoRedoManager.Push(table => table.RestoreWideCells(), this, "");
