@@ -277,14 +277,14 @@ namespace ZenreVex.Common
             if (_draggedAdorner == null)
             {
                 var d = draggedObject;
-                if (d == null || GetAdornerTemplate(d) == null)
+                if (d == null || GetAdornerTemplate(d, dragInfo) == null)
                     return;
 
 
                 var layer = AdornerLayer.GetAdornerLayer(initialWindow.Content as FrameworkElement);
                 _draggedAdorner = new DraggedAdorner(
                     draggedObject.DataContext,
-                    GetAdornerTemplate(d),
+                    GetAdornerTemplate(d, dragInfo),
                     draggedObject, layer);
             }
             x = mousePoint.X - initialMouseLocationWRTWindow.X +
