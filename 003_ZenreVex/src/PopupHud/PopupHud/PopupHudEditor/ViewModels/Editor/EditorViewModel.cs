@@ -297,7 +297,7 @@ namespace ZenreVex.PopupHudEditor
 
 			if (e.Key == Key.Delete)
 			{
-				this.RootPopup?.SelectedStatPage?.DeleleSelectedItemsCommand.Execute(null);
+				this.SelectedPopup?.SelectedStatPage?.DeleleSelectedItemsCommand.Execute(null);
 				return true;
 			}
 
