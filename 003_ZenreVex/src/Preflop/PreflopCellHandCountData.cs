@@ -18,7 +18,7 @@ namespace ZenreVex.DataModel
     public bool StoresRaiseCount
     {
       [MethodImpl(MethodImplOptions.NoInlining)]
-      get { return HandsCountMask >> 15 > 0; }
+      get { return (ushort)HandsCountMask >> 15 > 0; }
     }
 
     public int HandsCount
