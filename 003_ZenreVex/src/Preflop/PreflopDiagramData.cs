@@ -35,7 +35,8 @@ namespace ZenreVex.DataModel
       {
         cellData = new PreflopDiagramCellData()
         {
-          CellNmb = cellNmb
+          CellNmb = cellNmb,
+          ListAvailableHandsId = new List<int>()
         };
 
         ListCellData.Add(cellData);
