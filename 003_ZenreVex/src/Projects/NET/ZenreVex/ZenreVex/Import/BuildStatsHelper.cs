@@ -117,17 +117,20 @@ namespace ZenreVex.Import
                             {
                                 foreach (string playerNickname in hand.Players.Select(x => x.Nickname).NotEqual(hand.HeroPlayerByConfig.Nickname))
                                 {
-                                    PlayersStatisticsData villainPsd = PsdCache.GetItem(playerNickname.ToNicknameRoom(hand.Room));
-                                    foreach (var kvp in pd.FilterDatas.Where(x => x.Value.HitCaseOpp.Opp))
+                                    PlayersStatisticsData villainPsd;
+                                    lock (villainPsd = PsdCache.GetItem(playerNickname.ToNicknameRoom(hand.Room)))
                                     {
-                                        FilterStatData heroFsd = villainPsd.GetHerosFilterStatDataOrCreate(kvp.Key, hand.GameTypeOption.Id);
-                                        villainPsd.UpdateFilterStat(heroFsd, kvp.Value.Do(x => x.IsVsHero = x.HitedAction != null && (x.HitedAction.PreviousNonFoldAction?.Nickname == playerNickname || x.HitedAction.VillainsLeftInHand.Contains(playerNickname))));
-                                        if (updateCachedDatas)
+                                        foreach (var kvp in pd.FilterDatas.Where(x => x.Value.HitCaseOpp.Opp))
                                         {
-                                            villainPsd.UpdateCachedHerosFilterStatData(kvp.Key, hand.GameTypeOption.Id, kvp.Value);
+                                            FilterStatData heroFsd = villainPsd.GetHerosFilterStatDataOrCreate(kvp.Key, hand.GameTypeOption.Id);
+                                            villainPsd.UpdateFilterStat(heroFsd, kvp.Value.Do(x => x.IsVsHero = x.HitedAction != null && (x.HitedAction.PreviousNonFoldAction?.Nickname == playerNickname || x.HitedAction.VillainsLeftInHand.Contains(playerNickname))));
+                                            if (updateCachedDatas)
+                                            {
+                                                villainPsd.UpdateCachedHerosFilterStatData(kvp.Key, hand.GameTypeOption.Id, kvp.Value);
+                                            }
                                         }
+                                        villainPsd.GetHerosGameTypeDateOrCreate(hand.GameTypeOption.Id).IncrementHandsCount(1).IncrementAmountWon(pd.AmountWon / hand.BBAmount);
                                     }
-                                    villainPsd.GetHerosGameTypeDateOrCreate(hand.GameTypeOption.Id).IncrementHandsCount(1).IncrementAmountWon(pd.AmountWon / hand.BBAmount);
                                 }
                             }
                         }
