@@ -152,7 +152,7 @@ namespace ZenreVex.Common
 
 		private static void OnMouseDown(object sender, MouseButtonEventArgs mouseButtonEventArgs)
 		{
-			if (!object.Equals(sender, element) || !mouseHover)
+			if (!object.Equals(sender, element.Element) || !mouseHover)
 				return;
 			SetMousePressedUntilHoverEvent((DependencyObject) sender, true);
 			element.RemovePreviewMouseDown(OnMouseDown);
