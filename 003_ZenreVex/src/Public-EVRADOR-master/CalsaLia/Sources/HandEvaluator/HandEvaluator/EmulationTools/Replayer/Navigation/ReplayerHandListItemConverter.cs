@@ -11,6 +11,12 @@ namespace ZenreVex.Replayer
         private readonly IPlayersProvider playersProvider;
         private readonly IMarkedHandsProvider markedHandsProvider;
 
+        public ReplayerHandListItemConverter(IPlayersProvider playersProvider, IMarkedHandsProvider markedHandsProvider)
+        {
+            this.playersProvider = playersProvider;
+            this.markedHandsProvider = markedHandsProvider;
+        }
+
         public ReplayerHandListItemViewModel Convert(Hand hand)
         {
             return new ReplayerHandListItemViewModel(ReplayerHandListItemHelper.Convert(hand, playersProvider.GetFirstPlayerNickname(hand)), markedHandsProvider.IsHandMarked(hand));
