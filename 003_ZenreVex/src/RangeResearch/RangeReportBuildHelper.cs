@@ -110,8 +110,8 @@ namespace ZenreVex.RangeResearch
                             LogSessions.RangeResearch.LogExceptionUnique("in deserializing psd_map", ex, null, Level.Warning);
                             continue;
                         }
-                        if (currentMap == null || currentMap.Count == 0) 
-                            continue;
+                        if (currentMap == null) 
+                            currentMap = new Dictionary<ushort, StatData>();
 
                         if (procData.map == null)
                             procData.map = new PsdStatMap {Data = currentMap};
@@ -122,7 +122,7 @@ namespace ZenreVex.RangeResearch
                         {
                             data.Remove(player);
                             observer?.OnFindingPlayerProcessed();
-                            if ((bool) ExpressionHelper.TryEvaluate(report.Expression, procData.map))
+                            if (procData.map.Data.Count > 0 && (bool) ExpressionHelper.TryEvaluate(report.Expression, procData.map))
                             {
                                 observer?.OnPlayerFound();
                                 yield return player;
