@@ -79,6 +79,9 @@ namespace ZenreVex.RangeResearch
         {
             RangeReportResultHeader header = GetReportHeader(reportId);
 
+            if (header == null)
+                return null;
+
             if(header.IsSavedAsLargeObjects)
             {
                 return RangeReportResultData.FromSplittedData(header.LargeObjectIds
