@@ -147,7 +147,7 @@ namespace ZenreVex.Replayer
                     var sdHandState = new ReplayerHandState
                     {
                         BoardCards = hand.GetCardsOnBoard(streetData.Street),
-                        InitialPot = hand.FinalPotSizeInBB / hand.BBAmount,
+                        InitialPot = hand.FinalPotSizeInBB * hand.BBAmount,
                         InitialPotInBB = hand.FinalPotSizeInBB,
                         IsFinalState = true,
                         Street = handState.Street
