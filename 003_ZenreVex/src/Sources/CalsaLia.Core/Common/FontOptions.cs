@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
@@ -13,10 +14,12 @@ namespace ZenreVex.Common
     public class FontOptions : ICloneable<FontOptions>, IHasDefault<FontOptions>, IHasIsDefault, IEquatable<FontOptions>
     {
         public static readonly DependencyProperty ValueProperty;
+        private static readonly DependencyProperty HandlerProperty;
 
         static FontOptions()
         {
             ValueProperty = DependencyProperty.RegisterAttached("Value", typeof(FontOptionsViewModel), typeof(FontOptions), new PropertyMetadata(null, OnValueChanged));
+            HandlerProperty = DependencyProperty.RegisterAttached("Handler", typeof(PropertyChangedEventHandler), typeof(FontOptions), new PropertyMetadata(null));
         }
 
         public static FontOptionsViewModel GetValue(DependencyObject obj)
@@ -31,6 +34,12 @@ namespace ZenreVex.Common
 
         private static void OnValueChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
+            FontOptionsViewModel oldOptions = e.OldValue as FontOptionsViewModel;
+            PropertyChangedEventHandler oldHandler = d.GetValue(HandlerProperty) as PropertyChangedEventHandler;
+            if (oldOptions != null && oldHandler != null)
+                oldOptions.PropertyChanged -= oldHandler;
+            d.ClearValue(HandlerProperty);
+
             FontOptionsViewModel fontOptions = e.NewValue as FontOptionsViewModel;
 
             if (fontOptions == null)
@@ -41,14 +50,18 @@ namespace ZenreVex.Common
                 if (textBlock != null)
                 {
                     SetFontOptions(fontOptions, textBlock);
-                    fontOptions.PropertyChanged += (s, e1) => SetFontOptions(fontOptions, textBlock);
+                    PropertyChangedEventHandler handler = (s, e1) => SetFontOptions(fontOptions, textBlock);
+                    fontOptions.PropertyChanged += handler;
+                    d.SetValue(HandlerProperty, handler);
                 }
 
                 TextBox textBox = d as TextBox;
                 if (textBox != null)
                 {
                     textBox.SetFontOptions(fontOptions);
-                    fontOptions.PropertyChanged += (s, e1) => textBox.SetFontOptions(fontOptions);
+                    PropertyChangedEventHandler handler = (s, e1) => textBox.SetFontOptions(fontOptions);
+                    fontOptions.PropertyChanged += handler;
+                    d.SetValue(HandlerProperty, handler);
                 }
             }
         }
