@@ -76,13 +76,18 @@ namespace ZenreVex.Model.Helpers
         public static IEnumerable<List<Filter>> FindSimilarFilters()
         {
             var filters = global::Common.Workflow.Get<Repository<Filter>>().ListObjects;
+            var groupedFilterIds = new HashSet<int>();
 
             for (int i = 0; i < filters.Count; i++)
             {
+                if (groupedFilterIds.Contains(filters[i].Id))
+                    continue;
                 List<Filter> similarFilters = new List<Filter> { filters[i] };
                 for (int j = i + 1; j < filters.Count; j++)
                 {
                     var otherFilter = filters[j];
+                    if (groupedFilterIds.Contains(otherFilter.Id))
+                        continue;
 
                     if (filters[i].Name == otherFilter.Name)
                     {
@@ -98,6 +103,7 @@ namespace ZenreVex.Model.Helpers
 
                 if (similarFilters.Count > 1)
                 {
+                    similarFilters.ForEach(x => groupedFilterIds.Add(x.Id));
                     yield return similarFilters;
                 }
             }
