@@ -101,7 +101,7 @@ namespace ZenreVex.Common
                 Directory.CreateDirectory(TreeHelper.GetAbsolutePath(folder));
             }
 
-            foreach (MultiEntityTreeItem<Model.Filter> current in GetAllChildren().OfType<MultiEntityTreeItem<Model.Filter>>())
+            foreach (MultiEntityTreeItem<T> current in GetAllChildren().OfType<MultiEntityTreeItem<T>>())
             {
                 current.Entity.PathDirectory = TreeHelper.GetAbsolutePath(current.ParentFolder);
 
