@@ -48,8 +48,11 @@ namespace ZenreVex.DataView {
         GameTypeStatData = GameTypeStatData,
         NoteGroups = NoteGroups,
         CurrentHand = CurrentHand,
+        PlayerInHand = PlayerInHand,
         PlayerNotes = PlayerNotes,
-        StatData = StatData
+        StatData = StatData,
+        FilterIdsWithNotes = FilterIdsWithNotes,
+        PlayerDynamicDisplayData = PlayerDynamicDisplayData
       };
     }
 
