@@ -67,7 +67,7 @@ namespace ZenreVex.Common
     private static void EnableByBubble_PropertyChanged(DependencyObject dependencyObject, DependencyPropertyChangedEventArgs eventArgs)
     {
       ((UIElement)(dependencyObject)).MouseLeftButtonDown += Grid_PreviewMouseLeftButtonDown;
-      ((UIElement)(dependencyObject)).MouseLeftButtonDown += Control_With_ToSelectOnRightClickProperty_MouseLeftButtonDown;
+      ((UIElement)(dependencyObject)).MouseRightButtonDown += Control_With_ToSelectOnRightClickProperty_MouseLeftButtonDown;
     }
 
     private static void Enabled_PropertyChanged(DependencyObject dependencyObject, DependencyPropertyChangedEventArgs eventArgs)
