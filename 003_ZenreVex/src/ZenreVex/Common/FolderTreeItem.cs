@@ -169,7 +169,7 @@ namespace ZenreVex.Common
                 return false;
             if (items.Any(a =>
             {
-                if (a.ParentFolder == this || a == this)
+                if (a.ParentFolder == this || a == this || (a is FolderTreeItem && a.Cast<FolderTreeItem>().Contains(this)))
                     return true;
                 if (a is FolderTreeItem)
                     return
@@ -371,7 +371,7 @@ namespace ZenreVex.Common
         {
             if (!(item is FolderTreeItem))
                 return !Contains(item, false);
-            else if (item == this || Contains(item, false))
+            else if (item == this || Contains(item, false) || item.Cast<FolderTreeItem>().Contains(this))
                 return false;
 
             return GetChildFolders().All(
