@@ -20,6 +20,8 @@ namespace ZenreVex.Common
         {
             if (e.OldValue == null)
                 ((ListBox)d).SelectionChanged += OnSelectionChanged;
+            else if (e.NewValue == null)
+                ((ListBox)d).SelectionChanged -= OnSelectionChanged;
         }
 
         private static void OnSelectionChanged(object sender, SelectionChangedEventArgs e)
