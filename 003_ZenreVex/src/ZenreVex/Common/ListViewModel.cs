@@ -165,7 +165,7 @@ namespace ZenreVex.Common
 
             CopyCommand = new RelayCommand(() =>
             {
-                if (SelectedItems.Count <= 0)
+                if (SelectedItems == null || SelectedItems.Count <= 0)
                 {
                     return;
                 }
@@ -178,12 +178,12 @@ namespace ZenreVex.Common
                 }
 
                 Buffer.SetData(SelectedItems.Cast<TViewModel>().Select((x) => copier.Clone(x.GetModel())).ToList());
-            }, () => AllowCopy && (SelectedItem != null || SelectedItems.Count > 0));
+            }, () => AllowCopy && (SelectedItem != null || (SelectedItems != null && SelectedItems.Count > 0)));
 
             PasteCommand = new RelayCommand<TViewModel>(PasteExecute, x => Buffer.HasData<List<TModel>>() && CanUserCreateItems);
 
-            UndoCommand = new RelayCommand(() => UndoRedoManager.Undo(), () => UndoRedoManager.HasUndoOperations);
-            RedoCommand = new RelayCommand(() => UndoRedoManager.Redo(), () => UndoRedoManager.HasRedoOperations);
+            UndoCommand = new RelayCommand(() => UndoRedoManager.Undo(), () => SupportsUndoRedo && UndoRedoManager.HasUndoOperations);
+            RedoCommand = new RelayCommand(() => UndoRedoManager.Redo(), () => SupportsUndoRedo && UndoRedoManager.HasRedoOperations);
         }
 
         public virtual void PasteExecute(TViewModel source)
