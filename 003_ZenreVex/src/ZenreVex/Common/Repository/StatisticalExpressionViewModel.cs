@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Text.RegularExpressions;
 using System.Windows.Input;
 using Common;
 using Common.Helpers;
@@ -20,10 +22,15 @@ namespace ZenreVex.Common
         {
             Value = model.Value;
 
+            var names = new Dictionary<string, string>();
             foreach (var id in model.FiltersIds)
             {
-                Value = Value.Replace(id.ToString(), id.GetFilter()?.Name ?? id.ToString());
+                names[id.ToString()] = id.GetFilter()?.Name ?? id.ToString();
             }
+
+            if (names.Count > 0)
+                Value = Regex.Replace(Value, @"\((\d+)\)",
+                    m => names.TryGetValue(m.Groups[1].Value, out var name) ? "(" + name + ")" : m.Value);
         }
 
         public override StatisticalExpression GetModel(StatisticalExpression model)
