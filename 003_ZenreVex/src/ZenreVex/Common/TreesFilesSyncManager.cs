@@ -50,6 +50,7 @@ namespace ZenreVex.Common
             var parentPath = parentFolder == null ? null : TreeHelper.GetAbsolutePath(parentFolder);
 
             Directory.Move(parentPath + "\\" + previousFolderName, TreeHelper.GetAbsolutePath(folder));
+            folder.GetAllChildren().OfType<MultiEntityTreeItem<T>>().ForEach(x => x.Entity.PathDirectory = TreeHelper.GetAbsolutePath(x.ParentFolder));
 
 
         }
