@@ -43,7 +43,11 @@ namespace ZenreVex.Config {
 
 
     public IEnumerable<NicknameRoom> GetAllHeros() {
-      foreach (var p in Heronames)
+      List<KeyValuePair<Rooms, string>> snapshot;
+      lock (Heronames) {
+        snapshot = new List<KeyValuePair<Rooms, string>>(Heronames);
+      }
+      foreach (var p in snapshot)
         yield return p.Value.ToNicknameRoom(p.Key);
     }
 
