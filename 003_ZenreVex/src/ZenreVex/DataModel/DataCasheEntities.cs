@@ -121,7 +121,7 @@ namespace ZenreVex.DataModel
           var diagramCellData = ListPostflopDiagramCellData.SingleOrDefault(d => d.FilterGroupId == groupId);
           if (diagramCellData == null)
           {
-            diagramCellData = new PostflopDiagramCellData { FilterGroupId = groupId };
+            diagramCellData = new PostflopDiagramCellData { FilterGroupId = groupId, ListAvailableHandsId = new List<int>() };
             ListPostflopDiagramCellData.Add(diagramCellData);
           }
           diagramCellData.HandsCount++;
