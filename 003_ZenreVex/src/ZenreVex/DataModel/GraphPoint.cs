@@ -312,6 +312,11 @@ namespace ZenreVex.DataModel
 				AmountWonWithoutSD = vector.AmountWonWithoutSD,
 				AllinEV = vector.AllinEV,
 
+				AmountWonInBB = vector.AmountWonInBB,
+				AmountWonAtSDInBB = vector.AmountWonAtSDInBB,
+				AmountWonWithoutSDInBB = vector.AmountWonWithoutSDInBB,
+				AllinEVInBB = vector.AllinEVInBB,
+
 				TimePlayed = vector.TimePlayed
 			};
 		}
@@ -340,6 +345,11 @@ namespace ZenreVex.DataModel
 			AmountWonAtSD += vector.AmountWonAtSD;
 			AmountWonWithoutSD += vector.AmountWonWithoutSD;
 			AllinEV += vector.AllinEV;
+
+			AmountWonInBB += vector.AmountWonInBB;
+			AmountWonAtSDInBB += vector.AmountWonAtSDInBB;
+			AmountWonWithoutSDInBB += vector.AmountWonWithoutSDInBB;
+			AllinEVInBB += vector.AllinEVInBB;
 
 			TimePlayed += vector.TimePlayed;
 			HandsCount += vector.HandsCount;
