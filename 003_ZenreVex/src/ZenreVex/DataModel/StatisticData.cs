@@ -83,7 +83,7 @@ namespace ZenreVex.DataModel
 
         public CasesOpps GetCaseOpp(int id)
         {
-            CasesOppsNextData data = Datas.FirstOrDefault(x => x.Id == id);
+            CasesOppsNextData data = Datas?.FirstOrDefault(x => x.Id == id);
 
             if (data == null)
                 return default;
@@ -128,7 +128,7 @@ namespace ZenreVex.DataModel
 
         public NextHerosActionsStatData GetNexHerosAction(int id)
         {
-            CasesOppsNextData data = Datas.FirstOrDefault(x => x.Id == id);
+            CasesOppsNextData data = Datas?.FirstOrDefault(x => x.Id == id);
 
             if (data == null)
                 return null;
