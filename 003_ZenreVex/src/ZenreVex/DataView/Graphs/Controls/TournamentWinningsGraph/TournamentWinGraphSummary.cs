@@ -18,6 +18,8 @@ public class TournamentWinGraphSummary
 
     public double Roi { get; private set; }
 
+    private int paidTournamentsCount;
+
     public double RoiInPercents => (Roi * 100).Rounded(2);
 
     public double NetWon => Prizes - BuyIns;
@@ -30,7 +32,8 @@ public class TournamentWinGraphSummary
         BuyIns += buyins;
         if (buyins > 0)
         {
-            Roi = ((Roi * TournamentsCount) + ((prize - buyins) / buyins)) / (TournamentsCount + 1);
+            Roi = ((Roi * paidTournamentsCount) + ((prize - buyins) / buyins)) / (paidTournamentsCount + 1);
+            paidTournamentsCount++;
         }
 
         TournamentsCount++;
