@@ -35,15 +35,25 @@ namespace ZenreVex.DataView
                 var key = new DataKey { Player = player, Dataid = dataId, GameType = gameType };
 
                 List<SubjectAction> actions;
+                List<SubjectAction> snapshot = null;
 
-                if (Subscribers.TryGetValue(key, out actions))
+                lock (dictionaryLocker)
                 {
-                    foreach (SubjectAction action in actions.ToList())
+                    if (Subscribers.TryGetValue(key, out actions))
+                        snapshot = actions.ToList();
+                }
+
+                if (snapshot != null)
+                {
+                    foreach (SubjectAction action in snapshot)
                     {
                         var target = action.SubjectWeakReference.Target;
                         if (target == null)
                         {
-                            actions.Remove(action);
+                            lock (dictionaryLocker)
+                            {
+                                actions.Remove(action);
+                            }
                             continue;
                         }
 
