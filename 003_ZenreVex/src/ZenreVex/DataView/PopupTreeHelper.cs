@@ -226,6 +226,12 @@ namespace ZenreVex.DataView
             }
 
             var guid = GetGuid(elementOverMouse);
+            if (guid != popupTreeGuid)
+            {
+                var elementWindow = elementOverMouse.FindParentWindow();
+                if (elementWindow != null)
+                    guid = GetGuid(elementWindow);
+            }
             return (guid == popupTreeGuid);
         }
 
