@@ -135,7 +135,7 @@ namespace ZenreVex.Database
         /// </summary>
         public void ClearCache()
         {
-            dbRoomsGamenumbers.Clear();
+            Reset();
         }
         
         /// <summary>
