@@ -13,7 +13,7 @@ namespace ZenreVex.Database
         /// <summary>
         /// Коллекция хэш таблиц
         /// </summary>
-        public List<HashSet<T>> HashSets;
+        public List<HashSet<T>> HashSets = new List<HashSet<T>>();
 
         /// <summary>
         /// Текущая хэш таблица
@@ -33,7 +33,7 @@ namespace ZenreVex.Database
         {
             try
             {
-                if (currentHashSet.Count > MaxSize)
+                if (currentHashSet == null || currentHashSet.Count > MaxSize)
                 {
                     currentHashSet = new HashSet<T>();
                     HashSets.Add(currentHashSet);
