@@ -94,7 +94,7 @@ namespace ZenreVex.Database
         public override IEnumerable<string> GetNewHands()
         {
             var lastImportedHandId = GetLastCashHandId();
-            if (this.lastCashImportedHandId - lastImportedHandId > 50)
+            if (lastImportedHandId - this.lastCashImportedHandId > 50)
             {
                 LogSessions.AutoImport.LogErrorUnqiue("Trying to autoimport from side tracker it is importing hands", "aisidetracker");
             }
@@ -109,7 +109,7 @@ namespace ZenreVex.Database
             lastCashImportedHandId = lastImportedHandId;
 
             lastImportedHandId = GetLastTourneyHandId();
-            if (this.lastTourneyImportedHandId - lastImportedHandId > 50)
+            if (lastImportedHandId - this.lastTourneyImportedHandId > 50)
             {
                 LogSessions.AutoImport.LogErrorUnqiue("Trying to autoimport from side tracker it is importing hands", "aisidetracker");
             }
