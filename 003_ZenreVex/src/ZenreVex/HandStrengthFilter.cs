@@ -27,7 +27,7 @@ namespace ZenreVex.Model
 		[ProtoAfterDeserialization]
 		public void AfterDes()
 		{
-			IsFullPreflopRange = !PreflopRange.Contains(false);
+			IsFullPreflopRange = PreflopRange == null || !PreflopRange.Contains(false);
 		}
 
 		#endregion
