@@ -112,6 +112,8 @@ namespace ZenreVex.Hud
                 else if (msg.Type == DynamicMessageTypes.Action)
                 {
                     Hand hand = _hands.GetValue(msg.GameNumber);
+                    if (hand == null)
+                        return null;
                     ActionMessageData actionMessage = (ActionMessageData)msg.FirstMessage;
                     ActionInHand action = new ActionInHand
                     {
@@ -142,6 +144,8 @@ namespace ZenreVex.Hud
                 else if (msg.Type == DynamicMessageTypes.Deal)
                 {
                     Hand hand = _hands.GetValue(msg.GameNumber);
+                    if (hand == null)
+                        return null;
                     DealMessageData dealMessage = (DealMessageData)msg.FirstMessage;
 
                     if (hand != null)
