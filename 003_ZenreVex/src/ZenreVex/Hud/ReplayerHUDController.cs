@@ -161,7 +161,7 @@ namespace ZenreVex.Hud
             lock (LockObject)
             {
                 if (!e.NewState.IsFinalState)
-                    OnHandStateChanged(sender.Hand, e.NewState.LastActionInHand, e.NewState.Street);
+                    OnHandStateChanged(sender.Hand, e.NewState.LastActionInHand, e.NewState.Street, sender.NicknameOnPrefferedSeat);
             }
         }
 
