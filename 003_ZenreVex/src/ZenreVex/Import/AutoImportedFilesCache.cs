@@ -12,7 +12,7 @@ namespace ZenreVex.Import
 {
     public class AutoImportedFilesCache
     {
-        public Dictionary<string, byte[]> Hashes;
+        public Dictionary<string, byte[]> Hashes = new Dictionary<string, byte[]>();
 
         private readonly object locker = new object();
 
