@@ -25,7 +25,7 @@ namespace ZenreVex.Import
         public IEnumerable<Hand> GetHands(int counterFilterId, NicknameRoom player)
         {
             lock (locker)
-                return counterDatas.GetValue(new CounterKey(counterFilterId, player))?.Hands ?? new List<Hand>();
+                return counterDatas.GetValue(new CounterKey(counterFilterId, player))?.Hands.ToList() ?? new List<Hand>();
         }
 
         public List<int> GetHandsIds(int counterFilterId, NicknameRoom player)
