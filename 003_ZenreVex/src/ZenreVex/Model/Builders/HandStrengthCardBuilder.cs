@@ -7,7 +7,7 @@ namespace ZenreVex.Model.Builders
     public class HandStrengthCardBuilder
     {
 
-        public HandStrengthCard _card;
+        public HandStrengthCard _card = new HandStrengthCard();
 
         public static HandStrengthCardBuilder Create()
         {
