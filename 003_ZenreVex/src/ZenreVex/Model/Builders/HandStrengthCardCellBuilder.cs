@@ -7,7 +7,7 @@ namespace ZenreVex.Model.Builders
     public class HandStrengthCardCellBuilder
     {
 
-        public HandStrengthCardCell _cell;
+        public HandStrengthCardCell _cell = new HandStrengthCardCell();
 
         public HandStrengthCardCellBuilder FlopHand(HandValues value) => SetHandValue(value, street: Streets.Flop);
         public HandStrengthCardCellBuilder TurnHand(HandValues value) => SetHandValue(value, street: Streets.Turn);
