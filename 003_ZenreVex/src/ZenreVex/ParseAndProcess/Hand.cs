@@ -927,8 +927,8 @@ namespace ZenreVex.ParseAndProcess
                     }
 
                     player.EstimatedEffInitialStackInNextHand = Math.Min(player.EstimatedInitialStackInNextHand, Players.NotEqual(player).Max(x => x.EstimatedInitialStackInNextHand)) - Ante;
-                    player.EstimatedEffInitialStackInNextHandInBB = (player.EstimatedInitialStackInNextHand / BBAmount).RoundDeviation();
-                    player.EstimatedEffInitialStackInNextHandInM = (player.EstimatedInitialStackInNextHand / M).RoundDeviation();
+                    player.EstimatedEffInitialStackInNextHandInBB = (player.EstimatedEffInitialStackInNextHand / BBAmount).RoundDeviation();
+                    player.EstimatedEffInitialStackInNextHandInM = (player.EstimatedEffInitialStackInNextHand / M).RoundDeviation();
 
                     totalPotWon += player.PotWonAtSd;
 
@@ -1028,7 +1028,7 @@ namespace ZenreVex.ParseAndProcess
 
                     totalBetInInHand += player.EffInvestmentInHand;
 
-                    if (numberOfallinPlayers == 1 && player.AllinStreet == null)
+                    if (numberOfallinPlayers == 1 && player.AllinStreet == null && !player.IsFolded && PlayersLeftCount > 1)
                     {
                         player.AllinStreet = effAllinStreet;
                     }
@@ -1074,7 +1074,7 @@ namespace ZenreVex.ParseAndProcess
 
                             foreach (var player in participants) // calc max pot to win
                             {
-                                var maxPotToWin = Players.Sum(x => Math.Min(x.InvestmentInHand - x.UncalledBet, player.InvestmentInHand - player.UncalledBet) + postedBlindsOutOfQueue).RoundDeviation();
+                                var maxPotToWin = (Players.Sum(x => Math.Min(x.InvestmentInHand - x.UncalledBet, player.InvestmentInHand - player.UncalledBet)) + postedBlindsOutOfQueue).RoundDeviation();
 
                                 var targetRake = (Rake*maxPotToWin/FinalPotSize).RoundDeviation();
 
