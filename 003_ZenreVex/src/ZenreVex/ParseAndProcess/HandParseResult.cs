@@ -151,9 +151,9 @@ namespace ZenreVex.ParseAndProcess
         public bool? IsTourney { get => isTourney; set => isTourney = value; }
 
         ///<summary>
-        ///True if tournament flag is not set or is true.
+        ///True if tournament flag is not set or is false.
         ///</summary>
-        public bool IsCash => IsTourney == null ? true : IsTourney.Value;
+        public bool IsCash => IsTourney == null ? true : !IsTourney.Value;
 
         ///<summary>
         ///True if game is Omaha.
