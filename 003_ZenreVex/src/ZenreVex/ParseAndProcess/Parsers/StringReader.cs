@@ -137,7 +137,7 @@ namespace ZenreVex.ParseAndProcess.Parsers
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public StringReader On(string substring, Action<StringReader> action, int maxLength)
 		{
-			int index = Stroke.IndexOf(substring, Index, maxLength, StringComparison.Ordinal);
+			int index = Stroke.IndexOf(substring, Index, Math.Min(maxLength, Stroke.Length - Index), StringComparison.Ordinal);
 			if (index != -1)
 			{
 				int StartIndex = Index;
@@ -491,7 +491,7 @@ namespace ZenreVex.ParseAndProcess.Parsers
 			int zerosAfterPoint = 0;
 			int afterPoint = ReadIntFromCurrent(false).Value;
 
-			if(afterPoint == 0)
+			while(afterPoint == 0 && HasCurrent && Current.IsDigit())
 			{
 				zerosAfterPoint++;
 				afterPoint = ReadIntFromCurrent(false).Value;
@@ -507,7 +507,7 @@ namespace ZenreVex.ParseAndProcess.Parsers
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public bool ContainsNext(string s, int maxCharsToCheck)
 		{
-			return Stroke.IndexOf(s, Index, maxCharsToCheck, StringComparison.Ordinal) != -1;
+			return Stroke.IndexOf(s, Index, Math.Min(maxCharsToCheck, Stroke.Length - Index), StringComparison.Ordinal) != -1;
 		}
 
 
@@ -643,7 +643,7 @@ namespace ZenreVex.ParseAndProcess.Parsers
 				if(!Card.TryParse('T', NextNext, out var card))
 					return null;
 
-				Index += 2;
+				Index += 3;
 				return card;
 			}
 
