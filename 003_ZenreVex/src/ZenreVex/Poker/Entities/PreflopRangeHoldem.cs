@@ -114,7 +114,7 @@ namespace ZenreVex.Poker.Entities
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override bool Equals(object obj)
         {
-            return Equals((PreflopRangeHoldem)obj);
+            return Equals(obj as PreflopRangeHoldem);
         }
     }
 }
