@@ -86,7 +86,7 @@ namespace ZenreVex.PopupHudEditor
 			AddNotesIconCommand = new RelayCommand<StatsTableCellViewModel>(cell => cell.SetContent(new NotesIconCellContentViewModel(new NotesIconCellContent(), true, cell)));
 			AddNicknameCommand = new RelayCommand<StatsTableCellViewModel>(cell => cell.SetContent(new NicknameCellContentViewModel(new NicknameCellContent(), UndoRedoManager, cell)));
 			AddCashWinRateCommand = new RelayCommand<StatsTableCellViewModel>(cell => cell.SetContent(new CashWinRateContentViewModel(new CashWinRateCellContent(), UndoRedoManager, cell)));
-			AddHandsCounterCommand = new RelayCommand<StatsTableCellViewModel>(AddHandsCounterExecute, cell => !string.IsNullOrWhiteSpace(cell?.Text));
+			AddHandsCounterCommand = new RelayCommand<StatsTableCellViewModel>(AddHandsCounterExecute, cell => cell != null && string.IsNullOrWhiteSpace(cell.Text));
 
 			UnmergeCellsCommand = new RelayCommand(UnmergeCellsCanExecuted, ResetSpanCanExecute);
 			CopyCommand = new RelayCommand(CopyCellsExecuted, CopyCellExecuteCanCecute);
