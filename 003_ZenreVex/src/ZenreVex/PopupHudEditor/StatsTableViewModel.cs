@@ -336,7 +336,7 @@ namespace ZenreVex.PopupHudEditor
         public double   GetColumnActualWidth(int column)
         {
             var width = 0d;
-            var span = int.MinValue;
+            var span = int.MaxValue;
             foreach (var cell in Cells.Where(a => a.Column == column))
             {
                 if (cell.ColumnSpan == 1)
@@ -362,7 +362,7 @@ namespace ZenreVex.PopupHudEditor
         public double GetRowActualHeight(int row)
         {
             var height = 0d;
-            var span = int.MinValue;
+            var span = int.MaxValue;
             foreach (var cell in Cells.Where(a => a.Row == row))
             {
                 if (cell.RowSpan == 1)
@@ -439,6 +439,7 @@ namespace ZenreVex.PopupHudEditor
                 var columnBounds = GetColumnBounds(column);
                 if (columnBounds.Left > area.Right)
                     break;
+                left = columnBounds.Left;
 
                 var top = GetRowBounds(0).Top;
                 for (int row = 0; row < RowsCount; row++)
@@ -450,7 +451,7 @@ namespace ZenreVex.PopupHudEditor
                     if (cellBounds.IntersectsWith(area))
                     {
                         var cell = GetCell(column, row);
-                        if (cell.Column == column && cell.Row == row)
+                        if (cell != null && cell.Column == column && cell.Row == row)
                             yield return cell;
                     }
 
