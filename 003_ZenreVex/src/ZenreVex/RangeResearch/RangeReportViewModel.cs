@@ -324,6 +324,7 @@ namespace ZenreVex.RangeResearch
 			if (repData == null)
 			{
 				Workflow.Get<IMessageDialogService>().ShowOkDialog("Can't load report data");
+				IsOpeningReport = false;
 				return;
 			}
 			StatisticsViewData viewData = new StatisticsViewData
@@ -336,6 +337,7 @@ namespace ZenreVex.RangeResearch
 			if (profile == null)
 			{
 				Workflow.Get<IMessageDialogService>().ShowOkDialog($"No popup for \"{this.GameType}\"");
+				IsOpeningReport = false;
 				return;
 			}
 
