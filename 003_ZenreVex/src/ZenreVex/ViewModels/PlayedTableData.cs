@@ -11,7 +11,7 @@ namespace ZenreVex.Hud
 
         public bool WasOpened(DateTime dateTime)
         {
-            return OpenedDate.AddMilliseconds(10) >= dateTime &&
+            return OpenedDate.AddMilliseconds(-10) <= dateTime &&
                    (ClosedDate == default(DateTime) || dateTime < ClosedDate.AddMilliseconds(-10));
         }
     }
