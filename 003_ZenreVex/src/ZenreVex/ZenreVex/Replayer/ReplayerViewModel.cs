@@ -64,7 +64,10 @@ namespace ZenreVex.Replayer
 
                     this.CurrentHandChanged(value);
 
-                    Title = $"{value.Hand.SBAmount.RoundDeviation()}/{value.Hand.BBAmount.RoundDeviation()}{(string.IsNullOrWhiteSpace(value.Hand.TableName) ? null : " - " + value.Hand.TableName)} - {value.Hand.DatePlayed}";
+                    if (value != null)
+                    {
+                        Title = $"{value.Hand.SBAmount.RoundDeviation()}/{value.Hand.BBAmount.RoundDeviation()}{(string.IsNullOrWhiteSpace(value.Hand.TableName) ? null : " - " + value.Hand.TableName)} - {value.Hand.DatePlayed}";
+                    }
                     RaisePropertyChanged(nameof(CurrentHand));
 
                     ((Session)LogSessions.Replayer).LogMessage($"CurrentHand changed. CurrentHand=\n{CurrentHand?.Hand?.HH}");
