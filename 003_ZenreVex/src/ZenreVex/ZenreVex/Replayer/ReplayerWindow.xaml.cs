@@ -79,7 +79,7 @@ namespace ZenreVex.Replayer
 
         protected override void OnRenderSizeChanged(SizeChangedInfo sizeInfo)
         {
-            if (sizeInfo.WidthChanged)
+            if (sizeInfo.HeightChanged)
             {
                 this.Width = (sizeInfo.NewSize.Height - this.sizeDiffVert) * this.handViewAspectRatio +
                     this.sizeDiffHoriz * 2 + HandList.ActualWidth;
