@@ -175,7 +175,7 @@ namespace ZenreVex.FilterEditor {
 							newItem.AddItem( item );
 						}
 						ClearAllItems();
-						Items.Add( newItem );
+						AddItem( newItem );
 					}
 					InsertItem( 0, new HandStrengthCardOperatorViewModel( new HandStrengthCardOperator { Operator = HandStrengthOperators.Not }, undoRedoManager, this, true ) );
 				}
