@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
@@ -305,6 +307,7 @@ namespace ZenreVex.Hud
       _tableHudViewManager = new TableHudViewManager { HudBaseController = Workflow.Get<global::HudBase.HudBaseController>() };
       CurrentHudData = hudData;
 
+      IsHudCreated = true;
       DispatcherHelper.Invoke(() =>
       {
         try
@@ -318,7 +321,6 @@ namespace ZenreVex.Hud
         }
       }, DispatcherPriority.Normal).Wait();
 
-      IsHudCreated = true;
       Log.LeaveMethod($"TableHudManager.CreateHud {hudData.Hand.DynamicMessage?.IndexString}");
     }
 
@@ -509,6 +511,12 @@ namespace ZenreVex.Hud
 
     public void Dispose()
     {
+      _disposed = true;
+      if (Thread.CurrentThread.GetApartmentState() == ApartmentState.STA)
+      {
+        Task.Run(() => Dispose());
+        return;
+      }
       lock (_lockObject)
       {
         _disposed = true;
