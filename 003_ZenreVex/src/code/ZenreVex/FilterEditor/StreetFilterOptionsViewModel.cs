@@ -130,7 +130,7 @@ namespace ZenreVex.FilterEditor
 
 			ActionRows.RemoveAll(x => x.IsActionsEmpty && lastActionRow != x && x != actionRow);
 
-			if (actionRow != null && actionRow.IsActionsEmpty)
+			if (actionRow != null && actionRow.IsActionsEmpty && actionRow != lastActionRow)
 				RemoveActionRow(actionRow);
 
 			// if last row is not empty, add new empty row
