@@ -267,6 +267,9 @@ namespace ZenreVex.Model
             HandStregth = filter.HandStregth;
             HandOptions = filter.HandOptions;
             BetSizing = filter.BetSizing;
+            BuildSecondDiagram = filter.BuildSecondDiagram;
+            IsStreetsOR = filter.IsStreetsOR;
+            IsAutoDescriptionHidden = filter.IsAutoDescriptionHidden;
             Description = filter.Description;
             Name = filter.Name;
         }
@@ -506,7 +509,7 @@ namespace ZenreVex.Model
         [MethodImpl(MethodImplOptions.NoInlining)]
         public IEnumerable<ActionInFilter> GetFirstActions(Func<ActionInFilter, bool> filterFunc, Streets street)
         {
-            foreach (var action in GetStreetOptions(street).ActionRows.Select(x => x.Actions.FirstOrDefault(filterFunc)).NotNull())
+            foreach (var action in GetStreetOptions(street)?.ActionRows.Select(x => x.Actions.FirstOrDefault(filterFunc)).NotNull() ?? Enumerable.Empty<ActionInFilter>())
                 yield return action;
         }
 
