@@ -226,6 +226,7 @@ namespace ZenreVex.PopupHudEditor
             {
                 Bounds.Width = double.NaN;
                 Bounds.Height = double.NaN;
+                IsBoundsNan = false;
             }
             UndoRedoManager.EndTransaction(transaction);
         }
@@ -458,7 +459,7 @@ namespace ZenreVex.PopupHudEditor
             }
             else
             {
-                content = EditorFactory.GetViewModel<object>(Content.GetModelBase().CloneByProto(), null, UndoRedoManager);
+                content = EditorFactory.GetViewModel<object>(Content.GetModelBase().CloneByProto(), UndoRedoManager, null);
             }
 
             if (dialogResult.ApplyDisplayConditions && dialogResult.CloneByParameters)
