@@ -15,7 +15,7 @@ namespace ZenreVex.Common
         /// Identifies the ImagePath dependency property.
         /// </summary>
         public static readonly DependencyProperty ImagePathProperty = DependencyProperty.Register(
-              "ImageFileName",
+              "ImagePath",
               typeof(string),
               typeof(ImageSelectionDialogView),
               new PropertyMetadata(null));
