@@ -12,7 +12,7 @@ namespace ZenreVex.Common
 
     public static long GetBits(this long value, int bitCount, int startIndex = 0)
     {
-      return (value >> startIndex) & ((1 << bitCount) - 1);
+      return (value >> startIndex) & ((1L << bitCount) - 1);
     }
 
     public static int SetBits(this int value, int bitsToSet, int bitsCount, int startIndex)
@@ -26,7 +26,7 @@ namespace ZenreVex.Common
     }
     public static long ClearBits(this long value, int bitCount, int startIndex)
     {
-      return value & (long.MaxValue ^ ((long)((1 << bitCount) - 1) << startIndex));
+      return value & ~(((1L << bitCount) - 1) << startIndex);
     }
 
     public static int PushBits(this int value, int bitsToSet, int bitCount)
