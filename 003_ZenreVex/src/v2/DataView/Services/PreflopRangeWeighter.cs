@@ -27,13 +27,16 @@ namespace ZenreVex.DataView.Services
 		{
 			if (range.IsEmpty)
 				yield break;
+			List<Range> ratioRanges = _weightGroups.Select(x => x.ToAvgRatioRange).ToList();
+			_weightGroups.Clear();
+			_weightGroups.AddRange(ratioRanges.Select(x => new PreflopRangeWeightGroup(x)));
 			foreach (PreflopCellHandsCountInfo cell in range.Cells)
 			{
 				var group = _weightGroups.FirstOrDefault(x => x.Hits(cell, range.AverageWeightedCellCount));
 				if (group != null)
 					group.Add(cell);
 				else
-					_weightGroups.WithMinValue(x => x.ToAvgRatioRange.AbsDistanceTo(cell.WeightedHandsCount)).Add(cell);
+					_weightGroups.WithMinValue(x => x.ToAvgRatioRange.AbsDistanceTo(cell.WeightedHandsCount / range.AverageWeightedCellCount)).Add(cell);
 			}
 			PreflopRangeWeightGroup topWeightGroup = _weightGroups.FirstOrDefault(x => x.AverageHandsCount > 0);
 			if(topWeightGroup == null)
