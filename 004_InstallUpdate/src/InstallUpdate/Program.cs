@@ -46,7 +46,9 @@ namespace InstallUpdate
                 {
                     Console.WriteLine("Installation failed. Trying again...");
                     _secondTry = true;
-                    Task.Delay(5000).ContinueWith(_ => Main(null));
+                    Task.Delay(5000).GetAwaiter().GetResult();
+                    Main(null);
+                    return;
                 }
 
                 Console.WriteLine("Installation failed. Try to delete file \"update.zip\" and download update again");
