@@ -204,7 +204,11 @@ namespace ObteTia
                 {
                     // Nothing selected any more
                     if (SelectedIndex == -1)
+                    {
+                        base.OnSelectionChanged(e);
+                        currentTabIndex = SelectedIndex;
                         return;
+                    }
 
                     int shiftX = currentTabIndex - SelectedIndex < 0 ? 50 : -50;
 
@@ -356,7 +360,7 @@ namespace ObteTia
 
                     selectionMarker.BeginAnimation(Rectangle.MarginProperty, marginAnimation);
 
-                    if (!(double.IsNaN(curBounds.Width) || double.IsNaN(selectionMarker.Width)))
+                    if (!double.IsNaN(curBounds.Width))
                         selectionMarker.BeginAnimation(Rectangle.WidthProperty, animation);
                 }
                 else
@@ -385,7 +389,7 @@ namespace ObteTia
 
                     selectionMarker.BeginAnimation(Rectangle.MarginProperty, marginAnimation);
 
-                    if (!(double.IsNaN(curBounds.Height) || double.IsNaN(selectionMarker.Height)))
+                    if (!double.IsNaN(curBounds.Height))
                         selectionMarker.BeginAnimation(Rectangle.HeightProperty, animation);
                 }
             }
@@ -455,6 +459,7 @@ namespace ObteTia
                 return animation;
             }
 
+            onCompletedAction?.Invoke();
             return null;
         }
 
