@@ -146,6 +146,7 @@ namespace ObteTia
             }
             else
             {
+                IsHitTestVisible = true;
                 PreviewMouseLeftButtonDown += PreviewMouseLeftButtonDownHandler;
                 PreviewMouseLeftButtonUp += PreviewMouseLeftButtonUpHandler;
             }
