@@ -81,6 +81,17 @@ namespace ZenreVex.Tests.Convert
 		}
 
 		[Fact]
+		public void NotesOf20ThatCantBeReadAreKept()
+		{
+			string oldNotes = Old("Notes", "PokerStars", "Bob.h2nnote");
+			File.WriteAllText(oldNotes, "not notes");
+
+			new MainConverter().Convert();
+
+			Assert.Equal("not notes", File.ReadAllText(oldNotes));
+		}
+
+		[Fact]
 		public void AFolderWithNothingToConvertIsLeftAsItIs()
 		{
 			File.WriteAllText(Old("Config", "Filters", "Mine.filter2"), "a current filter");
