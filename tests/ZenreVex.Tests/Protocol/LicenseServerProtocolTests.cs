@@ -3,7 +3,9 @@ using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Threading.Tasks;
 using ClientServerCommon;
+using Common;
 using Gurock.SmartInspect;
 using LicenseServerStandIn;
 using Xunit;
@@ -59,6 +61,51 @@ namespace ZenreVex.Tests.Protocol
 			listener.Stop();
 
 			Assert.False(Sender(port).RequestKey());
+		}
+
+		private class DownloadObserver : IDownloadProgressObserver
+		{
+			public bool Completed;
+			public void OnDownloadStarted() { }
+			public void OnDownloadSizeKnown(int bytesToDownloadCount) { }
+			public void OnBytesReceived(int bytesCount) { }
+			public void OnDownloadCompleted() { Completed = true; }
+		}
+
+		[Fact]
+		public async Task UpdateCutShortByTheServerIsNotDownloaded()
+		{
+			// a file port that announces 100 bytes of update.zip, sends 10 and closes
+			var listener = new TcpListener(IPAddress.Loopback, 0);
+			listener.Start();
+			Task serve = Task.Run(() =>
+			{
+				using (var client = listener.AcceptTcpClient())
+				using (var stream = client.GetStream())
+				{
+					stream.ReadExactly(new byte[stream.ReadLengthPrefix()]);
+					stream.Write(BitConverter.GetBytes(100), 0, 4);
+					stream.Write(new byte[10], 0, 10);
+				}
+			});
+			ServerInfo serverInfo = ServersProvider._serverInfo;
+			string currentDirectory = Environment.CurrentDirectory;
+			ServersProvider.ServerInfo = ServerInfo.Parse("127.0.0.1 0 " + ((IPEndPoint) listener.LocalEndpoint).Port);
+			Workflow.RegisterInstance(Sender(_server.Port));
+			Environment.CurrentDirectory = _folder;
+			var observer = new DownloadObserver();
+			try
+			{
+				await Assert.ThrowsAsync<EndOfStreamException>(() => UpdateHelper.DownloadUpdateAsync(observer));
+				Assert.False(observer.Completed);
+			}
+			finally
+			{
+				Environment.CurrentDirectory = currentDirectory;
+				ServersProvider.ServerInfo = serverInfo;
+				listener.Stop();
+			}
+			await serve;
 		}
 	}
 }
