@@ -85,6 +85,26 @@ namespace ZenreVex.Tests.ZenreVexCommon
 			Assert.Equal("1", editor.EntitiesPool.SelectedItem.GetModel().Expression.Value);
 		}
 
+		[Fact]
+		public void FolderRenamedInOneTreeIsRenamedInTheOthersThoughOneLacksIt()
+		{
+			var treeSync = new TreesSyncManager<ExpressionStat>();
+			var edited = new MultiEntityRootFolder<ExpressionStat>(PathsProvider.GetRelativeDir<ExpressionStat>(), new UndoRedoManager(), treeSync);
+			var lacking = new MultiEntityRootFolder<ExpressionStat>(PathsProvider.GetRelativeDir<ExpressionStat>(), new UndoRedoManager(), treeSync);
+			var synced = new MultiEntityRootFolder<ExpressionStat>(PathsProvider.GetRelativeDir<ExpressionStat>(), new UndoRedoManager(), treeSync);
+			treeSync.Add(edited);
+			treeSync.Add(lacking);
+			treeSync.Add(synced);
+			var folder = new FolderTreeItem("Mine", edited, edited.UndoRedoManager, treeSync);
+			edited.AddItem(folder, false);
+			synced.AddItem(new FolderTreeItem("Mine", synced, synced.UndoRedoManager, treeSync), false);
+
+			folder.IsInEditMode = true;
+			folder.FolderName = "Ours";
+
+			Assert.Equal("Ours", Assert.Single(synced.GetChildFolders()).FolderName);
+		}
+
 		[Theory]
 		[InlineData("Other name", 9302)]
 		[InlineData("Squeeze", 9301)]
