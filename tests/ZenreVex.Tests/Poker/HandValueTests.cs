@@ -27,6 +27,15 @@ namespace ZenreVex.Tests.Poker
 		}
 
 		[Fact]
+		public void KingQueenOnJackAceNineIsAGutshotOnly()
+		{
+			var value = ValueOf("KhQd", "JcAs9d", Streets.Flop);
+
+			Assert.True(value.HasFlag(HandValues.Gutshot));
+			Assert.False(value.HasFlag(HandValues.StraightDraw));
+		}
+
+		[Fact]
 		public void AStreetNotDealtYetHasNoValue()
 		{
 			Assert.Equal(HandValues.None, ValueOf("AhKd", "Ac7d2s", Streets.Turn));
