@@ -173,6 +173,30 @@ namespace ZenreVex.Tests.Import
 			Assert.Equal(6, hand.TableSize);
 		}
 
+		[Fact]
+		public void PacificHandWithoutSmallBlindIsParsed()
+		{
+			var hand = Parse(new PacificParser(),
+				"***** 888poker Hand History for Game 1234567891 *****",
+				"$0.01/$0.02 Blinds No Limit Holdem - *** 15 01 2020 12:30:00",
+				"Table Oslo 6 Max (Real Money)",
+				"Seat 2 is the button",
+				"Total number of players : 2",
+				"Seat 2: Alice ( $2 )",
+				"Seat 3: Bob ( $2.50 )",
+				"Carol posts big blind [$0.02]",
+				"** Dealing down cards **",
+				"Dealt to Alice [ Ah, Kd ]",
+				"Alice raises [$0.06]",
+				"Bob folds",
+				"Carol folds",
+				"** Summary **",
+				"Alice collected [ $0.04 ]");
+
+			Assert.True(hand.GetPlayerData("Carol").PostedBigBlind);
+			Assert.Equal(0.02, hand.BBAmount);
+		}
+
 		internal static readonly string[] PartyPokerHand =
 		{
 			"***** Hand History for Game 1234567890 *****",
