@@ -15,5 +15,14 @@ namespace ZenreVex.Tests.Import
 			Assert.False(HandStrengthExpressionHelper.Evaluate("true and false"));
 			Assert.False(HandStrengthExpressionHelper.Evaluate("(true or false) and (false or (true and false))"));
 		}
+
+		[Fact]
+		public void CardWithAnEmptyNestedCardGetsItsProxy()
+		{
+			var card = new ZenreVex.Model.HandStrengthCard();
+			card.Items.Add(new ZenreVex.Model.HandStrengthCard());
+
+			Assert.Equal("()", card.GetHandStrengthProxy(() => 1).Exression);
+		}
 	}
 }
