@@ -39,6 +39,8 @@ namespace ZenreVex.Common {
       wnd.Loaded += (s, e) => {
         Rect workingArea = WorkingAreaProvider.GetMonitorAreaUnderMouse();
         Point cursorPos = MousePositionProvider.GetMousePositionOnScreen();
+        DpiScale dpi = System.Windows.Media.VisualTreeHelper.GetDpi(wnd);
+        cursorPos = new Point(cursorPos.X / dpi.DpiScaleX, cursorPos.Y / dpi.DpiScaleY);
         Point dest = GetStartingPointBounds(wnd.ActualWidth, wnd.ActualHeight, workingArea).
           GetNearestPointTo(cursorPos.Shift(dx, dy));
         wnd.Left = dest.X;
