@@ -4,6 +4,7 @@ using System.Linq;
 using System.Text;
 using Common;
 using Xunit;
+using ZenreVex.Config;
 using ZenreVex.ParseAndProcess;
 using ZenreVex.ParseAndProcess.Interfaces;
 using ZenreVex.Poker;
@@ -328,6 +329,27 @@ namespace ZenreVex.Tests.Import
 			Assert.Equal(0.08, hand.GetPlayerData("Alice").ReturnedBet);
 			Assert.Equal(0.07, hand.GetPlayerData("Alice").AmountWon);
 			Assert.Equal(-0.06, hand.GetPlayerData("Carol").AmountWon);
+		}
+
+		/// <summary>An iPoker hand played in the period the custom options name (amount won excludes the returned bet)
+		/// has its pot won taken without the returned bet; a hand before that period with it.</summary>
+		[Fact]
+		public void IPokerHandInThePeriodWhoseAmountWonExcludesTheReturnedBetIsTakenSo()
+		{
+			// one game with its session's general part in a root node, as HandsFromFilesProvider cuts it from the file
+			string[] hand = new[] { "<root>" }.Concat(ManualImportTests.IPokerHand.Skip(1).Take(ManualImportTests.IPokerHand.Length - 2)).Concat(new[] { "</root>" }).ToArray();
+			try
+			{
+				ConfigCustomOptions.I.IPokerAmountWonExcludesReturnedBetStartDate = new DateTime(2020, 1, 1);
+				Assert.False(Parse(new IPokerParser(), hand).PotWonIncludesReturnedBet);
+
+				ConfigCustomOptions.I.IPokerAmountWonExcludesReturnedBetStartDate = new DateTime(2020, 2, 1);
+				Assert.True(Parse(new IPokerParser(), hand).PotWonIncludesReturnedBet);
+			}
+			finally
+			{
+				ConfigCustomOptions.I.IPokerAmountWonExcludesReturnedBetStartDate = null;
+			}
 		}
 	}
 }

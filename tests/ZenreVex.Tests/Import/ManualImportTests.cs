@@ -82,7 +82,7 @@ namespace ZenreVex.Tests.Import
 		};
 
 		/// <summary>The same hand in iPoker's XML (no parser test has one): a session with its general part and one game.</summary>
-		private static readonly string[] IPokerHand =
+		internal static readonly string[] IPokerHand =
 		{
 			"<session sessioncode=\"1\">",
 			"<general><gametype>Holdem NL $0.01/$0.02</gametype><nickname>Alice</nickname><tablename>Vienna, 12345</tablename><tablecurrency>USD</tablecurrency></general>",
