@@ -129,6 +129,33 @@ namespace ZenreVex.Tests.Import
 		}
 
 		[Fact]
+		public void TournamentKeepsItsInitialBigBlindAfterTheBlindsRise()
+		{
+			Func<string, string, int, Hand> hand = (number, level, bb) => Hand.FromHandHistoryOrThrow(string.Join("\n",
+				$"PokerStars Hand #{number}: Tournament #300000002, $200+$15 USD Hold'em No Limit - {level} - 2020/01/19 20:00:00 ET",
+				"Table '300000002 1' 9-max Seat #1 is the button",
+				"Seat 1: Alice (10000 in chips)",
+				"Seat 2: Bob (10000 in chips)",
+				$"Alice: posts small blind {bb / 2}",
+				$"Bob: posts big blind {bb}",
+				"*** HOLE CARDS ***",
+				"Dealt to Alice [Ah Kd]",
+				"Alice: folds",
+				$"Uncalled bet ({bb / 2}) returned to Bob",
+				$"Bob collected {bb} from pot",
+				"*** SUMMARY ***",
+				$"Total pot {bb} | Rake 0",
+				"Seat 1: Alice (button) (small blind) folded before Flop",
+				$"Seat 2: Bob (big blind) collected ({bb})"), iRegHelper: new ZenreVex.DataView.RegHelper_EveryoneFish());
+			var tournaments = new ZenreVex.Database.TournamentInfoRepository();
+
+			tournaments.OnHandImported(hand("200000000003", "Level I (10/20)", 20));
+			tournaments.OnHandImported(hand("200000000004", "Level II (15/30)", 30));
+
+			Assert.Equal(20, tournaments.Get(300000002).InitialBbAmount);
+		}
+
+		[Fact]
 		public void PokerStarsHandCutBeforeItsSummaryIsRefused()
 		{
 			var cut = PokerStarsHand.TakeWhile(x => !x.StartsWith("*** SUMMARY")).ToArray();
