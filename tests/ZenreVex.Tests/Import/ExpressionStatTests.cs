@@ -44,5 +44,16 @@ namespace ZenreVex.Tests.Import
 			Assert.Throws<System.InvalidOperationException>(() => ExpressionHelper.TestEvaluate(new StatisticalExpression("value(10)", new[] { 10 })));
 			Assert.Equal(2d, ExpressionHelper.TestEvaluate(new StatisticalExpression("value(9) + cases(9)", new[] { 9 })));
 		}
+
+		[Fact]
+		public void ReplacingAFilterLeavesTheOtherFiltersIds()
+		{
+			var expression = new StatisticalExpression("value(1) + value(12)", new[] { 1, 12 });
+
+			expression.ReplaceFilter(7, 1);
+
+			Assert.Equal("value(7) + value(12)", expression.Value);
+			Assert.Equal(new[] { 7, 12 }, expression.FiltersIds);
+		}
 	}
 }
