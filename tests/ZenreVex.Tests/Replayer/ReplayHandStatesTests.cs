@@ -36,5 +36,18 @@ namespace ZenreVex.Tests.Replayer
 				"end | pot 0 | 1.94 2.49 1.74",
 			}, steps);
 		}
+
+		[Fact]
+		public void TheLastStepShowsTheFinalPotInMoney()
+		{
+			Hand hand = Hand.FromHandHistoryOrThrow(string.Join("\n", HandParsersTests.PokerStarsHand), iRegHelper: new RegHelper_EveryoneFish());
+
+			ReplayerHandState end = ReplayHandStatesHelper.GetStates(hand, "Alice").Last();
+
+			Assert.True(end.IsFinalState);
+			// Alice collects $0.13 at $0.01/$0.02: 6.5 big blinds
+			Assert.Equal(0.13, Math.Round(end.InitialPot, 2));
+			Assert.Equal(6.5, Math.Round(end.InitialPotInBB, 2));
+		}
 	}
 }
