@@ -37,5 +37,15 @@ namespace ZenreVex.Tests.Model
 			Assert.Null(value.Value);
 			Assert.Equal("--", value.ValueString);
 		}
+
+		[Fact]
+		public void ABetSizingSetWithoutEntriesHasNoValue()
+		{
+			// a stat's bet sizing set is made before its first entry and a stored empty one is read back without entries
+			var set = new BetSizingDataSet();
+
+			Assert.Null(set.GetStatValue(1).Value);
+			Assert.Null(set.GetNexHerosAction(1));
+		}
 	}
 }
