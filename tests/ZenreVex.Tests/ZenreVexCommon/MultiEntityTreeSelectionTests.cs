@@ -51,5 +51,20 @@ namespace ZenreVex.Tests.ZenreVexCommon
 			Assert.True(tree.GetTreeItem(third).IsSelected);
 			Assert.Same(first, editor.EntitiesPool.SelectedItem.Model);
 		}
+
+		[Fact]
+		public void AFolderCannotBeDroppedIntoItsOwnSubfolder()
+		{
+			var tree = EditorOver(Stat(9404, "WTSD")).EntitiesTree;
+			var outer = new FolderTreeItem("Outer", tree, tree.UndoRedoManager, null);
+			tree.AddItem(outer, false);
+			var inner = new FolderTreeItem("Inner", outer, tree.UndoRedoManager, null);
+			outer.AddItem(inner, false);
+			var innermost = new FolderTreeItem("Innermost", inner, tree.UndoRedoManager, null);
+			inner.AddItem(innermost, false);
+
+			Assert.False(innermost.CanReceive(outer));
+			Assert.True(tree.CanReceive(inner));
+		}
 	}
 }
