@@ -68,7 +68,7 @@ namespace ZenreVex.Hud
       try
       {
         hand = GetHandFromMessageProvider(msg.SideSoftware).GetHand(msg);
-        hand.Process(_regHelper);
+        hand?.Process(_regHelper);
       }
       catch (Exception ex)
       {
