@@ -95,6 +95,14 @@ namespace ZenreVex.Tests.Import
 		}
 
 		[Fact]
+		public void HandWonWithoutAllinGivesNoPlayerAnAllinStreet()
+		{
+			Hand hand = Hand.FromHandHistoryOrThrow(string.Join("\n", PokerStarsHand));
+
+			Assert.All(hand.Players, x => Assert.Null(x.AllinStreet));
+		}
+
+		[Fact]
 		public void NicknameBeginningAnotherGetsItsOwnLines()
 		{
 			var hand = Parse(new PokerStarsParser(), PokerStarsHand.Select(x => x.Replace("Carol", "Bob2")).ToArray());
