@@ -103,6 +103,13 @@ namespace ZenreVex.Tests.Import
 		}
 
 		[Fact]
+		public void AmountWithOneZeroOrLeadingZerosAfterThePointIsRead()
+		{
+			Assert.Equal(2, new ZenreVex.ParseAndProcess.Parsers.StringReader("bets $2.0").ReadDouble());
+			Assert.Equal(0.005, new ZenreVex.ParseAndProcess.Parsers.StringReader("bets $0.005 ").ReadDouble(), 9);
+		}
+
+		[Fact]
 		public void NicknameBeginningAnotherGetsItsOwnLines()
 		{
 			var hand = Parse(new PokerStarsParser(), PokerStarsHand.Select(x => x.Replace("Carol", "Bob2")).ToArray());
