@@ -28,5 +28,15 @@ namespace ZenreVex.Tests.DataView
 			Assert.Equal(100, summary.RoiInPercents, 6);
 			Assert.Equal(15, summary.NetWon, 6);
 		}
+
+		[Fact]
+		public void AFreerollBeforeAPaidTournamentLeavesTheRoiAlone()
+		{
+			var summary = new TournamentWinGraphSummary();
+			summary.IncrementWinnings(5, 0);
+			summary.IncrementWinnings(20, 10);
+
+			Assert.Equal(100, summary.RoiInPercents, 6);
+		}
 	}
 }
