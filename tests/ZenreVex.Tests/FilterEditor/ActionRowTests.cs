@@ -33,5 +33,17 @@ namespace ZenreVex.Tests.FilterEditor
 
 			Assert.Equal(10, flop.GetModel().ActionRows.Single().Actions.Single().Pars[ActionParameters.PotBeforeActionLeft]);
 		}
+
+		[Fact]
+		public void EmptiedLastActionRowIsKept()
+		{
+			var flop = new StreetFilterOptionsViewModel(new StreetFilterOptions(), Streets.Flop, new UndoRedoManager());
+			flop.ActionRows[0].AddNewActionCommand.Execute(FilterActionTypes.PlayerBets);
+			flop.RemoveActionRowCommand.Execute(flop.ActionRows[1]);
+
+			flop.ActionRows[0].RemoveActionCommand.Execute(flop.ActionRows[0].Actions[0]);
+
+			Assert.True(flop.ActionRows.Single().IsActionsEmpty);
+		}
 	}
 }
