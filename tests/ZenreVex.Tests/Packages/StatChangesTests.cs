@@ -28,5 +28,20 @@ namespace ZenreVex.Tests.Packages
 			Assert.Equal(Positions.BTN, villain.Positions);
 			Assert.Equal((int)Positions.CO, filter.HandOptions[HandOptionParameters.PlayersPosition]);
 		}
+
+		[Fact]
+		public void VillainPositionsAreSetOnAFilterWithoutPreflopActions()
+		{
+			var filter = new Filter
+			{
+				Name = "Flop Bet",
+				Streets = new List<StreetFilterOptions> { new StreetFilterOptions(Streets.Flop) },
+				HandOptions = new Dictionary<HandOptionParameters, double>()
+			};
+
+			new StatChanges { VillainPositions = Positions.BTN }.ApplyToFilter(filter);
+
+			Assert.Single(filter.Streets);
+		}
 	}
 }
