@@ -6,7 +6,7 @@ namespace ZenreVex.Config
 	public partial class ConfigAutoImport
 	{
 		/// <summary>
-		/// The non-serialized intervals of the auto import (the first commit sets them nowhere; at 0 the timers would
+		/// The non-serialized intervals of the auto import (nothing else sets them; at 0 the timers would
 		/// spin and no hand file would count as fresh): new hands checked each second, archiving each minute, the
 		/// players saved as often as the import's players cache (ConfigImport), files written within the last hour
 		/// taken as fresh at start, and new hand-history folders looked for every 10 seconds. The side tracker's service

@@ -11,8 +11,8 @@ namespace ZenreVex.DataView
     {
         /// <summary>
         /// A note to read and edit: its text with the noted hands, the date it was written and a separator below
-        /// (shown when another note follows). The page (NoteManualView.xaml under cs/dataview/.../notes/view) has no
-        /// x:Class, as its generated part is the first commit's, so its parts are found by name.
+        /// (shown when another note follows). The page (NoteManualView.xaml beside it) has no x:Class, as
+        /// NoteManualView.cs loads it by its path, so its parts are found by name.
         /// </summary>
         public NoteManualView(Note note, NicknameRoom player, double columnWidth, double newLineHandMinWidth)
         {

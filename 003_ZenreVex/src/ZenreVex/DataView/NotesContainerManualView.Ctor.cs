@@ -13,8 +13,8 @@ namespace ZenreVex.DataView
         /// <summary>
         /// The notes of a note group on the player, with an empty note on top to write a new one and the note group's
         /// quick notes menu; the window's SaveNotesInWindowHelper saves them when it closes; a quick note added to the
-        /// player goes on top. The page (NotesContainerManualView.xaml under cs/dataview/.../notes/view) has no x:Class,
-        /// as its generated part is the first commit's, so its parts are found by name.
+        /// player goes on top. The page (NotesContainerManualView.xaml beside it) has no x:Class,
+        /// as NotesContainerManualView.cs loads it by its path, so its parts are found by name.
         /// </summary>
         public NotesContainerManualView(string noteGroupTitle, Guid noteGroupId, List<Note> notes, NicknameRoom player, double columnWidth, double newLineHandMinWidth)
         {
