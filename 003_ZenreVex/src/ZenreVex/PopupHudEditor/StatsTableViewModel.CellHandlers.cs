@@ -8,17 +8,17 @@ namespace ZenreVex.PopupHudEditor
 {
     public partial class StatsTableViewModel
     {
-        private RelayCommand<StatsTableCellViewModel> gfu;
-        private RelayCommand<StatsTableCellViewModel> gfv;
-        private RelayCommand<StatsTableCellViewModel> gfw;
-        private RelayCommand<StatsTableCellViewModel> gfx;
-        private RelayCommand<StatsTableCellViewModel> gfy;
-        private RelayCommand<StatsTableCellViewModel> gfz;
-        private ICommand gga;
-        private RelayCommand<StatsTableCellViewModel> ggb;
-        private RelayCommand<StatsTableCellViewModel> ggc;
-        private RelayCommand<StatsTableCellViewModel> ggd;
-        private RelayCommand<StatsTableCellViewModel> gge;
+        private RelayCommand<StatsTableCellViewModel> insertFilterCommand;
+        private RelayCommand<StatsTableCellViewModel> insertBadgeCommand;
+        private RelayCommand<StatsTableCellViewModel> insertExpressionStatCommand;
+        private RelayCommand<StatsTableCellViewModel> cloneCommand;
+        private RelayCommand<StatsTableCellViewModel> cloneAndReplaceCommand;
+        private RelayCommand<StatsTableCellViewModel> editCommand;
+        private ICommand addPostflopDiagramCommand;
+        private RelayCommand<StatsTableCellViewModel> addNotesIconCommand;
+        private RelayCommand<StatsTableCellViewModel> addNicknameCommand;
+        private RelayCommand<StatsTableCellViewModel> addCashWinRateCommand;
+        private RelayCommand<StatsTableCellViewModel> addHandsCounterCommand;
 
         /// <summary>Set while the alignment dialog applies its alignment to the selected cells.</summary>
         private bool gen;

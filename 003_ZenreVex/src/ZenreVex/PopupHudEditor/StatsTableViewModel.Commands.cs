@@ -14,68 +14,68 @@ namespace ZenreVex.PopupHudEditor
 	{
 		public RelayCommand<StatsTableCellViewModel> InsertFilterCommand
 		{
-			get { return gfu; }
-			set { gfu = value; }
+			get { return insertFilterCommand; }
+			set { insertFilterCommand = value; }
 		}
 
 		public RelayCommand<StatsTableCellViewModel> InsertBadgeCommand
 		{
-			get { return gfv; }
-			set { gfv = value; }
+			get { return insertBadgeCommand; }
+			set { insertBadgeCommand = value; }
 		}
 
 		public RelayCommand<StatsTableCellViewModel> InsertExpressionStatCommand
 		{
-			get { return gfw; }
-			set { gfw = value; }
+			get { return insertExpressionStatCommand; }
+			set { insertExpressionStatCommand = value; }
 		}
 
 		public RelayCommand<StatsTableCellViewModel> CloneCommand
 		{
-			get { return gfx; }
-			set { gfx = value; }
+			get { return cloneCommand; }
+			set { cloneCommand = value; }
 		}
 
 		public RelayCommand<StatsTableCellViewModel> CloneAndReplaceCommand
 		{
-			get { return gfy; }
-			set { gfy = value; }
+			get { return cloneAndReplaceCommand; }
+			set { cloneAndReplaceCommand = value; }
 		}
 
 		public RelayCommand<StatsTableCellViewModel> EditCommand
 		{
-			get { return gfz; }
-			set { gfz = value; }
+			get { return editCommand; }
+			set { editCommand = value; }
 		}
 
 		public ICommand AddPostflopDiagramCommand
 		{
-			get { return gga; }
-			set { gga = value; }
+			get { return addPostflopDiagramCommand; }
+			set { addPostflopDiagramCommand = value; }
 		}
 
 		public RelayCommand<StatsTableCellViewModel> AddNotesIconCommand
 		{
-			get { return ggb; }
-			set { ggb = value; }
+			get { return addNotesIconCommand; }
+			set { addNotesIconCommand = value; }
 		}
 
 		public RelayCommand<StatsTableCellViewModel> AddNicknameCommand
 		{
-			get { return ggc; }
-			set { ggc = value; }
+			get { return addNicknameCommand; }
+			set { addNicknameCommand = value; }
 		}
 
 		public RelayCommand<StatsTableCellViewModel> AddCashWinRateCommand
 		{
-			get { return ggd; }
-			set { ggd = value; }
+			get { return addCashWinRateCommand; }
+			set { addCashWinRateCommand = value; }
 		}
 
 		public RelayCommand<StatsTableCellViewModel> AddHandsCounterCommand
 		{
-			get { return gge; }
-			set { gge = value; }
+			get { return addHandsCounterCommand; }
+			set { addHandsCounterCommand = value; }
 		}
 
 		public ICommand MassCloneCommand => new RelayCommand(MassCloneExecute, CanMassCloneExecute);
