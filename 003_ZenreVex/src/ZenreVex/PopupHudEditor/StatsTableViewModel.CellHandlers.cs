@@ -21,10 +21,10 @@ namespace ZenreVex.PopupHudEditor
         private RelayCommand<StatsTableCellViewModel> addHandsCounterCommand;
 
         /// <summary>Set while the alignment dialog applies its alignment to the selected cells.</summary>
-        private bool gen;
+        private bool isApplyingAlignment;
 
         /// <summary>The cells highlighted while a postflop diagram is dragged over the table.</summary>
-        private List<StatsTableCellViewModel> gem = new List<StatsTableCellViewModel>();
+        private List<StatsTableCellViewModel> dragOverHighlightedCells = new List<StatsTableCellViewModel>();
 
         private StatsTableCellViewModel keyboardScope;
 
@@ -40,7 +40,7 @@ namespace ZenreVex.PopupHudEditor
         }
 
         /// <summary>Tells the listeners that a cell went into or out of the table.</summary>
-        private void gel(StatsTableCellViewModel cell)
+        private void RaiseCellAddedOrRemoved(StatsTableCellViewModel cell)
         {
             if (Cells.Contains(cell))
             {
@@ -53,7 +53,7 @@ namespace ZenreVex.PopupHudEditor
         }
 
         /// <summary>Tells the listeners that a cell is about to be removed.</summary>
-        private void geh(StatsTableCellViewModel cell)
+        private void RaisePreviewCellDeleted(StatsTableCellViewModel cell)
         {
             previewCellDeleted?.Invoke(cell);
         }

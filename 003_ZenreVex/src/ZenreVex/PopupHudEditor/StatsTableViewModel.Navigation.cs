@@ -277,11 +277,11 @@ namespace ZenreVex.PopupHudEditor{
 		}
 		
 		void AlignmentDialogViewModelValueChangedHandler(AlignmentDialogViewModel a, AlignmentDialogChangedEventArgs e){
-			if(gen){
+			if(isApplyingAlignment){
 				return;
 			}
 			
-			gen = true;
+			isApplyingAlignment = true;
 			using(new UndoTransaction(UndoRedoManager, "Set alignment")){
 				SelectedCells.ForEach(y => {
 				                      	if(e.HasHorizontalChanges){
@@ -292,7 +292,7 @@ namespace ZenreVex.PopupHudEditor{
 				                      	}
 				                      });
 			}
-			gen = false;
+			isApplyingAlignment = false;
 		}
 	}
 }

@@ -286,7 +286,7 @@ namespace ZenreVex.PopupHudEditor
 
             int index = Cells.IndexOf(cell);
 
-            geh(cell);
+            RaisePreviewCellDeleted(cell);
             cell.IsSelected = false; // показываем IsSelected=false, чтобы уадлить выделение таблиц из основного окна.
 
             Cells.Remove(cell);
@@ -299,11 +299,11 @@ namespace ZenreVex.PopupHudEditor
             cell.IsHighLightedChanged -= HighlightChangedHandler;
 
             HighlightedCells.RemoveIfExists(cell);
-            gem.RemoveIfExists(cell);
+            dragOverHighlightedCells.RemoveIfExists(cell);
 
             this.UndoRedoManager.Push(table => table.RestoreCell(cell, index), this, "");
 
-            this.gel(cell);
+            this.RaiseCellAddedOrRemoved(cell);
         }
 
         #endregion

@@ -65,7 +65,7 @@ namespace ZenreVex.PopupHudEditor
             cell.IsHighLightedChanged += HighlightChangedHandler;
             Cells.Insert(index, cell);
             cell.Parent = this;
-            gel(cell);
+            RaiseCellAddedOrRemoved(cell);
 
             return cell;
         }
@@ -562,8 +562,8 @@ namespace ZenreVex.PopupHudEditor
 
             var cellsToHighlight = GetCells(rect).ToList();
             cellsToHighlight.ForEach(a => a.IsHighLighted = true);
-            gem.Where(a => cellsToHighlight.Contains(a) == false).ForEach(a => a.IsHighLighted = false);
-            gem = cellsToHighlight;
+            dragOverHighlightedCells.Where(a => cellsToHighlight.Contains(a) == false).ForEach(a => a.IsHighLighted = false);
+            dragOverHighlightedCells = cellsToHighlight;
 
             return true;
         }
@@ -581,7 +581,7 @@ namespace ZenreVex.PopupHudEditor
 
                 newCell.SetContent(new PostflopDiagramCellContentViewModel(dragInfo.Diagram, newCell, UndoRedoManager, true));
 
-                gem.ForEach(a => a.IsHighLighted = false);
+                dragOverHighlightedCells.ForEach(a => a.IsHighLighted = false);
                 newCell.SetAlignment(HorizontalAlignment.Stretch, VerticalAlignment.Stretch);
                 newCell.SetPadding(default(Thickness));
             }
