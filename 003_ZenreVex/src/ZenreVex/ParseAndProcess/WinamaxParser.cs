@@ -65,7 +65,7 @@ namespace ZenreVex.ParseAndProcess
             strokes.Current.Skip(1).ReadTableSize().SkipAfter('#').ReadButtonSeatNumber();
 
             result.PlayersParseData = strokes.NextStartedWith("Seat ")
-                .ToList(a => ini(a));
+                .ToList(a => ReadPlayerOnSeat(a));
             strokes.BindPlayers(result.PlayersParseData);
             result.IsAnonimousTable =
                 result.PlayersParseData.Any(x => x.Nickname == "Incognito 1" ||
@@ -178,9 +178,9 @@ namespace ZenreVex.ParseAndProcess
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private PlayerParsedData ini(StringReader a, bool b = true)
+        private PlayerParsedData ReadPlayerOnSeat(StringReader reader, bool readStacksize = true)
         {
-            return new PlayerSeatReader().ReadPlayerOnSeat(a, b);
+            return new PlayerSeatReader().ReadPlayerOnSeat(reader, readStacksize);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -230,7 +230,7 @@ namespace ZenreVex.ParseAndProcess
                 .Skip(1)
                 .ReadDateTime(DatePlayedFormat, x => result.DatePlayed = x);
 
-            List<PlayerParsedData> players = strokes.Skip(2).StartedWith("Seat ").ToList(a => ini(a, false));
+            List<PlayerParsedData> players = strokes.Skip(2).StartedWith("Seat ").ToList(a => ReadPlayerOnSeat(a, false));
             strokes.BindPlayers(players);
             strokes.SkipAfter(x => x.StartsWith("*** PRE-FLOP"));
 
