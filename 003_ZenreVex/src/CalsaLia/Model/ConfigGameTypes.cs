@@ -16,8 +16,8 @@ namespace ZenreVex.Model
     [ProtoContract]
     public partial class ConfigGameTypes : SingleFileObject<ConfigGameTypes>, IHasDefault<ConfigGameTypes>
     {
-        private static ConfigGameTypes i_;
-        public static ConfigGameTypes I { [MethodImpl(MethodImplOptions.NoInlining)]get { return i_ ?? (i_ = new ConfigGameTypes().Load()); } [MethodImpl(MethodImplOptions.NoInlining)]set { i_ = value; } }
+        private static ConfigGameTypes _i;
+        public static ConfigGameTypes I { [MethodImpl(MethodImplOptions.NoInlining)]get { return _i ?? (_i = new ConfigGameTypes().Load()); } [MethodImpl(MethodImplOptions.NoInlining)]set { _i = value; } }
 
         [ProtoMember(1)] public List<GameTypeOption> GameTypes; // public for serialization
 
