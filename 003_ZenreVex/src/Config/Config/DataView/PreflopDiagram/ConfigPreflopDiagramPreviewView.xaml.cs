@@ -85,53 +85,53 @@ namespace ZenreVex.Config {
       Children.Clear();
       Cells.Clear();
 
-      double num6 = 0;
-      double num7 = 0;
-      int num8 = 0, num9 = 0;
+      double secondaryWeightSum = 0;
+      double primaryWeightSum = 0;
+      int secondaryCellCount = 0, primaryCellCount = 0;
       for (int i = 0; i < 13; i++) {
         for (int j = 0; j < 13; j++) {
-          int num10 = _primaryRanges[i][j];
+          int handsCount = _primaryRanges[i][j];
 
-          if (num10 <= 0) {
+          if (handsCount <= 0) {
             continue;
           }
 
-          num7 += num10 / (double)PreflopDiagramHelper.GetCellWeight(13 * j + i);
-          num9++;
+          primaryWeightSum += handsCount / (double)PreflopDiagramHelper.GetCellWeight(13 * j + i);
+          primaryCellCount++;
         }
 
         for (int j = 0; j < 13; j++) {
-          int num10 = _secondaryRanges[i][j];
+          int handsCount = _secondaryRanges[i][j];
 
-          if (num10 <= 0) {
+          if (handsCount <= 0) {
             continue;
           }
 
-          num6 += num10 / (double)PreflopDiagramHelper.GetCellWeight(13 * j + i);
-          num8++;
+          secondaryWeightSum += handsCount / (double)PreflopDiagramHelper.GetCellWeight(13 * j + i);
+          secondaryCellCount++;
         }
       }
 
-      var num11 = num6 / num8;
-      var num12 = num7 / num9;
+      var secondaryAverageWeight = secondaryWeightSum / secondaryCellCount;
+      var primaryAverageWeight = primaryWeightSum / primaryCellCount;
 
       for (int i = 0; i < 13; i++) {
         for (int j = 0; j < 13; j++) {
-          int num13 = _primaryRanges[i][j];
-          int num14 = _secondaryRanges[i][j];
-          List<int> num15 = new List<int>();
-          List<int> num16 = new List<int>();
+          int primaryHandsCount = _primaryRanges[i][j];
+          int secondaryHandsCount = _secondaryRanges[i][j];
+          List<int> primaryHands = new List<int>();
+          List<int> secondaryHands = new List<int>();
 
-          for (int num17 = 0; num17 < num13; num17++) {
-            num15.Add(num17);
+          for (int k = 0; k < primaryHandsCount; k++) {
+            primaryHands.Add(k);
           }
 
-          for (int num18 = 0; num18 < num14; num18++) {
-            num16.Add(num18);
+          for (int k = 0; k < secondaryHandsCount; k++) {
+            secondaryHands.Add(k);
           }
 
-          if (num13 > 0 || num14 > 0) {
-            Cells.Add(new PreflopDiagramCellRenderData((byte)((i * 13) + j), num15, num16, num11, num12, IsRaiseDiagram, default(NicknameRoom), IsDoubleDiagram, _diagramSize, model));
+          if (primaryHandsCount > 0 || secondaryHandsCount > 0) {
+            Cells.Add(new PreflopDiagramCellRenderData((byte)((i * 13) + j), primaryHands, secondaryHands, secondaryAverageWeight, primaryAverageWeight, IsRaiseDiagram, default(NicknameRoom), IsDoubleDiagram, _diagramSize, model));
           }
         }
       }
