@@ -45,9 +45,9 @@ namespace ZenreVex.DataView
             {
                 return;
             }
-            for (int num2 = 0; num2 < list.Count; num2++)
+            for (int i = 0; i < list.Count; i++)
             {
-                BetSizingOption betSizingOption = list[num2];
+                BetSizingOption betSizingOption = list[i];
                 StatValue statValue = Data.StatData.BetSizingDataSet.GetStatValue(betSizingOption.IdShort);
                 if (statValue.Cases != 0)
                 {
