@@ -63,14 +63,14 @@ namespace ZenreVex.ParseAndProcess
 					case ActionTypes.Check:
 						if (!dictionary.ContainsKey(action.Nickname))
 						{
-							bool flag2 = action == actions.Last();
+							bool isLastAction = action == actions.Last();
 							dictionary.Add(action.Nickname, new PlayerLightParseData
 							{
 								Nickname = action.Nickname,
 								HadVpipOpp = true,
-								DidVpip = !flag2,
-								DidLimp = !flag2,
-								HadLimpOpp = !flag2
+								DidVpip = !isLastAction,
+								DidLimp = !isLastAction,
+								HadLimpOpp = !isLastAction
 							});
 						}
 						break;
