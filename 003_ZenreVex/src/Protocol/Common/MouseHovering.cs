@@ -22,11 +22,11 @@ namespace ZenreVex.Common
 		{
 			switch (d)
 			{
-				case UIElement obj1:
-					obj1.AddHandler(MouseHoverEvent, handler);
+				case UIElement uiElement:
+					uiElement.AddHandler(MouseHoverEvent, handler);
 					break;
-				case ContentElement obj2:
-					obj2.AddHandler(MouseHoverEvent, handler);
+				case ContentElement contentElement:
+					contentElement.AddHandler(MouseHoverEvent, handler);
 					break;
 			}
 		}
@@ -35,8 +35,8 @@ namespace ZenreVex.Common
 		{
 			switch (d)
 			{
-				case UIElement obj2:
-					obj2.RemoveHandler(MouseHoverEvent, handler);
+				case UIElement uiElement:
+					uiElement.RemoveHandler(MouseHoverEvent, handler);
 					break;
 				case ContentElement _:
 					((FrameworkContentElement) d).RemoveHandler(MouseHoverEvent, handler);
@@ -93,13 +93,13 @@ namespace ZenreVex.Common
 			{
 				switch (d)
 				{
-					case UIElement obj1:
-						obj1.MouseEnter += MouseEnter;
-						obj1.MouseLeave += MouseLeave;
+					case UIElement uiElement:
+						uiElement.MouseEnter += MouseEnter;
+						uiElement.MouseLeave += MouseLeave;
 						break;
-					case ContentElement obj2:
-						obj2.MouseEnter += MouseEnter;
-						obj2.MouseLeave += MouseLeave;
+					case ContentElement contentElement:
+						contentElement.MouseEnter += MouseEnter;
+						contentElement.MouseLeave += MouseLeave;
 						break;
 					default:
 						throw new InvalidOperationException(string.Format("Can't add handlers to {0}", d.GetType()));
@@ -109,15 +109,15 @@ namespace ZenreVex.Common
 			{
 				switch (d)
 				{
-					case UIElement obj3:
+					case UIElement uiElement:
 					{
-						obj3.MouseEnter -= MouseEnter;
-						obj3.MouseLeave -= MouseLeave;
+						uiElement.MouseEnter -= MouseEnter;
+						uiElement.MouseLeave -= MouseLeave;
 						break;
 					}
-					case ContentElement obj4:
+					case ContentElement contentElement:
 					{
-						var el = obj4;
+						var el = contentElement;
 						el.MouseEnter -= MouseEnter;
 						el.MouseLeave -= MouseLeave;
 						break;
