@@ -8,23 +8,23 @@ namespace ZenreVex.PopupHudEditor
 {
     public partial class StatsTableViewModel
     {
-        private RelayCommand<StatsTableCellViewModel> gfu;
-        private RelayCommand<StatsTableCellViewModel> gfv;
-        private RelayCommand<StatsTableCellViewModel> gfw;
-        private RelayCommand<StatsTableCellViewModel> gfx;
-        private RelayCommand<StatsTableCellViewModel> gfy;
-        private RelayCommand<StatsTableCellViewModel> gfz;
-        private ICommand gga;
-        private RelayCommand<StatsTableCellViewModel> ggb;
-        private RelayCommand<StatsTableCellViewModel> ggc;
-        private RelayCommand<StatsTableCellViewModel> ggd;
-        private RelayCommand<StatsTableCellViewModel> gge;
+        private RelayCommand<StatsTableCellViewModel> insertFilterCommand;
+        private RelayCommand<StatsTableCellViewModel> insertBadgeCommand;
+        private RelayCommand<StatsTableCellViewModel> insertExpressionStatCommand;
+        private RelayCommand<StatsTableCellViewModel> cloneCommand;
+        private RelayCommand<StatsTableCellViewModel> cloneAndReplaceCommand;
+        private RelayCommand<StatsTableCellViewModel> editCommand;
+        private ICommand addPostflopDiagramCommand;
+        private RelayCommand<StatsTableCellViewModel> addNotesIconCommand;
+        private RelayCommand<StatsTableCellViewModel> addNicknameCommand;
+        private RelayCommand<StatsTableCellViewModel> addCashWinRateCommand;
+        private RelayCommand<StatsTableCellViewModel> addHandsCounterCommand;
 
         /// <summary>Set while the alignment dialog applies its alignment to the selected cells.</summary>
-        private bool gen;
+        private bool isApplyingAlignment;
 
         /// <summary>The cells highlighted while a postflop diagram is dragged over the table.</summary>
-        private List<StatsTableCellViewModel> gem = new List<StatsTableCellViewModel>();
+        private List<StatsTableCellViewModel> dragOverHighlightedCells = new List<StatsTableCellViewModel>();
 
         private StatsTableCellViewModel keyboardScope;
 
@@ -40,7 +40,7 @@ namespace ZenreVex.PopupHudEditor
         }
 
         /// <summary>Tells the listeners that a cell went into or out of the table.</summary>
-        private void gel(StatsTableCellViewModel cell)
+        private void RaiseCellAddedOrRemoved(StatsTableCellViewModel cell)
         {
             if (Cells.Contains(cell))
             {
@@ -53,7 +53,7 @@ namespace ZenreVex.PopupHudEditor
         }
 
         /// <summary>Tells the listeners that a cell is about to be removed.</summary>
-        private void geh(StatsTableCellViewModel cell)
+        private void RaisePreviewCellDeleted(StatsTableCellViewModel cell)
         {
             previewCellDeleted?.Invoke(cell);
         }
