@@ -25,7 +25,7 @@ namespace ZenreVex
                 {
                     if (!LongCache.TryGetValue(expression, out longCache))
                     {
-                        longCache = System.Convert.ToBoolean((object) new Expression(expression.ToLower(), EvaluateOptions.NoCache).Evaluate());
+                        longCache = System.Convert.ToBoolean(new Expression(expression.ToLower(), EvaluateOptions.NoCache).Evaluate());
                         LongCache.Add(expression, longCache);
                     }
                 }
@@ -39,7 +39,7 @@ namespace ZenreVex
             {
                 if (!ShortCache.TryGetValue(expression, out shortCache))
                 {
-                    shortCache = System.Convert.ToBoolean((object) new Expression(expression.ToLower(), EvaluateOptions.NoCache).Evaluate());
+                    shortCache = System.Convert.ToBoolean(new Expression(expression.ToLower(), EvaluateOptions.NoCache).Evaluate());
                     ShortCache.Add(expression, shortCache);
                 }
             }
