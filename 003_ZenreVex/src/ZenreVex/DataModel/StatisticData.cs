@@ -219,7 +219,7 @@ namespace ZenreVex.DataModel
         public int Opps;
 
         public ActionTypes ActionType => (ActionTypes)BitHelper.GetBits(Mask, 3, 0);
-        public bool IsHerosNextAction => Mask > (int)(1 << 3); // third bit is Hero (no villan)
+        public bool IsHerosNextAction => Mask > (1 << 3); // third bit is Hero (no villan)
 
         public void Increment(bool hitCase, bool hitOpp)
         {
