@@ -83,8 +83,7 @@ namespace ZenreVex.DataView
 
                 try
                 {
-                    var hand = HandsFromDatabaseProvider.GetHand(handsIds[index]);
-                    return hand;
+                    return HandsFromDatabaseProvider.GetHand(handsIds[index]);
                 }
                 catch (Exception e)
                 {
