@@ -39,8 +39,7 @@ namespace ZenreVex.Common
     /// </summary>
     public static ushort ToDateHash(this DateTime datetime)
     {
-      var date = (ushort)((datetime.Year - 2010) * 1000 + datetime.DayOfYear);
-      return date;
+      return (ushort)((datetime.Year - 2010) * 1000 + datetime.DayOfYear);
     }
 
     /// <summary>
@@ -63,8 +62,7 @@ namespace ZenreVex.Common
 
     public static DateTime ToDateTime(this ushort date)
     {
-      var result = new DateTime(2010 + (date >> 3), 1, 1).Add(new TimeSpan(BitHelper.GetBits(date, 3, 0), 0, 0, 0));
-      return result;
+      return new DateTime(2010 + (date >> 3), 1, 1).Add(new TimeSpan(BitHelper.GetBits(date, 3, 0), 0, 0, 0));
     }
 
     /// <summary>
