@@ -25,8 +25,7 @@ namespace ZenreVex.Common
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static object GetSelectedItem(DependencyObject obj)
 		{
-			var v = obj.GetValue(SelectedItemProperty);
-			return v;
+			return obj.GetValue(SelectedItemProperty);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -63,8 +62,7 @@ namespace ZenreVex.Common
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static bool GetIsBroughtIntoViewWhenSelected(TreeViewItem treeViewItem)
 		{
-			var v = (bool) treeViewItem.GetValue(IsBroughtIntoViewWhenSelectedProperty);
-			return v;
+			return (bool) treeViewItem.GetValue(IsBroughtIntoViewWhenSelectedProperty);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
