@@ -66,9 +66,7 @@ namespace ZenreVex.Database
 
         public async Task<int> ExportAsync(IEnumerable<Hand> hands, string dir, CancellationToken cancellationToken, bool groupByFolders = true)
         {
-            int result = await Task<int>.Factory.StartNew(() => Export(hands, dir, cancellationToken, groupByFolders));
-
-            return result;
+            return await Task<int>.Factory.StartNew(() => Export(hands, dir, cancellationToken, groupByFolders));
         }
 
         //Result - exported hands count
