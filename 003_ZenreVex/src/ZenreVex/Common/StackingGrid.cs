@@ -109,8 +109,7 @@ namespace ZenreVex.Common
                 }
             }
 
-            Size newsz = new Size(maxWidth, y);
-            return newsz;
+            return new Size(maxWidth, y);
         }
     }
 }
