@@ -79,9 +79,7 @@ namespace ZenreVex.Database
 
             return GetAllHandsQuery().ExecuteQuery(dr =>
             {
-                string data = dr[0].ToString();
-
-                return data;
+                return dr[0].ToString();
             }, GetConnection());
         }
 
