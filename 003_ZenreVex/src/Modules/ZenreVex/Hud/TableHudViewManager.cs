@@ -142,8 +142,7 @@ namespace ZenreVex.Hud
                 if (hudData.HandSource == HandSources.Replayer)
                     tableArea = CorrectClientAreaForReplayer(tableArea.Value, hudData.ReplayerViewModel.CurrentHand.ReplayerSize);
 
-                var hudTableArea = HudScaleHelper.GetHudTableArea(tableArea.Value);
-                return hudTableArea;
+                return HudScaleHelper.GetHudTableArea(tableArea.Value);
             }
             return null;
         }
