@@ -465,8 +465,7 @@ namespace ZenreVex.PopupHudEditor
             if (dialogResult.ApplyDisplayConditions && dialogResult.CloneByParameters)
                 massCloneHelper.SetDisplayOptions(massClonedItem.GetOrCreateDisplayOptions(), dialogResult);
 
-            StatPageItemViewModel result = new StatPageItemViewModel(massClonedItem, content, UndoRedoManager, parent);
-            return result;
+            return new StatPageItemViewModel(massClonedItem, content, UndoRedoManager, parent);
         }
 
         #endregion Methods 
