@@ -34,34 +34,6 @@ namespace Common
         [DllImport("user32.dll")]
         private static extern bool GetMonitorInfo(System.IntPtr monitor, ref MonitorInfo info);
 
-        private const int LOGPIXELSX = 88;
-        private const int LOGPIXELSY = 90;
-
-        [DllImport("user32.dll")]
-        private static extern System.IntPtr GetDC(System.IntPtr hwnd);
-
-        [DllImport("user32.dll")]
-        private static extern int ReleaseDC(System.IntPtr hwnd, System.IntPtr hdc);
-
-        [DllImport("gdi32.dll")]
-        private static extern int GetDeviceCaps(System.IntPtr hdc, int index);
-
-        private static double GetSystemDpiScale(int index)
-        {
-            var dc = GetDC(System.IntPtr.Zero);
-            if (dc == System.IntPtr.Zero)
-                return 1.0;
-            try
-            {
-                int dpi = GetDeviceCaps(dc, index);
-                return dpi > 0 ? dpi / 96.0 : 1.0;
-            }
-            finally
-            {
-                ReleaseDC(System.IntPtr.Zero, dc);
-            }
-        }
-
         public static Rect GetMonitorAreaUnderMouse()
         {
             Point mouse = MousePositionProvider.GetMousePositionOnScreen();
@@ -71,8 +43,8 @@ namespace Common
             if (monitor == System.IntPtr.Zero || !GetMonitorInfo(monitor, ref info))
                 return SystemParameters.WorkArea;
 
-            double scaleX = GetSystemDpiScale(LOGPIXELSX);
-            double scaleY = GetSystemDpiScale(LOGPIXELSY);
+            double scaleX = WinApiHelper.DpiScaleX;
+            double scaleY = WinApiHelper.DpiScaleY;
             return new Rect(info.WorkArea.Left / scaleX, info.WorkArea.Top / scaleY,
                 (info.WorkArea.Right - info.WorkArea.Left) / scaleX, (info.WorkArea.Bottom - info.WorkArea.Top) / scaleY);
         }

@@ -179,9 +179,9 @@ namespace Common
             return (int)Math.Round(dpiPixels * DpiScaleX);
         }
 
-        private static double DpiScaleX => dpiScaleX ?? ReadDpiScales().x;
+        internal static double DpiScaleX => dpiScaleX ?? ReadDpiScales().x;
 
-        private static double DpiScaleY => dpiScaleY ?? ReadDpiScales().y;
+        internal static double DpiScaleY => dpiScaleY ?? ReadDpiScales().y;
 
         private static (double x, double y) ReadDpiScales()
         {
