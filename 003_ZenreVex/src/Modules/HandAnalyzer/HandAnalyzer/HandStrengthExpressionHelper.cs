@@ -19,9 +19,6 @@ namespace ZenreVex
             {
                 bool longCache;
                 lock (LongCache)
-                    if (LongCache.TryGetValue(expression, out longCache))
-                        return longCache;
-                lock (LongCache)
                 {
                     if (!LongCache.TryGetValue(expression, out longCache))
                     {
@@ -32,9 +29,6 @@ namespace ZenreVex
                 return longCache;
             }
             bool shortCache;
-            lock (ShortCache)
-                if (ShortCache.TryGetValue(expression, out shortCache))
-                    return shortCache;
             lock (ShortCache)
             {
                 if (!ShortCache.TryGetValue(expression, out shortCache))
