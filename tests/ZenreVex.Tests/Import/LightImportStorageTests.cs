@@ -51,6 +51,8 @@ namespace ZenreVex.Tests.Import
 			Assert.Equal(new[] { "Alice", "Carol" }, hands[0].PlayersParseData.Where(x => x.DidVpip).Select(x => x.Nickname).OrderBy(x => x));
 			Assert.Equal(new[] { "Alice" }, hands[1].PlayersParseData.Where(x => x.DidVpip).Select(x => x.Nickname));
 			Assert.True(hands[1].GetPlayerData("Alice").DidPfr);
+			// the first raiser could have limped
+			Assert.True(hands[1].GetPlayerData("Alice").HadLimpOpp);
 
 			ConfigDbServer config = TestDatabase.Create();
 			try

@@ -43,7 +43,6 @@ namespace ZenreVex.ParseAndProcess
 						}
 						break;
 					case ActionTypes.Raise:
-						flag = true;
 						if (!dictionary.ContainsKey(action.Nickname))
 						{
 							dictionary.Add(action.Nickname, new PlayerLightParseData
@@ -59,6 +58,7 @@ namespace ZenreVex.ParseAndProcess
 						{
 							dictionary[action.Nickname].DidPfr = true;
 						}
+						flag = true;
 						break;
 					case ActionTypes.Check:
 						if (!dictionary.ContainsKey(action.Nickname))
