@@ -39,7 +39,7 @@ namespace ZenreVex.DataView
             {
                 if (e1.VerticalChange > 0)
                 {
-                    GetVerticalScrollingObserver(d).OnVerticalScroll(scrollViewer.ExtentHeight, scrollViewer.VerticalOffset, scrollViewer.ViewportHeight);
+                    GetVerticalScrollingObserver(d)?.OnVerticalScroll(scrollViewer.ExtentHeight, scrollViewer.VerticalOffset, scrollViewer.ViewportHeight);
                 }
             };
         }
