@@ -147,7 +147,7 @@ namespace ZenreVex.DataView
                     DatePlayerSortDirection = null;
                     EvNetWonSortDirection = null;
 
-                    if (value == ListSortDirection.Descending)
+                    if (value == ListSortDirection.Ascending)
                     {
                         Sort(x => x.AmountWon);
                     }
@@ -177,7 +177,7 @@ namespace ZenreVex.DataView
                     DatePlayerSortDirection = null;
                     NetWonSortDirection = null;
 
-                    if (value == ListSortDirection.Descending)
+                    if (value == ListSortDirection.Ascending)
                     {
                         Sort(x => x.AmountWon + x.AllInEvDiff);
                     }

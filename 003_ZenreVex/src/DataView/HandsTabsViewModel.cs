@@ -87,8 +87,8 @@ namespace ZenreVex.DataView
             return new ObservableCollection<HandsTabViewModel>
                 {
                     new HandsTabViewModel(Poker.AllHands, allHands, focusedPlayerProvider) { DatePlayerSortDirection =  System.ComponentModel.ListSortDirection.Descending },
-                    new HandsTabViewModel(Poker.BiggetstLosses, lostHands, focusedPlayerProvider) { NetWonSortDirection = System.ComponentModel.ListSortDirection.Descending },
-                    new HandsTabViewModel(Poker.BiggestWins, wonHands, focusedPlayerProvider) { NetWonSortDirection = System.ComponentModel.ListSortDirection.Ascending }
+                    new HandsTabViewModel(Poker.BiggetstLosses, lostHands, focusedPlayerProvider) { NetWonSortDirection = System.ComponentModel.ListSortDirection.Ascending },
+                    new HandsTabViewModel(Poker.BiggestWins, wonHands, focusedPlayerProvider) { NetWonSortDirection = System.ComponentModel.ListSortDirection.Descending }
                 };
         }
 
