@@ -168,7 +168,14 @@ namespace ZenreVex.Model
         [MethodImpl(MethodImplOptions.NoInlining)]
         public IEnumerable<int> GetFiltersToImport(bool includeAssignedPopups = true)
         {
-            return Badge.StatisticalExpression.FiltersIds;
+            IEnumerable<int> filtersIds = Badge.StatisticalExpression.FiltersIds;
+            if (IsPopupAssigned && AssignedPopupId != 0 && includeAssignedPopups)
+            {
+                var popup = AssignedPopupId.GetEntity<PopupProfile>();
+                if (popup != null)
+                    filtersIds = filtersIds.Concat(popup.Popup.GetFiltersToImport(false));
+            }
+            return filtersIds;
         }
     }
 }
