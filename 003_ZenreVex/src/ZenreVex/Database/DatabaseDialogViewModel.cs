@@ -162,7 +162,9 @@ namespace ZenreVex.Database
 			_allowCreateDatabase = allowCreateDatabase;
 			_filter = filter;
 			
-			LoadDependenciesAsync();
+			ServerConnection = new ServerConnectionViewModel(new ServerConnection());
+			ServerConnection.Connected += LoadDependenciesAsync;
+			ServerConnection.ConnectCommand.Execute(null);
 		}
 
 		public async Task CreateDatabaseAsync()
