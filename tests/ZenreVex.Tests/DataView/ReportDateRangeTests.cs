@@ -21,6 +21,7 @@ namespace ZenreVex.Tests.DataView
 			Assert.False(range.Hits(new DateTime(2024, 3, 6, 0, 30, 0)));
 			Assert.False(range.Hits(new DateTime(2024, 2, 29, 23, 0, 0)));
 			Assert.True(range.Intersects(new DateTime(2024, 2, 28), new DateTime(2024, 3, 2)));
+			Assert.True(range.Intersects(new DateTime(2024, 2, 28), new DateTime(2024, 3, 9)));
 		}
 
 		[Fact]

@@ -36,7 +36,7 @@ namespace ZenreVex.DataView
         public bool Intersects(DateTime dateStart, DateTime dateEnd)
         {
             DateRange dateRange = GetDateRange();
-            return dateRange == null || dateRange.Contains(dateStart) || dateRange.Contains(dateEnd);
+            return dateRange == null || dateRange.Intersects(dateStart, dateEnd);
         }
 
         public DateRange GetDateRange()
