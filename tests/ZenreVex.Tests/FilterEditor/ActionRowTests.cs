@@ -45,5 +45,18 @@ namespace ZenreVex.Tests.FilterEditor
 
 			Assert.True(flop.ActionRows.Single().IsActionsEmpty);
 		}
+
+		[Fact]
+		public void LastActionsPassOverAnEmptyRowAndAStreetTheFilterLacks()
+		{
+			var flop = new StreetFilterOptionsViewModel(new StreetFilterOptions(), Streets.Flop, new UndoRedoManager());
+			flop.ActionRows[0].AddNewActionCommand.Execute(FilterActionTypes.PlayerBets);
+			StreetFilterOptions flopModel = flop.GetModel();
+			flopModel.ActionRows.Add(new ActionRow());
+			var filter = new Filter { Streets = { flopModel } };
+
+			Assert.Equal(ActionTypes.Bet, filter.GetLastActions(Streets.Flop).Single().Type);
+			Assert.Empty(filter.GetLastPreflopActions());
+		}
 	}
 }

@@ -544,13 +544,13 @@ namespace ZenreVex.Model
         [MethodImpl(MethodImplOptions.NoInlining)]
         public IEnumerable<ActionInFilter> GetLastActions(Streets street)
         {
-            return GetStreetOptions(street).ActionRows.Select(x => x.Actions.Last());
+            return GetStreetOptions(street)?.ActionRows.Where(x => !x.IsDefault()).Select(x => x.Actions.Last()) ?? Enumerable.Empty<ActionInFilter>();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public IEnumerable<ActionInFilter> GetLastVillainsActions(Streets street)
         {
-            return GetStreetOptions(street).ActionRows.Select(x => x.Actions.LastOrDefault(action => action.IsVillainsAction));
+            return GetStreetOptions(street)?.ActionRows.Select(x => x.Actions.LastOrDefault(action => action.IsVillainsAction)) ?? Enumerable.Empty<ActionInFilter>();
         }
 
         /// <summary>
