@@ -235,6 +235,7 @@ namespace ZenreVex.Common
             catch (Exception ex)
             {
                 Logger.Main.LogExceptionUnique("in Rebuild repository " + typeof(T).ToString(), ex, "rebuildrep");
+                throw;
             }
         }
 
