@@ -20,7 +20,7 @@ namespace ZenreVex.DataView
         {
             _props = props;
             _options = props.Options ?? new HandViewOptions();
-            _showPositionTable = _options.DisplayDatePlayed;
+            _showDatePlayed = _options.DisplayDatePlayed;
             _context = props.Context ?? new HandViewContext();
             _configHandView = _context.Config;
 

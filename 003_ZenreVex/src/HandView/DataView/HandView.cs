@@ -32,7 +32,7 @@ namespace ZenreVex.DataView
         private string _filterGroupAbbr;
 
         private readonly ConfigHandView _configHandView;
-        private readonly bool _showPositionTable;
+        private readonly bool _showDatePlayed;
         private readonly HandViewOptions _options;
         private readonly HandViewContext _context;
         private bool _isFavoriteHand;
@@ -181,7 +181,7 @@ namespace ZenreVex.DataView
                 _bottomTextBlocksContainer.AddChild(
                     new StackPanel().AlignRightCenter().WithChildren(
                         CreateBlindsView().AlignLeftTop(),
-                        _showPositionTable
+                        _showDatePlayed
                             ? CreateDateTextBlock().AlignLeftBottom()
                             : null), 1
                 );
